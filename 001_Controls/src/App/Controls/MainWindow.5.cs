@@ -1,0 +1,1115 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using Microsoft.Win32;
+using Emgu.CV;
+using Emgu.CV.Structure;
+using Emgu.CV.VideoSurveillance;
+using Emgu.Util;
+using Microsoft.VisualBasic;
+using System.Windows.Threading;
+using System.Windows.Controls.Primitives;
+using Xceed.Wpf.Toolkit;
+
+namespace App.Controls
+{
+	public sealed partial class MainWindow : Window
+	{
+		public void ApplyStepRules()
+		{
+			BaseItem item;
+			global::ElementKind itemType;
+			ActionCode itemButton;
+			OrbitAnimator VideoItemObject = null;
+			BaseItem effectItem = null;
+			int index;
+			int sizeCount = 0;
+			int placedCount = 0;
+			CurrentKind = ActionCode.Nothing;
+			LastNumberKind = ActionCode.Nothing;
+			LastAnswerKind = ActionCode.Nothing;
+			autoAdvance = false;
+
+			#region Left button visible
+
+			// Next is offered by default in this mode. bbv[4] having either of two specific values
+			// removes it, and bbv is checked for null only here, while later code indexes it
+			// without a check.
+			if (CurrentMode == StringTable.eau(-2080723445))
+			{
+				PageProcessor.chg(ActionCode.Next);
+				if (AppConfig.bbv != null)
+				{
+					if (AppConfig.bbv[4] == StringTable.eau(-2080720478) || AppConfig.bbv[4] == StringTable.eau(-2080720468))
+					{
+						PageProcessor.chg(ActionCode.Nothing);
+					}
+				}
+			}
+
+			if (CurrentMode == StringTable.eau(-2080723021))
+			{
+				AppConfig.awd.RefreshRecordingMode();
+			}
+			#endregion
+
+			if (AppConfig.bbh)
+			{
+				VisibilityHelper.aiw(ScaleLabel);
+				VisibilityHelper.aiw(ScaleUpDown);
+				VisibilityHelper.aiw(OptionsCanvas);
+				if (AppConfig.ayq.Count > 0)
+				{
+					if (CurrentMode == StringTable.eau(-2080723445) || CurrentMode == StringTable.eau(-2080723206) || CurrentMode == StringTable.eau(-2080724644))
+					{
+						if (AppConfig.ayq.Count > 1)
+						{
+							// The spinner is 1-based while axf is 0-based, so axf = 0 shows as 1
+							// and Maximum equals the number of entries.
+							ScaleUpDown.Maximum = AppConfig.ayq.Count;
+							ScaleUpDown.Text = (AppConfig.axf + 1).ToString();
+							VisibilityHelper.aiv(ScaleLabel);
+							VisibilityHelper.aiv(ScaleUpDown);
+						}
+						AppConfig.bnj();
+						if (CurrentMode == StringTable.eau(-2080723206) || CurrentMode == StringTable.eau(-2080724644))
+						{
+							// The radio state is read into bbx only when the options canvas is
+							// shown, so in other cases bbx keeps its previous value.
+							if (AppConfig.bbv[4] == StringTable.eau(-2080720478))
+							{
+								VisibilityHelper.aiv(OptionsCanvas);
+								AppConfig.bbx = ModeRadioE.IsChecked.Value;
+							}
+							if (AppConfig.bbx)
+							{
+								if (CurrentMode == StringTable.eau(-2080723206))
+									PageProcessor.bsk(Alignment.Deep_Return);
+								else
+									PageProcessor.bsk(Alignment.Deep_Reset);
+							}
+							else
+								PageProcessor.bsk(Alignment.Reset);
+						}
+					}
+				}
+				if (CurrentMode == StringTable.eau(-2080724720))
+				{
+					LastPageButton.Content = LocalizationHelper.GetString(714);
+					VisibilityHelper.aiv(BrowseButton);
+					VisibilityHelper.aiv(OptionCheckD);
+					VisibilityHelper.aiv(OptionCheckE);
+				}
+				else
+				{
+					LastPageButton.Content = LocalizationHelper.GetString(702);
+					VisibilityHelper.aiw(BrowseButton);
+					VisibilityHelper.aiw(OptionCheckD);
+					VisibilityHelper.aiw(OptionCheckE);
+				}
+			}
+			else if (CurrentMode == StringTable.eau(-2080723445))
+				AppConfig.bnj();
+
+			if (CurrentMode == StringTable.eau(-2080723225))
+			{
+				if (AppConfig.bih)
+					PageProcessor.chg(ActionCode.Next);
+				else
+					PageProcessor.chg(ActionCode.Nothing);
+			}
+			else if (CurrentMode == StringTable.eau(-2080723238))
+			{
+				if (AppConfig.bim)
+					PageProcessor.chg(ActionCode.Next);
+				else
+					PageProcessor.chg(ActionCode.Nothing);
+			}
+			// reset
+			else if (CurrentMode == StringTable.eau(-2080723296))
+			{
+				copyIndex = 0;
+			}
+
+			CaptureSession.bitmapHookEnabled = false;
+
+			// Every element is first made visible, and the rules below only hide; any element no
+			// rule matches for the current mode stays shown. The hook flag is cleared before the
+			// loop and turned on only while an ImageViewer is present, so it ends up true only if
+			// the last ImageViewer seen kept it on.
+			for (int i = 0; i < elementCount; i++)
+			{
+				index = -1;
+				item = elements[i];
+				VisibilityHelper.aiv(item);
+				itemType = item.cff;
+				itemButton = item.fzx();
+
+				if (item is ImageViewer)
+				{
+					CaptureSession.bitmapHookEnabled = true;
+					if (!AppConfig.bbh && StatusManager.EnableLogging)
+					{
+						VisibilityHelper.aiw(item);
+						CaptureSession.bitmapHookEnabled = false;
+					}
+				}
+				else if (item is BannerItem)
+					currentPage = (ContentPanel)item;
+				else if (item is ImageSlot)
+				{
+					// Slots 2 to 11 are hidden when their number is greater than bio + 1. For
+					// example, with bio = 2, slots 4 to 11 are hidden and slots 1 to 3 stay shown.
+					// Slot numbers 1 and 12 or higher are never hidden by this rule.
+					if (item.chh() > 1 && item.chh() < 12 && item.chh() > AppConfig.bio + 1)
+						VisibilityHelper.aiw(item);
+				}
+				else if (item is ImagePreview)
+				{
+					if (!AppConfig.bjg)
+						VisibilityHelper.aiw(item);
+				}
+				else if (item is EditorItem)
+				{
+					((EditorItem)item).dsq.IsReadOnly = false;
+
+					if (AppConfig.bbh)
+					{
+						item.__n2544fd63f028592c41b1fc6a(AppConfig.asv);
+					}
+					else if (itemType == global::ElementKind.One_Line_Text)
+					{
+						item.__n2544fd63f028592c41b1fc6a(AppConfig.aww);
+					}
+					else if (itemType == global::ElementKind.One_Line_Timer_Text)
+					{
+						item.__n2544fd63f028592c41b1fc6a(AppConfig.awx);
+					}
+					else if (itemType == global::ElementKind.Multy_Line_Text)
+					{
+						item.__n2544fd63f028592c41b1fc6a(AppConfig.awy);
+					}
+					else if (itemType == global::ElementKind.Choice_Single_Text)
+					{
+						answerBox = ((EditorItem)item).dsq;
+						backgroundColor = item.__nb9f1fb4b47dd13e108590ba9();
+						((EditorItem)item).dsv(AppConfig.awz);
+					}
+					else if (itemType == global::ElementKind.Choice_Multi_Text)
+					{
+						((EditorItem)item).dsv(AppConfig.axb);
+					}
+				}
+				else if (item is TextEditorPanel)
+				{
+					// Resource 72 is switched to Keep at most once, because the check skips panels
+					// that already have Keep. Then the first OK-button ImagePreview is also
+					// switched to Keep, and the break makes sure only one of them changes.
+					if (((TextEditorPanel)item).ResourceIndex == 72 && item.fzx() != ActionCode.Keep)
+					{
+						item.chg(ActionCode.Keep);
+						for (int i_idx = 0; i_idx < elementCount; i_idx++)
+						{
+							if ((elements[i_idx] is ImagePreview) && elements[i_idx].fzx() == ActionCode.OK)
+							{
+								elements[i_idx].chg(ActionCode.Keep);
+								break;
+							}
+						}
+					}
+				}
+				else if (item is OnScreenKeyboard)
+				{
+					((OnScreenKeyboard)item).ApplyKeyColors();
+					((OnScreenKeyboard)item).ResetKeys();
+				}
+
+				if (item is OrbitAnimator)
+				{
+					VideoItemObject = (OrbitAnimator)item;
+					if (!AppConfig.fyg())
+						VideoItemObject.RegisterElements();
+				}
+
+				#region Background image
+				if (itemType == global::ElementKind.Picture)
+				{
+					if (AppConfig.bio == 1)
+						index = 61;
+					else
+						index = 62;
+				}
+				else if (itemType == global::ElementKind.Guide_Image)
+				{
+					if (AppConfig.bio == 1)
+						index = 82;
+					else
+						index = 136;
+				}
+				#endregion
+				#region Viewer text
+				else if (itemType == global::ElementKind.Viewer_Text)
+				{
+					if (item is TextEditorPanel)
+						effectItem = item;
+
+					if (AppConfig.bbh)
+					{
+						item.__n2544fd63f028592c41b1fc6a(AppConfig.asv);
+					}
+					else if (item is EditorItem)
+					{
+						((EditorItem)item).dsv(AppConfig.axb);
+						((EditorItem)item).dsq.IsReadOnly = true;
+					}
+				}
+				#endregion
+
+				if (AppConfig.ayy > 3)
+				{
+					if (itemButton == ActionCode.Previous_Item)
+					{
+						VisibilityHelper.aiw(item);
+					}
+					else if (itemButton == ActionCode.Next_Item)
+					{
+						VisibilityHelper.aiw(item);
+					}
+				}
+
+				// Navigation buttons follow the PageProcessor permission flags. Elements whose
+				// kind was turned into Clip_Image by CloneItemToCanvas are left alone here.
+				if (itemButton == ActionCode.Cancel)
+				{
+					if (!PageProcessor.brh && item.cff != global::ElementKind.Clip_Image)
+						VisibilityHelper.aiw(item);
+				}
+				else if (itemButton == ActionCode.Back)
+				{
+					if (!PageProcessor.bri && item.cff != global::ElementKind.Clip_Image)
+						VisibilityHelper.aiw(item);
+				}
+				else if (itemButton == ActionCode.Next)
+				{
+					if (!PageProcessor.brj && item.cff != global::ElementKind.Clip_Image)
+						VisibilityHelper.aiw(item);
+				}
+				else if (itemButton == ActionCode.OK)
+				{
+					if (!PageProcessor.brk && item.cff != global::ElementKind.Clip_Image)
+						VisibilityHelper.aiw(item);
+				}
+
+				// Items past the configured count are hidden. sizeCount and placedCount count in
+				// element order, so the first azl (or azg) matching items stay visible. A count of
+				// 0 hides all of them.
+				if (CurrentMode == StringTable.eau(-2080724733))
+				{
+					if (itemType == global::ElementKind.Picture_Size_Adjustment)
+					{
+						sizeCount++;
+						if (sizeCount > AppConfig.azl)
+							VisibilityHelper.aiw(item);
+					}
+					else if (itemType == global::ElementKind.Placed_Picture)
+					{
+						placedCount++;
+						if (placedCount > AppConfig.azl)
+							VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080723072))
+				{
+					if (itemType == global::ElementKind.Photoworks_Size_Adjustment)
+					{
+						sizeCount++;
+						if (sizeCount > AppConfig.azg)
+							VisibilityHelper.aiw(item);
+					}
+					else if (itemType == global::ElementKind.Canvas)
+					{
+						placedCount++;
+						if (placedCount > AppConfig.azg)
+							VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080723027))
+				{
+					if (!AppConfig.aza)
+					{
+						if (itemType == global::ElementKind.Game_Button || itemType == global::ElementKind.One_Line_Text)
+							VisibilityHelper.aiw(item);
+					}
+					if (!AppConfig.azb)
+					{
+						if (itemType == global::ElementKind.Game_Banner || itemType == global::ElementKind.One_Line_Timer_Text)
+							VisibilityHelper.aiw(item);
+					}
+					if (!AppConfig.azc)
+					{
+						if (itemType == global::ElementKind.Music_List || itemType == global::ElementKind.Multy_Line_Text)
+							VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080723343))
+				{
+					if (AppConfig.IsAnyModeActive())
+					{
+						if (itemType == global::ElementKind.Print_Layout)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.Print_Number_Button)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.Balloon)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.Picture)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.Balloon_Text)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.Decoration)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.Decoration_Number)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.Frame)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.Default)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.Select_All)
+							VisibilityHelper.aiw(item);
+
+						if (AppConfig.IsModeOne() || AppConfig.IsModeFive())
+						{
+							if (itemType == global::ElementKind.Frame_Button)
+								index = 12;
+						}
+						else if (AppConfig.IsModeTwo())
+						{
+							if (itemType == global::ElementKind.Frame_Button)
+							{
+								if (AppConfig.bio == 1)
+									index = 18;
+								else
+									index = 24;
+							}
+							else if (itemType == global::ElementKind.Picture)
+							{
+								if (AppConfig.bio == 1)
+									index = 33;
+								else
+									index = 34;
+							}
+						}
+						else if (AppConfig.IsModeThree())
+						{
+							if (itemType == global::ElementKind.Frame_Button)
+								index = 30;
+						}
+						else
+						{
+							if (itemType == global::ElementKind.Frame_Button)
+								index = 36;
+						}
+					}
+					else
+					{
+						if (!AppConfig.big)
+						{
+							if (itemType == global::ElementKind.Print_Layout)
+								VisibilityHelper.aiw(item);
+							else if (itemType == global::ElementKind.Print_Number_Button)
+								VisibilityHelper.aiw(item);
+						}
+						if (!AppConfig.bii)
+						{
+							if (itemType == global::ElementKind.Balloon)
+								VisibilityHelper.aiw(item);
+							else if (itemType == global::ElementKind.Picture)
+								VisibilityHelper.aiw(item);
+						}
+						if (!AppConfig.bij)
+						{
+							if (itemType == global::ElementKind.Balloon_Text)
+								VisibilityHelper.aiw(item);
+							else if (itemType == global::ElementKind.Decoration)
+								VisibilityHelper.aiw(item);
+						}
+						if (!AppConfig.bik)
+						{
+							if (itemType == global::ElementKind.Decoration_Number)
+								VisibilityHelper.aiw(item);
+							else if (itemType == global::ElementKind.Frame)
+								VisibilityHelper.aiw(item);
+						}
+						if (!AppConfig.bil)
+						{
+							if (itemType == global::ElementKind.Default)
+								VisibilityHelper.aiw(item);
+							else if (itemType == global::ElementKind.Select_All)
+								VisibilityHelper.aiw(item);
+						}
+
+						if (itemType == global::ElementKind.Frame_Button)
+							index = 6;
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080723352))
+				{
+					if (itemType == global::ElementKind.Lasy_Eye_Check_Box)
+					{
+						currentPage = (ContentPanel)item;
+						currentPage.coi(AppConfig.bbm, false);
+					}
+
+					if (AppConfig.ayy > 3)
+					{
+						if ((itemButton == ActionCode.Previous_Item) || (itemButton == ActionCode.Next_Item))
+							VisibilityHelper.aiw(item);
+					}
+
+					if (itemButton == ActionCode.More || itemButton == ActionCode.Previous)
+					{
+						// Paging buttons are hidden when a single page holds all entries. For
+						// example, a 3 by 4 grid (12 cells) with 10 entries hides More and
+						// Previous. currentPage must already have been set by an earlier element
+						// in the list, or this line dereferences the page left from a previous
+						// call.
+						if (currentPage.gat() * currentPage.gau() >= currentPage.cnq.Count)
+							VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080723391))
+				{
+					if (itemType == global::ElementKind.Lasy_Eye_Check_Box_Plus)
+					{
+						currentPage = (ContentPanel)item;
+						currentPage.coi(AppConfig.bbn, false);
+					}
+
+					if (AppConfig.ayy > 3)
+					{
+						if ((itemButton == ActionCode.Previous_Item) || (itemButton == ActionCode.Next_Item))
+							VisibilityHelper.aiw(item);
+					}
+
+					if (itemButton == ActionCode.More || itemButton == ActionCode.Previous)
+					{
+						if (currentPage.gat() * currentPage.gau() >= currentPage.cnq.Count)
+							VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080723402))
+				{
+					if (itemType == global::ElementKind.Lasy_Eye_Grid)
+					{
+						currentPage = (ContentPanel)item;
+					}
+
+					if (AppConfig.ayy > 3)
+					{
+						if ((itemButton == ActionCode.Previous_Item) || (itemButton == ActionCode.Next_Item))
+							VisibilityHelper.aiw(item);
+					}
+
+					if (itemButton == ActionCode.More || itemButton == ActionCode.Previous)
+					{
+						if (currentPage.gat() * currentPage.gau() >= currentPage.cnq.Count)
+							VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080723296))
+				{
+					if (itemType == global::ElementKind.Lasy_Eye_Number)
+					{
+						currentPage = (ContentPanel)item;
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080723445))
+				{
+					if (itemType == global::ElementKind.Intro_Image)
+					{
+						if (AppConfig.bbv[4] == StringTable.eau(-2080720478) || AppConfig.bbv[4] == StringTable.eau(-2080720468))
+							VisibilityHelper.aiw(item);
+						else if (AppConfig.bbx)
+							index = 42;
+						else
+							index = 111;
+					}
+					else if (itemType == global::ElementKind.Frame)
+					{
+						if (AppConfig.bbv[3] == StringTable.eau(-2080720488))
+							VisibilityHelper.aiw(item);
+						else
+							item.__n2544fd63f028592c41b1fc6a(AppConfig.bbv[1]);
+					}
+					else if (itemType == global::ElementKind.Connect_Password)
+					{
+						if (AppConfig.bbv[3] == StringTable.eau(-2080720508))
+						{
+							item.__n0d262f0d019f69c249cb1843();
+							VisibilityHelper.aiw(item);
+						}
+						else
+						{
+							String sPath = AppConfig.bbv[2];
+							if (!File.Exists(sPath))
+								sPath = AppConfig.bci;
+							((FileItem)item).__nbb90f9c3010e172d07af3abd(sPath);
+						}
+					}
+
+					if (itemButton == ActionCode.Skip)
+					{
+						if (AppConfig.bbv[7] == StringTable.eau(-2080720497))
+							VisibilityHelper.aiw(item);
+					}
+					else if (itemButton == ActionCode.Video_Answer || itemButton == ActionCode.Text_Answer)
+					{
+						if (AppConfig.bbv[4] != StringTable.eau(-2080720478))
+							VisibilityHelper.aiw(item);
+					}
+
+					if (itemType == global::ElementKind.Keyboard_Button || itemType == global::ElementKind.Keyboard_1_Button)
+					{
+						if (AppConfig.bbv[4] == StringTable.eau(-2080720468))
+						{
+							// Keyboard buttons use action codes from 40 upward, one per entry in
+							// auh. For example, with 5 entries, codes 40 to 44 are labelled from
+							// auh[0] to auh[4], and any code above 44 is hidden.
+							if ((int)itemButton > 40 + Enumerable.Count(AppConfig.auh) - 1)
+								VisibilityHelper.aiw(item);
+							else if (itemType == global::ElementKind.Keyboard_Button)
+								item.__n2544fd63f028592c41b1fc6a(StringTable.eau(-2080720773) + AppConfig.auh[(int)itemButton - 40]);
+						}
+						else
+							VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080723225))
+				{
+					if (item is LockedItem)
+					{
+						item.__n986fd50371833af54c45b3d5(AppConfig.bhv);
+					}
+					else if (item is BannerItem)
+					{
+						CaptureSession.pendingCropReset = true;
+					}
+					else if (item is TextEditorPanel && ((TextEditorPanel)item).ResourceIndex == 54 && !AppConfig.bbh)
+					{
+						actionTile = item;
+						deferredRequired = AppConfig.bih;
+						// The tile stays visible only when the step requires it and bhw is zero or
+						// negative. The tile and the required flag are kept so that later handling
+						// can use them.
+						if (!(AppConfig.bih && AppConfig.bhw <= 0))
+							VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080723238))
+				{
+					if (itemType == global::ElementKind.Keyboard_Button_1 && karaokeTitle != string.Empty)
+					{
+						item.__nbb90f9c3010e172d07af3abd(karaokeTitle);
+					}
+
+					if (item is TextEditorPanel && ((TextEditorPanel)item).ResourceIndex == 54)
+					{
+						actionTile = item;
+						deferredRequired = AppConfig.bim;
+						if (!(AppConfig.bim && AppConfig.bhw <= 0))
+							VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080723206))
+				{
+					if (itemType == global::ElementKind.Frame)
+					{
+						if (AppConfig.bbv[3] == StringTable.eau(-2080720488))
+							VisibilityHelper.aiw(item);
+						else
+							item.__n2544fd63f028592c41b1fc6a(AppConfig.bbv[1]);
+					}
+
+					if (AppConfig.bbx)
+					{
+						if (itemType == global::ElementKind.Mini_Game_Share_Button)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.Choice_Multi_Text)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.None)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.Changer_Warter_Mark)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.Static_Gift_Image)
+							VisibilityHelper.aiw(item);
+					}
+					else if (itemType == global::ElementKind.Share_URL)
+					{
+						VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080723308))
+				{
+					if (!AppConfig.bkm)
+					{
+						if (itemType == global::ElementKind.Game_Button)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.One_Line_Text)
+							VisibilityHelper.aiw(item);
+					}
+					if (!AppConfig.bkn)
+					{
+						if (itemType == global::ElementKind.Game_Banner)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.One_Line_Timer_Text)
+							VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080723321))
+				{
+					// When the repeat option is on and axe has not yet reached the configured
+					// count + 1, the step advances by itself and none of the Redo, Keep or
+					// watermark elements is hidden. The same pattern is used in the mode blocks
+					// below.
+					if (AppConfig.blb && AppConfig.axe != (AppConfig.blg + 1))
+					{
+						autoAdvance = true;
+					}
+					else if (itemButton == ActionCode.Redo)
+					{
+						VisibilityHelper.aiw(item);
+					}
+					else if (itemButton == ActionCode.Keep)
+					{
+						VisibilityHelper.aiw(item);
+					}
+					else if (itemType == global::ElementKind.Changer_Warter_Mark)
+					{
+						VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080724658))
+				{
+					if (AppConfig.blf && AppConfig.axe != (AppConfig.blk + 1))
+					{
+						autoAdvance = true;
+					}
+					else if (itemButton == ActionCode.Redo)
+					{
+						VisibilityHelper.aiw(item);
+					}
+					else if (itemButton == ActionCode.Keep)
+					{
+						VisibilityHelper.aiw(item);
+					}
+					else if (itemType == global::ElementKind.Changer_Warter_Mark)
+					{
+						VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080724616))
+				{
+					if (AppConfig.blc && AppConfig.axe != (AppConfig.blh + 1))
+					{
+						autoAdvance = true;
+					}
+					else if (itemButton == ActionCode.Redo)
+					{
+						VisibilityHelper.aiw(item);
+					}
+					else if (itemButton == ActionCode.Keep)
+					{
+						VisibilityHelper.aiw(item);
+					}
+					else if (itemType == global::ElementKind.Changer_Warter_Mark)
+					{
+						VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080724631))
+				{
+					if (itemType == global::ElementKind.Effect_Image)
+					{
+						if (item is TextEditorPanel)
+							effectItem = item;
+
+						if (AppConfig.bbh)
+						{
+							item.__n2544fd63f028592c41b1fc6a(AppConfig.asv);
+						}
+						else if (item is EditorItem)
+						{
+							((EditorItem)item).dsv(AppConfig.awz);
+							((EditorItem)item).dsq.IsReadOnly = true;
+						}
+					}
+
+					if (AppConfig.bld && AppConfig.axe != (AppConfig.bli + 1))
+					{
+						autoAdvance = true;
+					}
+					else if (itemButton == ActionCode.Redo)
+					{
+						VisibilityHelper.aiw(item);
+					}
+					else if (itemButton == ActionCode.Keep)
+					{
+						VisibilityHelper.aiw(item);
+					}
+					else if (itemType == global::ElementKind.Changer_Warter_Mark)
+					{
+						VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080724644))
+				{
+					if (AppConfig.bbx)
+					{
+						if (itemType == global::ElementKind.Viewer_Text)
+							VisibilityHelper.aiw(item);
+					}
+					else
+					{
+						if (itemType == global::ElementKind.E_Mail_Address)
+						{
+							item.__nbb90f9c3010e172d07af3abd(string.Empty);
+							VisibilityHelper.aiw(item);
+						}
+					}
+
+					if (AppConfig.ble && AppConfig.axe != (AppConfig.blj + 1))
+					{
+						autoAdvance = true;
+					}
+					else if (itemButton == ActionCode.Redo)
+					{
+						VisibilityHelper.aiw(item);
+					}
+					else if (itemButton == ActionCode.Keep)
+					{
+						VisibilityHelper.aiw(item);
+					}
+					else if (itemType == global::ElementKind.Changer_Warter_Mark)
+					{
+						VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080724490))
+				{
+					if (itemButton == ActionCode.Mail)
+					{
+						// Mail is hidden when it is switched off, or outside bbh mode when the
+						// used count avl has reached a nonzero limit bir. A limit of 0 never hides
+						// the button.
+						if (!AppConfig.beq)
+							VisibilityHelper.aiw(item);
+						else if (!AppConfig.bbh && AppConfig.beq && AppConfig.avl == AppConfig.bir && AppConfig.bir != 0)
+							VisibilityHelper.aiw(item);
+					}
+					else if (itemButton == ActionCode.Facebook)
+						VisibilityHelper.aiw(item);
+				}
+				else if (CurrentMode == StringTable.eau(-2080724502))
+				{
+					if (itemButton == ActionCode.Print)
+					{
+						if (!AppConfig.bgj)
+							VisibilityHelper.aiw(item);
+						else
+							if (!AppConfig.bbh && AppConfig.bgj && AppConfig.avm == AppConfig.bit && AppConfig.bit != 0)
+								VisibilityHelper.aiw(item);
+					}
+
+					if (itemButton == ActionCode.Mail)
+					{
+						if (!AppConfig.ber)
+							VisibilityHelper.aiw(item);
+						else if (!AppConfig.bbh && AppConfig.ber && AppConfig.avj == AppConfig.bip && AppConfig.bip != 0)
+							VisibilityHelper.aiw(item);
+					}
+					else if (itemButton == ActionCode.Facebook)
+						VisibilityHelper.aiw(item);
+				}
+				else if (CurrentMode == StringTable.eau(-2080724514))
+				{
+					if (itemType == global::ElementKind.Effect_Image)
+					{
+						if (item is TextEditorPanel)
+							effectItem = item;
+
+						if (AppConfig.bbh)
+						{
+							item.__n2544fd63f028592c41b1fc6a(AppConfig.asv);
+						}
+						else if (item is EditorItem)
+						{
+							((EditorItem)item).dsv(AppConfig.awz);
+							((EditorItem)item).dsq.IsReadOnly = true;
+						}
+					}
+
+					if (itemButton == ActionCode.Mail)
+					{
+						if (!AppConfig.bes)
+							VisibilityHelper.aiw(item);
+						else if (!AppConfig.bbh && AppConfig.bes && AppConfig.avk == AppConfig.biq && AppConfig.biq != 0)
+							VisibilityHelper.aiw(item);
+					}
+					else if (itemButton == ActionCode.Facebook)
+						VisibilityHelper.aiw(item);
+				}
+				else if (CurrentMode == StringTable.eau(-2080724568))
+				{
+					// The alternate resource 178 is used only outside bbh mode, when any active
+					// repeat group has its setting equal to 3.
+					if (!AppConfig.bbh && (hasRepeatGroupA && AppConfig.ben == 3 || completionFlag && AppConfig.beo == 3 || hasRepeatGroupC && AppConfig.bep == 3))
+					{
+						if (item is TextEditorPanel && ((TextEditorPanel)item).ResourceIndex == 152)
+							index = 178;
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080724585))
+				{
+					if (!(AppConfig.fxl() && AppConfig.bgp))
+					{
+						if (itemType == global::ElementKind.Go_Change_Background)
+							VisibilityHelper.aiw(item);
+						else if (itemButton == ActionCode.No)
+							VisibilityHelper.aiw(item);
+						else if (itemButton == ActionCode.Yes)
+							VisibilityHelper.aiw(item);
+						else if (itemType == global::ElementKind.Changer_Warter_Mark)
+							VisibilityHelper.aiw(item);
+					}
+				}
+				else if (CurrentMode == StringTable.eau(-2080724906))
+				{
+					// The panel shows the resource chosen earlier and stored in pendingReturnCode.
+					if (!AppConfig.bbh && item is TextEditorPanel && ((TextEditorPanel)item).ResourceIndex == 85)
+						index = pendingReturnCode;
+				}
+
+				// Any rule above that picks a resource index ends here. Setting the index and then
+				// clearing the text makes the element show the new resource instead of text left
+				// over from an earlier step. The cast assumes that only TextEditorPanel-backed
+				// kinds ever get an index; any other element type would throw InvalidCastException
+				// here.
+				if (index > -1)
+				{
+					((TextEditorPanel)item).ResourceIndex = index;
+					item.__n2544fd63f028592c41b1fc6a(string.Empty);
+				}
+			}
+
+			// Cloning happens after the loop so that every element has already had its text and
+			// read-only state set. CloneItemToCanvas saves the pages and reopens the current
+			// entry, which rebuilds the elements array. Only the last matching effect item is
+			// cloned.
+			if (effectItem != null)
+			{
+				CloneItemToCanvas(effectItem);
+			}
+
+			// The animator list is rebuilt from visibility as it stands after every hide rule
+			// above. Only Bubble_Effect cards with a nonzero action that are still visible take
+			// part. With none left, the timer is stopped and RegisterElements is called again, so
+			// the animator is not left running over an empty list.
+			if (VideoItemObject != null)
+			{
+				VideoItemObject.items.Clear();
+				for (int i = 0; i < elementCount; i++)
+				{
+					if (elements[i].cfj == Card.Bubble_Effect && elements[i].fzx() != 0 && elements[i].IsVisible)
+					{
+						VideoItemObject.items.Add(elements[i]);
+					}
+				}
+				if (VideoItemObject.items.Count == 0)
+				{
+					VideoItemObject.timer.Stop();
+					VideoItemObject.RegisterElements();
+				}
+			}
+
+			// In this non-bbh branch, focus goes to the window only when FocusTopVisible returns
+			// false; when it returns true, focusPending is left unchanged.
+			if (!AppConfig.bbh)
+			{
+				if (FocusTopVisible())
+					return;
+				focusPending = false;
+
+				this.Focus();
+			}
+		}
+
+		/// <summary>
+		/// This makes an editable copy of the item with the same geometry and properties, then
+		/// marks the original as Clip_Image so that the navigation rules no longer hide it. It
+		/// saves and reloads the entry, so callers must not keep element references across this
+		/// call.
+		/// </summary>
+		private void CloneItemToCanvas(BaseItem item)
+		{
+			EditorItem copy = AddNumberField(item.cff, item.Left, item.Top, item.__n22be929143aaa79fba8d1973(), item.__nb434cee65a34e22ec55370e5(), item.__ndb0ecc7833244d04c4af614a(), (int)item.__na77b368f61c8c8e51e2b36e6(), item.__nd064176c5b7307d8b2e294ba(), 1);
+			copy.__n2544fd63f028592c41b1fc6a(item.__n2544fd63f028592c41b1fc6a());
+			copy.__ndb0ecc7833244d04c4af614a(item.__ndb0ecc7833244d04c4af614a());
+			copy.__n2544fd63f028592c41b1fc6a(item.__n2544fd63f028592c41b1fc6a());
+			copy.__ndb0ecc7833244d04c4af614a(item.__ndb0ecc7833244d04c4af614a());
+			copy.__n2544fd63f028592c41b1fc6a(item.__n2544fd63f028592c41b1fc6a());
+			copy.__n6b6d794dc5f2a491bea9b8e3(item.__n6b6d794dc5f2a491bea9b8e3());
+			copy.__nbb90f9c3010e172d07af3abd(item.__nbb90f9c3010e172d07af3abd());
+			copy.__ne653bf3ddfff9f788321c374(item.__ne653bf3ddfff9f788321c374());
+			item.cff = global::ElementKind.Clip_Image;
+			item.cfg = true;
+			SavePages();
+			OpenEntry(currentIndex);
+		}
+
+		/// <summary>
+		/// The scale is given in DPI. Dividing by 96 gives the pixel factor, so 192 DPI doubles the
+		/// size. The 1 added to the width and height keeps the right and bottom edges from being
+		/// cut off.
+		/// </summary>
+		private void SaveSnapshot(string path, double scale)
+		{
+			double _scale = scale / 96.0;
+			RenderTargetBitmap rtb = new RenderTargetBitmap((Int32)(_scale * (((BaseItem)PageProcessor).__n22be929143aaa79fba8d1973() + 1.0)), (Int32)(_scale * (((BaseItem)PageProcessor).__nb434cee65a34e22ec55370e5() + 1.0)), _scale * 96.0, _scale * 96.0, PixelFormats.Default);
+			rtb.Render((Visual)PageProcessor);
+			SaveBitmap(path, rtb);
+		}
+
+		/// <summary>
+		/// Each line is split at the first separator into a key and a value. A type line starts a
+		/// new item, or chooses the page background for Photo_Background, and later key lines go to
+		/// that item. Keys that come before any type line are ignored. A line with no separator
+		/// throws on item[1].
+		/// </summary>
+		private void LoadLayout(string path)
+		{
+			int i;
+			string[] item;
+			BaseItem item2 = null;
+
+			InkOverlay.Recording = false;
+
+			using (StreamReader sr = File.OpenText(path))
+			{
+				string buffer = null;
+				while ((buffer = sr.ReadLine()) != null)
+				{
+					if (buffer != string.Empty)
+					{
+						item = buffer.Split(AppConfig.auu, 2);
+						if (item[0].ToLower() == StringTable.eau(-2080720816))
+						{
+							// The key comparison here is case-insensitive, unlike the type-key
+							// check below.
+							AppConfig.ayz = Convert.ToInt32(item[1]);
+						}
+						else if (item[0] == StringTable.eau(-2080720802))
+						{
+							Card type = (Card)Convert.ToInt32(item[1]);
+							if (type == Card.Photo_Background)
+							{
+								item2 = PageProcessor;
+							}
+							else
+							{
+								item2 = CreateItem(type);
+							}
+						}
+						else
+						{
+							if (item2 != null)
+							{
+								item2.__nbb90f9c3010e172d07af3abd(item[0], item[1]);
+							}
+						}
+					}
+				}
+			}
+
+			// This loop goes over a fixed 92 slots, not elementCount, so the elements array must
+			// hold at least 92 entries. Input values are reset to 0 after loading.
+			for (i = 0; i < 92; i++)
+			{
+				if (elements[i] is ImageSlot)
+				{
+					((ImageSlot)elements[i]).drg(0);
+				}
+				else if (elements[i] is ScaleItem)
+				{
+					((ScaleItem)elements[i]).bqu(0);
+				}
+			}
+
+			if (!AppConfig.bbf)
+			{
+				if (CurrentMode == StringTable.eau(-2080724556) || CurrentMode == StringTable.eau(-2080723308))
+				{
+					bool _isCanvas = true;
+					for (int item3 = 0; item3 < elementCount; item3++)
+					{
+						if (elements[item3] is OnScreenKeyboard)
+						{
+							_isCanvas = false;
+							break;
+						}
+					}
+					// When no keyboard is present, one is added centred horizontally and placed
+					// 150 units above the bottom, measured from the compact height.
+					if (_isCanvas)
+					{
+						AddBar((AppConfig.bbc - OnScreenKeyboard.GetExpandedWidth()) / 2.0, AppConfig.bbd - OnScreenKeyboard.GetCompactWidth() - 150.0, 1.0, global::ElementKind.Static_Gift_Image);
+					}
+				}
+
+				if (CurrentMode == StringTable.eau(-2080723352) || CurrentMode == StringTable.eau(-2080723402) || CurrentMode == StringTable.eau(-2080723391))
+				{
+					PageProcessor.brg = true;
+					for (int item3 = 0; item3 < elementCount; item3++)
+					{
+						// If a More button is found, the method returns early and skips the index
+						// advance and the later flag setting below.
+						if (elements[item3].fzx() == ActionCode.More)
+							return;
+					}
+
+					AppConfig.bmr();
+					AdvancePageIndex();
+
+					OpenEntry(1);
+				}
+
+				if (CurrentMode == StringTable.eau(-2080723027) || CurrentMode == StringTable.eau(-2080723308) || CurrentMode == StringTable.eau(-2080723206) || CurrentMode == StringTable.eau(-2080724556) || CurrentMode == StringTable.eau(-2080724490) || CurrentMode == StringTable.eau(-2080724502) || CurrentMode == StringTable.eau(-2080724514))
+				{
+					PageProcessor.brg = true;
+					PageProcessor.brk = true;
+				}
+			}
+		}
+
+		public void ApplyValueToInputs(Int32 no)
+		{
+			// This goes over the same fixed 92 slots as LoadLayout and gives the value to every
+			// ImageSlot and ScaleItem.
+			for (int i = 0; i < 92; i++)
+			{
+				if (elements[i] is ImageSlot)
+				{
+					((ImageSlot)elements[i]).drg(no);
+				}
+				else if (elements[i] is ScaleItem)
+				{
+					((ScaleItem)elements[i]).bqu(no);
+				}
+			}
+		}
+	}
+}

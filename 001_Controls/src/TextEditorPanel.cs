@@ -1,0 +1,342 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+
+/// <summary>
+/// A styled text item whose text comes either from a resource index or from stored text; every
+/// layout or font change ends in RefreshTextLayout.
+/// </summary>
+public class TextEditorPanel : BaseItem
+{
+	private TextArea textArea = new TextArea();
+
+	private TextBox editBox;
+
+	public int ResourceIndex = -1;
+
+	private string storedText;
+
+	public bool UseOffset = false;
+
+	public TextEditorPanel()
+	{
+		cfj = Card.Text;
+		dtc(cdl);
+		cdl.Children.Add(textArea);
+	}
+
+	public override void ApplyLayout()
+	{
+		base.ApplyLayout();
+		RefreshTextLayout();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnWidthChanged(double value)
+	{
+		base.OnWidthChanged(value);
+		RefreshTextLayout();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnHeightChanged(double value)
+	{
+		base.OnHeightChanged(value);
+		// textArea.ajr follows the item height on each height change.
+		textArea.ajr = base.Height;
+		RefreshTextLayout();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnSlotChanged(int value)
+	{
+		base.OnSlotChanged(value);
+		textArea.ajs = value;
+		RefreshTextLayout();
+	}
+
+	private void RefreshTextLayout()
+	{
+		// While AppConfig.bbg is set, width and offsets are not updated.
+		if (!AppConfig.bbg)
+		{
+			if (__n2544fd63f028592c41b1fc6a())
+			{
+				// If the item is narrower than chl(), the text area takes chl() as its width
+				// rather than shrinking further.
+				if (base.Width < chl())
+				{
+					textArea.Width = chl();
+				}
+				else
+				{
+					// Both offsets are taken off each side; a 300 width with values 10 and 5 gives
+					// 300 - 30 = 270.
+					textArea.Width = base.Width - (__n0d262f0d019f69c249cb1843() + __n33879b508325fb57095d560a()) * 2.0;
+				}
+				textArea.ajt = __n0d262f0d019f69c249cb1843();
+			}
+			else
+			{
+				// Otherwise only the second value is removed from each side and the first offset
+				// is zero.
+				textArea.Width = base.Width - __n33879b508325fb57095d560a() * 2.0;
+				textArea.ajt = 0.0;
+			}
+			textArea.aju = __n33879b508325fb57095d560a();
+			textArea.ajz();
+		}
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnMarginChanged(double value)
+	{
+		base.OnMarginChanged(value);
+		RefreshTextLayout();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnFontFamilyChanged(string value)
+	{
+		base.OnFontFamilyChanged(value);
+		textArea.FontFamily = new FontFamily(value);
+		RefreshTextLayout();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnBoldChanged(bool value)
+	{
+		base.OnBoldChanged(value);
+		if (value)
+		{
+			textArea.FontWeight = FontWeights.Bold;
+		}
+		else
+		{
+			textArea.FontWeight = FontWeights.Normal;
+		}
+		RefreshTextLayout();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnItalicChanged(bool value)
+	{
+		base.OnItalicChanged(value);
+		if (value)
+		{
+			textArea.FontStyle = FontStyles.Italic;
+		}
+		else
+		{
+			textArea.FontStyle = FontStyles.Normal;
+		}
+		RefreshTextLayout();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnFontSizeChanged(double value)
+	{
+		base.OnFontSizeChanged(value);
+		textArea.FontSize = value;
+		RefreshTextLayout();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnSpacingChanged(double value)
+	{
+		base.OnSpacingChanged(value);
+		RefreshTextLayout();
+	}
+
+	private void RefreshForeground()
+	{
+		textArea.Foreground = fzy();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnColorIndexChanged(int value)
+	{
+		base.OnColorIndexChanged(value);
+		RefreshForeground();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnBrushChanged(Color value)
+	{
+		base.OnBrushChanged(value);
+		RefreshForeground();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnTextColorChanged(Color value)
+	{
+		base.OnTextColorChanged(value);
+		RefreshForeground();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnThemeNameChanged(string value)
+	{
+		base.OnThemeNameChanged(value);
+		RefreshForeground();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnBackgroundIndexChanged(int value)
+	{
+		base.OnBackgroundIndexChanged(value);
+		RefreshForeground();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void OnAccentIndexChanged(int value)
+	{
+		base.OnAccentIndexChanged(value);
+		RefreshForeground();
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override string GetValue()
+	{
+		// Indices of zero or more read from AppConfig.bmt, shifted by AppConfig.ayy when UseOffset
+		// is set; below zero the last stored text is returned.
+		if (ResourceIndex > -1)
+		{
+			if (UseOffset)
+			{
+				return AppConfig.bmt(ResourceIndex + AppConfig.ayy);
+			}
+			return AppConfig.bmt(ResourceIndex);
+		}
+		return storedText;
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override void SetValue(string value)
+	{
+		// When cfh is set and AppConfig.bmp(1, false) is false, the item is moved far off screen
+		// instead of being filled.
+		if (cfh && !AppConfig.bmp(1, false))
+		{
+			Left = 100000.0;
+			return;
+		}
+		if (ResourceIndex > -1)
+		{
+			if (UseOffset)
+			{
+				textArea.Text = AppConfig.bmp(AppConfig.bmt(ResourceIndex + AppConfig.ayy), fzx());
+			}
+			else
+			{
+				textArea.Text = AppConfig.bmp(AppConfig.bmt(ResourceIndex), fzx());
+			}
+		}
+		else if (ResourceIndex == -5)
+		{
+			// Index -5 indexes AppConfig.azm by fzx() minus 80, so fzx() below 80 throws.
+			textArea.Text = AppConfig.azm[(int)fzx() - 80].ToString();
+		}
+		else if (ResourceIndex == -99)
+		{
+			string path = string.Empty;
+			// Index -99 reads AppConfig.bgn when that file exists, else AppConfig.avc; a missing
+			// second file throws.
+			if (File.Exists(AppConfig.bgn))
+			{
+				path = AppConfig.bgn;
+			}
+			else
+			{
+				path = AppConfig.avc;
+			}
+			textArea.Text = File.ReadAllText(path);
+		}
+		else
+		{
+			string text = AppConfig.bmz(cdn);
+			// A non-empty AppConfig.bmz(cdn) overrides the passed value, and only this branch
+			// updates storedText.
+			if (text == string.Empty)
+			{
+				text = value;
+			}
+			textArea.Text = AppConfig.bmp(text, fzx());
+			storedText = text;
+		}
+		RefreshTextLayout();
+	}
+
+	public override string DescribeState()
+	{
+		StringBuilder stringBuilder = new StringBuilder();
+		stringBuilder.AppendLine(base.DescribeState());
+		stringBuilder.AppendLine(StringTable.eau(-2080738417) + ResourceIndex);
+		stringBuilder.AppendLine(StringTable.eau(-2080738689) + UseOffset.ToString());
+		stringBuilder.AppendLine(StringTable.eau(-2080738822) + AppConfig.fya(GetValue()));
+		stringBuilder.AppendLine(chp());
+		return stringBuilder.ToString();
+	}
+
+	public override void ApplyAttribute(string name, string value)
+	{
+		if (name == StringTable.eau(-2080721110))
+		{
+			// Convert throws on text that is not a number or a boolean.
+			ResourceIndex = Convert.ToInt32(value);
+			return;
+		}
+		if (name == StringTable.eau(-2080721127))
+		{
+			UseOffset = Convert.ToBoolean(value);
+			return;
+		}
+		if (name == StringTable.eau(-2080720911))
+		{
+			// The text attribute is applied at once, so the index and offset attributes must come
+			// first to take effect.
+			SetValue(AppConfig.fye(value));
+			return;
+		}
+		// chh gets the name before the base class and stops the chain when it returns true.
+		if (chh(name, value))
+		{
+			return;
+		}
+		base.ApplyAttribute(name, value);
+	}
+
+	public override void ApplyCursor(Cursor cursor)
+	{
+		base.ApplyCursor(cursor);
+		chg(textArea, cursor);
+	}
+
+	public override void ResetDefaults()
+	{
+		base.ResetDefaults();
+		OnFontSizeChanged(24.0);
+		// NaN lets the text area size its height to its content.
+		textArea.Height = double.NaN;
+		textArea.ajs = 4;
+		OnBoldChanged(true);
+		cfi = true;
+		__n2df58ca4778618567b886695(false);
+		__n2df58ca4778618567b886695(0);
+		RefreshTextLayout();
+	}
+
+	public void CreateEditor()
+	{
+		editBox = new TextBox();
+		dtc(editBox);
+		editBox.Text = textArea.Text;
+		// The editor is sized to the item as it is now and does not follow later resizes.
+		editBox.Width = base.Width;
+		editBox.Height = base.Height;
+	}
+}

@@ -1,0 +1,229 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+
+
+/// <summary>
+/// Panel that draws a grid of photo and video thumbnails into one bitmap, with an optional frame
+/// image and a selection outline.
+/// </summary>
+public class ThumbnailGenerator : ContentPanel
+{
+    public ThumbnailGenerator()
+    {
+        cfj = Card.MoviePlayer;
+    }
+
+    /// <summary>
+    /// Saves one still of a video as path + ".jpg" and its size as "WxH" in path + ".txt". frame is
+    /// a position in seconds, not a frame index. The caller is blocked for delay seconds.
+    /// </summary>
+    public static void CaptureVideoFrame(string path, int delay, int frame)
+    {
+        MediaPlayer player = new MediaPlayer() { Volume = 0.0, ScrubbingEnabled = true };
+        player.Open(new Uri(path));
+        player.Pause();
+        player.Position = TimeSpan.FromSeconds(frame);
+        // MediaPlayer opens asynchronously; the sleep gives it time to load and seek before the
+        // size is read and the frame is drawn.
+        Thread.Sleep(delay * 1000);
+        int width = player.NaturalVideoWidth;
+        int height = player.NaturalVideoHeight;
+
+        // Natural size reads 0 while the media is not loaded; 640x480 is used instead.
+        if (width == 0)
+        {
+            width = 640;
+        }
+
+        if (height == 0)
+        {
+            height = 480;
+        }
+      
+        RenderTargetBitmap bmp = new RenderTargetBitmap(width, height, 96, 96, System.Windows.Media.PixelFormats.Pbgra32);
+        DrawingVisual dv = new DrawingVisual();
+        using (DrawingContext dc = dv.RenderOpen())
+        {
+            dc.DrawVideo(player, new Rect(0, 0, width, height));
+        }
+
+        bmp.Render(dv);
+
+        BitmapEncoder encoder;
+        BitmapFrame frame2;
+        frame2 = (System.Windows.Media.Imaging.BitmapFrame.Create(bmp).GetCurrentValueAsFrozen() as BitmapFrame);
+
+        encoder = new JpegBitmapEncoder();
+        encoder.Frames.Add(frame2);
+        using (FileStream savestream = System.IO.File.OpenWrite(path + ".jpg"))
+        {
+            encoder.Save(savestream);
+        }
+    
+        File.WriteAllText(path + ".txt", width + "x" + height);
+        player.Close();
+    }
+
+    public override void RenderThumbnail()
+    {
+        if (AppConfig.bbg)
+        {
+            return;
+        }
+
+        DrawingVisual visual = new DrawingVisual();
+        DrawingContext dc = visual.RenderOpen();
+        ImageSource frameImage = null;
+        bool hasFrame = false;
+
+        // cof is the outer margin. It grows to fit the selection pen width and the frame overhang
+        // (gao) so neither is clipped at the bitmap edge.
+        cof = 0;
+        if (col())
+        {
+            cof = con();
+        }
+
+        if (gan())
+        {
+            if (gao() > cof)
+            {
+                cof = gao();
+            }
+
+            if (File.Exists(coi()))
+            {
+                frameImage = DrawingHelpers.LoadImage(coi());
+                hasFrame = true;
+            }
+        }
+
+        // With no items, a single placeholder is drawn in the first cell.
+        if (ThumbnailPaths.Count == 0)
+        {
+            if (hasFrame)
+            {
+                dc.DrawImage(frameImage, new Rect(cof - gao(), cof - gao(), ItemWidth() + gao() * 2, ItemHeight() + gao() * 2));
+            }
+
+            ImageSource placeholder = DrawingHelpers.LoadImage(AppConfig.azy);
+            if (coj())
+            {
+                dc.DrawImage(placeholder, new Rect(cof, cof, ItemWidth(), ItemHeight()));
+            }
+            else
+            {
+                double fitWidth, fitHeight;
+                AppConfig.bmp((double)AppConfig.awg, (double)AppConfig.awh, ItemWidth(), ItemHeight(), out fitWidth, out fitHeight);
+                dc.DrawImage(placeholder, new Rect(cof + (ItemWidth() - fitWidth) / 2, cof + (ItemHeight() - fitHeight) / 2, fitWidth, fitHeight));
+            }
+        }
+        else
+        {
+            for (int index = 0; index < gat() * gau(); index++)
+            {
+                double row, column;
+                if (cok())
+                {
+                    // Column-major order fills each column top to bottom. With gat() = 3, index 4
+                    // gives row 1, column 1.
+                    row = index % gat();
+                    column = index / gat();
+                }
+                else
+                {
+                    column = index % gau();
+                    row = index / gau();
+                }
+
+                // cnr offsets into the list, like a page start. Cells past the end of the list
+                // stay empty.
+                if (index + cnr < ThumbnailPaths.Count)
+                {
+                    double cellLeft = cof + column * (ItemWidth() + com());
+                    double cellTop = cof + row * (ItemHeight() + com());
+
+                    if (hasFrame)
+                    {
+                        dc.DrawImage(frameImage, new Rect(cellLeft - gao(), cellTop - gao(), ItemWidth() + gao() * 2, ItemHeight() + gao() * 2));
+                    }
+
+                    string path = ThumbnailPaths[index + cnr];
+                    if (File.Exists(path))
+                    {
+                        Rect cellRect = new Rect(cellLeft, cellTop, ItemWidth(), ItemHeight());
+                        dc.PushClip(new RectangleGeometry(cellRect, CornerRadius(), CornerRadius()));
+
+                        ImageSource thumbnail;
+                        if (AppConfig.bmq(path))
+                        {
+                            thumbnail = DrawingHelpers.LoadImage(path);
+                        }
+                        else
+                        {
+                            if (!File.Exists(path + ".jpg"))
+                            {
+                                // A video gets a cached jpg still on first use. Each uncached
+                                // video blocks rendering for about a second.
+                                CaptureVideoFrame(path, 1, 1);
+                            }
+                            thumbnail = DrawingHelpers.LoadImage(path + ".jpg");
+                        }
+
+                        if (coj())
+                        {
+                            dc.PushOpacity(0.05);
+                            dc.DrawRectangle(new SolidColorBrush(Colors.White), null, cellRect);
+                            dc.Pop();
+                            dc.DrawImage(thumbnail, cellRect);
+                        }
+                        else
+                        {
+                            double fitWidth, fitHeight;
+                            AppConfig.bmp((double)AppConfig.awg, (double)AppConfig.awh, ItemWidth(), ItemHeight(), out fitWidth, out fitHeight);
+                            Rect fitRect = new Rect(cellLeft + (ItemWidth() - fitWidth) / 2, cellTop + (ItemHeight() - fitHeight) / 2, fitWidth, fitHeight);
+                            dc.PushOpacity(0.01);
+                            dc.DrawRectangle(new SolidColorBrush(Colors.White), null, fitRect);
+                            dc.Pop();
+                            dc.DrawImage(thumbnail, fitRect);
+                        }
+
+                        dc.Pop();
+                    }
+                }
+            }
+        }
+
+        if (col() && gas() > -1)
+        {
+            double selectedRow, selectedColumn;
+            // The same ordering as the cells, so the outline lands on the matching item.
+            if (cok())
+            {
+                selectedRow = gas() % gat();
+                selectedColumn = gas() / gat();
+            }
+            else
+            {
+                selectedRow = gas() / gau();
+                selectedColumn = gas() % gau();
+            }
+
+            dc.DrawRoundedRectangle(Brushes.Transparent, new Pen(new SolidColorBrush(gaq()), con()), new Rect(cof + selectedColumn * (ItemWidth() + com()) - con() / 2, cof + selectedRow * (ItemHeight() + com()) - con() / 2, ItemWidth(), ItemHeight()), CornerRadius(), CornerRadius());
+        }
+
+        dc.Close();
+
+        // Bitmap size is both margins plus n cells and n-1 gaps. For example, cof 5, three columns
+        // 100 wide, gap 10: 10 + 3*110 - 10 = 330.
+        RenderTargetBitmap bitmap = new RenderTargetBitmap(cof * 2 + gau() * ((int)ItemWidth() + com()) - com(), cof * 2 + gat() * ((int)ItemHeight() + com()) - com(), 96, 96, PixelFormats.Pbgra32);
+        bitmap.Render(visual);
+        drb.Source = bitmap;
+        drb.fvb();
+    }
+}
