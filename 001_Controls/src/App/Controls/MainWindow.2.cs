@@ -12,6 +12,13 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using System.Windows.Threading;
+using AppSettings = AppConfig;
+using ResourceLocator = StringTable;
+using ElementInitializer = LocalizationHelper;
+using Preferences = InkOverlay;
+using Animator = VisibilityHelper;
+using ButtonAction = ActionCode;
+using DisplayHelper = DrawingHelpers;
 namespace App.Controls
 {
   public sealed partial class MainWindow : Window, System.Windows.Markup.IComponentConnector

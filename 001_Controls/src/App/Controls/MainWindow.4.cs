@@ -4,6 +4,12 @@ namespace App.Controls {
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
+    using AppSettings = AppConfig;
+    using ResourceLocator = StringTable;
+    using ElementInitializer = LocalizationHelper;
+    using Preferences = InkOverlay;
+    using Animator = VisibilityHelper;
+    using ButtonAction = ActionCode;
 
     public sealed partial class MainWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector {
         /// <summary>
