@@ -523,7 +523,7 @@ internal sealed class ImageResources
     {
         if (resourceManager == null)
         {
-            resourceManager = new ResourceManager("RightBooth6.bu", typeof(ImageResources).Assembly);
+            resourceManager = new ResourceManager("ImageResources", typeof(ImageResources).Assembly);
         }
         return resourceManager;
     }

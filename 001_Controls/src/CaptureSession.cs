@@ -181,7 +181,7 @@ sealed public class CaptureSession : VideoGrabberWPF {
         }
 
         if (AppConfig.UseExternalCamera) {
-            AppConfig.ExternalCamera.StartRecording(fileName, alternateAudio);
+            AppConfig.Preview.StartCapture(fileName, alternateAudio);
             return;
         }
 
@@ -528,7 +528,7 @@ sealed public class CaptureSession : VideoGrabberWPF {
         forceRefresh = true;
         ReleaseCache();
         if (AppConfig.UseExternalCamera) {
-            AppConfig.ExternalCamera.StopRecording();
+            AppConfig.Preview.StopAndHide();
             return;
         }
         StopRecording();
@@ -609,4 +609,7 @@ sealed public class CaptureSession : VideoGrabberWPF {
             return false;
         }
     }
+
+    /// <summary>The kiosk's face trigger reads the face-detection state under this name.</summary>
+    public static bool faceTriggerEnabled => faceDetectionActive;
 }

@@ -117,4 +117,7 @@ public sealed class FrameGrabber : VideoGrabberWPF
         numPtr2[index] = numPtr1[index];
     }
   }
+
+  /// <summary>The locked pixel memory of the current frame (PixelMatcher reads the backdrop from it).</summary>
+  public BitmapData LockedData => this.lockedData;
 }

@@ -72,7 +72,8 @@ public static class FtdiRelay
   /// </summary>
   public static void WriteBitPattern(string value)
   {
-    // Does nothing unless the last device call succeeded, so calls before OpenDevice are ignored.
+    // Does nothing after a failed OpenDevice. Before OpenDevice the status is still FT_OK, so the
+    // byte goes to the unopened device, which refuses it.
     if (FtdiRelay.status != FTDI.FT_STATUS.FT_OK)
       return;
     int num = !AppConfig.bmj ? 8 : 4;

@@ -160,4 +160,11 @@ public sealed class HitTestImage : Image
 		// Returning null lets the click fall through.
 		return null;
 	}
+
+	/// <summary>
+	/// The names ImagePreview uses (as class s): abf for bitmap, abi for LoadImage.
+	/// </summary>
+	public BitmapSource abf => bitmap;
+
+	public bool abi(string file, int fileType) => LoadImage(file, fileType);
 }

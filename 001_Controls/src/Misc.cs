@@ -198,7 +198,7 @@ public sealed class PrintJob
 				{
 					CheckStatus = LocalizationHelper.GetString(1258);
 				}
-				PrintSystemJobInfoCollection JobCollection = PrintQueueObject.GetPrintJobInfoCollection();
+				PrintJobInfoCollection JobCollection = PrintQueueObject.GetPrintJobInfoCollection();
 				// Job states are checked after the queue state and overwrite it, so the state of
 				// the last faulty job wins.
 				foreach (PrintSystemJobInfo JobInfo in JobCollection)

@@ -880,7 +880,7 @@ public sealed class SetupWizard: Form
         AppConfig.bki = this.photoOptionYesRadio.Checked;
         AppConfig.bkj = this.extraOptionYesRadio.Checked;
         AppConfig.blb = this.videoSubYesRadio.Checked;
-        AppConfig.blc = this.videoSubYesRadio.Checked;
+        AppConfig.blc = this.photoSubYesRadio.Checked;
         AppConfig.bld = this.extraSubYesRadio.Checked;
         AppConfig.bgo = this.confirmYesRadio.Checked;
         AppConfig.bik = false;

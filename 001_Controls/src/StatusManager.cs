@@ -300,8 +300,14 @@ public static class StatusManager
         catch (System.Exception ex)
         {
             output = ex.Message;
+            LastError = ex.Message;
         }
         if (milliseconds > 0) System.Threading.Thread.Sleep(milliseconds);
         return output;
     }
+
+    /// <summary>
+    /// The message of the last failed exchange with the spooler helper; empty until one fails.
+    /// </summary>
+    public static string LastError = string.Empty;
 }

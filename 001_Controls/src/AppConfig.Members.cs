@@ -1,0 +1,232 @@
+using System.Collections.Generic;
+using System.Windows.Media;
+
+// The shared values that the rest of the program reads and writes through AppConfig (and
+// its alias AppSettings). Each starts at its type's default unless a line below gives a value.
+public static partial class AppConfig
+{
+	// Screen building (BuildScreen and the screen builders in AppConfig.cs)
+	public static bool FrameStyle, IsBuilding, MirrorDisplay, PortraitPreview, SettingsChanged, StretchDisplay,
+		SuppressRefresh, UseCustomBackground;
+	public static int CountdownSeconds, GridColumns, GridRows, HalfHeight, HalfWidth, LayoutMode, PhotoHeight,
+		PhotoWidth, PreviewHeight, PreviewWidth, SavedScreenHeight, SavedScreenWidth, ScaleFactor, ScreenHeight,
+		ScreenWidth;
+	public static double ButtonSize, ButtonSpacing, CenteredTextLeft, GridHeight, GridLeft, GridTop, GridWidth,
+		LayoutHeight, LayoutWidth, LayoutX, LayoutY, PreviewLeft, PreviewTop, TextLeft, TitleFontSize, TitleTop;
+	public static string BackgroundName, CustomTermsFile, DefaultCaption, DefaultTermsFile, ErrorText,
+		IconFolder, InfoText, InputStyle, MenuImageStyle, MessageBackground, PlaceholderText, StartScreenName,
+		ThemeName, WarningIcon;
+	public static Color TextColor;
+	public static System.Windows.Size TextSize;
+	public static string[] DefaultItemsA = new string[0];
+	public static string[] DefaultItemsB = new string[0];
+	public static string[] DefaultItemsC = new string[0];
+	public static string[] DefaultItemsD = new string[0];
+	public static List<string> ItemsA = new List<string>();
+	public static List<string> ItemsB = new List<string>();
+	public static List<string> ItemsC = new List<string>();
+	public static List<string> ItemsD = new List<string>();
+
+	// Start-up, folders, settings file and licence (AppConfig.2-4.cs, Program, ProcessGuard)
+	public static bool art, asa, auto, auto_resize_image_part, auto_store_image_part, avd, awv, ayk, azd, aze,
+		azf, bds, bdt, bea, bee, bfg, bgd, bgf, bgm, bhi, bhj, bhk, bhl, bhm, bhn, bho, bhx, big, bii, bij, bik,
+		bil, bjp, bkk, bkl, bll, bls, blt, Flag1, Flag2, Flag3, Flag4, Flag5, Flag6, Flag7, Flag8, Flag9, Flag10,
+		Flag11, Flag12, Flag13, Flag14, Flag15, Flag16, Flag17, Flag18, Flag19, Flag20, Flag21, Flag22, Flag23,
+		Flag24, Flag25, Flag26, Flag27, Flag28, Flag29, Flag30, Flag31, Flag32, Flag33, Flag34, Flag35, Flag36,
+		Flag37, Flag38, Flag39, Flag40, Flag41, Flag42, Flag43, Flag44, Flag45, Flag46, Flag47, Flag48, Flag49,
+		Flag50, Flag51, Flag52, Flag53, Flag54, Flag55, Flag56, Flag57, Flag58, Flag59, Flag60, Flag61, Flag62,
+		Flag63, Flag64, Flag65, Flag66, Flag67, Flag68, Flag69, Flag70, Flag71, Flag72, Flag73, IsAlternateLicense,
+		UseAlphaChannel;
+	public static int atu, atv, auk, axs, ayt, bbr, bbs, bdy, beb, bed, bfi, bfj, bhb, bhc, bhd, bhe, bhf, bhg,
+		bhh, bhq, blo, blp, blq, blr, BytesPerPixel, currentTheme, LicenseBonus, LicenseLevel, ModeIndex, Value1,
+		Value2, Value3, Value4, Value5, Value6, Value7, Value8, Value9, Value10, Value11, Value12, Value13,
+		Value14, Value15, Value16, Value17, Value18, Value19, Value20, Value21, Value22, Value23, Value24, Value25,
+		Value26, Value27, Value28, Value29, Value30, Value31, Value32, Value33, Value34, Value35, Value36, Value37,
+		Value38, Value39, Value40, Value41, Value42, Value43, Value44, Value45, Value46, Value47, Value48, Value49,
+		Value50, Value51, Value52, Value53, Value54;
+	public static long bfh;
+	public static float bgu;
+	public static double arm, arn, bbc, bbd, ImageResolution, Number1, Number2, Number3, Number4;
+	public static string ass, ast, asu, asw, asx, ata, atb, avw, awp, awq, awr, aws, awt, awu, azn, azp, azq,
+		azr, azs, azu, azv, azw, azx, azy, azz, bab, bac, bad, bae, baf, baj, bal, bam, ban, bao, bap, baq, bar,
+		bas, bat, baw, bax, bay, baz, bba, bbb, bbu, bch, bci, bcj, bhs, bht, bia, bib, bie, bkx, bmg,
+		ConfigDirectory, FieldSeparator, InstallSettingsFolder, LicenseFilePath, ModeLabel, SettingsFilePath,
+		SettingsFolder, Text1, Text2, Text3, Text4, Text5, Text6, Text7, Text8, Text9, Text10, Text11, Text12,
+		Text13, Text14, Text15, Text16, Text17, Text18, Text19, Text20, Text21, Text22, Theme2FileName,
+		Theme3FileName;
+	public static Color ThemeAltColor, ThemeColor;
+	public static List<AppConfig.ChoiceItem> ayr;
+	public static List<string> ayq;
+	public static System.DateTime ReferenceDate;
+	public static System.Drawing.Bitmap bbq;
+	public static System.Windows.Point Position1, Position2, Position3, Position4, Position5, Position6;
+	public static string[] bav;
+	public static List<ActionCode> ActionCodes = new List<ActionCode>();
+	public static List<string> ActionLabels = new List<string>();
+	public static List<string> avb = new List<string>();
+	public static string[] azh = new string[10];
+	public static string[] azi = new string[10];
+	public static List<string> bck = new List<string>();
+	public static int[] MultiChoiceValues = new int[10];
+	public static List<string> PriceEntries = new List<string>();
+	public static Dictionary<string, string> Values = new Dictionary<string, string>();
+
+	// Kiosk window (App.Controls.MainWindow and its panels)
+	public static bool ActivityAEnabled, ActivityAFilterEnabled, ActivityAPropsEnabled, ActivityAReviewEnabled,
+		ActivityBEnabled, ActivityBFilterEnabled, ActivityBPreviewEnabled, ActivityBPropsEnabled,
+		ActivityBReviewEnabled, ActivityBSoundEnabled, ActivityBSpeedEnabled, ActivityBStreamEnabled,
+		ActivityBTrimEnabled, ActivityCEnabled, ActivityCReviewEnabled, ActivityCReviewSkipped, ActivityDEnabled,
+		ActivityDReviewEnabled, ActivityEEnabled, ActivityEReviewEnabled, AdvancedToolsEnabled,
+		AnswerReprintEnabled, AskEmail, AskName, AutoSave, AutoStart, aza, azb, azc, bbf, bbh, bbx, beq, ber, bes,
+		bfn, bgj, bgl, bgo, bgp, bgq, bih, bim, bkm, bkn, bky, BlankBackground, ble, blf, CamerasEnabled,
+		ChargeEnabled, ClearOnReset, ConfirmActions, ConfirmCancel, ConfirmPayment, ConvertEnabled,
+		CornerExitEnabled, ExitRequested, ExtraPageEnabled, ExtrasEnabled, GalleryEnabled, HistoryListOptionA,
+		HistoryListOptionB, HistoryListOptionC, IdRequired, IncludeVideo, IntroEnabled, IsAddingItem, IsBatchMode,
+		IsBusy, IsEditing, IsLoadingPage, IsLocked, IsRebuilding, IsRunning, IsSavingLayout, IsTextInputFocused,
+		KaraokeAudio, KaraokeEndEnabled, KaraokeOnly, KeepId, KeepItemsOnCapture, KeepName, LinkOnly, ListsChanged,
+		LockEnabled, MessageReprintEnabled, ModeAEnabled, ModeBEnabled, ModeCEnabled, ModeDEnabled, NameRequired,
+		OptionC, PagesDirty, PhotoEffectEnabled, PhotoMailEnabled, PhotoReprintEnabled, PreviewMode,
+		PreviewTransitions, PrimaryFlag, QuestionRecording, QuestionReprintEnabled, QueueListOptionA,
+		QueueListOptionB, QueueListOptionC, QuickLoadMode, RandomPhotos, RandomVideos, ReviewFirstPhoto,
+		RightListOptionA, RightListOptionB, RightListOptionC, SaveDirectly, SaveLayoutCopies, ScanToolEnabled,
+		SecondaryFlag, ShareAEnabled, ShareBEnabled, ShareCEnabled, ShowAlert, ShowEndCredit, ShowGuides,
+		ShowHidden, ShowItemsOnCountdown, ShowModeSelection, ShowStatusBadge, SkipKaraokeCapture,
+		TemplateAfterSticker, TertiaryFlag, UseFixedSize, UseMediaTimeout1, UseMediaTimeout2, UseMediaTimeout3,
+		UseMediaTimeout4, UseMediaTimeout5, UseMediaTimeout6, UsePreCapture, UseShadow, ValidateEmail, VideoAnswer,
+		VideoEffectEnabled, VideoReprintEnabled;
+	public static int ActivityALayoutMode, ActivityASourceMode, ActivityBCaptureMode, ActivityBExtraMode,
+		ActivityBLayoutMode, ActivityBSourceMode, AnswerCount, avj, avk, avl, avm, axc, axe, axf, axg, ayg, ayz,
+		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, bhw, bio, bip, biq, bir, bit,
+		blg, blh, bli, blj, blk, CameraIndex, CaptureIndex, CaptureSource, ChargeAmount, Counter1, Counter2,
+		Counter3, Counter4, CurrentPage, CurrentStep, DefaultCategory, DefaultStyle, Edition, ElapsedMinutes,
+		EmailMode, ExitAction, FaceTriggerCount, FrameMode, IdentityMode, IdleSeconds, ImageFormatIndex,
+		InactivityThreshold, InitialCount, JpegQuality, LanguageIndex, LinkMailMode, ListMailMode, LoopCounter,
+		MaxMessageMails, MaxPhotoMails, MaxPhotoPrints, MaxVideoMails, MessageMailCount, MessageMailMode,
+		Orientation, PhotoIndex, PhotoMailCount, PhotoModeOption, PhotoPrintCount, PhotoQualityOption,
+		PhotoSongMode, PhotoVideoMode, PlayCounter, PrintCount, PrintMode, PrintQuality, ProgressFrames,
+		QuestionPrintCount, ResourceOffset, RetakeCount, RotationMode, RunMode, ScreenNumber, SecondScreenCount,
+		SessionIndex, SessionPhotos, ShareACount, ShareBCount, ShareCCount, ShotCount, ShutdownDay, ShutdownHour,
+		ShutdownMinute, ShutdownMinutes, ShutdownMode, ShutdownMonth, ShutdownYear, StatusMailMode, StepDepth,
+		StepIndex, TemplateQuestionOption, TotalPhotos, UniqueFrameMode, VersionIndex, VideoMailCount,
+		VideoModeOption, VideoQualityOption, VideoSongMode, VideoVideoMode;
+	public static double ConvertFrameRate, CountdownDelay, DefaultCountdownDelay, DefaultFontSize, DefaultScale,
+		DisplayScale, HandleScale, UiScale, ZoomFactor, ZoomLevel;
+	public static string AnimationFolder, AnswerFile, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya,
+		ayb, BackgroundsFolder, BackgroundSpec, BannerText, bfl, bhr, ButtonImagePath, ButtonOverlay,
+		CurrentEventFile, CurrentEventTag, CurrentPhoto, CursorFolder, DataFolder, DefaultButtonText, DefaultFont,
+		DefaultImagePath, DefaultText, DisplayFolder, FallbackImagePath, ImageExtension, ImageFolder, KeySequence,
+		LanguageSuffix, LastBackgroundFolder, LastMusicFolder, LastPhotoPath, LastRecordingPath, MailPassword,
+		MailServer, MailUser, MediaFolder, MusicFilter, OutputFile, PagesFolder, PhotoFile, PrintFile,
+		PrintFilePath, ProcessedImagePath, QuestionTemplateFile, RecordingPath, ResourceFolder, ReviewTitle,
+		SecondaryPhoto, Separator, SessionData, SessionFile, SessionName, SessionNumber, ShareLink, SnapshotPath,
+		SourceFile, StoredImage1, StoredImage2, StoredImage3, StoredImageFile1, StoredImageFile2, TempFolder,
+		UploadTitle, UserEmail, UserId, UserName, VersionName, VideoFile, VideoPath, WorkFolder;
+	public static char[] KeyValueSeparator;
+	public static ActionCode CurrentAction, EventType, MediaType;
+	public static AlertForm AlertWindow;
+	public static App.Controls.ColorPickerPanel ColorPicker;
+	public static CaptureSession Capture;
+	public static Color BackgroundColor, DefaultColor, LogoBackgroundColor;
+	public static DesignerItem SharedBar;
+	public static List<string> bbm, bbn, HistoryEntries, HistoryListNames, LeftEntries, LeftListNames,
+		PhotoPlaceholders, Printers, QueueEntries, QueueListNames, ReviewOptions, RightEntries, RightListNames,
+		Steps, UploadOptions, VideoPlaceholders;
+	public static MediaPlayer MusicPlayer, SoundPlayer, VideoPlayer;
+	public static PreviewForm Preview;
+	public static System.Windows.Controls.TextBlock StatusText;
+	public static System.Windows.Point BottomPosition, DeckPosition, EditorPanelPosition, FooterPosition,
+		LeftCanvasPosition, PopupPanelPosition, SideLayerPosition;
+	public static bool[] ShortcutFlags;
+	public static string[] AnswerTargets, AnswerTexts, Arguments, auh, bbv, CaptionFiles, Captions,
+		CapturedFiles, ExcludedKeys, ExportFiles, GeneralKeys, LayoutKeys, MediaSettings, OptionalKeys,
+		SessionInfo, ShortcutScreens, StyleKeys;
+	public static int[] RepeatCounts = new int[10];
+
+	// Options, setup wizard, activation and about
+	public static bool arx, aup, azk, bcu, bcy, bcz, bda, bdb, bdc, bdd, bde, bdf, bdg, bdu, bet, beu, bge, bgg,
+		bin, bjg, bjh, bju, bjv, bjw, bjx, bke, bkf, bkg, bkh, bki, bkj, bku, blb, blc, bld, bmb, bmc, bmf,
+		CheckForUpdatesOnStart, IsOnTheScene, ShowInstructions;
+	public static int ayu, ayy, bcq, bcr, bcs, bct, bdv, bhv, bjz, bma, EditionIndex, SingleCameraIndex,
+		ViewIndex, ZoomIndex;
+	public static long bis;
+	public static double asp, bbo, bbp, blz;
+	public static string AppFolder, ayj, ayl, azt, bai, bau, bid, bje, bjf, bjs, bjt, bjy, bkc, bkd, bmd,
+		ExecutablePath, ExtractFolder, FilesPath, MultiLang;
+	public static Color bjq, bjr, bkb;
+	public static List<string> ayn;
+	public static System.Version Version;
+	public static string[] EditionNames;
+	public static char[] colon = { ':' };
+	public static string FilterPath = string.Empty;
+	public static string NameFilter = string.Empty;
+
+	// Capture settings, camera, recording and photo effects
+	public static bool AltAudioLevelEnabled, AlwaysOnTop, ate, atl, AudioLevelEnabled, AudioMonitor,
+		AudioRecord, AudioVolumeEnabled, bcl, bmj, BrightnessEnabled, CalibrationHidden, CameraFlipHorizontal,
+		CameraFlipVertical, ConfigAutoLoad, ConfigAutoSave, ConfirmStart, ContrastEnabled, CountdownFlash,
+		CountdownSound, CriteriaEnabled, CroppingEnabled, DebugMode, DisplayOption1, DisplayOption2,
+		DisplayOption3, EditorMode, EffectsOnPreview, EffectsOnPrint, EffectsOnVideo, ExposureEnabled,
+		ExternalSourceEnabled, FaceDetectionEnabled, FilterEnabled, FlipHorizontal, FlipVertical, FullScreen,
+		GainEnabled, HasKaraokeActions, HasPhotoActions, HasVideoActions, HideCursor, HueEnabled, IsEnabled,
+		KeepOriginal, MuteAudio, PhotoBackgroundEnabled, PhotoCroppingEnabled, PlaySounds, PreviewPaused,
+		PreviewResumeAllowed, RightToLeft, SaturationEnabled, SaveOption1, SaveOption2, SaveOption3, SaveOption4,
+		SaveOption5, SaveOption6, SaveOption7, ScreensaverEnabled, SecondFilterEnabled, ShareEmail, SharePrint,
+		ShareQr, ShareSms, ShareSocial, ShowFlash, ShowPreview, ShutDownWhenFinished, SlideshowEnabled,
+		SlideshowShuffle, SoundEnabled, StartDelayEnabled, TranslationEnabled, UploadOption1, UploadOption2,
+		UploadOption3, Use32BitFrames, UseAlternateSource, UseCustomShareText, UseExternalCamera, UseRgb32,
+		UseRgb32Frames, UseSecondaryDisplay, UseWorkingFolder, VideoBackgroundEnabled, VideoCroppingEnabled,
+		WatermarkEnabled, WhiteBalanceEnabled;
+	public static int AltAudioLevel, AsfBitRate, AsfProfileIndex, asr, atf, atk, AudioGain, AudioLevel,
+		AudioVolume, AviCompressionMode, bfx, bgz, BrightnessValue, CameraRotation, CaptureMode, CompressionIndex,
+		ContrastValue, CountdownStyle, CountdownType, EventDay, EventHour, EventMinute, EventMonth, EventYear,
+		ExposureValue, FilterMax, FilterMin, GainValue, HueValue, PhotoSourceHeight, PhotoSourceWidth,
+		PrimaryDimPercent, PrimaryGapFill, PrimaryRunLength, PrimaryThreshold, QualityMode, RecordingFormat,
+		RecordingMethodIndex, RecordingMode, RecordingSeconds, SaturationValue, ScreenMode, ScreensaverDelay,
+		ScreensaverDuration, ScreensaverMode, ScreensaverSource, SecondaryDimPercent, SecondaryGapFill,
+		SecondaryRunLength, SecondaryThreshold, SecondFilterMax, SecondFilterMin, SlideshowFade, SlideshowInterval,
+		SlideshowSpeed, SlideshowVolume, StartDelay, StartupScreen, StripLayout, Transition, TransitionDelay,
+		TransitionDuration, VideoHeight, VideoSourceHeight, VideoSourceWidth, VideoWidth, WatermarkSize,
+		WhiteBalanceValue, WmvBitRate, WmvProfileVersion;
+	public static double FrameRate, Opacity, PreviewFrameRate, VideoFrameRate;
+	public static string AltAudioDeviceName, AltAudioFormatName, asq, atp, AudioCompressor, AudioCompressorName,
+		AudioDeviceName, AudioFormat, AudioFormatName, ayd, bmi, CacheFolder, CameraName, CaptureSize,
+		CountdownText, CriteriaText, CurrentLanguage, CurrentScreenFile, DefaultFolder, DialogOwner, EventName,
+		EventTitle, ExternalSourcePath, NoCameraImagePath, OutputFormat, PhotoSizeName, PreviewSize,
+		PrimaryReferenceFile, RecordingFolder, ReferenceSizeFile, ScreensFolder, SecondaryReferenceFile,
+		SecondAudioFormat, ShareAccount, ShareText, TermsFilePath, TermsText, VideoCompressor, VideoCompressorName,
+		VideoDeviceName, VideoSizeName, VideoSubtype, VideoSubtypeName;
+	public static List<string> Records;
+	public static System.Drawing.Image OverlayImage, ScreenImage;
+
+	// Items, dialogs and other windows
+	public static bool aym, bbe, bbg, bbi, bbk, bbt, bcv, bcw, bcx, bkq, bkr, bme, CanUse_Grabber, HoldPlayback,
+		IgnoreUpdate, IsConfigInvalid, IsErrorWindowVisible, IsPaused, IsShuttingDown, IsTextInputActive,
+		KeySoundEnabled, ModDoingEvent, NoExternalAudio, PrintFrame, slide_DefaultAudioSameAsSlide, SuspendLoading,
+		UseBackgroundThreads, UseCustomMediaFolder, UseModernLayout;
+	public static int ImageHeight, ImageWidth, PhotoCount;
+	public static double awg, awh, SecondsPerImage;
+	public static string asy, asz, avc, bak, bgn, CurrDir, CustomMediaFolder, DefaultAudioFile,
+		DefaultSoundPath, EmptyText, EventFilePath, FontName, ImageFilePattern, ImageLibraryFolder, imgFile,
+		imgName, imgPath, LastImageFolder, PhotoImagePath, PlaceholderImagePath, ProgramDataFolder, ReportFolder,
+		SoundFolder, SoundPath, SoundsFolder;
+	public static App.Controls.MainWindow MainWindow;
+	public static System.Windows.Point bcb;
+	public static string[] PrnFrmName;
+
+	// Names that other files use for a value declared above.
+	public static bool DesignMode { get => IsEditing; set => IsEditing = value; }
+	public static bool ShowStartPage { get => ModeAEnabled; set => ModeAEnabled = value; }
+	public static bool ShowSecondPage { get => ModeBEnabled; set => ModeBEnabled = value; }
+	public static bool ShowThirdPage { get => ModeCEnabled; set => ModeCEnabled = value; }
+	public static string LicenceFilePath { get => LicenseFilePath; set => LicenseFilePath = value; }
+	public static bool IsAlternateLicence { get => IsAlternateLicense; set => IsAlternateLicense = value; }
+	public static string bag { get => ImageLibraryFolder; set => ImageLibraryFolder = value; }
+	public static string bah { get => BackgroundsFolder; set => BackgroundsFolder = value; }
+	public static int[] azm { get => RepeatCounts; set => RepeatCounts = value; }
+	public static System.Windows.Point FooterCanvasPosition { get => FooterPosition; set => FooterPosition = value; }
+	public static System.Windows.Point BottomCanvasPosition { get => BottomPosition; set => BottomPosition = value; }
+	public static App.Controls.MainWindow Main { get => MainWindow; set => MainWindow = value; }
+	public static CaptureSession Session { get => Capture; set => Capture = value; }
+	public static CaptureSession awd { get => Capture; set => Capture = value; }
+	public static char[] auu { get => KeyValueSeparator; set => KeyValueSeparator = value; }
+}
