@@ -22,6 +22,24 @@ public static partial class AppConfig
     private static readonly Random random = new Random();
     private const string PreferencesKey = @"Software\";
 
+    /// <summary>
+    /// A text the user typed in place of text Id (empty: the default text stands).
+    /// </summary>
+    public sealed class TextOverride
+    {
+        public int Id;
+        public string Text;
+    }
+
+    /// <summary>
+    /// An editable text as the editor lists it.
+    /// </summary>
+    public sealed class TextResource
+    {
+        public int Id;
+        public string Caption;
+    }
+
     #region Start-up, preferences and booths
 
     /// <summary>

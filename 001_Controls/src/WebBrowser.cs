@@ -212,7 +212,7 @@ public static partial class LocalizationHelper
         s = s.ToLower();
         for (int i = 0; i < w.Length; i++)
         {
-            if (s == w[i])
+            if (s == w[i].ToLower())
             {
                 return GetString(i + 20026);
             }
