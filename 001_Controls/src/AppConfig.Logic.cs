@@ -51,7 +51,7 @@ public static partial class AppConfig
         defaultSettingsFile = SettingsFilePath;
         boothFiles.Clear();
         ayr = new List<ChoiceItem>();
-        if (string.IsNullOrEmpty(SettingsFolder) || !Directory.Exists(SettingsFolder))
+        if (string.IsNullOrEmpty(SettingsFilePath) || string.IsNullOrEmpty(SettingsFolder) || !Directory.Exists(SettingsFolder))
         {
             return;
         }
@@ -189,18 +189,36 @@ public static partial class AppConfig
     /// True/False as text, decimals with a point, colours as #AARRGGBB, the date in the current
     /// culture. Repeated keys (choices, pay and price lines, multi-choice values) get one line per
     /// entry. The price entry that LoadSettings2 builds from Text11 is not written, since the load
-    /// builds it again.
+    /// builds it again. Keys read only at a licence level are written at that level only; below it
+    /// the lines the file already has for them are kept.
     /// </summary>
     public static void SaveSettings()
     {
-        string separator = KeyValueSeparator[0].ToString();
+        // LoadSettings2 splits at the first KeyValueSeparator character, or at white space when there
+        // is none.
+        string separator = KeyValueSeparator != null && KeyValueSeparator.Length > 0 ? KeyValueSeparator[0].ToString() : " ";
         string priceFromText11 = Text11 + FieldSeparator + Flag63.ToString() + FieldSeparator + Flag64.ToString() + FieldSeparator + Flag66.ToString() + FieldSeparator + Flag62.ToString() + FieldSeparator + Flag65.ToString();
+        // LoadSettings2 reads some keys only at a licence level. Below that level their lines are
+        // kept as the file has them, so saving does not reset them.
+        string[] oldLines = File.Exists(SettingsFilePath) ? File.ReadAllLines(SettingsFilePath) : new string[0];
         Directory.CreateDirectory(Path.GetDirectoryName(SettingsFilePath));
         using (StreamWriter writer = new StreamWriter(SettingsFilePath, false))
         {
             void W(int id, object value)
             {
                 writer.WriteLine(StringTable.Get(id) + separator + (value is double d ? d.ToString(CultureInfo.InvariantCulture) : Convert.ToString(value)));
+            }
+            void G(int level, int id, object value)
+            {
+                if (isLicensedVersion(level, false))
+                {
+                    W(id, value);
+                    return;
+                }
+                foreach (string line in oldLines.Where(l => l.Split(KeyValueSeparator, 2)[0].Trim() == StringTable.Get(id)))
+                {
+                    writer.WriteLine(line);
+                }
             }
             // Version 3 is the newest one LoadSettings2 reads without a warning.
             W(-2080720816, 3);
@@ -407,43 +425,50 @@ public static partial class AppConfig
             W(-2080764191, StatusManager.MediumDelayMs);
             W(-2080764203, StatusManager.WorkingFolder);
             W(-2080764217, StatusManager.PipeDelayMs);
-            W(-2080764231, Flag62);
-            W(-2080764271, Flag63);
-            W(-2080764279, Flag64);
-            W(-2080765594, Flag65);
-            W(-2080765632, Flag66);
-            W(-2080765639, Text21);
-            W(-2080765656, Flag67);
-            W(-2080765693, Flag68);
-            W(-2080765452, Flag69);
-            W(-2080765462, Flag70);
-            W(-2080765474, ReportMailer.SendOnFailure);
-            W(-2080765520, PrintJob.isRotationEnabled);
-            W(-2080765534, PrintJob.rotationMode);
-            W(-2080765548, Flag71);
-            W(-2080765563, Value51);
-            W(-2080765834, Value52);
-            W(-2080765849, Flag72);
-            W(-2080765864, Value53);
-            W(-2080765879, Value54);
-            W(-2080765894, StatusManager.AutoLaunch);
-            W(-2080765907, StatusManager.AutoClose);
-            W(-2080765925, StatusManager.UseProgramFilesInstall);
-            W(-2080765943, StatusManager.ShowStatusAlways);
-            W(-2080765703, StatusManager.ShowStatusOnStart);
-            W(-2080765719, StatusManager.EnableLogging);
-            foreach (string price in PriceEntries.Where(p => p != priceFromText11)) W(-2080765731, price);
-            W(-2080765746, IsEnabled);
-            W(-2080765790, ConfigDirectory);
-            W(-2080765798, Flag73);
-            W(-2080765809, Text22);
+            G(1, -2080764231, Flag62);
+            G(1, -2080764271, Flag63);
+            G(1, -2080764279, Flag64);
+            G(1, -2080765594, Flag65);
+            G(1, -2080765632, Flag66);
+            G(1, -2080765639, Text21);
+            G(1, -2080765656, Flag67);
+            G(1, -2080765693, Flag68);
+            G(1, -2080765452, Flag69);
+            G(1, -2080765462, Flag70);
+            G(2, -2080765474, ReportMailer.SendOnFailure);
+            G(2, -2080765520, PrintJob.isRotationEnabled);
+            G(2, -2080765534, PrintJob.rotationMode);
+            G(2, -2080765548, Flag71);
+            G(2, -2080765563, Value51);
+            G(2, -2080765834, Value52);
+            G(2, -2080765849, Flag72);
+            G(2, -2080765864, Value53);
+            G(2, -2080765879, Value54);
+            G(3, -2080765894, StatusManager.AutoLaunch);
+            G(3, -2080765907, StatusManager.AutoClose);
+            G(3, -2080765925, StatusManager.UseProgramFilesInstall);
+            G(3, -2080765943, StatusManager.ShowStatusAlways);
+            G(3, -2080765703, StatusManager.ShowStatusOnStart);
+            G(3, -2080765719, StatusManager.EnableLogging);
+            if (isLicensedVersion(3, false))
+            {
+                foreach (string price in PriceEntries.Where(p => p != priceFromText11)) W(-2080765731, price);
+            }
+            else
+            {
+                G(3, -2080765731, null);
+            }
+            G(99, -2080765746, IsEnabled);
+            G(99, -2080765790, ConfigDirectory);
+            G(99, -2080765798, Flag73);
+            G(99, -2080765809, Text22);
         }
         SettingsChanged = false;
     }
 
     /// <summary>
-    /// Start options have no keys of their own in the settings file: every key goes on to the
-    /// list in LoadSettings2.
+    /// No start-option key is known (the settings keys are hidden strings and no other file names
+    /// one), so this handles none and every key goes on to the list in LoadSettings2.
     /// </summary>
     private static bool startOptionAction(string[] keyValue, int intValue, bool boolValue)
     {
@@ -867,7 +892,11 @@ public static partial class AppConfig
     {
         try
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            string folder = Path.GetDirectoryName(target);
+            if (!string.IsNullOrEmpty(folder))
+            {
+                Directory.CreateDirectory(folder);
+            }
             File.Copy(source, target, overwrite);
             return true;
         }
@@ -928,7 +957,7 @@ public static partial class AppConfig
         return awr + Guid.NewGuid().ToString("N");
     }
 
-    public static string CreateTempFile() => fxe() + Path.GetExtension(Path.GetTempFileName());
+    public static string CreateTempFile() => fxe() + ".tmp";
 
     /// <summary>
     /// Free space on the folder's drive in decimal gigabytes; 0 when the drive cannot be read.
@@ -1016,15 +1045,20 @@ public static partial class AppConfig
     #region Images
 
     /// <summary>
-    /// Loads an image without keeping its file open. copy gives a new 32-bit bitmap that can be
-    /// drawn on; otherwise the image keeps its own pixel format.
+    /// Loads an image without keeping its file open; it keeps its own pixel format and file
+    /// format. copy gives a new 32-bit bitmap instead, which can be drawn on.
     /// </summary>
-    public static System.Drawing.Image LoadImage(string path, bool copy = true)
+    public static System.Drawing.Image LoadImage(string path, bool copy = false)
     {
-        using (MemoryStream stream = new MemoryStream(File.ReadAllBytes(path)))
-        using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+        // The image reads from the memory stream for as long as it lives, so the stream stays open.
+        System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(path)));
+        if (!copy)
         {
-            return copy ? new System.Drawing.Bitmap(image) : (System.Drawing.Image)image.Clone();
+            return image;
+        }
+        using (image)
+        {
+            return new System.Drawing.Bitmap(image);
         }
     }
 
@@ -1093,7 +1127,7 @@ public static partial class AppConfig
     /// </summary>
     public static void RotateImage(string source, string target, int angle, bool jpeg, int quality)
     {
-        using (System.Drawing.Image image = LoadImage(source, true))
+        using (System.Drawing.Image image = LoadImage(source, false))
         {
             ImageFormat format = jpeg ? ImageFormat.Jpeg : image.RawFormat;
             image.RotateFlip(angle == 90 ? System.Drawing.RotateFlipType.Rotate90FlipNone : angle == 180 ? System.Drawing.RotateFlipType.Rotate180FlipNone : angle == 270 ? System.Drawing.RotateFlipType.Rotate270FlipNone : System.Drawing.RotateFlipType.RotateNoneFlipNone);
@@ -1158,6 +1192,7 @@ public static partial class AppConfig
     }
 
     public static void bmp(double width, double height, double maxWidth, double maxHeight, out double fitWidth, out double fitHeight) => FitSize(width, height, maxWidth, maxHeight, out fitWidth, out fitHeight);
+    public static void bmp(double width, double height, double maxWidth, double maxHeight, out int fitWidth, out int fitHeight) => FitSize(width, height, maxWidth, maxHeight, out fitWidth, out fitHeight);
     public static void FitToAspectRatio(double width, double height, double maxWidth, double maxHeight, out double fitWidth, out double fitHeight) => FitSize(width, height, maxWidth, maxHeight, out fitWidth, out fitHeight);
     public static void GetResizedImageSize(double width, double height, double maxWidth, double maxHeight, out double fitWidth, out double fitHeight) => FitSize(width, height, maxWidth, maxHeight, out fitWidth, out fitHeight);
 
@@ -1462,19 +1497,19 @@ public static partial class AppConfig
         double margin = 10 * ScaleFactor;
         if (home)
         {
-            Screens.AddImageButton(ElementKind.None, MenuImageStyle, string.Empty, ActionCode.Home, margin, margin, size, size);
+            Screens.AddImageButton(ElementKind.Generic, MenuImageStyle, string.Empty, ActionCode.Home, margin, margin, size, size);
         }
         if (back)
         {
-            Screens.AddImageButton(ElementKind.None, MenuImageStyle, string.Empty, ActionCode.Back, margin, ScreenHeight - size - margin, size, size);
+            Screens.AddImageButton(ElementKind.Generic, MenuImageStyle, string.Empty, ActionCode.Back, margin, ScreenHeight - size - margin, size, size);
         }
         if (next)
         {
-            Screens.AddImageButton(ElementKind.None, MenuImageStyle, string.Empty, ActionCode.Next, ScreenWidth - size - margin, ScreenHeight - size - margin, size, size);
+            Screens.AddImageButton(ElementKind.Generic, MenuImageStyle, string.Empty, ActionCode.Next, ScreenWidth - size - margin, ScreenHeight - size - margin, size, size);
         }
         if (skip)
         {
-            Screens.AddImageButton(ElementKind.None, MenuImageStyle, string.Empty, ActionCode.Skip, ScreenWidth - size - margin, margin, size, size);
+            Screens.AddImageButton(ElementKind.Generic, MenuImageStyle, string.Empty, ActionCode.Skip, ScreenWidth - size - margin, margin, size, size);
         }
         Screens.CommitScreen();
     }
@@ -1646,18 +1681,20 @@ public static partial class AppConfig
     #region Kiosk session
 
     /// <summary>
-    /// Splits step axf of ayq into bbv (the inverse of BuildArgumentString).
+    /// Splits step axf of ayq into bbv (the inverse of BuildArgumentString), which always gets at
+    /// least the nine fields BuildArgumentString joins; missing ones are empty.
     /// </summary>
     public static void bnj()
     {
-        if (axf < 0 || axf >= ayq.Count)
+        if (ayq == null || axf < 0 || axf >= ayq.Count)
         {
             return;
         }
         string[] fields = ayq[axf].Split(new[] { bbu }, StringSplitOptions.None);
-        for (int i = 0; i < bbv.Length && i < fields.Length; i++)
+        bbv = new string[Math.Max(9, fields.Length)];
+        for (int i = 0; i < bbv.Length; i++)
         {
-            bbv[i] = fields[i];
+            bbv[i] = i < fields.Length ? fields[i] : string.Empty;
         }
     }
 
@@ -1666,7 +1703,7 @@ public static partial class AppConfig
     /// </summary>
     public static int fxt(string name)
     {
-        for (int i = 0; i < ayq.Count; i++)
+        for (int i = 0; ayq != null && i < ayq.Count; i++)
         {
             if (ayq[i].Split(new[] { bbu }, StringSplitOptions.None)[0] == name)
             {
@@ -1684,7 +1721,7 @@ public static partial class AppConfig
     /// </summary>
     public static void ApplyVersion()
     {
-        if (VersionIndex >= 0 && VersionIndex < ayq.Count)
+        if (ayq != null && VersionIndex >= 0 && VersionIndex < ayq.Count)
         {
             axf = VersionIndex;
             bnj();

@@ -80,16 +80,16 @@ namespace App.Controls
             // really appeared.
             this.SavedLeft = left;
             this.SavedTop = top;
-            this.ColorPicker.SelectedColor = swatch.fuv;
+            this.ColorPicker.SelectedColor = swatch.SwatchColor;
             this.Visibility = Visibility.Visible;
         }
 
         private void Swatch_MouseDown(object sender, MouseButtonEventArgs e)
         {
             ColorSwatch swatch = sender as ColorSwatch;
-            this.ColorPicker.SelectedColor = swatch.fuv;
+            this.ColorPicker.SelectedColor = swatch.SwatchColor;
             // A preset swatch applies at once to the target, without waiting for mouse-up.
-            this.targetSwatch.fuv = swatch.fuv;
+            this.targetSwatch.SwatchColor = swatch.SwatchColor;
         }
 
         private void CloseButton_Click(object sender, RoutedEventArgs e)
@@ -126,7 +126,7 @@ namespace App.Controls
         {
             if (this.isColorChanged) {
                 this.isColorChanged = false;
-                this.targetSwatch.fuv = this.ColorPicker.SelectedColor.Value;
+                this.targetSwatch.SwatchColor = this.ColorPicker.SelectedColor.Value;
             }
         }
 

@@ -394,7 +394,7 @@ namespace App.Controls
 			new System.IO.FileInfo(path);
 			string thumbnailFile = path + thumbnailSuffix;
 			slot.Reset();
-			if (ImageFileCheck.gbr(path))
+			if (ImageFileCheck.IsAnimatedGif(path))
 			{
 				slot.drg(path);
 			}
@@ -423,7 +423,7 @@ namespace App.Controls
 				string[] parts = path.Split('#');
 				if (parts.Count() > 4)
 				{
-					badge.ImagePath(AppConfig.FindMatchingFile(parts[2]));
+					badge.ImagePath = AppConfig.FindMatchingFile(parts[2]);
 					badge.chg(ActionCode.Video);
 					badge.SetOverlay(parts[3]);
 					textBlock.Foreground = (SolidColorBrush)new BrushConverter().ConvertFromString(parts[1]);

@@ -472,6 +472,16 @@ namespace App.Controls
         {
             e.Handled = true;
         }
+
+        /// <summary>
+        /// The names ImageViewer reads for a new stroke: pen width, pen colour and the colour slot
+        /// in use.
+        /// </summary>
+        public int edm => this.ThicknessValue;
+
+        public Color edj => this.CurrentColor;
+
+        public int edk => this.SelectedIndex;
     }
 
     public sealed partial class InlineEditorPanel : UserControl
@@ -833,6 +843,14 @@ namespace App.Controls
         private void InputBox_LostFocus(object sender, RoutedEventArgs e)
         {
             AppConfig.IsTextInputFocused = false;
+        }
+
+        /// <summary>
+        /// MainWindow closes the panel by this name when the view state changes; it is HidePanel.
+        /// </summary>
+        public void Close()
+        {
+            this.HidePanel();
         }
     }
 }

@@ -389,12 +389,14 @@ namespace App.Controls
                     break;
                 case 14:
                     BackgroundSwatch = (ColorSwatch)target;
+                    BackgroundSwatch.MouseDown += OnBackgroundSwatchClick;
                     break;
                 case 15:
                     HintLabel = (Label)target;
                     break;
                 case 16:
                     IndicatorSwatch = (ColorSwatch)target;
+                    IndicatorSwatch.MouseDown += OnIndicatorSwatchClick;
                     break;
                 default:
                     contentLoaded = true;
