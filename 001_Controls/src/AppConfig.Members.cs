@@ -46,14 +46,13 @@ public static partial class AppConfig
 		Value50, Value51, Value52, Value53, Value54;
 	public static long bfh;
 	public static float bgu;
-	public static double arm, arn, bbc, bbd, ImageResolution, Number1, Number2, Number3, Number4;
-	public static string ass, ast, asu, asw, asx, ata, atb, avw, awp, awq, awr, aws, awt, awu, azn, azp, azq,
-		azr, azs, azu, azv, azw, azx, azy, azz, bab, bac, bad, bae, baf, baj, bal, bam, ban, bao, bap, baq, bar,
-		bas, bat, baw, bax, bay, baz, bba, bbb, bbu, bch, bci, bcj, bhs, bht, bia, bib, bie, bkx, bmg,
-		ConfigDirectory, FieldSeparator, InstallSettingsFolder, LicenseFilePath, ModeLabel, SettingsFilePath,
-		SettingsFolder, Text1, Text2, Text3, Text4, Text5, Text6, Text7, Text8, Text9, Text10, Text11, Text12,
-		Text13, Text14, Text15, Text16, Text17, Text18, Text19, Text20, Text21, Text22, Theme2FileName,
-		Theme3FileName;
+	public static double arm, arn, ImageResolution, Number1, Number2, Number3, Number4;
+	public static string ass, ast, asu, asw, asx, ata, atb, avw, awp, awq, awr, aws, awt, awu, azn, azp, azq, azr,
+		azs, azu, azv, azw, azx, azy, azz, bab, bac, bad, bae, baf, baj, bal, bam, ban, bao, bap, baq, bar, bas,
+		bat, baw, bax, bay, baz, bba, bbb, bbu, bch, bci, bcj, bhs, bht, bia, bib, bie, bkx, bmg, ConfigDirectory,
+		FieldSeparator, InstallSettingsFolder, LicenseFilePath, ModeLabel, Text1, Text2, Text3, Text4, Text5,
+		Text6, Text7, Text8, Text9, Text10, Text11, Text12, Text13, Text14, Text15, Text16, Text17, Text18,
+		Text19, Text20, Text21, Text22, Theme2FileName, Theme3FileName;
 	public static Color ThemeAltColor, ThemeColor;
 	public static List<AppConfig.ChoiceItem> ayr;
 	public static List<string> ayq;
@@ -77,23 +76,21 @@ public static partial class AppConfig
 		ActivityBReviewEnabled, ActivityBSoundEnabled, ActivityBSpeedEnabled, ActivityBStreamEnabled,
 		ActivityBTrimEnabled, ActivityCEnabled, ActivityCReviewEnabled, ActivityCReviewSkipped, ActivityDEnabled,
 		ActivityDReviewEnabled, ActivityEEnabled, ActivityEReviewEnabled, AdvancedToolsEnabled,
-		AnswerReprintEnabled, AskEmail, AskName, AutoSave, AutoStart, aza, azb, azc, bbf, bbh, bbx, beq, ber, bes,
-		bfn, bgj, bgl, bgo, bgp, bgq, bih, bim, bkm, bkn, bky, BlankBackground, ble, blf, CamerasEnabled,
-		ChargeEnabled, ClearOnReset, ConfirmActions, ConfirmCancel, ConfirmPayment, ConvertEnabled,
-		CornerExitEnabled, ExitRequested, ExtraPageEnabled, ExtrasEnabled, GalleryEnabled, HistoryListOptionA,
-		HistoryListOptionB, HistoryListOptionC, IdRequired, IncludeVideo, IntroEnabled, IsAddingItem, IsBatchMode,
-		IsBusy, IsEditing, IsLoadingPage, IsLocked, IsRebuilding, IsRunning, IsSavingLayout, IsTextInputFocused,
-		KaraokeAudio, KaraokeEndEnabled, KaraokeOnly, KeepId, KeepItemsOnCapture, KeepName, LinkOnly, ListsChanged,
-		LockEnabled, MessageReprintEnabled, ModeAEnabled, ModeBEnabled, ModeCEnabled, ModeDEnabled, NameRequired,
-		OptionC, PagesDirty, PhotoEffectEnabled, PhotoMailEnabled, PhotoReprintEnabled, PreviewMode,
-		PreviewTransitions, PrimaryFlag, QuestionRecording, QuestionReprintEnabled, QueueListOptionA,
-		QueueListOptionB, QueueListOptionC, QuickLoadMode, RandomPhotos, RandomVideos, ReviewFirstPhoto,
-		RightListOptionA, RightListOptionB, RightListOptionC, SaveDirectly, SaveLayoutCopies, ScanToolEnabled,
-		SecondaryFlag, ShareAEnabled, ShareBEnabled, ShareCEnabled, ShowAlert, ShowEndCredit, ShowGuides,
-		ShowHidden, ShowItemsOnCountdown, ShowModeSelection, ShowStatusBadge, SkipKaraokeCapture,
-		TemplateAfterSticker, TertiaryFlag, UseFixedSize, UseMediaTimeout1, UseMediaTimeout2, UseMediaTimeout3,
-		UseMediaTimeout4, UseMediaTimeout5, UseMediaTimeout6, UsePreCapture, UseShadow, ValidateEmail, VideoAnswer,
-		VideoEffectEnabled, VideoReprintEnabled;
+		AnswerReprintEnabled, AskName, AutoSave, AutoStart, aza, azb, azc, bbf, bbh, bbx, beq, ber, bes, bfn, bgj,
+		bgl, bgo, bgp, bgq, bih, bim, bkm, bkn, bky, BlankBackground, ble, blf, CamerasEnabled, ChargeEnabled,
+		ClearOnReset, ConfirmActions, ConfirmCancel, ConfirmPayment, ConvertEnabled, CornerExitEnabled,
+		ExitRequested, ExtraPageEnabled, ExtrasEnabled, GalleryEnabled, HistoryListOptionA, HistoryListOptionB,
+		HistoryListOptionC, IdRequired, IncludeVideo, IntroEnabled, IsAddingItem, IsBatchMode, IsBusy, IsEditing,
+		IsLoadingPage, IsLocked, IsRebuilding, IsRunning, IsSavingLayout, IsTextInputFocused, KaraokeAudio,
+		KaraokeEndEnabled, KaraokeOnly, KeepId, KeepItemsOnCapture, KeepName, LinkOnly, ListsChanged, LockEnabled,
+		MessageReprintEnabled, ModeAEnabled, ModeBEnabled, ModeCEnabled, ModeDEnabled, NameRequired, OptionC,
+		PagesDirty, PhotoEffectEnabled, PhotoMailEnabled, PhotoReprintEnabled, PreviewMode, PreviewTransitions,
+		PrimaryFlag, QuestionRecording, QuestionReprintEnabled, QuickLoadMode, RandomPhotos, RandomVideos,
+		ReviewFirstPhoto, SaveDirectly, SaveLayoutCopies, ScanToolEnabled, SecondaryFlag, ShareAEnabled,
+		ShareBEnabled, ShareCEnabled, ShowAlert, ShowGuides, ShowHidden, ShowItemsOnCountdown, ShowModeSelection,
+		ShowStatusBadge, SkipKaraokeCapture, TemplateAfterSticker, TertiaryFlag, UseFixedSize, UseMediaTimeout1,
+		UseMediaTimeout2, UseMediaTimeout3, UseMediaTimeout4, UseMediaTimeout5, UseMediaTimeout6, UsePreCapture,
+		UseShadow, ValidateEmail, VideoAnswer, VideoEffectEnabled, VideoReprintEnabled;
 	public static int ActivityALayoutMode, ActivityASourceMode, ActivityBCaptureMode, ActivityBExtraMode,
 		ActivityBLayoutMode, ActivityBSourceMode, AnswerCount, avj, avk, avl, avm, axc, axe, axf, axg, ayg, ayz,
 		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, bhw, bio, bip, biq, bir, bit,
@@ -102,44 +99,37 @@ public static partial class AppConfig
 		EmailMode, ExitAction, FaceTriggerCount, FrameMode, IdentityMode, IdleSeconds, ImageFormatIndex,
 		InactivityThreshold, InitialCount, JpegQuality, LanguageIndex, LinkMailMode, ListMailMode, LoopCounter,
 		MaxMessageMails, MaxPhotoMails, MaxPhotoPrints, MaxVideoMails, MessageMailCount, MessageMailMode,
-		Orientation, PhotoIndex, PhotoMailCount, PhotoModeOption, PhotoPrintCount, PhotoQualityOption,
-		PhotoSongMode, PhotoVideoMode, PlayCounter, PrintCount, PrintMode, PrintQuality, ProgressFrames,
-		QuestionPrintCount, ResourceOffset, RetakeCount, RotationMode, RunMode, ScreenNumber, SecondScreenCount,
-		SessionIndex, SessionPhotos, ShareACount, ShareBCount, ShareCCount, ShotCount, ShutdownDay, ShutdownHour,
-		ShutdownMinute, ShutdownMinutes, ShutdownMode, ShutdownMonth, ShutdownYear, StatusMailMode, StepDepth,
-		StepIndex, TemplateQuestionOption, TotalPhotos, UniqueFrameMode, VersionIndex, VideoMailCount,
-		VideoModeOption, VideoQualityOption, VideoSongMode, VideoVideoMode;
+		Orientation, PhotoIndex, PhotoMailCount, PhotoPrintCount, PhotoSongMode, PhotoVideoMode, PlayCounter,
+		PrintCount, PrintMode, PrintQuality, ProgressFrames, QuestionPrintCount, RetakeCount, RotationMode,
+		RunMode, ScreenNumber, SecondScreenCount, SessionIndex, SessionPhotos, ShareACount, ShareBCount,
+		ShareCCount, ShotCount, ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
+		ShutdownMonth, ShutdownYear, StatusMailMode, TemplateQuestionOption, TotalPhotos, UniqueFrameMode,
+		VersionIndex, VideoMailCount, VideoModeOption, VideoQualityOption, VideoSongMode, VideoVideoMode;
 	public static double ConvertFrameRate, CountdownDelay, DefaultCountdownDelay, DefaultFontSize, DefaultScale,
 		DisplayScale, HandleScale, UiScale, ZoomFactor, ZoomLevel;
-	public static string AnimationFolder, AnswerFile, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya,
-		ayb, BackgroundsFolder, BackgroundSpec, BannerText, bfl, bhr, ButtonImagePath, ButtonOverlay,
-		CurrentEventFile, CurrentEventTag, CurrentPhoto, CursorFolder, DataFolder, DefaultButtonText, DefaultFont,
-		DefaultImagePath, DefaultText, DisplayFolder, FallbackImagePath, ImageExtension, ImageFolder, KeySequence,
-		LanguageSuffix, LastBackgroundFolder, LastMusicFolder, LastPhotoPath, LastRecordingPath, MailPassword,
-		MailServer, MailUser, MediaFolder, MusicFilter, OutputFile, PagesFolder, PhotoFile, PrintFile,
-		PrintFilePath, ProcessedImagePath, QuestionTemplateFile, RecordingPath, ResourceFolder, ReviewTitle,
-		SecondaryPhoto, Separator, SessionData, SessionFile, SessionName, SessionNumber, ShareLink, SnapshotPath,
-		SourceFile, StoredImage1, StoredImage2, StoredImage3, StoredImageFile1, StoredImageFile2, TempFolder,
-		UploadTitle, UserEmail, UserId, UserName, VersionName, VideoFile, VideoPath, WorkFolder;
-	public static char[] KeyValueSeparator;
-	public static ActionCode CurrentAction, EventType, MediaType;
+	public static string AnimationFolder, AnswerFile, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya, ayb,
+		BackgroundsFolder, BackgroundSpec, BannerText, bfl, bhr, ButtonImagePath, ButtonOverlay, CurrentEventFile,
+		CurrentEventTag, CurrentPhoto, CursorFolder, DefaultButtonText, DefaultFont, DefaultImagePath,
+		DefaultText, DisplayFolder, FallbackImagePath, ImageExtension, ImageFolder, KeySequence, LanguageSuffix,
+		LastMusicFolder, LastPhotoPath, LastRecordingPath, MailPassword, MailServer, MailUser, MediaFolder,
+		MusicFilter, OutputFile, PrintFile, PrintFilePath, ProcessedImagePath, QuestionTemplateFile,
+		RecordingPath, ResourceFolder, ReviewTitle, SecondaryPhoto, Separator, SessionData, SessionFile,
+		SessionName, SessionNumber, ShareLink, SnapshotPath, SourceFile, StoredImage1, StoredImage2, StoredImage3,
+		StoredImageFile1, StoredImageFile2, UploadTitle, UserEmail, UserId, UserName, VersionName, VideoFile,
+		VideoPath;
+	public static ActionCode CurrentAction, MediaType;
 	public static AlertForm AlertWindow;
 	public static App.Controls.ColorPickerPanel ColorPicker;
 	public static CaptureSession Capture;
 	public static Color BackgroundColor, DefaultColor, LogoBackgroundColor;
 	public static DesignerItem SharedBar;
-	public static List<string> bbm, bbn, HistoryEntries, HistoryListNames, LeftEntries, LeftListNames,
-		PhotoPlaceholders, Printers, QueueEntries, QueueListNames, ReviewOptions, RightEntries, RightListNames,
-		Steps, UploadOptions, VideoPlaceholders;
-	public static MediaPlayer MusicPlayer, SoundPlayer, VideoPlayer;
+	public static List<string> bbm, bbn, ReviewOptions, UploadOptions;
 	public static PreviewForm Preview;
 	public static System.Windows.Controls.TextBlock StatusText;
 	public static System.Windows.Point BottomPosition, DeckPosition, EditorPanelPosition, FooterPosition,
 		LeftCanvasPosition, PopupPanelPosition, SideLayerPosition;
 	public static bool[] ShortcutFlags;
-	public static string[] AnswerTargets, AnswerTexts, Arguments, auh, bbv, CaptionFiles, Captions,
-		CapturedFiles, ExcludedKeys, ExportFiles, GeneralKeys, LayoutKeys, MediaSettings, OptionalKeys,
-		SessionInfo, ShortcutScreens, StyleKeys;
+	public static string[] auh, bbv, CaptionFiles, Captions, CapturedFiles, ExportFiles, ShortcutScreens;
 	public static int[] RepeatCounts = new int[10];
 
 	// Options, setup wizard, activation and about
@@ -150,10 +140,9 @@ public static partial class AppConfig
 		ViewIndex, ZoomIndex;
 	public static long bis;
 	public static double asp, bbo, bbp, blz;
-	public static string AppFolder, ayj, ayl, azt, bai, bau, bid, bje, bjf, bjs, bjt, bjy, bkc, bkd, bmd,
-		ExecutablePath, ExtractFolder, FilesPath, MultiLang;
+	public static string ayj, ayl, azt, bai, bau, bid, bje, bjf, bjs, bjt, bjy, bkc, bkd, bmd, ExtractFolder,
+		FilesPath, MultiLang;
 	public static Color bjq, bjr, bkb;
-	public static List<string> ayn;
 	public static System.Version Version;
 	public static string[] EditionNames;
 	public static char[] colon = { ':' };
@@ -205,10 +194,10 @@ public static partial class AppConfig
 		UseBackgroundThreads, UseCustomMediaFolder, UseModernLayout;
 	public static int ImageHeight, ImageWidth, PhotoCount;
 	public static double awg, awh, SecondsPerImage;
-	public static string asy, asz, avc, bak, bgn, CurrDir, CustomMediaFolder, DefaultAudioFile,
-		DefaultSoundPath, EmptyText, EventFilePath, FontName, ImageFilePattern, ImageLibraryFolder, imgFile,
-		imgName, imgPath, LastImageFolder, PhotoImagePath, PlaceholderImagePath, ProgramDataFolder, ReportFolder,
-		SoundFolder, SoundPath, SoundsFolder;
+	public static string asy, asz, avc, bak, bgn, CurrDir, CustomMediaFolder, DefaultAudioFile, DefaultSoundPath,
+		EmptyText, EventFilePath, FontName, ImageFilePattern, ImageLibraryFolder, imgFile, imgName, imgPath,
+		PhotoImagePath, PlaceholderImagePath, ProgramDataFolder, ReportFolder, SoundFolder, SoundPath,
+		SoundsFolder;
 	public static App.Controls.MainWindow MainWindow;
 	public static System.Windows.Point bcb;
 	public static string[] PrnFrmName;
@@ -229,4 +218,118 @@ public static partial class AppConfig
 	public static CaptureSession Session { get => Capture; set => Capture = value; }
 	public static CaptureSession awd { get => Capture; set => Capture = value; }
 	public static char[] auu { get => KeyValueSeparator; set => KeyValueSeparator = value; }
+
+	// Values that nothing else sets: the separator the item state writers use ("ShowSeconds=",
+	// ClockWidget.cs:54), and empty lists and players in place of null, which their readers
+	// would throw on.
+	public static char[] KeyValueSeparator = { '=' };
+	public static List<string> ayn = new List<string>();
+	public static List<string> HistoryEntries = new List<string>();
+	public static List<string> LeftEntries = new List<string>();
+	public static List<string> QueueEntries = new List<string>();
+	public static List<string> RightEntries = new List<string>();
+	public static List<string> PhotoPlaceholders = new List<string>();
+	public static List<string> Printers = new List<string>();
+	public static List<string> VideoPlaceholders = new List<string>();
+	public static string[] ExcludedKeys = new string[0];
+	public static string[] GeneralKeys = new string[0];
+	public static string[] LayoutKeys = new string[0];
+	public static string[] OptionalKeys = new string[0];
+	public static string[] StyleKeys = new string[0];
+	public static string[] AnswerTargets = new string[10];
+	public static string[] AnswerTexts = new string[10];
+	public static MediaPlayer MusicPlayer = new MediaPlayer();
+	public static MediaPlayer SoundPlayer = new MediaPlayer();
+	public static MediaPlayer VideoPlayer = new MediaPlayer();
+	public static List<Language> Languages = new List<Language>();
+	public static List<Translation> Translations = new List<Translation>();
+	public static List<TextOverride> TextOverrides = new List<TextOverride>();
+	public static List<TextResource> TextResources = new List<TextResource>();
+	public static int PreviewModeIndex;
+
+	// One value under two names: the second name is only read (or only written) where the first is
+	// set (or read) in the same job; the evidence is given beside each.
+	// Same page files: name + Get(-2080720587) holds the index, name + Get(-2080720605) + index the
+	// page (ProjectorWindow.cs:147 reads them under bac).
+	public static string DataFolder { get => bac; set => bac = value; }
+	public static string PagesFolder { get => bac; set => bac = value; }
+	// bbb is azq + Get(-2080734161); LoadSettings2 copies that same file name into SettingsFolder.
+	public static string SettingsFilePath { get => bbb; set => bbb = value; }
+	public static string SettingsFolder { get => azq; set => azq = value; }
+	// The folder of the running program (InitializePaths); SelectedLanguage.ini and the About
+	// dialog's files sit there.
+	public static string ExecutablePath { get => aws; set => aws = value; }
+	public static string AppFolder { get => aws; set => aws = value; }
+	// The program's temp folder: capture files are built there and moved away.
+	public static string TempFolder { get => awr; set => awr = value; }
+	// Files named Get(-2080719184) + n are copied there and DeleteTempFiles clears them from bab.
+	public static string WorkFolder { get => bab; set => bab = value; }
+	// Start folders of the picture pickers under their library roots (bah/BackgroundsFolder with
+	// bai: SetupWizard.cs:938 and MainWindow.Pages.cs:1098; bag/ImageLibraryFolder with baj).
+	public static string LastBackgroundFolder { get => bai; set => bai = value; }
+	public static string LastImageFolder { get => baj; set => baj = value; }
+	// The same photo: copied to the display file altFallbackName (MainWindow.cs:579, .6.cs:1091).
+	public static string PhotoFile { get => LastPhotoPath; set => LastPhotoPath = value; }
+	// Same keyboard bar placement: MainWindow.5.cs:1069 and MainWindow.Pages.cs:1118.
+	public static double bbc { get => ScreenWidth; set => ScreenWidth = (int)value; }
+	public static double bbd { get => ScreenHeight; set => ScreenHeight = (int)value; }
+	// The step list: MainWindow.6.cs:489-521 and MainWindow.7.cs:115-136 do the same steps;
+	// LoadStep and BuildArgumentString work on ayq, axf and bbv.
+	public static List<string> Steps { get => ayq; set => ayq = value; }
+	public static int StepIndex { get => axf; set => axf = value; }
+	public static int StepDepth { get => axg; set => axg = value; }
+	public static string[] SessionInfo { get => bbv; set => bbv = value; }
+	public static string[] MediaSettings { get => bbv; set => bbv = value; }
+	public static string[] Arguments { get => bbv; set => bbv = value; }
+	// Same tests with the same pages: GetStatusText (MainWindow.7.cs) and GetInitialState and
+	// GetPhotoNextState (MainWindow.6.cs).
+	public static bool ShowEndCredit { get => bgo; set => bgo = value; }
+	public static bool AskEmail { get => azc; set => azc = value; }
+	public static int PhotoModeOption { get => bdz; set => bdz = value; }
+	public static int PhotoQualityOption { get => bec; set => bec = value; }
+	// The text id offset: LiveIndexUI.cs:629 and TextEditorPanel.cs:211 on the same panel.
+	public static int ResourceOffset { get => ayy; set => ayy = value; }
+	// The same screens (ProjectorWindow.HandleKeyState and MainWindow.RebuildMenuItems).
+	public static bool RightListOptionA { get => bcv; set => bcv = value; }
+	public static bool RightListOptionB { get => bcw; set => bcw = value; }
+	public static bool RightListOptionC { get => bcx; set => bcx = value; }
+	public static bool QueueListOptionA { get => bcz; set => bcz = value; }
+	public static bool QueueListOptionB { get => bda; set => bda = value; }
+	public static bool QueueListOptionC { get => bdb; set => bdb = value; }
+	// The design lists are built from these names and saved back into them (SyncListsToSettings).
+	public static List<string> LeftListNames { get => LeftEntries; set => LeftEntries = value; }
+	public static List<string> RightListNames { get => RightEntries; set => RightEntries = value; }
+	public static List<string> QueueListNames { get => QueueEntries; set => QueueEntries = value; }
+	public static List<string> HistoryListNames { get => HistoryEntries; set => HistoryEntries = value; }
+	// The kind of the current session (photo, video, question, karaoke), set on the choice page.
+	public static ActionCode EventType { get => MediaType; set => MediaType = value; }
+	// The capture session under the kiosk window's other names (see CaptureSession's last members).
+	public static CaptureSession CameraController { get => Capture; set => Capture = value; }
+	public static CaptureSession BackgroundPlayer { get => Capture; set => Capture = value; }
+	public static CaptureSession Player { get => Capture; set => Capture = value; }
+	// The running kiosk window (fhk is its page surface).
+	public static App.Controls.MainWindow avy { get => MainWindow; set => MainWindow = value; }
+
+	/// <summary>
+	/// A language the settings form offers; Code is what CurrentLanguage holds.
+	/// </summary>
+	public sealed class Language
+	{
+		public string Code;
+
+		public override string ToString()
+		{
+			return Code;
+		}
+	}
+
+	/// <summary>
+	/// One text of the current language as the settings form lists it.
+	/// </summary>
+	public sealed class Translation
+	{
+		public string Key;
+		public string Value;
+		public string DefaultValue;
+	}
 }

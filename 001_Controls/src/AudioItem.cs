@@ -220,4 +220,7 @@ public sealed class AudioItem : ContentPanel2 {
 		}
 		StartTransition();
 	}
+
+	// MainWindow.CreateItem's name for AddFinishedHandler.
+	public void SetCompletedHandler(EventHandler handler) => AddFinishedHandler(handler);
 }

@@ -612,4 +612,11 @@ sealed public class CaptureSession : VideoGrabberWPF {
 
     /// <summary>The kiosk's face trigger reads the face-detection state under this name.</summary>
     public static bool faceTriggerEnabled => faceDetectionActive;
+
+    // The kiosk window also starts the preview for a page as CameraController.Start and
+    // BackgroundPlayer.Play (page name and media kind, as here), and loads a background clip or
+    // picture as Player.Play.
+    public void Start(string actionName, ActionCode actionCode) => ConfigurePreview(actionName, actionCode);
+    public void Play(string actionName, ActionCode actionCode) => ConfigurePreview(actionName, actionCode);
+    public bool Play(string path) => PrepareRecording(path);
 }

@@ -241,7 +241,7 @@ public sealed partial class CaptureSettingsForm : Form
 
         // Values outside the listed cases check no radio button, and the group keeps its designer
         // default.
-        switch (AppConfig.PreviewMode)
+        switch (AppConfig.PreviewModeIndex)
         {
             case 0:
                 previewModeRadioButton0.Checked = true;

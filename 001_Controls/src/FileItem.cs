@@ -24,7 +24,7 @@ public sealed class FileItem : BaseItem
 
     public FileItem()
     {
-        stackLevel = Card.Video;
+        stackLevel = Card.tg1;
         dt1.Tick += OnMediaReady;
         dt0.Tick += dt0_Tick;
         dt0.Interval = TimeSpan.FromSeconds(0.01);
@@ -580,4 +580,9 @@ public sealed class FileItem : BaseItem
         }
     }
 
+    // Where LoadSource picks a random sound from: the item's sound setting.
+    private string Path => GetSoundPath();
+
+    // MainWindow.CreateItem's name for AddFinishedHandler.
+    public void SetCompletedHandler(EventHandler handler) => AddFinishedHandler(handler);
 }

@@ -167,4 +167,9 @@ public sealed class HitTestImage : Image
 	public BitmapSource abf => bitmap;
 
 	public bool abi(string file, int fileType) => LoadImage(file, fileType);
+
+	/// <summary>
+	/// A thumbnail panel calls this after drawing a new bitmap into Source.
+	/// </summary>
+	public void fvb() => CacheBitmapSize();
 }

@@ -222,4 +222,7 @@ public sealed class LockedItem : TextPanel
     }
 
     #endregion
+
+    // MainWindow.CreateItem's name for AddCompletedHandler.
+    public void SetCompletedHandler(System.EventHandler handler) => AddCompletedHandler(handler);
 }

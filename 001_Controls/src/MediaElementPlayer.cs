@@ -24,7 +24,7 @@ public sealed class MediaElementPlayer : BaseItem
 
     public MediaElementPlayer(MediaElement vidPlay) : base()
     {
-        this.PageType = Card.Video;
+        this.PageType = Card.Postcard;
 
         // Event Timer
         this.__eventTimer__.Tick += new EventHandler(this.EventTimerTicked);

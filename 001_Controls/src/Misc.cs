@@ -762,7 +762,7 @@ public class TextPanel : ContentPanel2
 
 	public TextPanel()
 	{
-		CardType = Card.Text;
+		CardType = Card.tvg;
 		AttachContent(VisualMedia);
 		VisualMedia.Children.Add(upperText);
 		VisualMedia.Children.Add(lowerText);

@@ -1017,4 +1017,7 @@ System.Windows.Forms.SendKeys.Send(text);
 catch {
 }
 }
+// MainWindow.AddBar sizes the keyboard with these names (BarItem is this class).
+public static int GetDefaultWidth() => GetExpandedWidth();
+public static int GetDefaultHeight() => GetCompactWidth();
 }

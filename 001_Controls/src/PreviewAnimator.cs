@@ -647,4 +647,12 @@ public sealed class PreviewAnimator
         // notified after the delay.
         endTimer.Start();
     }
+
+    /// <summary>
+    /// The page transition as MainWindow starts it: effect number, fade flags, the two scale
+    /// factors, the length in seconds and the delay of the completion signal.
+    /// </summary>
+    public void Start(int selection, bool fadeCurrent, bool fadeNext, double nextFactor, double currentFactor, double seconds, double delay) => Play(selection, fadeCurrent, fadeNext, nextFactor, currentFactor, seconds, delay);
+
+    public void Stop() => ClearAnimations();
 }

@@ -15,7 +15,7 @@ public sealed class VideoItem : ContentPanel2
 
     public VideoItem()
     {
-        CardType = Card.Video;
+        CardType = Card.tgp4;
 
         SetContent(ContentGrid);
 
@@ -229,4 +229,7 @@ public sealed class VideoItem : ContentPanel2
 
         EndRefresh();
     }
+
+    // MainWindow.CreateItem's name for AddSizeChangedHandler.
+    public void SetCompletedHandler(EventHandler handler) => AddSizeChangedHandler(handler);
 }

@@ -1,6 +1,6 @@
 // Stand-in for CefSharp and CefSharp.Wpf (the Chromium embedded browser; not served by any package
 // registry here). An embedded browser is a renderer, so this is a plain stand-in written from the
-// project's calls (CefSetup.cs, WebBrowser.cs RequestHandler, LifespanHandler.cs): the handler interfaces
+// project's calls (CefSetup.cs, WebBrowser.cs RequestHandler, LifespanHandler.cs, ButtonItem.cs): the handler interfaces
 // hold exactly the callbacks those classes define, and Cef starts and stops nothing.
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
@@ -80,6 +80,12 @@ namespace CefSharp
 
 namespace CefSharp.Wpf
 {
-    // CefSetup.cs imports this namespace but uses none of its types; this keeps the namespace in being.
-    internal static class NamespaceHolder { }
+    /// <summary>The browser control that ButtonItem (001_Controls/src/Items/ButtonItem.cs) shows: it keeps the
+    /// address and the two handlers and draws nothing.</summary>
+    public class ChromiumWebBrowser : System.Windows.Controls.Control, IWebBrowser
+    {
+        public string Address { get; set; }
+        public IRequestHandler RequestHandler { get; set; }
+        public ILifeSpanHandler LifeSpanHandler { get; set; }
+    }
 }

@@ -26,38 +26,39 @@ global using DocumentPanel = ThumbnailCacheBuilder;
 global using ConnectorItem = TextBlock2;
 
 /// <summary>
-/// What an item is. Values 0 to 22 and 99 are the type codes written to and read from layout
-/// files (Card is the same enum): each item class sets its own in its constructor and
-/// MainWindow.CreateItem builds the class back from it, so each code has one class and the names
-/// on one line are the names the files use for it. The other values are the roles given to
-/// items by the screen builders (Kind); -1 is no role.
+/// What an item is. Values 0 to 22 and 99 are the type codes written to and read back from the
+/// layout files (Card is the same enum): each item class sets its own in its constructor and
+/// MainWindow.CreateItem (ProjectorWindow.AddElement on the second screen) builds the class back
+/// from it, so each code stands for one class; the names on one line are the names the files use
+/// for that code. The other values are the roles the screen builders give items (Kind); -1 is no
+/// role.
 /// </summary>
 public enum ElementKind
 {
-    First = 0, DialogButton = 0, Bubble_Effect = 0,
-    Upload = 1, TextLabel = 1, t4 = 1,
-    Survey = 2, Button = 2, t1 = 2, Text = 2,
-    StickerBooth = 3, List = 3, tvg = 3,
-    SoSoCard = 4, Label = 4, tvgt = 4, Clock = 4,
-    Photo = 5, TextItem = 5, tg1 = 5,
-    Photos = 6, Image = 6, tgp1 = 6, Countdown = 6,
-    Picture = 7, Panel = 7, tv1 = 7, ImageView = 7,
-    Queue = 8, Spacer = 8, c4 = 8,
-    Template = 9, Bar = 9, Keyboard = 9,
-    Touch = 10, NumberField = 10,
-    KioskPhoto = 11, Slider = 11,
-    KioskVideo = 12, CheckBox = 12,
-    SwipingNapkin = 13, tgp4 = 13,
-    SignatureScreen = 14, tvga = 14, Audio = 14,
-    Postcard = 15,
-    Video = 16, Orbit = 16,
-    WaitingScreen = 17, Line = 17, MoviePlayer = 17,
-    WhileYouWaitScreen = 18, Arrow = 18, Banner = 18,
-    PrintScreen = 19, Group = 19, Grayscale = 19,
-    PrintScreenA = 20, Connector = 20,
+    First = 0, DialogButton = 0, Bubble_Effect = 0,                 // ImagePreview
+    Upload = 1, TextLabel = 1, t4 = 1,                              // ImageSlot
+    Survey = 2, Button = 2, t1 = 2, Text = 2,                       // TextEditorPanel
+    StickerBooth = 3, List = 3, tvg = 3,                            // TextPanel
+    SoSoCard = 4, Label = 4, tvgt = 4, Clock = 4,                   // ClockWidget
+    Photo = 5, TextItem = 5, tg1 = 5,                               // FileItem
+    Photos = 6, Image = 6, tgp1 = 6, Countdown = 6,                 // LockedItem
+    Picture = 7, Panel = 7, tv1 = 7, ImageView = 7,                 // ImageViewer
+    Queue = 8, Spacer = 8, c4 = 8,                                  // ButtonItem
+    Template = 9, Bar = 9, Keyboard = 9,                            // OnScreenKeyboard
+    Touch = 10, NumberField = 10,                                   // EditorItem
+    KioskPhoto = 11, Slider = 11,                                   // SliderItem
+    KioskVideo = 12, CheckBox = 12,                                 // ScaleItem
+    SwipingNapkin = 13, tgp4 = 13,                                  // VideoItem
+    SignatureScreen = 14, tvga = 14, Audio = 14,                    // AudioItem
+    Postcard = 15,                                                  // MediaElementPlayer
+    Video = 16, Orbit = 16,                                         // OrbitAnimator
+    WaitingScreen = 17, Line = 17, MoviePlayer = 17,                // ThumbnailGenerator
+    WhileYouWaitScreen = 18, Arrow = 18, Banner = 18,               // BannerItem
+    PrintScreen = 19, Group = 19, Grayscale = 19,                   // ThumbnailCacheBuilder
+    PrintScreenA = 20, Connector = 20,                              // TextBlock2
     ShowChromakeyInformation = 21,
     Click2CallHelpPage = 22,
-    Photo_Background = 99, s = 99,
+    Photo_Background = 99, s = 99,                                  // DesignSurface (the page)
 
     None = -1,
     Balloon = 100, Balloon_Text, Canvas, Caption, Changer_Warter_Mark, Choice_Multi_Text, Choice_Single_Text,
@@ -71,7 +72,7 @@ public enum ElementKind
     PhotoDisplay, PhotoIcon, PhotoText, Photoworks_Size_Adjustment, Picture_Size_Adjustment, Placed_Picture,
     PreviewInput, PrintPreview, PrintText, Print_Layout, Print_Number_Button, QuestionIcon, QuestionText,
     ReviewCategoryButton, ReviewItem, ReviewText, RichText, ScrollingRichText, Select_All, Share_URL,
-    Static_Gift_Image, StickerPicker, UploadCategoryButton, VideoIcon, VideoPlayback, VideoText, Viewer_Text
+    StartItem, Static_Gift_Image, StickerPicker, UploadCategoryButton, VideoIcon, VideoPlayback, VideoText, Viewer_Text
 }
 
 /// <summary>

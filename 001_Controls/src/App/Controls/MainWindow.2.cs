@@ -21,6 +21,8 @@ using ButtonAction = ActionCode;
 using DisplayHelper = DrawingHelpers;
 namespace App.Controls
 {
+  using ItemKind = global::ElementKind;
+  using ButtonItem = global::ImageViewer;
   public sealed partial class MainWindow : Window, System.Windows.Markup.IComponentConnector
   {
     private void InitShape(Shape shape)
@@ -107,7 +109,7 @@ namespace App.Controls
       deck.HideOutline();
       // The rotation is seeded from the item's current angle. The drag handler passes only the
       // difference from this value to Rotate.
-      currentAngle = activeItem.Rotation.Angle;
+      currentAngle = activeItem.GetRotation();
     }
 
     private void SetResizeCursorWE(FrameworkElement element)
@@ -115,7 +117,7 @@ namespace App.Controls
       // Cursor bands are 45 degrees wide and centred on multiples of 45, starting at 25, and the
       // pattern repeats after 180. The angle is assumed to be in 0 to 360, since anything at or
       // above 340 falls through to the last case.
-      double angle = activeItem.Rotation.Angle;
+      double angle = activeItem.GetRotation();
       if (angle < 25.0)
       {
         element.Cursor = Cursors.SizeWE;
@@ -163,7 +165,7 @@ namespace App.Controls
     {
       // Same bands as SetResizeCursorWE, shifted by one quarter turn because this handle pulls
       // along the item's vertical axis.
-      double angle = activeItem.Rotation.Angle;
+      double angle = activeItem.GetRotation();
       if (angle < 25.0)
       {
         element.Cursor = Cursors.SizeNS;
@@ -210,7 +212,7 @@ namespace App.Controls
     private void SetResizeCursorNWSE(FrameworkElement element)
     {
       // Same banding, but starting from the diagonal cursor for the corner handle.
-      double angle = activeItem.Rotation.Angle;
+      double angle = activeItem.GetRotation();
       if (angle < 25.0)
       {
         element.Cursor = Cursors.SizeNWSE;
@@ -337,21 +339,21 @@ namespace App.Controls
         // Each handle is first placed on the unrotated item relative to its centre and then
         // rotated around that centre by the item's angle. Subtracting num afterwards turns the
         // rotated centre point into a top-left canvas position.
-        point = DisplayHelper.RotatePoint(totalDragX + captureTarget.Width * activeItem.GetScale() / 2.0 + num, totalDragY + captureTarget.Height * activeItem.GetScale() / 2.0 + num, totalDragX, totalDragY, activeItem.Rotation.Angle);
+        point = DisplayHelper.RotatePoint(totalDragX + captureTarget.Width * activeItem.GetScale() / 2.0 + num, totalDragY + captureTarget.Height * activeItem.GetScale() / 2.0 + num, totalDragX, totalDragY, activeItem.GetRotation());
         DisplayHelper.SetCanvasPosition(cornerHandle, point.X - num, point.Y - num);
         Animator.Show(cornerHandle);
-        point = DisplayHelper.RotatePoint(totalDragX + captureTarget.Width * activeItem.GetScale() / 2.0 + num, totalDragY + num, totalDragX, totalDragY, activeItem.Rotation.Angle);
+        point = DisplayHelper.RotatePoint(totalDragX + captureTarget.Width * activeItem.GetScale() / 2.0 + num, totalDragY + num, totalDragX, totalDragY, activeItem.GetRotation());
         DisplayHelper.SetCanvasPosition(widthHandle, point.X - num, point.Y - num);
         Animator.Show(widthHandle);
 
-        point = DisplayHelper.RotatePoint(totalDragX + num, totalDragY + captureTarget.Height * activeItem.GetScale() / 2.0 + num, totalDragX, totalDragY, activeItem.Rotation.Angle);
+        point = DisplayHelper.RotatePoint(totalDragX + num, totalDragY + captureTarget.Height * activeItem.GetScale() / 2.0 + num, totalDragX, totalDragY, activeItem.GetRotation());
         DisplayHelper.SetCanvasPosition(heightHandle, point.X - num, point.Y - num);
         Animator.Show(heightHandle);
 
         // The rotate handle sits one handle-width above the top edge and is moved only when
         // feature 1 is enabled. Otherwise it keeps its previous position, which may be the
         // off-screen parking spot.
-        point = DisplayHelper.RotatePoint(totalDragX, totalDragY - captureTarget.Height * activeItem.GetScale() / 2.0 - num, totalDragX, totalDragY, activeItem.Rotation.Angle);
+        point = DisplayHelper.RotatePoint(totalDragX, totalDragY - captureTarget.Height * activeItem.GetScale() / 2.0 - num, totalDragX, totalDragY, activeItem.GetRotation());
         if (AppSettings.IsFeatureEnabled(1, false))
         {
           DisplayHelper.SetCanvasPosition(rotateHandle, point.X - num, point.Y - num);

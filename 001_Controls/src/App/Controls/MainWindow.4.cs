@@ -10,6 +10,8 @@ namespace App.Controls {
     using Preferences = InkOverlay;
     using Animator = VisibilityHelper;
     using ButtonAction = ActionCode;
+    using ButtonItem = global::ImageViewer;
+    using OutputPaths = global::StatusManager;
 
     public sealed partial class MainWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector {
         /// <summary>

@@ -9,6 +9,7 @@ namespace App.Controls
     using System.Windows.Media.Imaging;
     using System.Windows.Shapes;
     using System.Windows.Threading;
+    using ButtonItem = global::ImageViewer;
 
     public sealed partial class MainWindow : Window, System.Windows.Markup.IComponentConnector
     {
@@ -209,6 +210,7 @@ namespace App.Controls
 
         public MainWindow()
         {
+            AppConfig.MainWindow = this;
             this.InitializeComponent();
             LocalizationHelper.TranslateVisualTree(this.mainCanvas);
             CefSetup.Initialize();

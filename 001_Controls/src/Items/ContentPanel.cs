@@ -1,0 +1,332 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Media;
+
+/// <summary>
+/// A picker: its entries (picture files or texts) are drawn into one bitmap as a grid of rows x
+/// columns cells, a page at a time, with the picked cell outlined (ItemPanel in the editor's
+/// files). A press on a cell picks that entry and hands it to the command handler, which does
+/// with it what ItemType says.
+/// </summary>
+public class ContentPanel : BaseItem
+{
+    public delegate void CommandHandler(ContentPanel panel, string command);
+
+    private CommandHandler commandHandler;
+    private int rows = 1;
+    private int columns = 1;
+    private int spacing;
+    private int selected = -1;
+    private bool showSelection = true;
+    private int selectionWidth = 4;
+    private Color selectionColor = Colors.White;
+    private bool showFrame;
+    private string frameImage = string.Empty;
+    private int frameOverhang;
+    private bool fillCells;
+    private bool columnMajor;
+    private double cellRadius;
+
+    /// <summary>
+    /// The entries, in order (cnq in MainWindow.5).
+    /// </summary>
+    public List<string> ThumbnailPaths = new List<string>();
+
+    /// <summary>
+    /// The drawn grid.
+    /// </summary>
+    public readonly HitTestImage drb = new HitTestImage();
+
+    /// <summary>
+    /// Index of the first entry on the page shown.
+    /// </summary>
+    public int cnr;
+
+    /// <summary>
+    /// The outer margin of the bitmap, worked out on each draw.
+    /// </summary>
+    protected int cof;
+
+    /// <summary>
+    /// What the window does with a picked entry (MainWindow.HandleCommand).
+    /// </summary>
+    public ItemKind ItemType = ItemKind.Preview;
+    public string HeaderText = string.Empty;
+
+    public ContentPanel()
+    {
+        drb.Stretch = Stretch.Fill;
+        SetContent(drb);
+    }
+
+    public List<string> Entries => ThumbnailPaths;
+    public List<string> cnq => ThumbnailPaths;
+    public void SetCommandHandler(CommandHandler handler) => commandHandler = handler;
+
+    public void SetEntries(List<string> entries, bool draw)
+    {
+        ThumbnailPaths = new List<string>(entries);
+        cnr = 0;
+        selected = -1;
+        if (draw)
+        {
+            RenderThumbnail();
+        }
+    }
+
+    public void coi(List<string> entries, bool draw) => SetEntries(entries, draw);
+    public int gat() => rows;
+    public int gau() => columns;
+    public int com() => spacing;
+    public int gas() => selected;
+    public bool col() => showSelection;
+    public int con() => selectionWidth;
+    public Color gaq() => selectionColor;
+    public bool gan() => showFrame;
+    public string coi() => frameImage;
+    public int gao() => frameOverhang;
+    public bool coj() => fillCells;
+    public bool cok() => columnMajor;
+    public new double CornerRadius() => cellRadius;
+
+    public void SetRows(int value)
+    {
+        rows = value < 1 ? 1 : value;
+        RenderThumbnail();
+    }
+
+    public void SetColumns(int value)
+    {
+        columns = value < 1 ? 1 : value;
+        RenderThumbnail();
+    }
+
+    public void SetSpacing(int value)
+    {
+        spacing = value < 0 ? 0 : value;
+        RenderThumbnail();
+    }
+
+    /// <summary>
+    /// A cell's size: the drawn area less the margins and the gaps, shared by the columns (rows).
+    /// </summary>
+    public double ItemWidth() => Math.Max(1.0, (InUsedWidth - cof * 2 + spacing) / columns - spacing);
+    public double ItemHeight() => Math.Max(1.0, (InUsedHeight - cof * 2 + spacing) / rows - spacing);
+
+    /// <summary>
+    /// Draws the grid; the panels that show pictures override it. The base draws each entry as
+    /// its text.
+    /// </summary>
+    public virtual void RenderThumbnail()
+    {
+        if (AppConfig.bbg)
+        {
+            return;
+        }
+        cof = showSelection ? selectionWidth : 0;
+        DrawingVisual visual = new DrawingVisual();
+        using (DrawingContext dc = visual.RenderOpen())
+        {
+            for (int index = 0; index < rows * columns && index + cnr < ThumbnailPaths.Count; index++)
+            {
+                Rect cell = CellRect(index);
+                FormattedText text = new FormattedText(ThumbnailPaths[index + cnr], CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface(GetFontFamily()), GetFontSize(), GetForegroundBrush());
+                text.MaxTextWidth = cell.Width;
+                text.MaxTextHeight = cell.Height;
+                text.TextAlignment = TextAlignment.Center;
+                dc.DrawText(text, new Point(cell.Left, cell.Top + Math.Max(0.0, (cell.Height - text.Height) / 2)));
+            }
+            if (showSelection && selected >= cnr && selected < cnr + rows * columns)
+            {
+                Rect cell = CellRect(selected - cnr);
+                dc.DrawRoundedRectangle(Brushes.Transparent, new Pen(new SolidColorBrush(selectionColor), selectionWidth), cell, cellRadius, cellRadius);
+            }
+        }
+        System.Windows.Media.Imaging.RenderTargetBitmap bitmap = new System.Windows.Media.Imaging.RenderTargetBitmap(Math.Max(1, (int)InUsedWidth), Math.Max(1, (int)InUsedHeight), 96, 96, PixelFormats.Pbgra32);
+        bitmap.Render(visual);
+        drb.Source = bitmap;
+        drb.fvb();
+    }
+
+    /// <summary>
+    /// Cell of the index-th place on the page, in the same order RenderThumbnail fills them.
+    /// </summary>
+    private Rect CellRect(int index)
+    {
+        int row = columnMajor ? index % rows : index / columns;
+        int column = columnMajor ? index / rows : index % columns;
+        return new Rect(cof + column * (ItemWidth() + spacing), cof + row * (ItemHeight() + spacing), ItemWidth(), ItemHeight());
+    }
+
+    /// <summary>
+    /// Picks the entry under the pointer and hands it on; a press between cells or past the
+    /// last entry does nothing. The window calls it from its press handler.
+    /// </summary>
+    public void HandleMouseDown(MouseButtonEventArgs e)
+    {
+        Point point = e.GetPosition(drb);
+        if (drb.ActualWidth > 0 && drb.ActualHeight > 0)
+        {
+            point = new Point(point.X * InUsedWidth / drb.ActualWidth, point.Y * InUsedHeight / drb.ActualHeight);
+        }
+        for (int index = 0; index < rows * columns && index + cnr < ThumbnailPaths.Count; index++)
+        {
+            if (CellRect(index).Contains(point))
+            {
+                Pick(index + cnr);
+                return;
+            }
+        }
+    }
+
+    public void Prepare() => OnInitialized();
+    public void Select(int index) => SelectIndex(index);
+
+    /// <summary>
+    /// Outlines the entry at index (-1 for none), turning to the page that holds it.
+    /// </summary>
+    public void SelectIndex(int index)
+    {
+        selected = index < ThumbnailPaths.Count ? index : -1;
+        if (selected > -1)
+        {
+            cnr = selected - selected % (rows * columns);
+        }
+        RenderThumbnail();
+    }
+
+    public void SelectNext()
+    {
+        if (ThumbnailPaths.Count > 0)
+        {
+            Pick(selected + 1 < ThumbnailPaths.Count ? selected + 1 : 0);
+        }
+    }
+
+    public void SelectPrevious()
+    {
+        if (ThumbnailPaths.Count > 0)
+        {
+            Pick(selected > 0 ? selected - 1 : ThumbnailPaths.Count - 1);
+        }
+    }
+
+    private void Pick(int index)
+    {
+        SelectIndex(index);
+        commandHandler?.Invoke(this, ThumbnailPaths[index]);
+    }
+
+    /// <summary>
+    /// Turns to the next page; past the last page it starts again at the first when wrap is
+    /// set. The picked entry stays picked when keep is set.
+    /// </summary>
+    public void ShowMore(bool keep, bool wrap)
+    {
+        int page = rows * columns;
+        if (cnr + page < ThumbnailPaths.Count)
+        {
+            cnr += page;
+        }
+        else if (wrap)
+        {
+            cnr = 0;
+        }
+        if (!keep)
+        {
+            selected = -1;
+        }
+        RenderThumbnail();
+    }
+
+    public void ShowPrevious(bool keep, bool wrap)
+    {
+        int page = rows * columns;
+        if (cnr - page >= 0)
+        {
+            cnr -= page;
+        }
+        else if (wrap && ThumbnailPaths.Count > 0)
+        {
+            cnr = (ThumbnailPaths.Count - 1) / page * page;
+        }
+        if (!keep)
+        {
+            selected = -1;
+        }
+        RenderThumbnail();
+    }
+
+    /// <summary>
+    /// Runs when the panel is first shown and on each load.
+    /// </summary>
+    public virtual void OnInitialized() => RenderThumbnail();
+
+    public override void OnLoaded()
+    {
+        base.OnLoaded();
+        OnInitialized();
+    }
+
+    public override void OnWidthChanged(double width)
+    {
+        base.OnWidthChanged(width);
+        RenderThumbnail();
+    }
+
+    public override void OnHeightChanged(double height)
+    {
+        base.OnHeightChanged(height);
+        RenderThumbnail();
+    }
+
+    public override string DescribeState()
+    {
+        StringBuilder text = new StringBuilder();
+        text.AppendLine(base.DescribeState());
+        Line(text, "ItemType", (int)ItemType);
+        Line(text, "Header", HeaderText);
+        Line(text, "Entries", string.Join("|", ThumbnailPaths));
+        Line(text, "Rows", rows);
+        Line(text, "Columns", columns);
+        Line(text, "Spacing", spacing);
+        Line(text, "ShowSelection", showSelection);
+        Line(text, "SelectionWidth", selectionWidth);
+        Line(text, "SelectionColor", selectionColor);
+        Line(text, "ShowFrame", showFrame);
+        Line(text, "FrameImage", frameImage);
+        Line(text, "FrameOverhang", frameOverhang);
+        Line(text, "FillCells", fillCells);
+        Line(text, "ColumnMajor", columnMajor);
+        Line(text, "CellRadius", cellRadius);
+        return text.ToString().TrimEnd();
+    }
+
+    public override void SetProperty(string name, string text)
+    {
+        switch (name)
+        {
+            case "ItemType": ItemType = (ItemKind)Convert.ToInt32(text); break;
+            case "Header": HeaderText = text; break;
+            case "Entries": ThumbnailPaths = new List<string>(text.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries)); break;
+            case "Rows": rows = Math.Max(1, Convert.ToInt32(text)); break;
+            case "Columns": columns = Math.Max(1, Convert.ToInt32(text)); break;
+            case "Spacing": spacing = Convert.ToInt32(text); break;
+            case "ShowSelection": showSelection = Convert.ToBoolean(text); break;
+            case "SelectionWidth": selectionWidth = Convert.ToInt32(text); break;
+            case "SelectionColor": selectionColor = ParseColor(text); break;
+            case "ShowFrame": showFrame = Convert.ToBoolean(text); break;
+            case "FrameImage": frameImage = text; break;
+            case "FrameOverhang": frameOverhang = Convert.ToInt32(text); break;
+            case "FillCells": fillCells = Convert.ToBoolean(text); break;
+            case "ColumnMajor": columnMajor = Convert.ToBoolean(text); break;
+            case "CellRadius": cellRadius = AppConfig.ParseDouble(text); break;
+            default: base.SetProperty(name, text); break;
+        }
+    }
+}

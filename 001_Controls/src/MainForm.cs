@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using App.Controls;
+
+/// <summary>
+/// The program's main window. It creates the kiosk window, starts the devices and helpers the kiosk
+/// needs, and opens the setup, settings, camera, player, export, second-screen and about windows.
+/// It hides while the kiosk runs, shows again when the kiosk window closes, and ends the program
+/// when the kiosk asks to exit.
+/// </summary>
+public sealed class MainForm : Form
+{
+    private MainWindow kiosk;
+    private ProjectorWindow projector;
+    private FlowLayoutPanel buttonPanel;
+    private Timer kioskTimer;
+
+    public MainForm()
+    {
+        InitializeComponent();
+        AddButton("Run event", (s, e) => StartKiosk(false));
+        AddButton("Design screens", (s, e) => StartKiosk(true));
+        AddButton("Setup wizard", (s, e) => RunSetupWizard());
+        AddButton("Options", (s, e) => new OptionsForm().ShowDialog(this));
+        AddButton("Event and capture settings", (s, e) => new CaptureSettingsForm().ShowDialog(this));
+        AddButton("Calibrate camera", (s, e) => new CaptureForm(0).ShowDialog(this));
+        AddButton("Play a clip", (s, e) => PlayClip());
+        AddButton("Export gallery", (s, e) => new MainWindow2().ShowDialog());
+        AddButton("Second screen", (s, e) => ShowProjector());
+        AddButton("About", (s, e) => ShowAbout());
+        AddButton("Exit", (s, e) => Close());
+    }
+
+    private void MainForm_Load(object sender, EventArgs e)
+    {
+        kiosk = new MainWindow();
+        kiosk.InitializeWorkspace();
+        kiosk.SetOwnerWindow(this);
+        FtdiRelay.OpenDevice();
+        StatusManager.StartProcessIfNeeded();
+        AppConfig.ShowSetupIfNeeded(false);
+        if (!AppConfig.IsSetupComplete())
+        {
+            RunSetupWizard();
+        }
+        // An event file given on the command line becomes the settings file, and its event starts.
+        else if (AppConfig.awv)
+        {
+            AppConfig.SettingsFilePath = AppConfig.bib;
+            AppConfig.LoadSettings();
+            StartKiosk(false);
+        }
+    }
+
+    private void RunSetupWizard()
+    {
+        SetupWizard wizard = new SetupWizard();
+        wizard.ShowDialog(this);
+        if (wizard.LaunchRequested)
+        {
+            StartKiosk(false);
+        }
+    }
+
+    /// <summary>
+    /// Builds the screens with the progress window showing, then shows the kiosk in run or design
+    /// mode on the full screen.
+    /// </summary>
+    private void StartKiosk(bool design)
+    {
+        ProgressForm progress = new ProgressForm(string.Empty);
+        progress.Show(this);
+        AppConfig.BuildScreen(false);
+        ProgressForm.ProgressValue = 100;
+        if (!design)
+        {
+            InputLockdown.InstallHooks();
+        }
+        AppConfig.IsRunning = true;
+        kiosk.SetDisplayMode(design, false, 0, 0, 0, 0, string.Empty);
+        Hide();
+        kioskTimer.Start();
+    }
+
+    private void KioskTimer_Tick(object sender, EventArgs e)
+    {
+        if (AppConfig.ExitRequested)
+        {
+            kioskTimer.Stop();
+            Close();
+        }
+        else if (!AppConfig.IsRunning)
+        {
+            kioskTimer.Stop();
+            Show();
+        }
+    }
+
+    private void PlayClip()
+    {
+        OpenFileDialog dialog = new OpenFileDialog();
+        if (dialog.ShowDialog(this) == DialogResult.OK)
+        {
+            VideoPlayerForm player = new VideoPlayerForm();
+            player.MediaFilePath = dialog.FileName;
+            player.ShowDialog(this);
+        }
+    }
+
+    /// <summary>
+    /// Shows the second-screen window on the last monitor, cycling through the saved pages.
+    /// </summary>
+    private void ShowProjector()
+    {
+        if (projector == null)
+        {
+            projector = new ProjectorWindow();
+        }
+        List<string> pages = new List<string>();
+        foreach (string folder in System.IO.Directory.GetDirectories(AppConfig.bac))
+        {
+            pages.Add(System.IO.Path.GetFileName(folder));
+        }
+        projector.Configure(true, Screen.AllScreens.Length, 2, pages, pages.Count > 0);
+    }
+
+    private void ShowAbout()
+    {
+        AboutDialog about = new AboutDialog();
+        about.ShowDialog(this);
+        // An activation or update takes effect on a fresh start.
+        if (about.UpdateApplied)
+        {
+            Application.Restart();
+        }
+    }
+
+    private void AddButton(string text, EventHandler click)
+    {
+        Button button = new Button();
+        button.Size = new Size(260, 34);
+        button.Text = text;
+        button.Click += click;
+        buttonPanel.Controls.Add(button);
+    }
+
+    private void InitializeComponent()
+    {
+        buttonPanel = new FlowLayoutPanel();
+        kioskTimer = new Timer();
+        buttonPanel.Dock = DockStyle.Fill;
+        buttonPanel.FlowDirection = FlowDirection.TopDown;
+        buttonPanel.Padding = new Padding(12);
+        kioskTimer.Interval = 500;
+        kioskTimer.Tick += KioskTimer_Tick;
+        ClientSize = new Size(290, 460);
+        Controls.Add(buttonPanel);
+        FormBorderStyle = FormBorderStyle.FixedSingle;
+        MaximizeBox = false;
+        StartPosition = FormStartPosition.CenterScreen;
+        Text = AppConfig.awq;
+        Load += MainForm_Load;
+    }
+}
