@@ -94,7 +94,7 @@ public static partial class AppConfig
 	public static int ActivityALayoutMode, ActivityASourceMode, ActivityBCaptureMode, ActivityBExtraMode,
 		ActivityBLayoutMode, ActivityBSourceMode, AnswerCount, avj, avk, avl, avm, axc, axe, axf, axg, ayg, ayz,
 		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, bhw, bio, bip, biq, bir, bit,
-		blg, blh, bli, blj, blk, CameraIndex, CaptureIndex, CaptureSource, ChargeAmount, Counter1, Counter2,
+		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount, Counter1, Counter2,
 		Counter3, Counter4, CurrentPage, CurrentStep, DefaultCategory, DefaultStyle, Edition, ElapsedMinutes,
 		EmailMode, ExitAction, FaceTriggerCount, FrameMode, IdentityMode, IdleSeconds, ImageFormatIndex,
 		InactivityThreshold, InitialCount, JpegQuality, LanguageIndex, LinkMailMode, ListMailMode, LoopCounter,
@@ -102,7 +102,7 @@ public static partial class AppConfig
 		Orientation, PhotoIndex, PhotoMailCount, PhotoPrintCount, PhotoSongMode, PhotoVideoMode, PlayCounter,
 		PrintCount, PrintMode, PrintQuality, ProgressFrames, QuestionPrintCount, RetakeCount, RotationMode,
 		RunMode, ScreenNumber, SecondScreenCount, SessionIndex, SessionPhotos, ShareACount, ShareBCount,
-		ShareCCount, ShotCount, ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
+		ShareCCount, ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
 		ShutdownMonth, ShutdownYear, StatusMailMode, TemplateQuestionOption, TotalPhotos, UniqueFrameMode,
 		VersionIndex, VideoMailCount, VideoModeOption, VideoQualityOption, VideoSongMode, VideoVideoMode;
 	public static double ConvertFrameRate, CountdownDelay, DefaultCountdownDelay, DefaultFontSize, DefaultScale,
@@ -110,7 +110,7 @@ public static partial class AppConfig
 	public static string AnimationFolder, AnswerFile, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya, ayb,
 		BackgroundsFolder, BackgroundSpec, BannerText, bfl, bhr, ButtonImagePath, ButtonOverlay, CurrentEventFile,
 		CurrentEventTag, CurrentPhoto, CursorFolder, DefaultButtonText, DefaultFont, DefaultImagePath,
-		DefaultText, DisplayFolder, FallbackImagePath, ImageExtension, ImageFolder, KeySequence, LanguageSuffix,
+		DefaultText, FallbackImagePath, ImageExtension, ImageFolder, KeySequence, LanguageSuffix,
 		LastMusicFolder, LastPhotoPath, LastRecordingPath, MailPassword, MailServer, MailUser, MediaFolder,
 		MusicFilter, OutputFile, PrintFile, PrintFilePath, ProcessedImagePath, QuestionTemplateFile,
 		RecordingPath, ResourceFolder, ReviewTitle, SecondaryPhoto, Separator, SessionData, SessionFile,
@@ -129,8 +129,18 @@ public static partial class AppConfig
 	public static System.Windows.Point BottomPosition, DeckPosition, EditorPanelPosition, FooterPosition,
 		LeftCanvasPosition, PopupPanelPosition, SideLayerPosition;
 	public static bool[] ShortcutFlags;
-	public static string[] auh, bbv, CaptionFiles, Captions, CapturedFiles, ExportFiles, ShortcutScreens;
+	public static string[] bbv, ShortcutScreens;
 	public static int[] RepeatCounts = new int[10];
+	// One slot per photo of a session (PhotoCount 1 to 10, picture slots 2 to 11): ResetState clears
+	// ten captions (MainWindow.4.cs:601), SaveOutput fills the slot of the shot just taken.
+	public static string[] Captions = new string[10];
+	public static string[] CaptionFiles = new string[10];
+	public static string[] CapturedFiles = new string[10];
+	public static string[] ExportFiles = new string[10];
+	// The second-screen displays; each makes its window when first used.
+	public static SecondScreenDisplay Display1 = new SecondScreenDisplay(1);
+	public static SecondScreenDisplay Display2 = new SecondScreenDisplay(2);
+	public static SecondScreenDisplay Display3 = new SecondScreenDisplay(3);
 
 	// Options, setup wizard, activation and about
 	public static bool arx, aup, azk, bcu, bcy, bcz, bda, bdb, bdc, bdd, bde, bdf, bdg, bdu, bet, beu, bge, bgg,
@@ -309,6 +319,30 @@ public static partial class AppConfig
 	public static CaptureSession Player { get => Capture; set => Capture = value; }
 	// The running kiosk window (fhk is its page surface).
 	public static App.Controls.MainWindow avy { get => MainWindow; set => MainWindow = value; }
+	// The session's shot counter: SaveOutput saves thumbnail CaptureIndex and then counts the shot
+	// (MainWindow.cs:587), the face overlay saves the latest thumbnail as ShotCount - 1
+	// (MainWindow.4.cs:427), and ResetState sets ShotCount to 0 for the next session.
+	public static int ShotCount { get => CaptureIndex; set => CaptureIndex = value; }
+	// SaveOutput clears the numbered work files from bab (DeleteTempFiles) and copies file 0 into
+	// DisplayFolder (MainWindow.cs:565-568), as the face overlay copies it into WorkFolder
+	// (MainWindow.4.cs:420).
+	public static string DisplayFolder { get => bab; set => bab = value; }
+	// The labels of the answer keys of codes 40 and up (MainWindow.5.cs:586) are the answer texts
+	// logged for the answer picked (MainWindow.6.cs:483).
+	public static string[] auh { get => AnswerTexts; set => AnswerTexts = value; }
+	// Where a capture ends (MainWindow.6.cs:350, MainWindow.7.cs:49) the displays show the file
+	// given when it began; a video playing on a page is shown on the first (FileItem.cs:296).
+	public static SecondScreenDisplay TriggerA => Display1;
+	public static SecondScreenDisplay TriggerB => Display2;
+	public static SecondScreenDisplay TriggerC => Display3;
+	public static SecondScreenDisplay awa => Display1;
+	public static SecondScreenDisplay awb => Display2;
+	public static SecondScreenDisplay awc => Display3;
+	public static SecondScreenDisplay DispSS => Display1;
+	// The kiosk window, as the drawing palette reaches it (LiveIndexUI.cs:178).
+	public static App.Controls.MainWindow DrawingTarget => MainWindow;
+	// The browser's redirect list (Redirects.cs), refreshed by RequestHandler (WebBrowser.cs:42).
+	public static Redirects WB = new Redirects();
 
 	/// <summary>
 	/// A language the settings form offers; Code is what CurrentLanguage holds.

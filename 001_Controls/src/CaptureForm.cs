@@ -108,7 +108,7 @@ public sealed class CaptureForm : Form
     /// isDrawingFrame marks a frame in progress so restartTimer_Tick can wait for it before
     /// reloading the layout and calibration it draws from.
     /// </summary>
-    private void Grabber_OnFrameBitmap(object sender, VidGrab.TOnFrameBitmapEventArgs e)
+    private void Grabber_OnFrameBitmap(object sender, VidGrabNoForm.TOnFrameBitmapEventArgs e)
     {
         // While a restart is pending, frames are skipped so nothing draws from a half-loaded
         // screen or calibration.

@@ -4,6 +4,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using VidGrab;
 using VidGrabNoForm;
 using System.IO;
 using System.Runtime.InteropServices;

@@ -64,6 +64,8 @@ public sealed partial class CaptureSettingsForm : Form
         this.saveOption5CheckBox = new CheckBox();
         this.saveOption6CheckBox = new CheckBox();
         this.saveOption7CheckBox = new CheckBox();
+        this.folderInfoLabel = new Label();
+        this.fileInfoLabel = new Label();
         this.sharingPage = new TabPage();
         this.sharePrintCheckBox = new CheckBox();
         this.shareQrCheckBox = new CheckBox();
@@ -496,6 +498,8 @@ public sealed partial class CaptureSettingsForm : Form
         this.capturePage.Controls.Add(this.saveOption5CheckBox);
         this.capturePage.Controls.Add(this.saveOption6CheckBox);
         this.capturePage.Controls.Add(this.saveOption7CheckBox);
+        this.capturePage.Controls.Add(this.folderInfoLabel);
+        this.capturePage.Controls.Add(this.fileInfoLabel);
         this.capturePage.ForeColor = Color.White;
         this.capturePage.Location = new Point(4, 22);
         this.capturePage.Name = "capturePage";
@@ -654,6 +658,12 @@ public sealed partial class CaptureSettingsForm : Form
         this.saveOption7CheckBox.Name = "saveOption7CheckBox";
         this.saveOption7CheckBox.Tag = "4128";
         this.saveOption7CheckBox.UseVisualStyleBackColor = true;
+        this.folderInfoLabel.Location = new Point(12, 306);
+        this.folderInfoLabel.Name = "folderInfoLabel";
+        this.folderInfoLabel.Size = new Size(360, 34);
+        this.fileInfoLabel.Location = new Point(12, 344);
+        this.fileInfoLabel.Name = "fileInfoLabel";
+        this.fileInfoLabel.Size = new Size(360, 120);
         this.sharingPage.BackColor = Color.FromArgb(26, 26, 26);
         this.sharingPage.Controls.Add(this.sharePrintCheckBox);
         this.sharingPage.Controls.Add(this.shareQrCheckBox);
@@ -2055,6 +2065,8 @@ public sealed partial class CaptureSettingsForm : Form
     private CheckBox saveOption5CheckBox;
     private CheckBox saveOption6CheckBox;
     private CheckBox saveOption7CheckBox;
+    private Label folderInfoLabel;
+    private Label fileInfoLabel;
     private TabPage sharingPage;
     private CheckBox sharePrintCheckBox;
     private CheckBox shareQrCheckBox;

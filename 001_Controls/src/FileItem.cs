@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
+using VidGrab;
 using VidGrabNoForm;
 using static System.Math;
 

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using VidGrab;
+using TOnFrameBitmapEventArgs = VidGrabNoForm.TOnFrameBitmapEventArgs;
 
 public sealed class PreviewForm : Form
 {

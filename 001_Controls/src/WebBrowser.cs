@@ -39,7 +39,7 @@ public sealed class RequestHandler : CefSharp.IRequestHandler
     /// </summary>
     public bool OnBeforeBrowse(IWebBrowser iWebBrowser, IBrowser iBrowser, IFrame iFrame, IRequest iRequest, bool flag)
     {
-        if (buttonItem.RefreshRedirectsList) AppConfig.WB.RefreshRedirectsList();
+        if (buttonItem.RefreshRedirectsList) AppConfig.WB.RefreshRedirectsList(buttonItem);
 
         // Navigations whose address contains none of these three markers are cancelled outright,
         // so every page the browser may open has to carry one of them.

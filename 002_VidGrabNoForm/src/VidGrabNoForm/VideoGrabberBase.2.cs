@@ -1,4 +1,5 @@
 using System;
+using VidGrab;
 using System.Windows;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;

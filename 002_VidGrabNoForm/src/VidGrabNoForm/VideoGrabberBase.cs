@@ -1,4 +1,5 @@
 using System;
+using VidGrab;
 using System.Runtime.CompilerServices;
 using VideoGrabberNET.Multipurpose;
 using VideoGrabberNET.Snapshot;

@@ -334,14 +334,14 @@ namespace App.Controls
                     // capture pages and not in edit mode; it still counts as shown, so the preview
                     // is not stopped on those pages.
                     if (AppConfig.IsEditing || CurrentMode != StringTable.Get(-2080723225) && CurrentMode != StringTable.Get(-2080723238) && CurrentMode != StringTable.Get(-2080723206))
-                        AppConfig.Camera.StartPreview(CurrentMode, AppConfig.CameraIndex);
+                        AppConfig.CameraController.Start(CurrentMode, AppConfig.MediaType);
                     cameraShown = true;
                 }
             }
             // The preview stays on when an action is pending, so a pending capture keeps its
             // camera.
             if (!(cameraShown || ActionPending))
-                AppConfig.Camera.StopPreview();
+                AppConfig.CameraController.Stop();
 
             for (int index = 0; index < elementCount; ++index)
             {

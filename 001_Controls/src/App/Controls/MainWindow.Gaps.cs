@@ -242,6 +242,15 @@ namespace App.Controls
             RefreshSelectionLayout();
         }
 
+        /// <summary>
+        /// The row of category radios above the lists counts as shown when ApplyControlVisibility
+        /// has left a second category to pick; with the first alone, the lists take its place.
+        /// </summary>
+        private bool IsCategoryBarShown()
+        {
+            return ModeRadioB.Visibility == Visibility.Visible || ModeRadioC.Visibility == Visibility.Visible || ModeRadioD.Visibility == Visibility.Visible;
+        }
+
         #endregion
 
         #region Event flow

@@ -153,6 +153,19 @@ namespace App.Controls
         public void HandleRecordingStarted() => NotifyRecordingStarted();
 
         /// <summary>
+        /// A palette button was released (ColorPaletteControl, as AppConfig.DrawingTarget): a colour
+        /// slot (0 or 1) draws on the camera picture again after the suspend button (3) stopped it;
+        /// undo (2) and suspend leave drawing as they set it.
+        /// </summary>
+        public void SetTool(int tool)
+        {
+            if (tool < 2)
+            {
+                InkOverlay.Recording = true;
+            }
+        }
+
+        /// <summary>
         /// A click on the preview window over the camera picture counts as one on the page.
         /// </summary>
         public void HandleMouseUp(int x, int y) => HandleCornerClick(x, y);

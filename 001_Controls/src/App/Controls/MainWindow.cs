@@ -211,6 +211,8 @@ namespace App.Controls
         public MainWindow()
         {
             AppConfig.MainWindow = this;
+            // The camera session the page's camera pictures register with as they are made.
+            AppConfig.Capture = new CaptureSession();
             this.InitializeComponent();
             LocalizationHelper.TranslateVisualTree(this.mainCanvas);
             CefSetup.Initialize();

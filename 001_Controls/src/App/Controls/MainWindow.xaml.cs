@@ -744,7 +744,7 @@ namespace App.Controls
                 ShowToolbars();
                 AttachOverlay();
 
-                if (AppConfig.HeaderBar.IsShown())
+                if (IsCategoryBarShown())
                 {
                     // When the header bar is shown the list box moves down 25 pixels and gets 25
                     // pixels shorter, so its bottom edge stays at 354 either way.

@@ -1,0 +1,55 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Threading;
+using VidGrab;
+using Xunit;
+
+/// <summary>
+/// The capture library (002) over the capture SDK stand-in, used as the booth's forms use
+/// VidGrab.VideoGrabber: the device is chosen by name from the lists, then the preview is started.
+/// </summary>
+public class CaptureLibraryTests
+{
+    [Fact]
+    public void PreviewOfTheChosenDeviceDeliversFramesOfTheSetSize()
+    {
+        using (var grabber = new VideoGrabber())
+        {
+            var received = new ManualResetEventSlim();
+            TFrameBitmapInfo frame = default(TFrameBitmapInfo);
+            grabber.OnFrameBitmap += (sender, e) =>
+            {
+                if (received.IsSet) return;
+                frame = (TFrameBitmapInfo)Marshal.PtrToStructure(e.bitmapInfo, typeof(TFrameBitmapInfo));
+                received.Set();
+            };
+            grabber.VideoDevice = grabber.FindIndexInListByName(grabber.VideoDevices, "stand-in video input", false, true);
+            grabber.VideoSize = grabber.FindIndexInListByName(grabber.VideoSizes, "1280x720", false, true);
+            grabber.FrameGrabberRGBFormat = TFrameGrabberRGBFormat.fgf_RGB24;
+
+            Assert.True(grabber.StartPreview());
+            Assert.True(received.Wait(TimeSpan.FromSeconds(10)));
+            grabber.Stop();
+
+            Assert.Equal(1280, frame.bitmapWidth);
+            Assert.Equal(720, frame.bitmapHeight);
+            Assert.NotEqual(IntPtr.Zero, frame.bitmapDataPtr);
+        }
+    }
+
+    [Fact]
+    public void PreviewWithNoDeviceChosenFailsAndIsLogged()
+    {
+        using (var grabber = new VideoGrabber())
+        {
+            TOnLogEventArgs log = null;
+            grabber.OnLog += (sender, e) => log = e;
+            grabber.VideoDevice = grabber.FindIndexInListByName(grabber.VideoDevices, "A camera that is not plugged in", false, true);
+
+            Assert.False(grabber.StartPreview());
+            Assert.NotNull(log);
+            Assert.Equal(TLogType.e_failed_to_start_preview, log.logType);
+            Assert.Equal("lsError", log.severity);
+        }
+    }
+}
