@@ -1856,4 +1856,9 @@ public static partial class AppConfig
     }
 
     #endregion
+
+    /// <summary>
+    /// ImagePreview asks for the status text of its action; the action's number is the card.
+    /// </summary>
+    public static string GetStatusText(ActionCode action) => GetStatusText((Card)action);
 }
