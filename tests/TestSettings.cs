@@ -1,0 +1,2 @@
+// Windows Forms under Mono keeps one message loop; tests that pump it must not run side by side.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
