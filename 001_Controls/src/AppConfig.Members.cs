@@ -76,18 +76,17 @@ public static partial class AppConfig
 		ActivityBReviewEnabled, ActivityBSoundEnabled, ActivityBSpeedEnabled, ActivityBStreamEnabled,
 		ActivityBTrimEnabled, ActivityCEnabled, ActivityCReviewEnabled, ActivityCReviewSkipped, ActivityDEnabled,
 		ActivityDReviewEnabled, ActivityEEnabled, ActivityEReviewEnabled, AdvancedToolsEnabled,
-		AnswerReprintEnabled, AskName, AutoSave, AutoStart, aza, azb, azc, bbf, bbh, bbx, beq, ber, bes, bfn, bgj,
+		AnswerReprintEnabled, AskName, AutoStart, aza, azb, azc, bbf, bbh, bbx, beq, ber, bes, bfn, bgj,
 		bgl, bgo, bgp, bgq, bih, bim, bkm, bkn, bky, BlankBackground, ble, blf, CamerasEnabled, ChargeEnabled,
-		ClearOnReset, ConfirmActions, ConfirmCancel, ConfirmPayment, ConvertEnabled, CornerExitEnabled,
+		ClearOnReset, ConfirmCancel, ConfirmPayment, ConvertEnabled, CornerExitEnabled,
 		ExitRequested, ExtraPageEnabled, ExtrasEnabled, GalleryEnabled, HistoryListOptionA, HistoryListOptionB,
 		HistoryListOptionC, IdRequired, IncludeVideo, IntroEnabled, IsAddingItem, IsBatchMode, IsBusy, IsEditing,
 		IsLoadingPage, IsLocked, IsRebuilding, IsRunning, IsSavingLayout, IsTextInputFocused, KaraokeAudio,
 		KaraokeEndEnabled, KaraokeOnly, KeepId, KeepItemsOnCapture, KeepName, LinkOnly, ListsChanged, LockEnabled,
-		MessageReprintEnabled, ModeAEnabled, ModeBEnabled, ModeCEnabled, ModeDEnabled, NameRequired, OptionC,
-		PagesDirty, PhotoEffectEnabled, PhotoMailEnabled, PhotoReprintEnabled, PreviewMode, PreviewTransitions,
+		MessageReprintEnabled, ModeAEnabled, ModeBEnabled, ModeCEnabled, ModeDEnabled, NameRequired, PagesDirty, PhotoEffectEnabled, PhotoMailEnabled, PhotoReprintEnabled, PreviewMode, PreviewTransitions,
 		PrimaryFlag, QuestionRecording, QuestionReprintEnabled, QuickLoadMode, RandomPhotos, RandomVideos,
 		ReviewFirstPhoto, SaveDirectly, SaveLayoutCopies, ScanToolEnabled, SecondaryFlag, ShareAEnabled,
-		ShareBEnabled, ShareCEnabled, ShowAlert, ShowGuides, ShowHidden, ShowItemsOnCountdown, ShowModeSelection,
+		ShareBEnabled, ShareCEnabled, ShowAlert, ShowGuides, ShowItemsOnCountdown, ShowModeSelection,
 		ShowStatusBadge, SkipKaraokeCapture, TemplateAfterSticker, TertiaryFlag, UseFixedSize, UseMediaTimeout1,
 		UseMediaTimeout2, UseMediaTimeout3, UseMediaTimeout4, UseMediaTimeout5, UseMediaTimeout6, UsePreCapture,
 		UseShadow, ValidateEmail, VideoAnswer, VideoEffectEnabled, VideoReprintEnabled;
@@ -109,7 +108,7 @@ public static partial class AppConfig
 		DisplayScale, HandleScale, UiScale, ZoomFactor, ZoomLevel;
 	public static string AnimationFolder, AnswerFile, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya, ayb,
 		BackgroundsFolder, BackgroundSpec, BannerText, bfl, bhr, ButtonImagePath, ButtonOverlay, CurrentEventFile,
-		CurrentEventTag, CurrentPhoto, CursorFolder, DefaultButtonText, DefaultFont, DefaultImagePath,
+		CurrentPhoto, CursorFolder, DefaultButtonText, DefaultFont, DefaultImagePath,
 		DefaultText, FallbackImagePath, ImageExtension, ImageFolder, KeySequence, LanguageSuffix,
 		LastMusicFolder, LastPhotoPath, LastRecordingPath, MailPassword, MailServer, MailUser, MediaFolder,
 		MusicFilter, OutputFile, PrintFile, PrintFilePath, ProcessedImagePath, QuestionTemplateFile,
@@ -160,7 +159,7 @@ public static partial class AppConfig
 	public static string NameFilter = string.Empty;
 
 	// Capture settings, camera, recording and photo effects
-	public static bool AltAudioLevelEnabled, AlwaysOnTop, ate, atl, AudioLevelEnabled, AudioMonitor,
+	public static bool AltAudioLevelEnabled, AlwaysOnTop, atl, AudioLevelEnabled, AudioMonitor,
 		AudioRecord, AudioVolumeEnabled, bcl, bmj, BrightnessEnabled, CalibrationHidden, CameraFlipHorizontal,
 		CameraFlipVertical, ConfigAutoLoad, ConfigAutoSave, ConfirmStart, ContrastEnabled, CountdownFlash,
 		CountdownSound, CriteriaEnabled, CroppingEnabled, DebugMode, DisplayOption1, DisplayOption2,
@@ -172,8 +171,7 @@ public static partial class AppConfig
 		SaveOption5, SaveOption6, SaveOption7, ScreensaverEnabled, SecondFilterEnabled, ShareEmail, SharePrint,
 		ShareQr, ShareSms, ShareSocial, ShowFlash, ShowPreview, ShutDownWhenFinished, SlideshowEnabled,
 		SlideshowShuffle, SoundEnabled, StartDelayEnabled, TranslationEnabled, UploadOption1, UploadOption2,
-		UploadOption3, Use32BitFrames, UseAlternateSource, UseCustomShareText, UseExternalCamera, UseRgb32,
-		UseRgb32Frames, UseSecondaryDisplay, UseWorkingFolder, VideoBackgroundEnabled, VideoCroppingEnabled,
+		UploadOption3, UseAlternateSource, UseCustomShareText, UseExternalCamera, UseSecondaryDisplay, UseWorkingFolder, VideoBackgroundEnabled, VideoCroppingEnabled,
 		WatermarkEnabled, WhiteBalanceEnabled;
 	public static int AltAudioLevel, AsfBitRate, AsfProfileIndex, asr, atf, atk, AudioGain, AudioLevel,
 		AudioVolume, AviCompressionMode, bfx, bgz, BrightnessValue, CameraRotation, CaptureMode, CompressionIndex,
@@ -366,4 +364,18 @@ public static partial class AppConfig
 		public string Value;
 		public string DefaultValue;
 	}
+
+	// The design window's check boxes are set from one name and write another (MainWindow.cs
+	// ApplyControlVisibility against the handlers MainWindow.7.cs wires to the same boxes).
+	public static bool OptionC { get => LockEnabled; set => LockEnabled = value; }
+	public static bool ShowHidden { get => PrimaryFlag; set => PrimaryFlag = value; }
+	public static bool AutoSave { get => SecondaryFlag; set => SecondaryFlag = value; }
+	public static bool ConfirmActions { get => TertiaryFlag; set => TertiaryFlag = value; }
+	// The history records the event file under this name and compares it under CurrentEventFile.
+	public static string CurrentEventTag { get => CurrentEventFile; set => CurrentEventFile = value; }
+	// The grabbers take 32-bit frames exactly when the pixel size is 4 bytes (LoadSettings2).
+	public static bool ate { get => UseAlphaChannel; set => UseAlphaChannel = value; }
+	public static bool Use32BitFrames { get => UseAlphaChannel; set => UseAlphaChannel = value; }
+	public static bool UseRgb32 { get => UseAlphaChannel; set => UseAlphaChannel = value; }
+	public static bool UseRgb32Frames { get => UseAlphaChannel; set => UseAlphaChannel = value; }
 }
