@@ -152,11 +152,21 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// True when the shared setup folder can be written, so the setup step can be completed.
+    /// Completes the setup step: writes the marker that IsSetupComplete looks for into the shared
+    /// setup folder; false when that folder can't be written.
     /// </summary>
     public static bool fwt()
     {
-        return CanWriteToFolder(bad);
+        try
+        {
+            bmt(Path.GetDirectoryName(bad + StringTable.eau(-2080722977)));
+            File.WriteAllText(bad + StringTable.eau(-2080722977), string.Empty);
+            return true;
+        }
+        catch
+        {
+            return false;
+        }
     }
 
     /// <summary>

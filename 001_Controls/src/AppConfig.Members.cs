@@ -28,7 +28,7 @@ public static partial class AppConfig
 	public static List<string> ItemsD = new List<string>();
 
 	// Start-up, folders, settings file and licence (AppConfig.2-4.cs, Program, ProcessGuard)
-	public static bool art, asa, auto, auto_resize_image_part, auto_store_image_part, avd, awv, ayk, azd, aze,
+	public static bool art, auto, auto_resize_image_part, auto_store_image_part, avd, awv, ayk, azd, aze,
 		azf, bds, bdt, bea, bee, bfg, bgd, bgf, bgm, bhi, bhj, bhk, bhl, bhm, bhn, bho, bhx, big, bii, bij, bik,
 		bil, bjp, bkk, bkl, bll, bls, blt, Flag1, Flag2, Flag3, Flag4, Flag5, Flag6, Flag7, Flag8, Flag9, Flag10,
 		Flag11, Flag12, Flag13, Flag14, Flag15, Flag16, Flag17, Flag18, Flag19, Flag20, Flag21, Flag22, Flag23,
@@ -50,7 +50,7 @@ public static partial class AppConfig
 	public static string ass, ast, asu, asw, asx, ata, atb, avw, awp, awq, awr, aws, awt, awu, azn, azp, azq, azr,
 		azs, azu, azv, azw, azx, azy, azz, bab, bac, bad, bae, baf, baj, bal, bam, ban, bao, bap, baq, bar, bas,
 		bat, baw, bax, bay, baz, bba, bbb, bbu, bch, bci, bcj, bhs, bht, bia, bib, bie, bkx, bmg, ConfigDirectory,
-		FieldSeparator, InstallSettingsFolder, LicenseFilePath, ModeLabel, Text1, Text2, Text3, Text4, Text5,
+		FieldSeparator, LicenseFilePath, ModeLabel, Text1, Text2, Text3, Text4, Text5,
 		Text6, Text7, Text8, Text9, Text10, Text11, Text12, Text13, Text14, Text15, Text16, Text17, Text18,
 		Text19, Text20, Text21, Text22, Theme2FileName, Theme3FileName;
 	public static Color ThemeAltColor, ThemeColor;
@@ -104,11 +104,10 @@ public static partial class AppConfig
 		ShareCCount, ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
 		ShutdownMonth, ShutdownYear, StatusMailMode, TemplateQuestionOption, TotalPhotos, UniqueFrameMode,
 		VersionIndex, VideoMailCount, VideoModeOption, VideoQualityOption, VideoSongMode, VideoVideoMode;
-	public static double ConvertFrameRate, CountdownDelay, DefaultCountdownDelay, DefaultFontSize, DefaultScale,
-		DisplayScale, HandleScale, UiScale, ZoomFactor, ZoomLevel;
+	public static double ConvertFrameRate, CountdownDelay, DefaultCountdownDelay, DefaultFontSize, DefaultScale;
 	public static string AnimationFolder, AnswerFile, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya, ayb,
 		BackgroundsFolder, BackgroundSpec, BannerText, bfl, bhr, ButtonImagePath, ButtonOverlay, CurrentEventFile,
-		CurrentPhoto, CursorFolder, DefaultButtonText, DefaultFont, DefaultImagePath,
+		CurrentPhoto, DefaultButtonText, DefaultFont, DefaultImagePath,
 		DefaultText, FallbackImagePath, ImageExtension, ImageFolder, KeySequence, LanguageSuffix,
 		LastMusicFolder, LastPhotoPath, LastRecordingPath, MailPassword, MailServer, MailUser, MediaFolder,
 		MusicFilter, OutputFile, PrintFile, PrintFilePath, ProcessedImagePath, QuestionTemplateFile,
@@ -149,8 +148,7 @@ public static partial class AppConfig
 		ViewIndex, ZoomIndex;
 	public static long bis;
 	public static double asp, bbo, bbp, blz;
-	public static string ayj, ayl, azt, bai, bau, bid, bje, bjf, bjs, bjt, bjy, bkc, bkd, bmd, ExtractFolder,
-		FilesPath, MultiLang;
+	public static string ayj, ayl, azt, bai, bau, bid, bje, bjf, bjs, bjt, bjy, bkc, bkd, bmd;
 	public static Color bjq, bjr, bkb;
 	public static System.Version Version;
 	public static string[] EditionNames;
@@ -254,6 +252,12 @@ public static partial class AppConfig
 	public static List<TextOverride> TextOverrides = new List<TextOverride>();
 	public static List<TextResource> TextResources = new List<TextResource>();
 	public static int PreviewModeIndex;
+	// The page is drawn at zoom 1 until the operator zooms (OnZoomWheel, OnZoomChanged), and the
+	// design handles keep their size at a handle and interface scale of 1.
+	public static double ZoomLevel = 1.0, HandleScale = 1.0, UiScale = 1.0;
+	// CheckTempFolder asks at each start whether the pages left in bac are kept, rather than
+	// emptying the folder unasked.
+	public static bool asa = true;
 
 	// One value under two names: the second name is only read (or only written) where the first is
 	// set (or read) in the same job; the evidence is given beside each.
@@ -268,6 +272,22 @@ public static partial class AppConfig
 	// dialog's files sit there.
 	public static string ExecutablePath { get => aws; set => aws = value; }
 	public static string AppFolder { get => aws; set => aws = value; }
+	// The program's own files sit beside it, as its art does (aws + a hidden name: NoticeForm.cs:32,
+	// ImageViewer.cs:59): the language folders and archives (LoadTranslations reads the saved
+	// language from ExecutablePath just before), the bundled Printer folder and the rotate cursor.
+	public static string FilesPath { get => aws; set => aws = value; }
+	public static string MultiLang { get => aws; set => aws = value; }
+	public static string CursorFolder { get => aws; set => aws = value; }
+	// The chosen language's content folder, made just before StartBackgroundWorker unpacks the
+	// language's archive into ExtractFolder (InitializeFolders); its picture folders live in it.
+	public static string ExtractFolder { get => bae; set => bae = value; }
+	// The shared data folder that the installer fills: InitializePaths reads the project path from
+	// it too, and LoadSettings2 copies its settings when the user has none yet.
+	public static string InstallSettingsFolder { get => azp; set => azp = value; }
+	// Zoom is set as ZoomFactor (OnZoomChanged) and read as ZoomLevel (ApplyZoom); the handles
+	// grow as the display is zoomed out (MainWindow.2.cs:336), so DisplayScale is the same zoom.
+	public static double ZoomFactor { get => ZoomLevel; set => ZoomLevel = value; }
+	public static double DisplayScale { get => ZoomLevel; set => ZoomLevel = value; }
 	// The program's temp folder: capture files are built there and moved away.
 	public static string TempFolder { get => awr; set => awr = value; }
 	// Files named Get(-2080719184) + n are copied there and DeleteTempFiles clears them from bab.

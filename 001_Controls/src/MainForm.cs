@@ -16,28 +16,26 @@ public sealed class MainForm : Form
     private ProjectorWindow projector;
     private FlowLayoutPanel buttonPanel;
     private Timer kioskTimer;
+    private bool screensBuilt;
 
     public MainForm()
     {
         InitializeComponent();
-        AddButton("Run event", (s, e) => StartKiosk(false));
-        AddButton("Design screens", (s, e) => StartKiosk(true));
-        AddButton("Setup wizard", (s, e) => RunSetupWizard());
-        AddButton("Options", (s, e) => new OptionsForm().ShowDialog(this));
-        AddButton("Event and capture settings", (s, e) => new CaptureSettingsForm().ShowDialog(this));
-        AddButton("Calibrate camera", (s, e) => new CaptureForm(0).ShowDialog(this));
-        AddButton("Play a clip", (s, e) => PlayClip());
-        AddButton("Export gallery", (s, e) => new MainWindow2().ShowDialog());
-        AddButton("Second screen", (s, e) => ShowProjector());
-        AddButton("About", (s, e) => ShowAbout());
-        AddButton("Exit", (s, e) => Close());
+        AddButton("Run event", RunButton_Click);
+        AddButton("Design screens", DesignButton_Click);
+        AddButton("Setup wizard", WizardButton_Click);
+        AddButton("Options", OptionsButton_Click);
+        AddButton("Event and capture settings", CaptureSettingsButton_Click);
+        AddButton("Calibrate camera", CalibrateButton_Click);
+        AddButton("Play a clip", PlayButton_Click);
+        AddButton("Export gallery", ExportButton_Click);
+        AddButton("Second screen", SecondScreenButton_Click);
+        AddButton("About", AboutButton_Click);
+        AddButton("Exit", ExitButton_Click);
     }
 
     private void MainForm_Load(object sender, EventArgs e)
     {
-        kiosk = new MainWindow();
-        kiosk.InitializeWorkspace();
-        kiosk.SetOwnerWindow(this);
         FtdiRelay.OpenDevice();
         StatusManager.StartProcessIfNeeded();
         AppConfig.ShowSetupIfNeeded(false);
@@ -54,26 +52,106 @@ public sealed class MainForm : Form
         }
     }
 
+    // When the program closes, the helpers it started end too (StatusManager's only when its
+    // AutoClose setting is on).
+    private void MainForm_FormClosed(object sender, FormClosedEventArgs e)
+    {
+        StatusManager.KillRunningProcess();
+        ProcessGuard.KillProcess();
+    }
+
+    private void RunButton_Click(object sender, EventArgs e)
+    {
+        StartKiosk(false);
+    }
+
+    private void DesignButton_Click(object sender, EventArgs e)
+    {
+        StartKiosk(true);
+    }
+
+    private void WizardButton_Click(object sender, EventArgs e)
+    {
+        RunSetupWizard();
+    }
+
+    private void OptionsButton_Click(object sender, EventArgs e)
+    {
+        new OptionsForm().ShowDialog(this);
+    }
+
+    private void CaptureSettingsButton_Click(object sender, EventArgs e)
+    {
+        new CaptureSettingsForm().ShowDialog(this);
+    }
+
+    private void CalibrateButton_Click(object sender, EventArgs e)
+    {
+        new CaptureForm(0).ShowDialog(this);
+    }
+
+    private void ExportButton_Click(object sender, EventArgs e)
+    {
+        new MainWindow2().ShowDialog();
+    }
+
+    private void SecondScreenButton_Click(object sender, EventArgs e)
+    {
+        ShowProjector();
+    }
+
+    private void AboutButton_Click(object sender, EventArgs e)
+    {
+        ShowAbout();
+    }
+
+    private void ExitButton_Click(object sender, EventArgs e)
+    {
+        Close();
+    }
+
+    /// <summary>
+    /// The kiosk window, made when a job first needs it: the screen builder adds its pages to it.
+    /// </summary>
+    private MainWindow Kiosk()
+    {
+        if (kiosk == null)
+        {
+            kiosk = new MainWindow();
+            kiosk.InitializeWorkspace();
+            kiosk.SetOwnerWindow(this);
+        }
+        return kiosk;
+    }
+
     private void RunSetupWizard()
     {
+        // The wizard's Finish builds the screens on the kiosk window.
+        Kiosk();
         SetupWizard wizard = new SetupWizard();
         wizard.ShowDialog(this);
         if (wizard.LaunchRequested)
         {
+            screensBuilt = true;
             StartKiosk(false);
         }
     }
 
     /// <summary>
-    /// Builds the screens with the progress window showing, then shows the kiosk in run or design
-    /// mode on the full screen.
+    /// Builds the screens once, with the progress window showing, then shows the kiosk in run or
+    /// design mode on the full screen.
     /// </summary>
     private void StartKiosk(bool design)
     {
-        ProgressForm progress = new ProgressForm(string.Empty);
-        progress.Show(this);
-        AppConfig.BuildScreen(false);
-        ProgressForm.ProgressValue = 100;
+        Kiosk();
+        if (!screensBuilt)
+        {
+            ProgressForm progress = new ProgressForm(string.Empty);
+            progress.Show(this);
+            AppConfig.BuildScreen(false);
+            ProgressForm.ProgressValue = 100;
+            screensBuilt = true;
+        }
         if (!design)
         {
             InputLockdown.InstallHooks();
@@ -98,7 +176,7 @@ public sealed class MainForm : Form
         }
     }
 
-    private void PlayClip()
+    private void PlayButton_Click(object sender, EventArgs e)
     {
         OpenFileDialog dialog = new OpenFileDialog();
         if (dialog.ShowDialog(this) == DialogResult.OK)
@@ -162,5 +240,6 @@ public sealed class MainForm : Form
         StartPosition = FormStartPosition.CenterScreen;
         Text = AppConfig.awq;
         Load += MainForm_Load;
+        FormClosed += MainForm_FormClosed;
     }
 }
