@@ -111,14 +111,13 @@ public sealed class MainForm : Form
     }
 
     /// <summary>
-    /// The kiosk window, made when a job first needs it: the screen builder adds its pages to it.
+    /// The kiosk window, made when a job first needs it, with this form as its owner.
     /// </summary>
     private MainWindow Kiosk()
     {
         if (kiosk == null)
         {
-            kiosk = new MainWindow();
-            kiosk.InitializeWorkspace();
+            kiosk = AppConfig.Screens;
             kiosk.SetOwnerWindow(this);
         }
         return kiosk;
@@ -126,8 +125,6 @@ public sealed class MainForm : Form
 
     private void RunSetupWizard()
     {
-        // The wizard's Finish builds the screens on the kiosk window.
-        Kiosk();
         SetupWizard wizard = new SetupWizard();
         wizard.ShowDialog(this);
         if (wizard.LaunchRequested)
