@@ -1041,6 +1041,9 @@ public static partial class AppConfig
         bmt(bia);
         bib = bia + StringTable.eau(-2080734205);
         bkx = azq + StringTable.eau(-2080733964);
+        // The licence file sits in the settings folder; bkx is the one file there that nothing
+        // else reads.
+        LicenseFilePath = bkx;
         azr = awr + StringTable.eau(-2080733974);
         azs = awr + StringTable.eau(-2080733991);
         azt = awr + StringTable.eau(-2080734008);
@@ -1054,6 +1057,9 @@ public static partial class AppConfig
         bci = azq + StringTable.eau(-2080733404);
         DrawingHelpers.RenderTitledThumbnail(bci, StringTable.eau(-2080733410));
         azz = aws + StringTable.eau(-2080733430);
+        // The download and page base: no web address is named in the code, so packs and pages are
+        // looked up beside the program's other files.
+        atp = aws;
         avc = aws + StringTable.eau(-2080733216) + LocalizationHelper.LanguageCode + StringTable.eau(-2080724179);
         bmg = bas + StringTable.eau(-2080733241);
         ButtonItem.fvi();

@@ -992,8 +992,9 @@ public static partial class AppConfig
         }
     }
 
-    private static readonly string[] imageExtensions = { ".jpg", ".jpeg", ".png", ".bmp", ".gif", ".tif", ".tiff" };
-    private static readonly string[] videoExtensions = { ".mp4", ".avi", ".wmv", ".mov", ".mpg", ".mpeg", ".mkv", ".asf", ".m4v" };
+    // The kinds the exported gallery's viewer shows (003_Viewer MainWindow.Window_Loaded).
+    private static readonly string[] imageExtensions = { ".jpg", ".png", ".bmp", ".gif" };
+    private static readonly string[] videoExtensions = { ".avi", ".wmv", ".mov", ".mp4" };
 
     public static bool IsImageFile(string path) => imageExtensions.Contains(Path.GetExtension(path).ToLower());
     public static bool IsVideoFile(string path) => videoExtensions.Contains(Path.GetExtension(path).ToLower());
@@ -1292,7 +1293,7 @@ public static partial class AppConfig
     public static void bmq(int topic) => ShowHelp(topic);
 
     /// <summary>
-    /// Opens page of the maker's website (atp) in the browser.
+    /// Opens page under the download base (atp) through the shell.
     /// </summary>
     public static void OpenWebsite(string page)
     {

@@ -100,7 +100,7 @@ public static partial class AppConfig
 		MaxMessageMails, MaxPhotoMails, MaxPhotoPrints, MaxVideoMails, MessageMailCount, MessageMailMode,
 		Orientation, PhotoIndex, PhotoMailCount, PhotoPrintCount, PhotoSongMode, PhotoVideoMode, PlayCounter,
 		PrintCount, PrintMode, PrintQuality, ProgressFrames, QuestionPrintCount, RetakeCount, RotationMode,
-		RunMode, ScreenNumber, SecondScreenCount, SessionIndex, SessionPhotos, ShareACount, ShareBCount,
+		RunMode, ScreenNumber, SessionIndex, SessionPhotos, ShareACount, ShareBCount,
 		ShareCCount, ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
 		ShutdownMonth, ShutdownYear, StatusMailMode, TemplateQuestionOption, TotalPhotos, UniqueFrameMode,
 		VersionIndex, VideoMailCount, VideoModeOption, VideoQualityOption, VideoSongMode, VideoVideoMode;
@@ -145,14 +145,15 @@ public static partial class AppConfig
 	public static bool arx, aup, azk, bcu, bcy, bcz, bda, bdb, bdc, bdd, bde, bdf, bdg, bdu, bet, beu, bge, bgg,
 		bin, bjg, bjh, bju, bjv, bjw, bjx, bke, bkf, bkg, bkh, bki, bkj, bku, blb, blc, bld, bmb, bmc, bmf,
 		CheckForUpdatesOnStart, IsOnTheScene, ShowInstructions;
-	public static int ayu, ayy, bcq, bcr, bcs, bct, bdv, bhv, bjz, bma, EditionIndex, SingleCameraIndex,
+	public static int ayu, ayy, bcq, bcr, bcs, bct, bdv, bhv, bjz, bma, SingleCameraIndex,
 		ViewIndex, ZoomIndex;
 	public static long bis;
 	public static double asp, bbo, bbp, blz;
 	public static string ayj, ayl, azt, bai, bau, bid, bje, bjf, bjs, bjt, bjy, bkc, bkd, bmd, ExtractFolder,
 		FilesPath, MultiLang;
 	public static Color bjq, bjr, bkb;
-	public static System.Version Version;
+	// The program's own version, as the about box shows it.
+	public static System.Version Version = typeof(AppConfig).Assembly.GetName().Version;
 	public static string[] EditionNames;
 	public static char[] colon = { ':' };
 	public static string FilterPath = string.Empty;
@@ -204,7 +205,7 @@ public static partial class AppConfig
 	public static double awg, awh, SecondsPerImage;
 	public static string asy, asz, avc, bak, bgn, CurrDir, CustomMediaFolder, DefaultAudioFile, DefaultSoundPath,
 		EmptyText, EventFilePath, FontName, ImageFilePattern, ImageLibraryFolder, imgFile, imgName, imgPath,
-		PhotoImagePath, PlaceholderImagePath, ProgramDataFolder, ReportFolder, SoundFolder, SoundPath,
+		PhotoImagePath, PlaceholderImagePath, ReportFolder, SoundFolder, SoundPath,
 		SoundsFolder;
 	public static App.Controls.MainWindow MainWindow;
 	public static System.Windows.Point bcb;
@@ -268,6 +269,9 @@ public static partial class AppConfig
 	// dialog's files sit there.
 	public static string ExecutablePath { get => aws; set => aws = value; }
 	public static string AppFolder { get => aws; set => aws = value; }
+	// The gallery export copies the viewer and its picture from the program's files (as
+	// ProcessGuard.cs:32 starts its helper program and ImageViewer.cs:59 reads its picture from aws).
+	public static string ProgramDataFolder { get => aws; set => aws = value; }
 	// The program's temp folder: capture files are built there and moved away.
 	public static string TempFolder { get => awr; set => awr = value; }
 	// Files named Get(-2080719184) + n are copied there and DeleteTempFiles clears them from bab.
@@ -378,4 +382,10 @@ public static partial class AppConfig
 	public static bool Use32BitFrames { get => UseAlphaChannel; set => UseAlphaChannel = value; }
 	public static bool UseRgb32 { get => UseAlphaChannel; set => UseAlphaChannel = value; }
 	public static bool UseRgb32Frames { get => UseAlphaChannel; set => UseAlphaChannel = value; }
+
+	// Values that nothing else sets: the kiosk's three second-screen displays are in use wherever
+	// their monitors are connected, and no edition name is shown while the licence is refused
+	// (EditionNames is not in the code; below zero the about box hides the edition).
+	public static int SecondScreenCount = 3;
+	public static int EditionIndex = -1;
 }

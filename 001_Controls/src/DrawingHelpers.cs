@@ -120,11 +120,16 @@ public static class DrawingHelpers
     }
 
     /// <summary>
-    /// The picture repeated at its own size over an area of width x height.
+    /// The picture repeated at its own size over an area of width x height; no brush (null) while
+    /// the file is missing, as before a picture is chosen.
     /// </summary>
     public static Brush CreateTiledImageBrush(string path, double width, double height)
     {
         ImageSource image = LoadImage(path);
+        if (image == null)
+        {
+            return null;
+        }
         ImageBrush brush = new ImageBrush(image);
         brush.TileMode = TileMode.Tile;
         brush.ViewportUnits = BrushMappingMode.RelativeToBoundingBox;

@@ -118,12 +118,21 @@ public sealed class MainForm : Form
         {
             projector = new ProjectorWindow();
         }
+        // Each saved page has its index file (name + Get(-2080720587)) in the pages folder, as the
+        // kiosk writes it; the separator entry after the last page sends the cycle back to the first.
+        string indexName = StringTable.eau(-2080720587);
         List<string> pages = new List<string>();
-        foreach (string folder in System.IO.Directory.GetDirectories(AppConfig.bac))
+        foreach (string file in System.IO.Directory.GetFiles(AppConfig.bac, "*" + indexName))
         {
-            pages.Add(System.IO.Path.GetFileName(folder));
+            string name = System.IO.Path.GetFileName(file);
+            pages.Add(name.Substring(0, name.Length - indexName.Length));
         }
-        projector.Configure(true, Screen.AllScreens.Length, 2, pages, pages.Count > 0);
+        if (pages.Count > 0)
+        {
+            pages.Add(StringTable.eau(-2080724601));
+            projector.Configure(true, Screen.AllScreens.Length, 2, pages, false);
+            projector.LoadFirstFile();
+        }
     }
 
     private void ShowAbout()

@@ -110,7 +110,6 @@ public partial class BaseItem
     public int __nbb90f9c3010e172d07af3abd() => ImageSize;
     public void __nbb90f9c3010e172d07af3abd(int value) => ImageSize = value;
     public void __nbb90f9c3010e172d07af3abd(double seconds) => SetStartDelay(seconds);
-    public double __n3c54d97759d3c8db4d085318() => GetFadeInDuration();
     public void __n3c54d97759d3c8db4d085318(double seconds) => SetFadeInDuration(seconds);
     public string GetSourcePath() => GetSource();
     public string GetSoundName() => GetSoundPath();

@@ -304,9 +304,9 @@ namespace App.Controls
         public void ResetElements()
         {
             this.cycleTimer.Stop();
-            ((BaseItem)this.Scene).__n0d262f0d019f69c249cb1843();
+            this.Scene.Unload();
             for (int i = 0; i < this.itemCount; i++) {
-                this.items[i].__n0d262f0d019f69c249cb1843();
+                this.items[i].Unload();
             }
 
         }
@@ -324,7 +324,7 @@ namespace App.Controls
                 // children removed.
                 this.ResetElements();
                 this.Scene.bru.Children.Clear();
-                ((BaseItem)this.Scene).__nbb90f9c3010e172d07af3abd(0);
+                this.Scene.SetChildCount(0);
 
                 // Zeroing the counts lets the next load refill each pool from slot 0, reusing the
                 // existing instances.
@@ -452,7 +452,7 @@ namespace App.Controls
             // Freshly created instances always get the setup call. Reused ones get it only when
             // AppConfig.bbe is set.
             if (AppConfig.bbe || isNew) {
-                item.__n6b6d794dc5f2a491bea9b8e3();
+                item.ResetDefaults();
             }
             this.itemCount++;
 
@@ -526,8 +526,8 @@ namespace App.Controls
             this.Scene.__n3c54d97759d3c8db4d085318(0d);
 
             for (int i = 0; i < this.itemCount; i++) {
-                this.items[i].__n3c54d97759d3c8db4d085318();
-                this.items[i].__nb9f1fb4b47dd13e108590ba9();
+                this.items[i].Refresh();
+                this.items[i].ApplyLayout();
                 this.items[i].__nbb90f9c3010e172d07af3abd(0d);
                 this.items[i].__n3c54d97759d3c8db4d085318(0d);
             }
