@@ -70,7 +70,7 @@ public sealed class AboutDialog : Form
                          LocalizationHelper.GetString(409) +
                          StringTable.Get(-2080723639);
         // Setting Checked can raise CheckedChanged, which just writes the same value back to
-        // AppConfig.
+        // AppConfig and the saved preferences.
         optionCheckBox.Checked = AppConfig.CheckForUpdatesOnStart;
     }
 
@@ -110,6 +110,7 @@ public sealed class AboutDialog : Form
     private void OnOptionCheckedChanged(object sender, EventArgs e)
     {
         AppConfig.CheckForUpdatesOnStart = optionCheckBox.Checked;
+        AppConfig.bod();
     }
 
     private void OnLicenseClick(object sender, EventArgs e)

@@ -67,7 +67,8 @@ public static partial class AppConfig
 
     /// <summary>
     /// Reads the program-wide preferences kept in the user's registry: the booth to start with
-    /// (ayt, -1 for the main settings) and whether the setup notice shows again (aup).
+    /// (ayt, -1 for the main settings), whether the setup notice shows again (aup) and whether
+    /// updates are looked for at the start.
     /// </summary>
     public static void bnv()
     {
@@ -79,6 +80,7 @@ public static partial class AppConfig
             {
                 ayt = Convert.ToInt32(key.GetValue(nameof(ayt), -1));
                 aup = Convert.ToBoolean(key.GetValue(nameof(aup), true));
+                CheckForUpdatesOnStart = Convert.ToBoolean(key.GetValue(nameof(CheckForUpdatesOnStart), false));
             }
         }
     }
@@ -92,6 +94,7 @@ public static partial class AppConfig
         {
             key.SetValue(nameof(ayt), ayt);
             key.SetValue(nameof(aup), aup.ToString());
+            key.SetValue(nameof(CheckForUpdatesOnStart), CheckForUpdatesOnStart.ToString());
         }
     }
 

@@ -38,6 +38,10 @@ public sealed class MainForm : Form
     {
         FtdiRelay.OpenDevice();
         StatusManager.StartProcessIfNeeded();
+        if (AppConfig.CheckForUpdatesOnStart)
+        {
+            AppConfig.CheckForUpdate(true);
+        }
         AppConfig.ShowSetupIfNeeded(false);
         if (!AppConfig.IsSetupComplete())
         {
