@@ -982,6 +982,10 @@ public static partial class AppConfig
         awr = Path.GetTempPath() + awq + StringTable.eau(-2080723137);
         awz = awr + StringTable.eau(-2080734100);
         axb = awr + StringTable.eau(-2080734118);
+        // The camera's snapshot is taken into the temp folder under the capture files' name; the
+        // session record is kept beside the settings, under the program's name.
+        SnapshotPath = awr + LocalizationHelper.GetString(850);
+        SessionFile = azq + awq + StringTable.eau(-2080724179);
         bab = awr + StringTable.eau(-2080734135);
         StatusManager.SetWorkingFolder(awr + StringTable.eau(-2080734153));
         bmt(bab);

@@ -8,24 +8,54 @@ public static partial class AppConfig
 	// Screen building (BuildScreen and the screen builders in AppConfig.cs)
 	public static bool FrameStyle, IsBuilding, MirrorDisplay, PortraitPreview, SettingsChanged, StretchDisplay,
 		SuppressRefresh, UseCustomBackground;
-	public static int CountdownSeconds, GridColumns, GridRows, HalfHeight, HalfWidth, LayoutMode, PhotoHeight,
-		PhotoWidth, PreviewHeight, PreviewWidth, SavedScreenHeight, SavedScreenWidth, ScaleFactor, ScreenHeight,
-		ScreenWidth;
-	public static double ButtonSize, ButtonSpacing, CenteredTextLeft, GridHeight, GridLeft, GridTop, GridWidth,
-		LayoutHeight, LayoutWidth, LayoutX, LayoutY, PreviewLeft, PreviewTop, TextLeft, TitleFontSize, TitleTop;
-	public static string BackgroundName, CustomTermsFile, DefaultCaption, DefaultTermsFile, ErrorText,
-		IconFolder, InfoText, InputStyle, MenuImageStyle, MessageBackground, PlaceholderText, StartScreenName,
-		ThemeName, WarningIcon;
+	public static int GridColumns, GridRows, HalfHeight, HalfWidth, LayoutMode, PhotoHeight, PhotoWidth,
+		SavedScreenHeight, SavedScreenWidth;
+	public static double GridHeight, GridLeft, GridTop, GridWidth, LayoutHeight, LayoutWidth, LayoutX, LayoutY;
+	public static string BackgroundName, DefaultCaption, ErrorText, IconFolder, InfoText, InputStyle,
+		MenuImageStyle, MessageBackground, PlaceholderText, ThemeName, WarningIcon;
 	public static Color TextColor;
 	public static System.Windows.Size TextSize;
-	public static string[] DefaultItemsA = new string[0];
-	public static string[] DefaultItemsB = new string[0];
-	public static string[] DefaultItemsC = new string[0];
-	public static string[] DefaultItemsD = new string[0];
-	public static List<string> ItemsA = new List<string>();
-	public static List<string> ItemsB = new List<string>();
-	public static List<string> ItemsC = new List<string>();
-	public static List<string> ItemsD = new List<string>();
+	// The screens are built for the monitor that the kiosk opens on first (MoveToScreen(1) sets the
+	// same size again), at scale 1, with the sizes of BuildScreen's own example (ButtonSize 100).
+	public static int ScreenWidth = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width;
+	public static int ScreenHeight = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height;
+	public static int ScaleFactor = 1;
+	public static int CountdownSeconds = 3;
+	public static int PreviewWidth = 800, PreviewHeight = 600;
+	public static double ButtonSize = 100, ButtonSpacing = 20, PreviewLeft = 40, PreviewTop = 120, TextLeft = 40,
+		CenteredTextLeft = 40, TitleTop = 40, TitleFontSize = 48;
+	public static string StartScreenName = string.Empty;
+	// BuildScreen's terms text is item -99, which TextEditorPanel fills from bgn when that file
+	// exists and from avc otherwise (TextEditorPanel.cs:244-256).
+	public static string CustomTermsFile { get => bgn; set => bgn = value; }
+	public static string bgn = string.Empty;
+	public static string DefaultTermsFile { get => avc; set => avc = value; }
+	// The screens of the four design lists, in RebuildMenuItems' order (MainWindow.xaml.cs:377).
+	public static string[] DefaultItemsA = {
+		StringTable.Get(-2080723021), StringTable.Get(-2080723009), StringTable.Get(-2080723027),
+		StringTable.Get(-2080723072), StringTable.Get(-2080723343), StringTable.Get(-2080723352),
+		StringTable.Get(-2080723391), StringTable.Get(-2080723402), StringTable.Get(-2080723413),
+		StringTable.Get(-2080723429), StringTable.Get(-2080723445), StringTable.Get(-2080723225),
+		StringTable.Get(-2080723238), StringTable.Get(-2080723249), StringTable.Get(-2080723296),
+		StringTable.Get(-2080723308), StringTable.Get(-2080723206), StringTable.Get(-2080723321),
+		StringTable.Get(-2080724658), StringTable.Get(-2080724616), StringTable.Get(-2080724631),
+		StringTable.Get(-2080724644), StringTable.Get(-2080724490), StringTable.Get(-2080724502),
+		StringTable.Get(-2080724514), StringTable.Get(-2080724733), StringTable.Get(-2080724556),
+		StringTable.Get(-2080724568), StringTable.Get(-2080724720), StringTable.Get(-2080724703),
+		StringTable.Get(-2080724585), StringTable.Get(-2080724885), StringTable.Get(-2080724906),
+		StringTable.Get(-2080724866), StringTable.Get(-2080724926) };
+	public static string[] DefaultItemsB = { StringTable.Get(-2080724943), StringTable.Get(-2080724929),
+		StringTable.Get(-2080724969), StringTable.Get(-2080724977) };
+	public static string[] DefaultItemsC = { StringTable.Get(-2080724761), StringTable.Get(-2080724779),
+		StringTable.Get(-2080724785), StringTable.Get(-2080724823) };
+	public static string[] DefaultItemsD = { StringTable.Get(-2080724861), StringTable.Get(-2080724111),
+		StringTable.Get(-2080724117), StringTable.Get(-2080724155) };
+	// BuildScreen refills four lists from their defaults in order; the designer's four lists are
+	// built from these names (RebuildMenuItems) and written back to them (SyncListsToSettings).
+	public static List<string> ItemsA { get => LeftEntries; set => LeftEntries = value; }
+	public static List<string> ItemsB { get => RightEntries; set => RightEntries = value; }
+	public static List<string> ItemsC { get => QueueEntries; set => QueueEntries = value; }
+	public static List<string> ItemsD { get => HistoryEntries; set => HistoryEntries = value; }
 
 	// Start-up, folders, settings file and licence (AppConfig.2-4.cs, Program, ProcessGuard)
 	public static bool art, asa, auto, auto_resize_image_part, auto_store_image_part, avd, awv, ayk, azd, aze,
@@ -49,8 +79,8 @@ public static partial class AppConfig
 	public static double arm, arn, ImageResolution, Number1, Number2, Number3, Number4;
 	public static string ass, ast, asu, asw, asx, ata, atb, avw, awp, awq, awr, aws, awt, awu, azn, azp, azq, azr,
 		azs, azu, azv, azw, azx, azy, azz, bab, bac, bad, bae, baf, baj, bal, bam, ban, bao, bap, baq, bar, bas,
-		bat, baw, bax, bay, baz, bba, bbb, bbu, bch, bci, bcj, bhs, bht, bia, bib, bie, bkx, bmg, ConfigDirectory,
-		FieldSeparator, InstallSettingsFolder, LicenseFilePath, ModeLabel, Text1, Text2, Text3, Text4, Text5,
+		bat, baw, bax, bay, baz, bba, bbb, bch, bci, bcj, bhs, bht, bia, bib, bie, bkx, bmg, ConfigDirectory,
+		InstallSettingsFolder, LicenseFilePath, ModeLabel, Text1, Text2, Text3, Text4, Text5,
 		Text6, Text7, Text8, Text9, Text10, Text11, Text12, Text13, Text14, Text15, Text16, Text17, Text18,
 		Text19, Text20, Text21, Text22, Theme2FileName, Theme3FileName;
 	public static Color ThemeAltColor, ThemeColor;
@@ -78,7 +108,7 @@ public static partial class AppConfig
 		ActivityDReviewEnabled, ActivityEEnabled, ActivityEReviewEnabled, AdvancedToolsEnabled,
 		AnswerReprintEnabled, AskName, AutoStart, aza, azb, azc, bbf, bbh, bbx, beq, ber, bes, bfn, bgj,
 		bgl, bgo, bgp, bgq, bih, bim, bkm, bkn, bky, BlankBackground, ble, blf, CamerasEnabled, ChargeEnabled,
-		ClearOnReset, ConfirmCancel, ConfirmPayment, ConvertEnabled, CornerExitEnabled,
+		ClearOnReset, ConfirmCancel, ConfirmPayment, ConvertEnabled,
 		ExitRequested, ExtraPageEnabled, ExtrasEnabled, GalleryEnabled, HistoryListOptionA, HistoryListOptionB,
 		HistoryListOptionC, IdRequired, IncludeVideo, IntroEnabled, IsAddingItem, IsBatchMode, IsBusy, IsEditing,
 		IsLoadingPage, IsLocked, IsRebuilding, IsRunning, IsSavingLayout, IsTextInputFocused, KaraokeAudio,
@@ -100,7 +130,7 @@ public static partial class AppConfig
 		MaxMessageMails, MaxPhotoMails, MaxPhotoPrints, MaxVideoMails, MessageMailCount, MessageMailMode,
 		Orientation, PhotoIndex, PhotoMailCount, PhotoPrintCount, PhotoSongMode, PhotoVideoMode, PlayCounter,
 		PrintCount, PrintMode, PrintQuality, ProgressFrames, QuestionPrintCount, RetakeCount, RotationMode,
-		RunMode, ScreenNumber, SecondScreenCount, SessionIndex, SessionPhotos, ShareACount, ShareBCount,
+		RunMode, SecondScreenCount, SessionIndex, SessionPhotos, ShareACount, ShareBCount,
 		ShareCCount, ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
 		ShutdownMonth, ShutdownYear, StatusMailMode, TemplateQuestionOption, TotalPhotos, UniqueFrameMode,
 		VersionIndex, VideoMailCount, VideoModeOption, VideoQualityOption, VideoSongMode, VideoVideoMode;
@@ -109,10 +139,10 @@ public static partial class AppConfig
 	public static string AnimationFolder, AnswerFile, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya, ayb,
 		BackgroundsFolder, BackgroundSpec, BannerText, bfl, bhr, ButtonImagePath, ButtonOverlay, CurrentEventFile,
 		CurrentPhoto, CursorFolder, DefaultButtonText, DefaultFont, DefaultImagePath,
-		DefaultText, FallbackImagePath, ImageExtension, ImageFolder, KeySequence, LanguageSuffix,
-		LastMusicFolder, LastPhotoPath, LastRecordingPath, MailPassword, MailServer, MailUser, MediaFolder,
+		DefaultText, ImageExtension, ImageFolder, LanguageSuffix,
+		LastMusicFolder, LastPhotoPath, LastRecordingPath, MediaFolder,
 		MusicFilter, OutputFile, PrintFile, PrintFilePath, ProcessedImagePath, QuestionTemplateFile,
-		RecordingPath, ResourceFolder, ReviewTitle, SecondaryPhoto, Separator, SessionData, SessionFile,
+		RecordingPath, ResourceFolder, ReviewTitle, SecondaryPhoto, SessionFile,
 		SessionName, SessionNumber, ShareLink, SnapshotPath, SourceFile, StoredImage1, StoredImage2, StoredImage3,
 		StoredImageFile1, StoredImageFile2, UploadTitle, UserEmail, UserId, UserName, VersionName, VideoFile,
 		VideoPath;
@@ -202,7 +232,7 @@ public static partial class AppConfig
 		UseBackgroundThreads, UseCustomMediaFolder, UseModernLayout;
 	public static int ImageHeight, ImageWidth, PhotoCount;
 	public static double awg, awh, SecondsPerImage;
-	public static string asy, asz, avc, bak, bgn, CurrDir, CustomMediaFolder, DefaultAudioFile, DefaultSoundPath,
+	public static string asy, asz, avc, bak, CurrDir, CustomMediaFolder, DefaultAudioFile, DefaultSoundPath,
 		EmptyText, EventFilePath, FontName, ImageFilePattern, ImageLibraryFolder, imgFile, imgName, imgPath,
 		PhotoImagePath, PlaceholderImagePath, ProgramDataFolder, ReportFolder, SoundFolder, SoundPath,
 		SoundsFolder;
@@ -231,6 +261,18 @@ public static partial class AppConfig
 	// ClockWidget.cs:54), and empty lists and players in place of null, which their readers
 	// would throw on.
 	public static char[] KeyValueSeparator = { '=' };
+	// The kiosk opens on the first monitor (screen numbers start at 1), closes by the corner taps
+	// (no key sequence is set) and starts with an empty session record.
+	public static int ScreenNumber = 1;
+	public static bool CornerExitEnabled = true;
+	public static string KeySequence = string.Empty;
+	public static string SessionData = string.Empty;
+	// One separator between the fields of a step (bbu), a tag or a price line (FieldSeparator) and a
+	// session record line (Separator): each is written and split by the program itself, and it
+	// does not occur in a file path.
+	public static string bbu = "|";
+	public static string FieldSeparator = "|";
+	public static string Separator = "|";
 	public static List<string> ayn = new List<string>();
 	public static List<string> HistoryEntries = new List<string>();
 	public static List<string> LeftEntries = new List<string>();
@@ -337,6 +379,14 @@ public static partial class AppConfig
 	public static SecondScreenDisplay awb => Display2;
 	public static SecondScreenDisplay awc => Display3;
 	public static SecondScreenDisplay DispSS => Display1;
+	// The mail server and the sign-in that ReportMailer.Send uses (LoadSettings2 sets them) are the
+	// ones the report file hands to the helper in mail mode 3 (MainWindow.cs:705).
+	public static string MailServer { get => ReportMailer.SmtpHost; set => ReportMailer.SmtpHost = value; }
+	public static string MailUser { get => ReportMailer.SenderAddress; set => ReportMailer.SenderAddress = value; }
+	public static string MailPassword { get => ReportMailer.SenderPassword; set => ReportMailer.SenderPassword = value; }
+	// With no camera (showLiveView, which ResetTargetImages sets while showing NoCameraImagePath)
+	// the capture saves the fallback picture in place of a snapshot (MainWindow.cs:466-470).
+	public static string FallbackImagePath { get => NoCameraImagePath; set => NoCameraImagePath = value; }
 	// The kiosk window, as the drawing palette reaches it (LiveIndexUI.cs:178).
 	public static App.Controls.MainWindow DrawingTarget => MainWindow;
 	// The browser's redirect list (Redirects.cs), refreshed by RequestHandler (WebBrowser.cs:42).
