@@ -1605,14 +1605,20 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// One screen per page made in the designer (the files of PagesFolder), named after the file.
+    /// The pages made in the designer (one index file each in PagesFolder) that no list holds after
+    /// the rebuild go back at the end of the first list; they keep the items the designer saved.
     /// </summary>
     private static void BuildExtraScreens()
     {
-        foreach (string file in GetFiles(PagesFolder, "*", SearchOption.TopDirectoryOnly, 0))
+        string index = StringTable.Get(-2080720587);
+        foreach (string file in GetFiles(PagesFolder, "*" + index, SearchOption.TopDirectoryOnly, 0))
         {
-            Screens.AddScreen(Path.GetFileNameWithoutExtension(file), ItemKind.Normal, Alignment.Center, BackgroundName, 60, 0, true, true, true);
-            AddNavigationButtons(true, true, true, false);
+            string name = Path.GetFileName(file);
+            name = name.Substring(0, name.Length - index.Length);
+            if (!ItemsA.Contains(name) && !ItemsB.Contains(name) && !ItemsC.Contains(name) && !ItemsD.Contains(name))
+            {
+                ItemsA.Add(name);
+            }
         }
     }
 

@@ -556,7 +556,8 @@ public partial class BaseItem : Border
     public virtual void SetZOrder(int value)
     {
         zOrder = value;
-        Panel.SetZIndex(this, alwaysInFront ? 10000000 + value : value);
+        // Kept under 10,000,000, where SerializeLayout stops, so such items are saved too.
+        Panel.SetZIndex(this, alwaysInFront ? 1000000 + value : value);
     }
 
     /// <summary>

@@ -914,6 +914,7 @@ namespace App.Controls
       // The range is 0.1 to 10 in steps of 0.1, shown with 2 decimals, and starts at 1.0.
       ThumbnailList.SetRange(0.1, 10.0, 0.1, 2);
       ThumbnailList.SetValue(1.0);
+      ThumbnailList.ValueChanged += OnZoomChanged;
     }
 
     private void OnAutoAdvance(object sender, EventArgs e)

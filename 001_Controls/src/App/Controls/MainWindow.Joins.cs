@@ -17,7 +17,17 @@ namespace App.Controls
         /// </summary>
         public DesignSurface Current => PageProcessor;
 
-        public void AddScreen(string name, ItemKind kind, Alignment alignment, string background, double x, double y, bool showText, bool showMainText, bool showMainTextColoured) => AddMenuEntry(name, kind, alignment, background, x, y, showText, showMainText, showMainTextColoured);
+        /// <summary>
+        /// Opens the screen to be built: what an earlier build or the designer saved on it is
+        /// cleared, so the builder's items are not added a second time, and the page takes the
+        /// size of the screen it is built for.
+        /// </summary>
+        public void AddScreen(string name, ItemKind kind, Alignment alignment, string background, double x, double y, bool showText, bool showMainText, bool showMainTextColoured)
+        {
+            AddMenuEntry(name, kind, alignment, background, x, y, showText, showMainText, showMainTextColoured);
+            ClearEntries();
+            SetCanvasSize(AppConfig.ScreenWidth, AppConfig.ScreenHeight);
+        }
 
         public void CommitScreen() => ResetPageIndex();
 
