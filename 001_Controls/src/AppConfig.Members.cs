@@ -281,11 +281,22 @@ public static partial class AppConfig
 	public static List<string> PhotoPlaceholders = new List<string>();
 	public static List<string> Printers = new List<string>();
 	public static List<string> VideoPlaceholders = new List<string>();
-	public static string[] ExcludedKeys = new string[0];
-	public static string[] GeneralKeys = new string[0];
-	public static string[] LayoutKeys = new string[0];
-	public static string[] OptionalKeys = new string[0];
-	public static string[] StyleKeys = new string[0];
+	// The groups a look is copied in (ApplyCategoryProperties), by the keys the items write
+	// (BaseItem.DescribeState, DescribeText, DesignSurface.DescribeState): the page's own look,
+	// place and size, style, the sound (behind the design check boxes), and what stays each item's
+	// own; the rest of the keys is group 4.
+	public static string[] GeneralKeys = { "BackgroundMode", "BackgroundSpec", "BackgroundAlignment", "BackgroundColor",
+		"BackgroundImage", "BackgroundStyle", "ShowText", "ShowMainText", "ShowMainTextColoured", "TransitionType",
+		"FadeCurrent", "FadeNext", "TransitionSeconds", "NextFactor", "CurrentFactor" };
+	public static string[] LayoutKeys = { "Left", "Top", "Width", "Height", "Scale", "Rotation", "Tilt", "FlipH", "FlipV" };
+	public static string[] StyleKeys = { "ShowBorder", "BorderThickness", "BorderColor", "BorderStyle", "CornerRadius",
+		"Padding", "Filled", "BackgroundColor", "BackgroundStyle", "ShowShadow", "ShadowColor", "ShadowDepth",
+		"ShadowAngle", "Opacity", "HighlightColor", "GlowColor", "FontFamily", "FontSize", "Bold", "Italic",
+		"LineSpacing", "Alignment", "ColorMode", "Foreground", "Outline", "GradientType", "GradientAngle" };
+	public static string[] OptionalKeys = { "SoundPath", "Volume", "FadeIn", "FadeOut" };
+	public static string[] ExcludedKeys = { "Kind", "Action", "ActionText", "ActionTarget", "Source", "SourceType",
+		"TextKey", "Tag", "ZOrder", "Locked", "State", "Remaining", "Entries", "Url", "ItemType", "TriggerCode",
+		"Header", "ItemKind", "LastPage", "BackgroundImage" };
 	public static string[] AnswerTargets = new string[10];
 	public static string[] AnswerTexts = new string[10];
 	public static MediaPlayer MusicPlayer = new MediaPlayer();
