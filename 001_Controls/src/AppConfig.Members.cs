@@ -11,8 +11,8 @@ public static partial class AppConfig
 	public static int GridColumns, GridRows, HalfHeight, HalfWidth, LayoutMode, PhotoHeight, PhotoWidth,
 		SavedScreenHeight, SavedScreenWidth;
 	public static double GridHeight, GridLeft, GridTop, GridWidth, LayoutHeight, LayoutWidth, LayoutX, LayoutY;
-	public static string BackgroundName, DefaultCaption, ErrorText, IconFolder, InfoText, InputStyle,
-		MenuImageStyle, MessageBackground, PlaceholderText, ThemeName, WarningIcon;
+	public static string BackgroundName, DefaultCaption, ErrorText, IconFolder, InfoText, MenuImageStyle,
+		PlaceholderText, ThemeName, WarningIcon;
 	public static Color TextColor;
 	public static System.Windows.Size TextSize;
 	// The screens are built for the monitor that the kiosk opens on first (MoveToScreen(1) sets the
@@ -25,6 +25,11 @@ public static partial class AppConfig
 	public static double ButtonSize = 100, ButtonSpacing = 20, PreviewLeft = 40, PreviewTop = 120, TextLeft = 40,
 		CenteredTextLeft = 40, TitleTop = 40, TitleFontSize = 48;
 	public static string StartScreenName = string.Empty;
+	// The message screens take no background picture unless one is set.
+	public static string MessageBackground = string.Empty;
+	// The builder's input fields take a font family as its other texts take DefaultFont, the font
+	// that BuildScreen sets first (ApplyFont) and AddImageItem gives the counters.
+	public static string InputStyle { get => DefaultFont; set => DefaultFont = value; }
 	// BuildScreen's terms text is item -99, which TextEditorPanel fills from bgn when that file
 	// exists and from avc otherwise (TextEditorPanel.cs:244-256).
 	public static string CustomTermsFile { get => bgn; set => bgn = value; }
