@@ -991,6 +991,8 @@ public static partial class AppConfig
         bmt(bab);
         bac = awr + StringTable.eau(-2080734174);
         bmt(bac);
+        // The picture of the closing page (SaveDefaultImage) is kept with the pages, named after it.
+        DefaultImagePath = bac + StringTable.eau(-2080724720) + StringTable.eau(-2080720398);
         bbb = azq + StringTable.eau(-2080734161);
         awp = azq + awu + StringTable.eau(-2080724179);
         bba = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + StringTable.eau(-2080723137) + awq + StringTable.eau(-2080723137) + LocalizationHelper.GetString(38) + StringTable.eau(-2080723137);

@@ -131,7 +131,7 @@ public static partial class AppConfig
 		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount, Counter1, Counter2,
 		Counter3, Counter4, CurrentPage, CurrentStep, DefaultCategory, DefaultStyle, Edition, ElapsedMinutes,
 		EmailMode, ExitAction, FaceTriggerCount, FrameMode, IdentityMode, IdleSeconds, ImageFormatIndex,
-		InactivityThreshold, InitialCount, JpegQuality, LanguageIndex, LinkMailMode, ListMailMode, LoopCounter,
+		InactivityThreshold, InitialCount, LanguageIndex, LinkMailMode, ListMailMode, LoopCounter,
 		MaxMessageMails, MaxPhotoMails, MaxPhotoPrints, MaxVideoMails, MessageMailCount, MessageMailMode,
 		Orientation, PhotoIndex, PhotoMailCount, PhotoPrintCount, PhotoSongMode, PhotoVideoMode, PlayCounter,
 		PrintCount, PrintMode, PrintQuality, ProgressFrames, QuestionPrintCount, RetakeCount, RotationMode,
@@ -272,6 +272,9 @@ public static partial class AppConfig
 	public static bool CornerExitEnabled = true;
 	public static string KeySequence = string.Empty;
 	public static string SessionData = string.Empty;
+	// The JPEG pictures of the pages (SaveBitmap) are written at full quality, as the program's
+	// other JPEGs (RotateImage, the setup wizard's previews).
+	public static int JpegQuality = 100;
 	// One separator between the fields of a step (bbu), a tag or a price line (FieldSeparator) and a
 	// session record line (Separator): each is written and split by the program itself, and it
 	// does not occur in a file path.
