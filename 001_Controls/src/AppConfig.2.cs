@@ -988,6 +988,8 @@ public static partial class AppConfig
         SessionFile = azq + awq + StringTable.eau(-2080724179);
         bab = awr + StringTable.eau(-2080734135);
         StatusManager.SetWorkingFolder(awr + StringTable.eau(-2080734153));
+        // Mail mode 3 leaves its report files for the helper in the folder it shares with it.
+        ReportFolder = awr + StringTable.eau(-2080734153) + StringTable.eau(-2080723137);
         bmt(bab);
         bac = awr + StringTable.eau(-2080734174);
         bmt(bac);
