@@ -275,12 +275,12 @@ public static partial class AppConfig
 	// The JPEG pictures of the pages (SaveBitmap) are written at full quality, as the program's
 	// other JPEGs (RotateImage, the setup wizard's previews).
 	public static int JpegQuality = 100;
-	// One separator between the fields of a step (bbu), a tag or a price line (FieldSeparator) and a
-	// session record line (Separator): each is written and split by the program itself, and it
-	// does not occur in a file path.
-	public static string bbu = "|";
-	public static string FieldSeparator = "|";
-	public static string Separator = "|";
+	// The program's field separator: the records that RegisterFile writes with Separator are split
+	// at '\u00FF' (CaptureSettingsForm.cs:598), as the stored choices are (AppConfig.3.cs:947); the
+	// steps (bbu), tags and price lines (FieldSeparator) are written and split by the program too.
+	public static string bbu = "\u00FF";
+	public static string FieldSeparator = "\u00FF";
+	public static string Separator = "\u00FF";
 	public static List<string> ayn = new List<string>();
 	public static List<string> HistoryEntries = new List<string>();
 	public static List<string> LeftEntries = new List<string>();
