@@ -33,6 +33,7 @@ public static partial class AppConfig
 	// BuildScreen's terms text is item -99, which TextEditorPanel fills from bgn when that file
 	// exists and from avc otherwise (TextEditorPanel.cs:244-256).
 	public static string CustomTermsFile { get => bgn; set => bgn = value; }
+	// No custom terms file until the options pick one (OptionsForm.Handlers.cs:921).
 	public static string bgn = string.Empty;
 	public static string DefaultTermsFile { get => avc; set => avc = value; }
 	// The screens of the four design lists, in RebuildMenuItems' order (MainWindow.xaml.cs:377).
