@@ -150,7 +150,7 @@ public static partial class AppConfig
 		MusicFilter, OutputFile, PrintFile, PrintFilePath, ProcessedImagePath, QuestionTemplateFile,
 		RecordingPath, ResourceFolder, ReviewTitle, SecondaryPhoto, SessionFile,
 		SessionName, SessionNumber, ShareLink, SnapshotPath, SourceFile, StoredImage1, StoredImage2, StoredImage3,
-		StoredImageFile1, StoredImageFile2, UploadTitle, UserEmail, UserId, UserName, VersionName, VideoFile,
+		UploadTitle, UserEmail, UserId, UserName, VersionName, VideoFile,
 		VideoPath;
 	public static ActionCode CurrentAction, MediaType;
 	public static AlertForm AlertWindow;
@@ -407,6 +407,11 @@ public static partial class AppConfig
 	// With no camera (showLiveView, which ResetTargetImages sets while showing NoCameraImagePath)
 	// the capture saves the fallback picture in place of a snapshot (MainWindow.cs:466-470).
 	public static string FallbackImagePath { get => NoCameraImagePath; set => NoCameraImagePath = value; }
+	// The two stored pictures that a session in the unique frame mode deletes at its end
+	// (MainWindow.4.cs:746) are the two temp files that InitializeFolders names just before the
+	// wizard's temp picture azt, and that nothing else reads.
+	public static string StoredImageFile1 { get => azr; set => azr = value; }
+	public static string StoredImageFile2 { get => azs; set => azs = value; }
 	// The kiosk window, as the drawing palette reaches it (LiveIndexUI.cs:178).
 	public static App.Controls.MainWindow DrawingTarget => MainWindow;
 	// The browser's redirect list (Redirects.cs), refreshed by RequestHandler (WebBrowser.cs:42).
