@@ -147,9 +147,9 @@ public static partial class AppConfig
 		CurrentPhoto, CursorFolder, DefaultButtonText, DefaultFont, DefaultImagePath,
 		DefaultText, ImageExtension, ImageFolder, LanguageSuffix,
 		LastMusicFolder, LastPhotoPath, LastRecordingPath, MediaFolder,
-		MusicFilter, OutputFile, PrintFile, PrintFilePath, ProcessedImagePath, QuestionTemplateFile,
+		MusicFilter, OutputFile, PrintFile, PrintFilePath, QuestionTemplateFile,
 		RecordingPath, ResourceFolder, ReviewTitle, SecondaryPhoto, SessionFile,
-		SessionName, SessionNumber, ShareLink, SnapshotPath, SourceFile, StoredImage1, StoredImage2, StoredImage3,
+		SessionName, SessionNumber, ShareLink, SnapshotPath, StoredImage1, StoredImage2, StoredImage3,
 		UploadTitle, UserEmail, UserId, UserName, VersionName, VideoFile,
 		VideoPath;
 	public static ActionCode CurrentAction, MediaType;
@@ -412,6 +412,10 @@ public static partial class AppConfig
 	// wizard's temp picture azt, and that nothing else reads.
 	public static string StoredImageFile1 { get => azr; set => azr = value; }
 	public static string StoredImageFile2 { get => azs; set => azs = value; }
+	// The face overlay saves the photo it drew on as ayd (FaceOverlay.ProcessImageFile), the file
+	// that the kiosk copies to the output right after that call (MainWindow.cs:517, .4.cs:416).
+	public static string ProcessedImagePath { get => ayd; set => ayd = value; }
+	public static string SourceFile { get => ayd; set => ayd = value; }
 	// The kiosk window, as the drawing palette reaches it (LiveIndexUI.cs:178).
 	public static App.Controls.MainWindow DrawingTarget => MainWindow;
 	// The browser's redirect list (Redirects.cs), refreshed by RequestHandler (WebBrowser.cs:42).
