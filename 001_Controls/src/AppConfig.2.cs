@@ -982,11 +982,19 @@ public static partial class AppConfig
         awr = Path.GetTempPath() + awq + StringTable.eau(-2080723137);
         awz = awr + StringTable.eau(-2080734100);
         axb = awr + StringTable.eau(-2080734118);
+        // The camera's snapshot is taken into the temp folder under the capture files' name; the
+        // session record is kept beside the settings, under the program's name.
+        SnapshotPath = awr + LocalizationHelper.GetString(850);
+        SessionFile = azq + awq + StringTable.eau(-2080724179);
         bab = awr + StringTable.eau(-2080734135);
         StatusManager.SetWorkingFolder(awr + StringTable.eau(-2080734153));
+        // Mail mode 3 leaves its report files for the helper in the folder it shares with it.
+        ReportFolder = awr + StringTable.eau(-2080734153) + StringTable.eau(-2080723137);
         bmt(bab);
         bac = awr + StringTable.eau(-2080734174);
         bmt(bac);
+        // The picture of the closing page (SaveDefaultImage) is kept with the pages, named after it.
+        DefaultImagePath = bac + StringTable.eau(-2080724720) + StringTable.eau(-2080720398);
         bbb = azq + StringTable.eau(-2080734161);
         awp = azq + awu + StringTable.eau(-2080724179);
         bba = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + StringTable.eau(-2080723137) + awq + StringTable.eau(-2080723137) + LocalizationHelper.GetString(38) + StringTable.eau(-2080723137);
