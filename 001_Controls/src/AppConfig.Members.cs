@@ -92,7 +92,7 @@ public static partial class AppConfig
 		UseShadow, ValidateEmail, VideoAnswer, VideoEffectEnabled, VideoReprintEnabled;
 	public static int ActivityALayoutMode, ActivityASourceMode, ActivityBCaptureMode, ActivityBExtraMode,
 		ActivityBLayoutMode, ActivityBSourceMode, AnswerCount, avj, avk, avl, avm, axc, axe, axf, axg, ayg, ayz,
-		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, bhw, bio, bip, biq, bir, bit,
+		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bhw, bio, bip, biq, bir, bit,
 		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount, Counter1, Counter2,
 		Counter3, Counter4, CurrentPage, CurrentStep, DefaultCategory, DefaultStyle, Edition, ElapsedMinutes,
 		EmailMode, ExitAction, FaceTriggerCount, FrameMode, IdentityMode, IdleSeconds, ImageFormatIndex,
@@ -111,11 +111,10 @@ public static partial class AppConfig
 		CurrentPhoto, CursorFolder, DefaultButtonText, DefaultFont, DefaultImagePath,
 		DefaultText, FallbackImagePath, ImageExtension, ImageFolder, KeySequence, LanguageSuffix,
 		LastMusicFolder, LastPhotoPath, LastRecordingPath, MailPassword, MailServer, MailUser, MediaFolder,
-		MusicFilter, OutputFile, PrintFile, PrintFilePath, ProcessedImagePath, QuestionTemplateFile,
+		MusicFilter, OutputFile, PrintFile, QuestionTemplateFile,
 		RecordingPath, ResourceFolder, ReviewTitle, SecondaryPhoto, Separator, SessionData, SessionFile,
-		SessionName, SessionNumber, ShareLink, SnapshotPath, SourceFile, StoredImage1, StoredImage2, StoredImage3,
-		StoredImageFile1, StoredImageFile2, UploadTitle, UserEmail, UserId, UserName, VersionName, VideoFile,
-		VideoPath;
+		SessionName, SessionNumber, ShareLink, SnapshotPath, StoredImage1, StoredImage2, StoredImage3,
+		StoredImageFile1, StoredImageFile2, UploadTitle, UserEmail, UserId, UserName, VersionName, VideoFile;
 	public static ActionCode CurrentAction, MediaType;
 	public static AlertForm AlertWindow;
 	public static App.Controls.ColorPickerPanel ColorPicker;
@@ -160,47 +159,46 @@ public static partial class AppConfig
 
 	// Capture settings, camera, recording and photo effects
 	public static bool AltAudioLevelEnabled, AlwaysOnTop, atl, AudioLevelEnabled, AudioMonitor,
-		AudioRecord, AudioVolumeEnabled, bcl, bmj, BrightnessEnabled, CalibrationHidden, CameraFlipHorizontal,
-		CameraFlipVertical, ConfigAutoLoad, ConfigAutoSave, ConfirmStart, ContrastEnabled, CountdownFlash,
-		CountdownSound, CriteriaEnabled, CroppingEnabled, DebugMode, DisplayOption1, DisplayOption2,
-		DisplayOption3, EditorMode, EffectsOnPreview, EffectsOnPrint, EffectsOnVideo, ExposureEnabled,
+		AudioRecord, AudioVolumeEnabled, bmj, CalibrationHidden, CameraFlipHorizontal,
+		CameraFlipVertical, ConfigAutoLoad, ConfigAutoSave, ConfirmStart, CountdownFlash,
+		CountdownSound, CriteriaEnabled, DebugMode, DisplayOption1, DisplayOption2,
+		DisplayOption3, EditorMode, EffectsOnPreview, EffectsOnPrint, EffectsOnVideo,
 		ExternalSourceEnabled, FaceDetectionEnabled, FilterEnabled, FlipHorizontal, FlipVertical, FullScreen,
-		GainEnabled, HasKaraokeActions, HasPhotoActions, HasVideoActions, HideCursor, HueEnabled, IsEnabled,
+		HasKaraokeActions, HasPhotoActions, HasVideoActions, HideCursor, IsEnabled,
 		KeepOriginal, MuteAudio, PhotoBackgroundEnabled, PhotoCroppingEnabled, PlaySounds, PreviewPaused,
-		PreviewResumeAllowed, RightToLeft, SaturationEnabled, SaveOption1, SaveOption2, SaveOption3, SaveOption4,
+		PreviewResumeAllowed, RightToLeft, SaveOption1, SaveOption2, SaveOption3, SaveOption4,
 		SaveOption5, SaveOption6, SaveOption7, ScreensaverEnabled, SecondFilterEnabled, ShareEmail, SharePrint,
 		ShareQr, ShareSms, ShareSocial, ShowFlash, ShowPreview, ShutDownWhenFinished, SlideshowEnabled,
 		SlideshowShuffle, SoundEnabled, StartDelayEnabled, TranslationEnabled, UploadOption1, UploadOption2,
 		UploadOption3, UseAlternateSource, UseCustomShareText, UseExternalCamera, UseSecondaryDisplay, UseWorkingFolder, VideoBackgroundEnabled, VideoCroppingEnabled,
-		WatermarkEnabled, WhiteBalanceEnabled;
-	public static int AltAudioLevel, AsfBitRate, AsfProfileIndex, asr, atf, atk, AudioGain, AudioLevel,
-		AudioVolume, AviCompressionMode, bfx, bgz, BrightnessValue, CameraRotation, CaptureMode, CompressionIndex,
-		ContrastValue, CountdownStyle, CountdownType, EventDay, EventHour, EventMinute, EventMonth, EventYear,
-		ExposureValue, FilterMax, FilterMin, GainValue, HueValue, PhotoSourceHeight, PhotoSourceWidth,
-		PrimaryDimPercent, PrimaryGapFill, PrimaryRunLength, PrimaryThreshold, QualityMode, RecordingFormat,
-		RecordingMethodIndex, RecordingMode, RecordingSeconds, SaturationValue, ScreenMode, ScreensaverDelay,
+		WatermarkEnabled;
+	public static int AltAudioLevel, AsfBitRate, AsfProfileIndex, asr, atk, AudioGain, AudioLevel,
+		AudioVolume, bfx, bgz, CameraRotation, CaptureMode, CompressionIndex,
+		CountdownStyle, CountdownType, EventDay, EventHour, EventMinute, EventMonth, EventYear,
+		FilterMax, FilterMin, PhotoSourceHeight, PhotoSourceWidth,
+		PrimaryDimPercent, PrimaryGapFill, PrimaryRunLength, PrimaryThreshold, QualityMode,
+		RecordingMethodIndex, RecordingMode, RecordingSeconds, ScreenMode, ScreensaverDelay,
 		ScreensaverDuration, ScreensaverMode, ScreensaverSource, SecondaryDimPercent, SecondaryGapFill,
 		SecondaryRunLength, SecondaryThreshold, SecondFilterMax, SecondFilterMin, SlideshowFade, SlideshowInterval,
 		SlideshowSpeed, SlideshowVolume, StartDelay, StartupScreen, StripLayout, Transition, TransitionDelay,
-		TransitionDuration, VideoHeight, VideoSourceHeight, VideoSourceWidth, VideoWidth, WatermarkSize,
-		WhiteBalanceValue, WmvBitRate, WmvProfileVersion;
-	public static double FrameRate, Opacity, PreviewFrameRate, VideoFrameRate;
-	public static string AltAudioDeviceName, AltAudioFormatName, asq, atp, AudioCompressor, AudioCompressorName,
-		AudioDeviceName, AudioFormat, AudioFormatName, ayd, bmi, CacheFolder, CameraName, CaptureSize,
-		CountdownText, CriteriaText, CurrentLanguage, CurrentScreenFile, DefaultFolder, DialogOwner, EventName,
-		EventTitle, ExternalSourcePath, NoCameraImagePath, OutputFormat, PhotoSizeName, PreviewSize,
-		PrimaryReferenceFile, RecordingFolder, ReferenceSizeFile, ScreensFolder, SecondaryReferenceFile,
-		SecondAudioFormat, ShareAccount, ShareText, TermsFilePath, TermsText, VideoCompressor, VideoCompressorName,
-		VideoDeviceName, VideoSizeName, VideoSubtype, VideoSubtypeName;
+		TransitionDuration, VideoSourceHeight, VideoSourceWidth, WatermarkSize;
+	public static double FrameRate, Opacity, PreviewFrameRate;
+	public static string AltAudioDeviceName, asq, atp, AudioCompressor,
+		AudioDeviceName, AudioFormat, ayd, CacheFolder, CameraName, CaptureSize,
+		CountdownText, CriteriaText, CurrentLanguage, CurrentScreenFile, DefaultFolder, EventName,
+		EventTitle, ExternalSourcePath, NoCameraImagePath, OutputFormat, PreviewSize,
+		PrimaryReferenceFile, ReferenceSizeFile, SecondaryReferenceFile,
+		SecondAudioFormat, ShareAccount, ShareText, TermsFilePath, TermsText, VideoCompressor,
+		VideoDeviceName, VideoSubtype;
 	public static List<string> Records;
 	public static System.Drawing.Image OverlayImage, ScreenImage;
 
 	// Items, dialogs and other windows
-	public static bool aym, bbe, bbg, bbi, bbk, bbt, bcv, bcw, bcx, bkq, bkr, bme, CanUse_Grabber, HoldPlayback,
+	public static bool aym, bbe, bbg, bbi, bbk, bbt, bcv, bcw, bcx, bkq, bme, CanUse_Grabber, HoldPlayback,
 		IgnoreUpdate, IsConfigInvalid, IsErrorWindowVisible, IsPaused, IsShuttingDown, IsTextInputActive,
 		KeySoundEnabled, ModDoingEvent, NoExternalAudio, PrintFrame, slide_DefaultAudioSameAsSlide, SuspendLoading,
 		UseBackgroundThreads, UseCustomMediaFolder, UseModernLayout;
-	public static int ImageHeight, ImageWidth, PhotoCount;
+	public static int PhotoCount;
 	public static double awg, awh, SecondsPerImage;
 	public static string asy, asz, avc, bak, bgn, CurrDir, CustomMediaFolder, DefaultAudioFile, DefaultSoundPath,
 		EmptyText, EventFilePath, FontName, ImageFilePattern, ImageLibraryFolder, imgFile, imgName, imgPath,
@@ -378,4 +376,69 @@ public static partial class AppConfig
 	public static bool Use32BitFrames { get => UseAlphaChannel; set => UseAlphaChannel = value; }
 	public static bool UseRgb32 { get => UseAlphaChannel; set => UseAlphaChannel = value; }
 	public static bool UseRgb32Frames { get => UseAlphaChannel; set => UseAlphaChannel = value; }
+
+	// The recording is set up from the names the capture settings form shows: it records at the
+	// capture size and frame rate, a photo is a frame of the preview at the preview size
+	// (TryCaptureSnapshot), and formats and codecs come from the same device lists.
+	public static string VideoSizeName { get => CaptureSize; set => CaptureSize = value; }
+	public static string PhotoSizeName { get => PreviewSize; set => PreviewSize = value; }
+	public static double VideoFrameRate { get => FrameRate; set => FrameRate = value; }
+	public static string VideoSubtypeName { get => VideoSubtype; set => VideoSubtype = value; }
+	public static string AudioFormatName { get => AudioFormat; set => AudioFormat = value; }
+	public static string AltAudioFormatName { get => SecondAudioFormat; set => SecondAudioFormat = value; }
+	public static string VideoCompressorName { get => VideoCompressor; set => VideoCompressor = value; }
+	public static string AudioCompressorName { get => AudioCompressor; set => AudioCompressor = value; }
+	// PreviewForm.StartCapture sets up the same recording as CaptureSession.BeginCapture, step by
+	// step: method, AVI compression, ASF bit rate and profile, the centred crop of the source.
+	public static int RecordingFormat { get => RecordingMethodIndex; set => RecordingMethodIndex = value; }
+	public static int AviCompressionMode { get => CompressionIndex; set => CompressionIndex = value; }
+	public static int WmvBitRate { get => AsfBitRate; set => AsfBitRate = value; }
+	public static int WmvProfileVersion { get => AsfProfileIndex; set => AsfProfileIndex = value; }
+	public static bool CroppingEnabled { get => VideoCroppingEnabled; set => VideoCroppingEnabled = value; }
+	public static int VideoWidth { get => VideoSourceWidth; set => VideoSourceWidth = value; }
+	public static int VideoHeight { get => VideoSourceHeight; set => VideoSourceHeight = value; }
+	// PreviewForm sets the same camera controls, in the same order, as ApplyCameraSettings does for
+	// the capture session (AppConfig.2.cs:637).
+	public static bool ExposureEnabled { get => bhm; set => bhm = value; }
+	public static int ExposureValue { get => bhf; set => bhf = value; }
+	public static bool GainEnabled { get => bho; set => bho = value; }
+	public static int GainValue { get => bhh; set => bhh = value; }
+	public static bool BrightnessEnabled { get => bhi; set => bhi = value; }
+	public static int BrightnessValue { get => bhb; set => bhb = value; }
+	public static bool ContrastEnabled { get => bhj; set => bhj = value; }
+	public static int ContrastValue { get => bhc; set => bhc = value; }
+	public static bool HueEnabled { get => bhk; set => bhk = value; }
+	public static int HueValue { get => bhd; set => bhd = value; }
+	public static bool SaturationEnabled { get => bhl; set => bhl = value; }
+	public static int SaturationValue { get => bhe; set => bhe = value; }
+	public static bool WhiteBalanceEnabled { get => bhn; set => bhn = value; }
+	public static int WhiteBalanceValue { get => bhg; set => bhg = value; }
+	// A recording is named in the project folder (GetWorkingFilePath, MainWindow.Gaps.cs:450).
+	public static string RecordingFolder { get => azn; set => azn = value; }
+	// The face overlay's frame buffer has one byte per channel of the grabbed frame: the pixel size.
+	public static int atf { get => BytesPerPixel; set => BytesPerPixel = value; }
+	// ProcessImageFile saves the photo with the faces drawn as ayd; both callers copy that result.
+	public static string ProcessedImagePath { get => ayd; set => ayd = value; }
+	public static string SourceFile { get => ayd; set => ayd = value; }
+	// ReadImageSize stores the size in atu/atv for the caller to read next (PrintJob).
+	public static int ImageWidth { get => atu; set => atu = value; }
+	public static int ImageHeight { get => atv; set => atv = value; }
+	// The print page (the page of key -2080724720) is saved at the print dpi to the print image
+	// avv before it is printed, as the kiosk does (MainWindow.7.cs:61-75 against MainWindow.Pages.cs:843).
+	public static string PrintFilePath { get => avv; set => avv = value; }
+	// The print step prints the print page that the step before saved as avu (MainWindow.7.cs:56-78,
+	// MainWindow.cs:772).
+	public static string VideoPath { get => avu; set => avu = value; }
+	// The calibration's screens: the content folder that InitializeFolders makes (bae + a hidden
+	// name) and nothing else reads; the picker opens on it as its own root, as OptionsForm.cs:55 does.
+	public static string ScreensFolder { get => baw; set => baw = value; }
+	public static string DialogOwner { get => ScreensFolder; set => ScreensFolder = value; }
+	// Values that nothing sets: OpenDevice writes an empty start pattern (all channels as cleared),
+	// the kiosk run locks the Windows keys (InstallHooks, MainForm.StartKiosk), the clip player uses
+	// the capture library's player for the booth's recordings, and the save thread converts each
+	// recording with the converter (ProcessFileConversion, mode 1).
+	public static string bmi = string.Empty;
+	public static bool bkr = true;
+	public static bool bcl = true;
+	public static int bha = 1;
 }

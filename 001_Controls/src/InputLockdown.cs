@@ -111,6 +111,7 @@ public static partial class InputLockdown
 
   public static void InstallHooks()
   {
+    InputLockdown.CaptureTaskbarState();
     if (AppConfig.bkr)
     {
       ProcessModule mainModule = Process.GetCurrentProcess().MainModule;
