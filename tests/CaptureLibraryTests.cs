@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
 using VidGrab;
@@ -50,6 +51,45 @@ public class CaptureLibraryTests
             Assert.NotNull(log);
             Assert.Equal(TLogType.e_failed_to_start_preview, log.logType);
             Assert.Equal("lsError", log.severity);
+        }
+    }
+
+    [Fact]
+    public void RecordingOfTheChosenDeviceIsWrittenToTheStoragePathAndPlaysBack()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Directory.CreateDirectory(folder);
+        try
+        {
+            string clip = Path.Combine(folder, "clip.avi");
+            using (var grabber = new VideoGrabber())
+            {
+                var completed = new ManualResetEventSlim();
+                grabber.OnRecordingCompleted += (sender, e) => completed.Set();
+                grabber.VideoDevice = grabber.FindIndexInListByName(grabber.VideoDevices, "stand-in video input", false, true);
+                grabber.VideoSize = grabber.FindIndexInListByName(grabber.VideoSizes, "640x480", false, true);
+                grabber.RecordingMethod = TRecordingMethod.rm_AVI;
+                grabber.RecordingFileName = "clip.avi";
+                grabber.StoragePath = folder;
+
+                Assert.True(grabber.StartRecording());
+                Thread.Sleep(500);
+                Assert.True(grabber.StopRecording());
+                Assert.True(completed.Wait(TimeSpan.FromSeconds(10)));
+            }
+            Assert.True(new FileInfo(clip).Length > 0);
+
+            using (var player = new VideoGrabber())
+            {
+                player.PlayerFileName = clip;
+                Assert.True(player.OpenPlayer());
+                Assert.True(player.PlayerDuration > 0);
+                player.ClosePlayer();
+            }
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
         }
     }
 }

@@ -118,7 +118,8 @@ public static partial class AppConfig
 	public static ActionCode CurrentAction, MediaType;
 	public static AlertForm AlertWindow;
 	public static App.Controls.ColorPickerPanel ColorPicker;
-	public static CaptureSession Capture;
+	// The one capture session (its state is static): ImageViewer, the wizard and the kiosk use it.
+	public static CaptureSession Capture = new CaptureSession();
 	public static Color BackgroundColor, DefaultColor, LogoBackgroundColor;
 	public static DesignerItem SharedBar;
 	public static List<string> bbm, bbn, ReviewOptions, UploadOptions;
