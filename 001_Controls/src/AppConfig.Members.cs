@@ -92,7 +92,7 @@ public static partial class AppConfig
 		UseShadow, ValidateEmail, VideoAnswer, VideoEffectEnabled, VideoReprintEnabled;
 	public static int ActivityALayoutMode, ActivityASourceMode, ActivityBCaptureMode, ActivityBExtraMode,
 		ActivityBLayoutMode, ActivityBSourceMode, AnswerCount, avj, avk, avl, avm, axc, axe, axf, axg, ayg, ayz,
-		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bhw, bio, bip, biq, bir, bit,
+		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, bhw, bio, bip, biq, bir, bit,
 		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount, Counter1, Counter2,
 		Counter3, Counter4, CurrentPage, CurrentStep, DefaultCategory, DefaultStyle, Edition, ElapsedMinutes,
 		EmailMode, ExitAction, FaceTriggerCount, FrameMode, IdentityMode, IdleSeconds, ImageFormatIndex,
@@ -106,7 +106,7 @@ public static partial class AppConfig
 		VersionIndex, VideoMailCount, VideoModeOption, VideoQualityOption, VideoSongMode, VideoVideoMode;
 	public static double ConvertFrameRate, CountdownDelay, DefaultCountdownDelay, DefaultFontSize, DefaultScale,
 		DisplayScale, HandleScale, UiScale, ZoomFactor, ZoomLevel;
-	public static string AnimationFolder, AnswerFile, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya, ayb,
+	public static string AnimationFolder, AnswerFile, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya,
 		BackgroundsFolder, BackgroundSpec, BannerText, bfl, bhr, ButtonImagePath, ButtonOverlay, CurrentEventFile,
 		CurrentPhoto, CursorFolder, DefaultButtonText, DefaultFont, DefaultImagePath,
 		DefaultText, FallbackImagePath, ImageExtension, ImageFolder, KeySequence, LanguageSuffix,
@@ -435,11 +435,12 @@ public static partial class AppConfig
 	public static string ScreensFolder { get => baw; set => baw = value; }
 	public static string DialogOwner { get => ScreensFolder; set => ScreensFolder = value; }
 	// Values that nothing sets: OpenDevice writes an empty start pattern (all channels as cleared),
-	// the kiosk run locks the Windows keys (InstallHooks, MainForm.StartKiosk), the clip player uses
-	// the capture library's player for the booth's recordings, and the save thread converts each
-	// recording with the converter (ProcessFileConversion, mode 1).
+	// the kiosk run locks the Windows keys (InstallHooks, MainForm.StartKiosk), and the clip player
+	// uses the capture library's player for the booth's recordings.
 	public static string bmi = string.Empty;
 	public static bool bkr = true;
 	public static bool bcl = true;
-	public static int bha = 1;
+	// The session's video: the recording (AddVideoAnswer) that the converter steps convert, as
+	// VideoFile after the recording (MainWindow.6.cs:340) and ayb on the save thread (ProcessFileConversion).
+	public static string ayb { get => VideoFile; set => VideoFile = value; }
 }
