@@ -160,10 +160,10 @@ public static partial class AppConfig
 
 	// Capture settings, camera, recording and photo effects
 	public static bool AltAudioLevelEnabled, AlwaysOnTop, atl, AudioLevelEnabled, AudioMonitor,
-		AudioRecord, AudioVolumeEnabled, bmj, CalibrationHidden, CameraFlipHorizontal,
-		CameraFlipVertical, ConfigAutoLoad, ConfigAutoSave, ConfirmStart, CountdownFlash,
+		AudioRecord, AudioVolumeEnabled, bmj, CalibrationHidden,
+		ConfigAutoLoad, ConfigAutoSave, ConfirmStart, CountdownFlash,
 		CountdownSound, CriteriaEnabled, DebugMode, DisplayOption1, DisplayOption2,
-		DisplayOption3, EditorMode, EffectsOnPreview, EffectsOnPrint, EffectsOnVideo,
+		DisplayOption3, EffectsOnPreview, EffectsOnPrint, EffectsOnVideo,
 		ExternalSourceEnabled, FaceDetectionEnabled, FilterEnabled, FlipHorizontal, FlipVertical, FullScreen,
 		HasKaraokeActions, HasPhotoActions, HasVideoActions, HideCursor, IsEnabled,
 		KeepOriginal, MuteAudio, PhotoBackgroundEnabled, PhotoCroppingEnabled, PlaySounds, PreviewPaused,
@@ -414,6 +414,13 @@ public static partial class AppConfig
 	public static int SaturationValue { get => bhe; set => bhe = value; }
 	public static bool WhiteBalanceEnabled { get => bhn; set => bhn = value; }
 	public static int WhiteBalanceValue { get => bhg; set => bhg = value; }
+	// CaptureForm flips the calibration preview as the capture session flips the camera picture
+	// (VideoProcessing_FlipHorizontal/Vertical, CaptureSession.cs:275).
+	public static bool CameraFlipHorizontal { get => FlipHorizontal; set => FlipHorizontal = value; }
+	public static bool CameraFlipVertical { get => FlipVertical; set => FlipVertical = value; }
+	// The capture session's editor mode is the screen designer (SetDisplayMode): pages are shown
+	// without their action and no capture message is shown while designing.
+	public static bool EditorMode { get => IsEditing; set => IsEditing = value; }
 	// A recording is named in the project folder (GetWorkingFilePath, MainWindow.Gaps.cs:450).
 	public static string RecordingFolder { get => azn; set => azn = value; }
 	// The face overlay's frame buffer has one byte per channel of the grabbed frame: the pixel size.
