@@ -437,9 +437,9 @@ public static partial class AppConfig
 	// The print step prints the print page that the step before saved as avu (MainWindow.7.cs:56-78,
 	// MainWindow.cs:772).
 	public static string VideoPath { get => avu; set => avu = value; }
-	// The calibration's screens: the one content folder that InitializeFolders makes (bae + a
-	// translated name) that nothing else reads; the picker opens on it as its own root, as
-	// OptionsForm.cs:55 opens bag.
+	// The calibration's screens: of the folders InitializeFolders makes in bae (+ a translated
+	// name), the one that nothing else reads and that holds no folder of its own; the picker opens
+	// on it as its own root, as OptionsForm.cs:55 opens bag.
 	public static string ScreensFolder { get => baw; set => baw = value; }
 	public static string DialogOwner { get => ScreensFolder; set => ScreensFolder = value; }
 	// Values that nothing sets: OpenDevice writes an empty start pattern (all channels as cleared),
