@@ -55,7 +55,7 @@ public static partial class AppConfig
 		Text19, Text20, Text21, Text22, Theme2FileName, Theme3FileName;
 	public static Color ThemeAltColor, ThemeColor;
 	public static List<AppConfig.ChoiceItem> ayr;
-	public static List<string> ayq;
+	public static List<string> ayq = new List<string>();
 	public static System.DateTime ReferenceDate;
 	public static System.Drawing.Bitmap bbq;
 	public static System.Windows.Point Position1, Position2, Position3, Position4, Position5, Position6;
@@ -92,7 +92,7 @@ public static partial class AppConfig
 		UseShadow, ValidateEmail, VideoAnswer, VideoEffectEnabled, VideoReprintEnabled;
 	public static int ActivityALayoutMode, ActivityASourceMode, ActivityBCaptureMode, ActivityBExtraMode,
 		ActivityBLayoutMode, ActivityBSourceMode, AnswerCount, avj, avk, avl, avm, axc, axe, axf, axg, ayg, ayz,
-		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, bhw, bio, bip, biq, bir, bit,
+		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, bhw, bip, biq, bir, bit,
 		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount, Counter1, Counter2,
 		Counter3, Counter4, CurrentPage, CurrentStep, DefaultCategory, DefaultStyle, Edition, ElapsedMinutes,
 		EmailMode, ExitAction, FaceTriggerCount, FrameMode, IdentityMode, IdleSeconds, ImageFormatIndex,
@@ -122,7 +122,9 @@ public static partial class AppConfig
 	public static CaptureSession Capture;
 	public static Color BackgroundColor, DefaultColor, LogoBackgroundColor;
 	public static DesignerItem SharedBar;
-	public static List<string> bbm, bbn, ReviewOptions, UploadOptions;
+	public static List<string> ReviewOptions, UploadOptions;
+	public static List<string> bbm = new List<string>();
+	public static List<string> bbn = new List<string>();
 	public static PreviewForm Preview;
 	public static System.Windows.Controls.TextBlock StatusText;
 	public static System.Windows.Point BottomPosition, DeckPosition, EditorPanelPosition, FooterPosition,
@@ -143,15 +145,15 @@ public static partial class AppConfig
 
 	// Options, setup wizard, activation and about
 	public static bool arx, aup, azk, bcu, bcy, bcz, bda, bdb, bdc, bdd, bde, bdf, bdg, bdu, bet, beu, bge, bgg,
-		bin, bjg, bjh, bju, bjv, bjw, bjx, bke, bkf, bkg, bkh, bki, bkj, bku, blb, blc, bld, bmb, bmc, bmf,
+		bin, bjg, bjh, bju, bjv, bjw, bjx, bkg, bkh, bki, bkj, bku, blb, blc, bld, bmb, bmc, bmf,
 		CheckForUpdatesOnStart, IsOnTheScene, ShowInstructions;
-	public static int ayu, ayy, bcq, bcr, bcs, bct, bdv, bhv, bjz, bma, EditionIndex, SingleCameraIndex,
+	public static int ayu, ayy, bcq, bcr, bcs, bct, bdv, bhv, bma, EditionIndex, SingleCameraIndex,
 		ViewIndex, ZoomIndex;
 	public static long bis;
 	public static double asp, bbo, bbp, blz;
-	public static string ayj, ayl, azt, bai, bau, bid, bje, bjf, bjs, bjt, bjy, bkc, bkd, bmd, ExtractFolder,
+	public static string azt, bai, bau, bid, bjf, bjs, bjt, bjy, bkc, bkd, bmd, ExtractFolder,
 		FilesPath, MultiLang;
-	public static Color bjq, bjr, bkb;
+	public static Color bjq, bjr;
 	public static System.Version Version;
 	public static string[] EditionNames;
 	public static char[] colon = { ':' };
@@ -175,7 +177,7 @@ public static partial class AppConfig
 		WatermarkEnabled, WhiteBalanceEnabled;
 	public static int AltAudioLevel, AsfBitRate, AsfProfileIndex, asr, atf, atk, AudioGain, AudioLevel,
 		AudioVolume, AviCompressionMode, bfx, bgz, BrightnessValue, CameraRotation, CaptureMode, CompressionIndex,
-		ContrastValue, CountdownStyle, CountdownType, EventDay, EventHour, EventMinute, EventMonth, EventYear,
+		ContrastValue, CountdownStyle, CountdownType,
 		ExposureValue, FilterMax, FilterMin, GainValue, HueValue, PhotoSourceHeight, PhotoSourceWidth,
 		PrimaryDimPercent, PrimaryGapFill, PrimaryRunLength, PrimaryThreshold, QualityMode, RecordingFormat,
 		RecordingMethodIndex, RecordingMode, RecordingSeconds, SaturationValue, ScreenMode, ScreensaverDelay,
@@ -186,13 +188,13 @@ public static partial class AppConfig
 		WhiteBalanceValue, WmvBitRate, WmvProfileVersion;
 	public static double FrameRate, Opacity, PreviewFrameRate, VideoFrameRate;
 	public static string AltAudioDeviceName, AltAudioFormatName, asq, atp, AudioCompressor, AudioCompressorName,
-		AudioDeviceName, AudioFormat, AudioFormatName, ayd, bmi, CacheFolder, CameraName, CaptureSize,
+		AudioDeviceName, AudioFormat, AudioFormatName, ayd, bmi, CacheFolder, CaptureSize,
 		CountdownText, CriteriaText, CurrentLanguage, CurrentScreenFile, DefaultFolder, DialogOwner, EventName,
 		EventTitle, ExternalSourcePath, NoCameraImagePath, OutputFormat, PhotoSizeName, PreviewSize,
 		PrimaryReferenceFile, RecordingFolder, ReferenceSizeFile, ScreensFolder, SecondaryReferenceFile,
 		SecondAudioFormat, ShareAccount, ShareText, TermsFilePath, TermsText, VideoCompressor, VideoCompressorName,
 		VideoDeviceName, VideoSizeName, VideoSubtype, VideoSubtypeName;
-	public static List<string> Records;
+	public static List<string> Records = new List<string>();
 	public static System.Drawing.Image OverlayImage, ScreenImage;
 
 	// Items, dialogs and other windows
@@ -231,7 +233,8 @@ public static partial class AppConfig
 	// ClockWidget.cs:54), and empty lists and players in place of null, which their readers
 	// would throw on.
 	public static char[] KeyValueSeparator = { '=' };
-	public static List<string> ayn = new List<string>();
+	// The fonts the setup wizard offers: those installed.
+	public static List<string> ayn = new List<string>(System.Array.ConvertAll(System.Drawing.FontFamily.Families, f => f.Name));
 	public static List<string> HistoryEntries = new List<string>();
 	public static List<string> LeftEntries = new List<string>();
 	public static List<string> QueueEntries = new List<string>();
@@ -341,6 +344,30 @@ public static partial class AppConfig
 	public static App.Controls.MainWindow DrawingTarget => MainWindow;
 	// The browser's redirect list (Redirects.cs), refreshed by RequestHandler (WebBrowser.cs:42).
 	public static Redirects WB = new Redirects();
+
+	// The setup wizard's choices, under the names their readers use: the layout and photo count
+	// (SetupWizard.cs:1024, :895) that BuildScreen and LayoutDialog read (AppConfig.cs:95, 324).
+	public static int bjz { get => LayoutMode; set => LayoutMode = value; }
+	public static int bio { get => PhotoCount; set => PhotoCount = value; }
+	// The chosen camera (SetupWizard.cs:377, 428), as CaptureForm, CaptureSession and the settings
+	// form select it by name.
+	public static string bje { get => VideoDeviceName; set => VideoDeviceName = value; }
+	public static string CameraName { get => VideoDeviceName; set => VideoDeviceName = value; }
+	// The event's name and language as the wizard sets them and the settings form shows them.
+	public static string ayj { get => EventName; set => EventName = value; }
+	public static string ayl { get => CurrentLanguage; set => CurrentLanguage = value; }
+	// The wizard's text colour is the colour the kiosk's texts take (DefaultColor, MainWindow.2.cs:613).
+	public static Color bkb { get => ThemeAltColor; set => ThemeAltColor = value; }
+	// The wizard's shadow and (licence 1) border switches: the kiosk's text shadow
+	// (MainWindow.2.cs:614) and the frame BuildScreen draws round the camera view (AppConfig.cs:93).
+	public static bool bkf { get => UseShadow; set => UseShadow = value; }
+	public static bool bke { get => FrameStyle; set => FrameStyle = value; }
+	// The event's date and time are the one date line LoadSettings2 reads and SaveSettings writes.
+	public static int EventYear { get => ReferenceDate.Year; set => ReferenceDate = ReferenceDate.AddYears(value - ReferenceDate.Year); }
+	public static int EventMonth { get => ReferenceDate.Month; set => ReferenceDate = ReferenceDate.AddMonths(value - ReferenceDate.Month); }
+	public static int EventDay { get => ReferenceDate.Day; set => ReferenceDate = ReferenceDate.AddDays(value - ReferenceDate.Day); }
+	public static int EventHour { get => ReferenceDate.Hour; set => ReferenceDate = ReferenceDate.AddHours(value - ReferenceDate.Hour); }
+	public static int EventMinute { get => ReferenceDate.Minute; set => ReferenceDate = ReferenceDate.AddMinutes(value - ReferenceDate.Minute); }
 
 	/// <summary>
 	/// A language the settings form offers; Code is what CurrentLanguage holds.

@@ -19,6 +19,7 @@ public sealed partial class CaptureSettingsForm : Form
     {
         InitializeComponent();
         LocalizationHelper.TranslateControlTree(this);
+        WireControls(this);
 
         #region Initialize Tab Titles & Column Titles
         // Tab indices 0 to 11 must match the designer's tab order, or titles land on the wrong

@@ -332,6 +332,7 @@ public sealed partial class OptionsForm
     {
         StoreEntries();
         AppConfig.SaveSettings();
+        AppConfig.bdg = false;
         DialogResult = DialogResult.OK;
         Close();
     }
@@ -342,10 +343,17 @@ public sealed partial class OptionsForm
         Close();
     }
 
+    /// <summary>
+    /// Closed without OK (Cancel or the close box), the form undoes the changes it made: the
+    /// saved settings are read back.
+    /// </summary>
     private void OptionsFormClosing(object sender, FormClosingEventArgs e)
     {
-        // Pending grid edits reach ayq however the form closes, like every other control's value.
-        StoreEntries();
+        if (DialogResult != DialogResult.OK && AppConfig.bdg)
+        {
+            AppConfig.LoadSettings();
+            AppConfig.bdg = false;
+        }
     }
 
     private void OptionsFormResizeEnd(object sender, EventArgs e)
@@ -541,17 +549,30 @@ public sealed partial class OptionsForm
             AppConfig.beb = 2;
     }
 
-    /// <summary>Writes the settings as they stand.</summary>
+    /// <summary>Writes the settings as they stand and copies them to a file the operator picks.</summary>
     private void ExportButtonClick(object sender, EventArgs e)
     {
         StoreEntries();
         AppConfig.SaveSettings();
+        AppConfig.bdg = false;
+        using (SaveFileDialog dialog = new SaveFileDialog())
+        {
+            dialog.FileName = Path.GetFileName(AppConfig.SettingsFilePath);
+            if (dialog.ShowDialog(this) == DialogResult.OK)
+                File.Copy(AppConfig.SettingsFilePath, dialog.FileName, true);
+        }
     }
 
-    /// <summary>Reads the chosen event's saved settings back and shows them.</summary>
+    /// <summary>Makes a settings file the operator picks the chosen event's settings and shows them.</summary>
     private void ImportButtonClick(object sender, EventArgs e)
     {
-        AppConfig.fzi(AppConfig.ayu);
+        using (OpenFileDialog dialog = new OpenFileDialog())
+        {
+            if (dialog.ShowDialog(this) != DialogResult.OK)
+                return;
+            File.Copy(dialog.FileName, AppConfig.SettingsFilePath, true);
+        }
+        AppConfig.LoadSettings();
         ti();
         AppConfig.bdg = true;
     }
@@ -764,8 +785,11 @@ public sealed partial class OptionsForm
     // Print yes / no beside the copies box, as the setup wizard sets bgi.
     private void ModeAutoChanged(object sender, EventArgs e)
     {
-        if (modeAutoRadio.Checked)
+        // Printing asks for licence level 1, as in the setup wizard.
+        if (modeAutoRadio.Checked && AppConfig.bmp(1, loaded))
             AppConfig.bgi = 1;
+        else if (modeAutoRadio.Checked)
+            modeManualRadio.Checked = true;
     }
 
     private void ModeManualChanged(object sender, EventArgs e)
