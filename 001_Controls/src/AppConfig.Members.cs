@@ -33,17 +33,17 @@ public static partial class AppConfig
 		bil, bjp, bkk, bkl, bll, bls, blt, Flag1, Flag2, Flag3, Flag4, Flag5, Flag6, Flag7, Flag8, Flag9, Flag10,
 		Flag11, Flag12, Flag13, Flag14, Flag15, Flag16, Flag17, Flag18, Flag19, Flag20, Flag21, Flag22, Flag23,
 		Flag24, Flag25, Flag26, Flag27, Flag28, Flag29, Flag30, Flag31, Flag32, Flag33, Flag34, Flag35, Flag36,
-		Flag37, Flag38, Flag39, Flag40, Flag41, Flag42, Flag43, Flag44, Flag45, Flag46, Flag47, Flag48, Flag49,
-		Flag50, Flag51, Flag52, Flag53, Flag54, Flag55, Flag56, Flag57, Flag58, Flag59, Flag60, Flag61, Flag62,
-		Flag63, Flag64, Flag65, Flag66, Flag67, Flag68, Flag69, Flag70, Flag71, Flag72, Flag73, IsAlternateLicense,
+		Flag37, Flag38, Flag39, Flag40, Flag41, Flag42, Flag43, Flag44, Flag45, Flag46, Flag47, Flag48, 
+		Flag57, Flag58, Flag59, Flag60, Flag61, Flag62,
+		Flag63, Flag64, Flag65, Flag66, Flag67, Flag68, Flag69, Flag70, IsAlternateLicense,
 		UseAlphaChannel;
 	public static int atu, atv, auk, axs, ayt, bbr, bbs, bdy, beb, bed, bfi, bfj, bhb, bhc, bhd, bhe, bhf, bhg,
 		bhh, bhq, blo, blp, blq, blr, BytesPerPixel, currentTheme, LicenseBonus, LicenseLevel, ModeIndex, Value1,
 		Value2, Value3, Value4, Value5, Value6, Value7, Value8, Value9, Value10, Value11, Value12, Value13,
 		Value14, Value15, Value16, Value17, Value18, Value19, Value20, Value21, Value22, Value23, Value24, Value25,
 		Value26, Value27, Value28, Value29, Value30, Value31, Value32, Value33, Value34, Value35, Value36, Value37,
-		Value38, Value39, Value40, Value41, Value42, Value43, Value44, Value45, Value46, Value47, Value48, Value49,
-		Value50, Value51, Value52, Value53, Value54;
+		Value38, Value39, Value40, Value41, Value42, Value43, Value44, Value48, Value49,
+		Value50;
 	public static long bfh;
 	public static float bgu;
 	public static double arm, arn, ImageResolution, Number1, Number2, Number3, Number4;
@@ -52,7 +52,7 @@ public static partial class AppConfig
 		bat, baw, bax, bay, baz, bba, bbb, bbu, bch, bci, bcj, bhs, bht, bia, bib, bie, bkx, bmg, ConfigDirectory,
 		FieldSeparator, InstallSettingsFolder, LicenseFilePath, ModeLabel, Text1, Text2, Text3, Text4, Text5,
 		Text6, Text7, Text8, Text9, Text10, Text11, Text12, Text13, Text14, Text15, Text16, Text17, Text18,
-		Text19, Text20, Text21, Text22, Theme2FileName, Theme3FileName;
+		Text19, Text20, Text21;
 	public static Color ThemeAltColor, ThemeColor;
 	public static List<AppConfig.ChoiceItem> ayr;
 	public static List<string> ayq = new List<string>();
@@ -180,13 +180,13 @@ public static partial class AppConfig
 		ContrastValue, CountdownStyle, CountdownType,
 		ExposureValue, FilterMax, FilterMin, GainValue, HueValue, PhotoSourceHeight, PhotoSourceWidth,
 		PrimaryDimPercent, PrimaryGapFill, PrimaryRunLength, PrimaryThreshold, QualityMode, RecordingFormat,
-		RecordingMethodIndex, RecordingMode, RecordingSeconds, SaturationValue, ScreenMode, ScreensaverDelay,
+		RecordingMethodIndex, RecordingMode, SaturationValue, ScreenMode, ScreensaverDelay,
 		ScreensaverDuration, ScreensaverMode, ScreensaverSource, SecondaryDimPercent, SecondaryGapFill,
 		SecondaryRunLength, SecondaryThreshold, SecondFilterMax, SecondFilterMin, SlideshowFade, SlideshowInterval,
 		SlideshowSpeed, SlideshowVolume, StartDelay, StartupScreen, StripLayout, Transition, TransitionDelay,
 		TransitionDuration, VideoHeight, VideoSourceHeight, VideoSourceWidth, VideoWidth, WatermarkSize,
 		WhiteBalanceValue, WmvBitRate, WmvProfileVersion;
-	public static double FrameRate, Opacity, PreviewFrameRate, VideoFrameRate;
+	public static double FrameRate, PreviewFrameRate, VideoFrameRate;
 	public static string AltAudioDeviceName, AltAudioFormatName, asq, atp, AudioCompressor, AudioCompressorName,
 		AudioDeviceName, AudioFormat, AudioFormatName, ayd, bmi, CacheFolder, CaptureSize,
 		CountdownText, CriteriaText, CurrentLanguage, CurrentScreenFile, DefaultFolder, DialogOwner, EventName,
@@ -356,8 +356,13 @@ public static partial class AppConfig
 	// The event's name and language as the wizard sets them and the settings form shows them.
 	public static string ayj { get => EventName; set => EventName = value; }
 	public static string ayl { get => CurrentLanguage; set => CurrentLanguage = value; }
-	// The wizard's text colour is the colour the kiosk's texts take (DefaultColor, MainWindow.2.cs:613).
-	public static Color bkb { get => ThemeAltColor; set => ThemeAltColor = value; }
+	// The wizard's text colour is field 1 of the background's '#' name (SetupWizard.cs:929), as the
+	// kiosk's BackgroundColor is (MainWindow.Pages.cs:1106), which InitializeColors takes from ThemeColor.
+	public static Color bkb { get => ThemeColor; set => ThemeColor = value; }
+	// The colour lines are followed by two file lines, as the wizard keeps its background file and
+	// its button frame after the colour (SetupWizard.cs:890-892).
+	public static string Theme2FileName { get => bkc; set => bkc = value; }
+	public static string Theme3FileName { get => bid; set => bid = value; }
 	// The wizard's shadow and (licence 1) border switches: the kiosk's text shadow
 	// (MainWindow.2.cs:614) and the frame BuildScreen draws round the camera view (AppConfig.cs:93).
 	public static bool bkf { get => UseShadow; set => UseShadow = value; }
@@ -368,6 +373,39 @@ public static partial class AppConfig
 	public static int EventDay { get => ReferenceDate.Day; set => ReferenceDate = ReferenceDate.AddDays(value - ReferenceDate.Day); }
 	public static int EventHour { get => ReferenceDate.Hour; set => ReferenceDate = ReferenceDate.AddHours(value - ReferenceDate.Hour); }
 	public static int EventMinute { get => ReferenceDate.Minute; set => ReferenceDate = ReferenceDate.AddMinutes(value - ReferenceDate.Minute); }
+
+	// The settings file's fields under the names the event and capture settings form shows.
+	// Licence level 99, as the form greys configEnabled, criteria and their buttons: IsEnabled,
+	// ConfigDirectory, then the criteria switch and text.
+	public static bool Flag73 { get => CriteriaEnabled; set => CriteriaEnabled = value; }
+	public static string Text22 { get => CriteriaText; set => CriteriaText = value; }
+	// Licence level 2, bool, int, int twice: the two filters the form greys under feature 2.
+	public static bool Flag71 { get => FilterEnabled; set => FilterEnabled = value; }
+	public static int Value51 { get => FilterMin; set => FilterMin = value; }
+	public static int Value52 { get => FilterMax; set => FilterMax = value; }
+	public static bool Flag72 { get => SecondFilterEnabled; set => SecondFilterEnabled = value; }
+	public static int Value53 { get => SecondFilterMin; set => SecondFilterMin = value; }
+	public static int Value54 { get => SecondFilterMax; set => SecondFilterMax = value; }
+	// Modes 1 and 3 need licence level 1 on loading, as the form greys capture modes 1 and 3.
+	public static int Value45 { get => CaptureMode; set => CaptureMode = value; }
+	// Around ProcessGuard's two switches, as the form loads always-on-top, those two, full screen.
+	public static bool Flag49 { get => AlwaysOnTop; set => AlwaysOnTop = value; }
+	public static bool Flag50 { get => FullScreen; set => FullScreen = value; }
+	// An older true line sets style 2, the second of the form's two style boxes; the countdown
+	// type follows, and then six switches as the form loads the custom share text and the five
+	// share boxes after the countdown type.
+	public static int Value46 { get => CountdownStyle; set => CountdownStyle = value; }
+	public static int Value47 { get => CountdownType; set => CountdownType = value; }
+	public static bool Flag51 { get => UseCustomShareText; set => UseCustomShareText = value; }
+	public static bool Flag52 { get => SharePrint; set => SharePrint = value; }
+	public static bool Flag53 { get => ShareQr; set => ShareQr = value; }
+	public static bool Flag54 { get => ShareSms; set => ShareSms = value; }
+	public static bool Flag55 { get => ShareEmail; set => ShareEmail = value; }
+	public static bool Flag56 { get => ShareSocial; set => ShareSocial = value; }
+	// The video length the wizard and the options set (5 to 9999 seconds) and the kiosk reads.
+	public static int RecordingSeconds { get => bhv; set => bhv = value; }
+	// The same track bar as a hundredth (OptionsForm.cs:364, CaptureSettingsForm.cs:512).
+	public static double Opacity { get => asp; set => asp = value; }
 
 	/// <summary>
 	/// A language the settings form offers; Code is what CurrentLanguage holds.
