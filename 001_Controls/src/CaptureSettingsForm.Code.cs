@@ -103,7 +103,7 @@ public sealed partial class CaptureSettingsForm : Form
         statusResetButton.Click += (s, e) => { if (AppConfig.HasFeature(3, true)) StatusManager.ResetStatusFlag(); };
         statusFolderButton.Click += (s, e) => { if (AppConfig.HasFeature(3, true)) Process.Start(StatusManager.WorkingFolder); };
         configDirectoryButton.Click += (s, e) => { if (AppConfig.HasFeature(99, true)) Process.Start(AppConfig.ConfigDirectory); };
-        advancedOptionsButton.Click += (s, e) => { if (AppConfig.HasFeature(1, true) && AppConfig.HasFeature(3, true)) new OptionsForm().ShowDialog(this); };
+        advancedOptionsButton.Click += (s, e) => { if (AppConfig.HasFeature(3, true)) new OptionsForm().ShowDialog(this); };
     }
 
     /// <summary>
