@@ -33,9 +33,9 @@ public static partial class AppConfig
 		bil, bjp, bkk, bkl, bll, bls, blt, Flag1, Flag2, Flag3, Flag4, Flag5, Flag6, Flag7, Flag8, Flag9, Flag10,
 		Flag11, Flag12, Flag13, Flag14, Flag15, Flag16, Flag17, Flag18, Flag19, Flag20, Flag21, Flag22, Flag23,
 		Flag24, Flag25, Flag26, Flag27, Flag28, Flag29, Flag30, Flag31, Flag32, Flag33, Flag34, Flag35, Flag36,
-		Flag37, Flag38, Flag39, Flag40, Flag41, Flag42, Flag43, Flag44, Flag45, Flag46, Flag47, Flag48, 
-		Flag57, Flag58, Flag59, Flag60, Flag61, Flag62,
-		Flag63, Flag64, Flag65, Flag66, Flag67, Flag68, Flag69, Flag70, IsAlternateLicense,
+		Flag37, Flag38, Flag39, Flag40, Flag41, Flag42, Flag43, Flag44, Flag45, Flag46, Flag47, Flag48,
+		Flag51, Flag52, Flag53, Flag54, Flag55, Flag56, Flag57, Flag58, Flag59, Flag60, Flag61, Flag62,
+		Flag63, Flag64, Flag65, Flag66, IsAlternateLicense,
 		UseAlphaChannel;
 	public static int atu, atv, auk, axs, ayt, bbr, bbs, bdy, beb, bed, bfi, bfj, bhb, bhc, bhd, bhe, bhf, bhg,
 		bhh, bhq, blo, blp, blq, blr, BytesPerPixel, currentTheme, LicenseBonus, LicenseLevel, ModeIndex, Value1,
@@ -52,7 +52,7 @@ public static partial class AppConfig
 		bat, baw, bax, bay, baz, bba, bbb, bbu, bch, bci, bcj, bhs, bht, bia, bib, bie, bkx, bmg, ConfigDirectory,
 		FieldSeparator, InstallSettingsFolder, LicenseFilePath, ModeLabel, Text1, Text2, Text3, Text4, Text5,
 		Text6, Text7, Text8, Text9, Text10, Text11, Text12, Text13, Text14, Text15, Text16, Text17, Text18,
-		Text19, Text20, Text21;
+		Text19, Text20;
 	public static Color ThemeAltColor, ThemeColor;
 	public static List<AppConfig.ChoiceItem> ayr;
 	public static List<string> ayq = new List<string>();
@@ -392,16 +392,16 @@ public static partial class AppConfig
 	public static bool Flag49 { get => AlwaysOnTop; set => AlwaysOnTop = value; }
 	public static bool Flag50 { get => FullScreen; set => FullScreen = value; }
 	// An older true line sets style 2, the second of the form's two style boxes; the countdown
-	// type follows, and then six switches as the form loads the custom share text and the five
-	// share boxes after the countdown type.
+	// type follows.
 	public static int Value46 { get => CountdownStyle; set => CountdownStyle = value; }
 	public static int Value47 { get => CountdownType; set => CountdownType = value; }
-	public static bool Flag51 { get => UseCustomShareText; set => UseCustomShareText = value; }
-	public static bool Flag52 { get => SharePrint; set => SharePrint = value; }
-	public static bool Flag53 { get => ShareQr; set => ShareQr = value; }
-	public static bool Flag54 { get => ShareSms; set => ShareSms = value; }
-	public static bool Flag55 { get => ShareEmail; set => ShareEmail = value; }
-	public static bool Flag56 { get => ShareSocial; set => ShareSocial = value; }
+	// Licence level 1, a text and four switches: the share account (its labels hide without
+	// feature 1) and the four share boxes the form greys under feature 1, loaded in that order.
+	public static string Text21 { get => ShareAccount; set => ShareAccount = value; }
+	public static bool Flag67 { get => SharePrint; set => SharePrint = value; }
+	public static bool Flag68 { get => ShareQr; set => ShareQr = value; }
+	public static bool Flag69 { get => ShareSms; set => ShareSms = value; }
+	public static bool Flag70 { get => ShareEmail; set => ShareEmail = value; }
 	// The video length the wizard and the options set (5 to 9999 seconds) and the kiosk reads.
 	public static int RecordingSeconds { get => bhv; set => bhv = value; }
 	// The same track bar as a hundredth (OptionsForm.cs:364, CaptureSettingsForm.cs:512).
