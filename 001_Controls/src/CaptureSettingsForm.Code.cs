@@ -103,6 +103,13 @@ public sealed partial class CaptureSettingsForm : Form
         statusResetButton.Click += (s, e) => { if (AppConfig.HasFeature(3, true)) StatusManager.ResetStatusFlag(); };
         statusFolderButton.Click += (s, e) => { if (AppConfig.HasFeature(3, true)) Process.Start(StatusManager.WorkingFolder); };
         configDirectoryButton.Click += (s, e) => { if (AppConfig.HasFeature(99, true)) Process.Start(AppConfig.ConfigDirectory); };
+        // The criteria text is edited in the program's text prompt; the box takes it back.
+        criteriaEditButton.Click += (s, e) =>
+        {
+            string text = criteriaTextBox.Text;
+            if (AppConfig.HasFeature(99, true) && AppConfig.ShowInputDialog(criteriaEditButton.Text, criteriaCheckBox.Text, criteriaTextBox.MaxLength, ref text) == DialogResult.OK)
+                criteriaTextBox.Text = text;
+        };
         advancedOptionsButton.Click += (s, e) => { if (AppConfig.HasFeature(3, true)) new OptionsForm().ShowDialog(this); };
     }
 
