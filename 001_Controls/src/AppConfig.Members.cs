@@ -69,17 +69,17 @@ public static partial class AppConfig
 		bil, bjp, bkk, bkl, bll, bls, blt, Flag1, Flag2, Flag3, Flag4, Flag5, Flag6, Flag7, Flag8, Flag9, Flag10,
 		Flag11, Flag12, Flag13, Flag14, Flag15, Flag16, Flag17, Flag18, Flag19, Flag20, Flag21, Flag22, Flag23,
 		Flag24, Flag25, Flag26, Flag27, Flag28, Flag29, Flag30, Flag31, Flag32, Flag33, Flag34, Flag35, Flag36,
-		Flag37, Flag38, Flag39, Flag40, Flag41, Flag42, Flag43, Flag44, Flag45, Flag46, Flag47, Flag48, Flag49,
-		Flag50, Flag51, Flag52, Flag53, Flag54, Flag55, Flag56, Flag57, Flag58, Flag59, Flag60, Flag61, Flag62,
-		Flag63, Flag64, Flag65, Flag66, Flag67, Flag68, Flag69, Flag70, Flag71, Flag72, Flag73, IsAlternateLicense,
+		Flag37, Flag38, Flag39, Flag40, Flag41, Flag42, Flag43, Flag44, Flag45, Flag46, Flag47, Flag48,
+		Flag51, Flag52, Flag53, Flag54, Flag55, Flag56, Flag57, Flag58, Flag59, Flag60, Flag61, Flag62,
+		Flag63, Flag64, Flag65, Flag66, IsAlternateLicense,
 		UseAlphaChannel;
 	public static int atu, atv, auk, axs, ayt, bbr, bbs, bdy, beb, bed, bfi, bfj, bhb, bhc, bhd, bhe, bhf, bhg,
 		bhh, bhq, blo, blp, blq, blr, BytesPerPixel, currentTheme, LicenseBonus, LicenseLevel, ModeIndex, Value1,
 		Value2, Value3, Value4, Value5, Value6, Value7, Value8, Value9, Value10, Value11, Value12, Value13,
 		Value14, Value15, Value16, Value17, Value18, Value19, Value20, Value21, Value22, Value23, Value24, Value25,
 		Value26, Value27, Value28, Value29, Value30, Value31, Value32, Value33, Value34, Value35, Value36, Value37,
-		Value38, Value39, Value40, Value41, Value42, Value43, Value44, Value45, Value46, Value47, Value48, Value49,
-		Value50, Value51, Value52, Value53, Value54;
+		Value38, Value39, Value40, Value41, Value42, Value43, Value44, Value48, Value49,
+		Value50;
 	public static long bfh;
 	public static float bgu;
 	public static double arm, arn, ImageResolution, Number1, Number2, Number3, Number4;
@@ -88,10 +88,10 @@ public static partial class AppConfig
 		bat, baw, bax, bay, baz, bba, bbb, bch, bci, bcj, bhs, bht, bia, bib, bie, bkx, bmg, ConfigDirectory,
 		LicenseFilePath, ModeLabel, Text1, Text2, Text3, Text4, Text5,
 		Text6, Text7, Text8, Text9, Text10, Text11, Text12, Text13, Text14, Text15, Text16, Text17, Text18,
-		Text19, Text20, Text21, Text22, Theme2FileName, Theme3FileName;
+		Text19, Text20;
 	public static Color ThemeAltColor, ThemeColor;
 	public static List<AppConfig.ChoiceItem> ayr;
-	public static List<string> ayq;
+	public static List<string> ayq = new List<string>();
 	public static System.DateTime ReferenceDate;
 	public static System.Drawing.Bitmap bbq;
 	public static System.Windows.Point Position1, Position2, Position3, Position4, Position5, Position6;
@@ -128,7 +128,7 @@ public static partial class AppConfig
 		UseShadow, ValidateEmail, VideoAnswer, VideoEffectEnabled, VideoReprintEnabled;
 	public static int ActivityALayoutMode, ActivityASourceMode, ActivityBCaptureMode, ActivityBExtraMode,
 		ActivityBLayoutMode, ActivityBSourceMode, AnswerCount, avj, avk, avl, avm, axc, axe, axf, axg, ayg, ayz,
-		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, bhw, bio, bip, biq, bir, bit,
+		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, bhw, bip, biq, bir, bit,
 		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount, Counter1, Counter2,
 		Counter3, Counter4, CurrentPage, CurrentStep, DefaultCategory, DefaultStyle, Edition, ElapsedMinutes,
 		EmailMode, ExitAction, FaceTriggerCount, FrameMode, IdentityMode, IdleSeconds, ImageFormatIndex,
@@ -157,7 +157,9 @@ public static partial class AppConfig
 	public static CaptureSession Capture = new CaptureSession();
 	public static Color BackgroundColor, DefaultColor, LogoBackgroundColor;
 	public static DesignerItem SharedBar;
-	public static List<string> bbm, bbn, ReviewOptions, UploadOptions;
+	public static List<string> ReviewOptions, UploadOptions;
+	public static List<string> bbm = new List<string>();
+	public static List<string> bbn = new List<string>();
 	public static PreviewForm Preview;
 	public static System.Windows.Controls.TextBlock StatusText;
 	public static System.Windows.Point BottomPosition, DeckPosition, EditorPanelPosition, FooterPosition,
@@ -178,14 +180,14 @@ public static partial class AppConfig
 
 	// Options, setup wizard, activation and about
 	public static bool arx, aup, azk, bcu, bcy, bcz, bda, bdb, bdc, bdd, bde, bdf, bdg, bdu, bet, beu, bge, bgg,
-		bin, bjg, bjh, bju, bjv, bjw, bjx, bke, bkf, bkg, bkh, bki, bkj, bku, blb, blc, bld, bmb, bmc, bmf,
+		bin, bjg, bjh, bju, bjv, bjw, bjx, bkg, bkh, bki, bkj, bku, blb, blc, bld, bmb, bmc, bmf,
 		CheckForUpdatesOnStart, IsOnTheScene, ShowInstructions;
-	public static int ayu, ayy, bcq, bcr, bcs, bct, bdv, bhv, bjz, bma, SingleCameraIndex,
+	public static int ayu, ayy, bcq, bcr, bcs, bct, bdv, bhv, bma, SingleCameraIndex,
 		ViewIndex, ZoomIndex;
 	public static long bis;
 	public static double asp, bbo, bbp, blz;
-	public static string ayj, ayl, azt, bai, bau, bid, bje, bjf, bjs, bjt, bjy, bkc, bkd, bmd;
-	public static Color bjq, bjr, bkb;
+	public static string azt, bai, bau, bid, bjf, bjs, bjt, bjy, bkc, bkd, bmd;
+	public static Color bjq, bjr;
 	// The program's own version, as the about box shows it.
 	public static System.Version Version = typeof(AppConfig).Assembly.GetName().Version;
 	public static string[] EditionNames;
@@ -210,23 +212,23 @@ public static partial class AppConfig
 		WatermarkEnabled;
 	public static int AltAudioLevel, AsfBitRate, AsfProfileIndex, asr, atk, AudioGain, AudioLevel,
 		AudioVolume, bfx, bgz, CameraRotation, CaptureMode, CompressionIndex,
-		CountdownStyle, CountdownType, EventDay, EventHour, EventMinute, EventMonth, EventYear,
+		CountdownStyle, CountdownType,
 		FilterMax, FilterMin, PhotoSourceHeight, PhotoSourceWidth,
 		PrimaryDimPercent, PrimaryGapFill, PrimaryRunLength, PrimaryThreshold, QualityMode,
-		RecordingMethodIndex, RecordingMode, RecordingSeconds, ScreenMode, ScreensaverDelay,
+		RecordingMethodIndex, RecordingMode, ScreenMode, ScreensaverDelay,
 		ScreensaverDuration, ScreensaverMode, ScreensaverSource, SecondaryDimPercent, SecondaryGapFill,
 		SecondaryRunLength, SecondaryThreshold, SecondFilterMax, SecondFilterMin, SlideshowFade, SlideshowInterval,
 		SlideshowSpeed, SlideshowVolume, StartDelay, StartupScreen, StripLayout, Transition, TransitionDelay,
 		TransitionDuration, VideoSourceHeight, VideoSourceWidth, WatermarkSize;
-	public static double FrameRate, Opacity, PreviewFrameRate;
+	public static double FrameRate, PreviewFrameRate;
 	public static string AltAudioDeviceName, asq, atp, AudioCompressor,
-		AudioDeviceName, AudioFormat, ayd, CacheFolder, CameraName, CaptureSize,
+		AudioDeviceName, AudioFormat, ayd, CacheFolder, CaptureSize,
 		CountdownText, CriteriaText, CurrentLanguage, CurrentScreenFile, DefaultFolder, EventName,
 		EventTitle, ExternalSourcePath, NoCameraImagePath, OutputFormat, PreviewSize,
 		PrimaryReferenceFile, ReferenceSizeFile, SecondaryReferenceFile,
 		SecondAudioFormat, ShareAccount, ShareText, TermsFilePath, TermsText, VideoCompressor,
 		VideoDeviceName, VideoSubtype;
-	public static List<string> Records;
+	public static List<string> Records = new List<string>();
 	public static System.Drawing.Image OverlayImage, ScreenImage;
 
 	// Items, dialogs and other windows
@@ -280,7 +282,8 @@ public static partial class AppConfig
 	public static string bbu = "\u00FF";
 	public static string FieldSeparator = "\u00FF";
 	public static string Separator = "\u00FF";
-	public static List<string> ayn = new List<string>();
+	// The fonts the setup wizard offers: those installed.
+	public static List<string> ayn = new List<string>(System.Array.ConvertAll(System.Drawing.FontFamily.Families, f => f.Name));
 	public static List<string> HistoryEntries = new List<string>();
 	public static List<string> LeftEntries = new List<string>();
 	public static List<string> QueueEntries = new List<string>();
@@ -443,6 +446,68 @@ public static partial class AppConfig
 	public static App.Controls.MainWindow DrawingTarget => MainWindow;
 	// The browser's redirect list (Redirects.cs), refreshed by RequestHandler (WebBrowser.cs:42).
 	public static Redirects WB = new Redirects();
+
+	// The setup wizard's choices, under the names their readers use: the layout and photo count
+	// (SetupWizard.cs:1024, :895) that BuildScreen and LayoutDialog read (AppConfig.cs:95, 324).
+	public static int bjz { get => LayoutMode; set => LayoutMode = value; }
+	public static int bio { get => PhotoCount; set => PhotoCount = value; }
+	// The chosen camera (SetupWizard.cs:377, 428), as CaptureForm, CaptureSession and the settings
+	// form select it by name.
+	public static string bje { get => VideoDeviceName; set => VideoDeviceName = value; }
+	public static string CameraName { get => VideoDeviceName; set => VideoDeviceName = value; }
+	// The event's name and language as the wizard sets them and the settings form shows them.
+	public static string ayj { get => EventName; set => EventName = value; }
+	public static string ayl { get => CurrentLanguage; set => CurrentLanguage = value; }
+	// The wizard's text colour is field 1 of the background's '#' name (SetupWizard.cs:929), as the
+	// kiosk's BackgroundColor is (MainWindow.Pages.cs:1106), which InitializeColors takes from ThemeColor.
+	public static Color bkb { get => ThemeColor; set => ThemeColor = value; }
+	// The colour lines are followed by two file lines, as the wizard keeps its background file and
+	// its button frame after the colour (SetupWizard.cs:890-892).
+	public static string Theme2FileName { get => bkc; set => bkc = value; }
+	public static string Theme3FileName { get => bid; set => bid = value; }
+	// The wizard's shadow and (licence 1) border switches: the kiosk's text shadow
+	// (MainWindow.2.cs:614) and the frame BuildScreen draws round the camera view (AppConfig.cs:93).
+	public static bool bkf { get => UseShadow; set => UseShadow = value; }
+	public static bool bke { get => FrameStyle; set => FrameStyle = value; }
+	// The event's date and time are the one date line LoadSettings2 reads and SaveSettings writes.
+	public static int EventYear { get => ReferenceDate.Year; set => ReferenceDate = ReferenceDate.AddYears(value - ReferenceDate.Year); }
+	public static int EventMonth { get => ReferenceDate.Month; set => ReferenceDate = ReferenceDate.AddMonths(value - ReferenceDate.Month); }
+	public static int EventDay { get => ReferenceDate.Day; set => ReferenceDate = ReferenceDate.AddDays(value - ReferenceDate.Day); }
+	public static int EventHour { get => ReferenceDate.Hour; set => ReferenceDate = ReferenceDate.AddHours(value - ReferenceDate.Hour); }
+	public static int EventMinute { get => ReferenceDate.Minute; set => ReferenceDate = ReferenceDate.AddMinutes(value - ReferenceDate.Minute); }
+
+	// The settings file's fields under the names the event and capture settings form shows.
+	// Licence level 99, as the form greys configEnabled, criteria and their buttons: IsEnabled,
+	// ConfigDirectory, then the criteria switch and text.
+	public static bool Flag73 { get => CriteriaEnabled; set => CriteriaEnabled = value; }
+	public static string Text22 { get => CriteriaText; set => CriteriaText = value; }
+	// Licence level 2, bool, int, int twice: the two filters the form greys under feature 2.
+	public static bool Flag71 { get => FilterEnabled; set => FilterEnabled = value; }
+	public static int Value51 { get => FilterMin; set => FilterMin = value; }
+	public static int Value52 { get => FilterMax; set => FilterMax = value; }
+	public static bool Flag72 { get => SecondFilterEnabled; set => SecondFilterEnabled = value; }
+	public static int Value53 { get => SecondFilterMin; set => SecondFilterMin = value; }
+	public static int Value54 { get => SecondFilterMax; set => SecondFilterMax = value; }
+	// Modes 1 and 3 need licence level 1 on loading, as the form greys capture modes 1 and 3.
+	public static int Value45 { get => CaptureMode; set => CaptureMode = value; }
+	// Around ProcessGuard's two switches, as the form loads always-on-top, those two, full screen.
+	public static bool Flag49 { get => AlwaysOnTop; set => AlwaysOnTop = value; }
+	public static bool Flag50 { get => FullScreen; set => FullScreen = value; }
+	// An older true line sets style 2, the second of the form's two style boxes; the countdown
+	// type follows.
+	public static int Value46 { get => CountdownStyle; set => CountdownStyle = value; }
+	public static int Value47 { get => CountdownType; set => CountdownType = value; }
+	// Licence level 1, a text and four switches: the share account (its labels hide without
+	// feature 1) and the four share boxes the form greys under feature 1, loaded in that order.
+	public static string Text21 { get => ShareAccount; set => ShareAccount = value; }
+	public static bool Flag67 { get => SharePrint; set => SharePrint = value; }
+	public static bool Flag68 { get => ShareQr; set => ShareQr = value; }
+	public static bool Flag69 { get => ShareSms; set => ShareSms = value; }
+	public static bool Flag70 { get => ShareEmail; set => ShareEmail = value; }
+	// The video length the wizard and the options set (5 to 9999 seconds) and the kiosk reads.
+	public static int RecordingSeconds { get => bhv; set => bhv = value; }
+	// The same track bar as a hundredth (OptionsForm.cs:364, CaptureSettingsForm.cs:512).
+	public static double Opacity { get => asp; set => asp = value; }
 
 	/// <summary>
 	/// A language the settings form offers; Code is what CurrentLanguage holds.
