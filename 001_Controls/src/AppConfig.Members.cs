@@ -107,39 +107,37 @@ public static partial class AppConfig
 	public static Dictionary<string, string> Values = new Dictionary<string, string>();
 
 	// Kiosk window (App.Controls.MainWindow and its panels)
-	public static bool ActivityAEnabled, ActivityAFilterEnabled, ActivityAPropsEnabled, ActivityAReviewEnabled,
-		ActivityBEnabled, ActivityBFilterEnabled, ActivityBPreviewEnabled, ActivityBPropsEnabled,
-		ActivityBReviewEnabled, ActivityBSoundEnabled, ActivityBSpeedEnabled, ActivityBStreamEnabled,
-		ActivityBTrimEnabled, ActivityCEnabled, ActivityCReviewEnabled, ActivityCReviewSkipped, ActivityDEnabled,
-		ActivityDReviewEnabled, ActivityEEnabled, ActivityEReviewEnabled, AdvancedToolsEnabled,
-		AnswerReprintEnabled, AskName, AutoStart, aza, azb, azc, bbf, bbh, bbx, beq, ber, bes, bfn, bgj,
+	public static bool ActivityAFilterEnabled, ActivityAPropsEnabled,
+		ActivityBFilterEnabled, ActivityBPropsEnabled,
+		ActivityCReviewSkipped,
+		AdvancedToolsEnabled,
+		AskName, AutoStart, aza, azb, azc, bbf, bbh, bbx, beq, ber, bes, bfn, bgj,
 		bgl, bgo, bgp, bgq, bih, bim, bkm, bkn, bky, BlankBackground, ble, blf, CamerasEnabled, ChargeEnabled,
-		ClearOnReset, ConfirmCancel, ConfirmPayment, ConvertEnabled,
-		ExitRequested, ExtraPageEnabled, ExtrasEnabled, GalleryEnabled, HistoryListOptionA, HistoryListOptionB,
-		HistoryListOptionC, IdRequired, IncludeVideo, IntroEnabled, IsAddingItem, IsBatchMode, IsBusy, IsEditing,
+		ClearOnReset, ConfirmCancel, ConvertEnabled,
+		ExitRequested, ExtraPageEnabled, ExtrasEnabled, GalleryEnabled,
+		IncludeVideo, IntroEnabled, IsAddingItem, IsBatchMode, IsBusy, IsEditing,
 		IsLoadingPage, IsLocked, IsRebuilding, IsRunning, IsSavingLayout, IsTextInputFocused, KaraokeAudio,
-		KaraokeEndEnabled, KaraokeOnly, KeepId, KeepItemsOnCapture, KeepName, LinkOnly, ListsChanged, LockEnabled,
-		MessageReprintEnabled, ModeAEnabled, ModeBEnabled, ModeCEnabled, ModeDEnabled, NameRequired, PagesDirty, PhotoEffectEnabled, PhotoMailEnabled, PhotoReprintEnabled, PreviewMode, PreviewTransitions,
-		PrimaryFlag, QuestionRecording, QuestionReprintEnabled, QuickLoadMode, RandomPhotos, RandomVideos,
-		ReviewFirstPhoto, SaveDirectly, SaveLayoutCopies, ScanToolEnabled, SecondaryFlag, ShareAEnabled,
-		ShareBEnabled, ShareCEnabled, ShowAlert, ShowGuides, ShowItemsOnCountdown, ShowModeSelection,
+		KaraokeOnly, KeepId, KeepItemsOnCapture, KeepName, LinkOnly, ListsChanged, LockEnabled,
+		ModeAEnabled, ModeBEnabled, ModeCEnabled, ModeDEnabled, PagesDirty, PreviewMode, PreviewTransitions,
+		PrimaryFlag, QuestionRecording, QuickLoadMode, RandomPhotos, RandomVideos,
+		ReviewFirstPhoto, SaveDirectly, SaveLayoutCopies, ScanToolEnabled, SecondaryFlag,
+		ShowAlert, ShowGuides, ShowItemsOnCountdown, ShowModeSelection,
 		ShowStatusBadge, SkipKaraokeCapture, TemplateAfterSticker, TertiaryFlag, UseFixedSize, UseMediaTimeout1,
 		UseMediaTimeout2, UseMediaTimeout3, UseMediaTimeout4, UseMediaTimeout5, UseMediaTimeout6, UsePreCapture,
-		UseShadow, ValidateEmail, VideoAnswer, VideoEffectEnabled, VideoReprintEnabled;
-	public static int ActivityALayoutMode, ActivityASourceMode, ActivityBCaptureMode, ActivityBExtraMode,
-		ActivityBLayoutMode, ActivityBSourceMode, AnswerCount, avj, avk, avl, avm, axc, axe, axf, axg, ayg, ayz,
+		UseShadow, VideoAnswer;
+	public static int ActivityBExtraMode,
+		AnswerCount, avj, avk, avl, avm, axe, axf, axg, ayg, ayz,
 		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, bhw, bio, bip, biq, bir, bit,
-		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount, Counter1, Counter2,
-		Counter3, Counter4, CurrentPage, CurrentStep, DefaultCategory, DefaultStyle, Edition, ElapsedMinutes,
-		EmailMode, ExitAction, FaceTriggerCount, FrameMode, IdentityMode, IdleSeconds, ImageFormatIndex,
+		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount,
+		CurrentPage, CurrentStep, DefaultCategory, DefaultStyle, ElapsedMinutes,
+		EmailMode, ExitAction, FaceTriggerCount, FrameMode, IdleSeconds, ImageFormatIndex,
 		InactivityThreshold, InitialCount, LanguageIndex, LinkMailMode, ListMailMode, LoopCounter,
-		MaxMessageMails, MaxPhotoMails, MaxPhotoPrints, MaxVideoMails, MessageMailCount, MessageMailMode,
-		Orientation, PhotoIndex, PhotoMailCount, PhotoPrintCount, PhotoSongMode, PhotoVideoMode, PlayCounter,
-		PrintCount, PrintMode, PrintQuality, ProgressFrames, QuestionPrintCount, RetakeCount, RotationMode,
-		RunMode, SessionIndex, SessionPhotos, ShareACount, ShareBCount,
-		ShareCCount, ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
+		Orientation, PhotoSongMode, PhotoVideoMode, PlayCounter,
+		PrintCount, ProgressFrames, QuestionPrintCount, RotationMode,
+		RunMode, SessionIndex, SessionPhotos,
+		ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
 		ShutdownMonth, ShutdownYear, StatusMailMode, TemplateQuestionOption, TotalPhotos, UniqueFrameMode,
-		VersionIndex, VideoMailCount, VideoModeOption, VideoQualityOption, VideoSongMode, VideoVideoMode;
+		VersionIndex, VideoSongMode, VideoVideoMode;
 	public static double ConvertFrameRate, CountdownDelay, DefaultCountdownDelay, DefaultFontSize, DefaultScale;
 	public static string AnimationFolder, AnswerFile, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya,
 		BackgroundsFolder, BackgroundSpec, BannerText, bfl, bhr, ButtonImagePath, ButtonOverlay, CurrentEventFile,
@@ -149,7 +147,7 @@ public static partial class AppConfig
 		MusicFilter, OutputFile, PrintFile, QuestionTemplateFile,
 		RecordingPath, ResourceFolder, ReviewTitle, SecondaryPhoto, SessionFile,
 		SessionName, SessionNumber, ShareLink, SnapshotPath, StoredImage1, StoredImage2, StoredImage3,
-		UploadTitle, UserEmail, UserId, UserName, VersionName, VideoFile;
+		UploadTitle, VersionName, VideoFile;
 	public static ActionCode CurrentAction, MediaType;
 	public static AlertForm AlertWindow;
 	public static App.Controls.ColorPickerPanel ColorPicker;
@@ -234,7 +232,6 @@ public static partial class AppConfig
 		IgnoreUpdate, IsConfigInvalid, IsErrorWindowVisible, IsPaused, IsShuttingDown, IsTextInputActive,
 		KeySoundEnabled, ModDoingEvent, NoExternalAudio, PrintFrame, slide_DefaultAudioSameAsSlide, SuspendLoading,
 		UseBackgroundThreads, UseCustomMediaFolder, UseModernLayout;
-	public static int PhotoCount;
 	public static double awg, awh, SecondsPerImage;
 	public static string asy, asz, avc, bak, CurrDir, CustomMediaFolder, DefaultAudioFile, DefaultSoundPath,
 		EmptyText, EventFilePath, FontName, ImageFilePattern, ImageLibraryFolder, imgFile, imgName, imgPath,
@@ -380,6 +377,87 @@ public static partial class AppConfig
 	public static bool AskEmail { get => azc; set => azc = value; }
 	public static int PhotoModeOption { get => bdz; set => bdz = value; }
 	public static int PhotoQualityOption { get => bec; set => bec = value; }
+	// The activities (HasSessionSteps, ResolveMediaType) by the capture screens GetInitialState opens for each.
+	public static bool ActivityAEnabled { get => big; set => big = value; }
+	public static bool ActivityBEnabled { get => bii; set => bii = value; }
+	public static bool ActivityCEnabled { get => bil; set => bil = value; }
+	public static bool ActivityDEnabled { get => bij; set => bij = value; }
+	public static bool ActivityEEnabled { get => bik; set => bik = value; }
+	// Review screens: the wizard's option per activity (bkh..bkl as big..bil); its sub-answers blb..blf are read there.
+	public static bool ActivityAReviewEnabled { get => bkh; set => bkh = value; }
+	public static bool VideoEffectEnabled { get => bkh; set => bkh = value; }
+	public static bool ActivityBReviewEnabled { get => bki; set => bki = value; }
+	public static bool PhotoEffectEnabled { get => bki; set => bki = value; }
+	public static bool ActivityDReviewEnabled { get => bkj; set => bkj = value; }
+	public static bool QuestionReprintEnabled { get => bkj; set => bkj = value; }
+	public static bool ActivityEReviewEnabled { get => bkk; set => bkk = value; }
+	public static bool AnswerReprintEnabled { get => bkk; set => bkk = value; }
+	public static bool ActivityCReviewEnabled { get => bkl; set => bkl = value; }
+	public static bool KaraokeEndEnabled { get => bkl; set => bkl = value; }
+	// Choice 2 opens -2080723352/-2080723391: photo bdz/bec (GetStatusText); video bdy/beb, set as their pair.
+	public static int ActivityBSourceMode { get => bdz; set => bdz = value; }
+	public static int ActivityBLayoutMode { get => bec; set => bec = value; }
+	public static int ActivityASourceMode { get => bdy; set => bdy = value; }
+	public static int VideoModeOption { get => bdy; set => bdy = value; }
+	public static int ActivityALayoutMode { get => beb; set => beb = value; }
+	public static int VideoQualityOption { get => beb; set => beb = value; }
+	// Share screens: ApplyStepRules shows each button by the same flag, limit and count as CheckPendingMail.
+	public static bool ShareAEnabled { get => beq; set => beq = value; }
+	public static bool VideoReprintEnabled { get => beq; set => beq = value; }
+	public static int MaxVideoMails { get => bir; set => bir = value; }
+	public static bool ActivityBStreamEnabled { get => bgj; set => bgj = value; }
+	public static bool PhotoReprintEnabled { get => bgj; set => bgj = value; }
+	public static int MaxPhotoPrints { get => bit; set => bit = value; }
+	public static bool ShareBEnabled { get => ber; set => ber = value; }
+	public static bool PhotoMailEnabled { get => ber; set => ber = value; }
+	public static int MaxPhotoMails { get => bip; set => bip = value; }
+	public static bool ShareCEnabled { get => bes; set => bes = value; }
+	public static bool MessageReprintEnabled { get => bes; set => bes = value; }
+	public static int MaxMessageMails { get => biq; set => biq = value; }
+	public static int VideoMailCount { get => avl; set => avl = value; }
+	public static int PhotoPrintCount { get => avm; set => avm = value; }
+	public static int PhotoMailCount { get => avj; set => avj = value; }
+	public static int MessageMailCount { get => avk; set => avk = value; }
+	// ResetState zeroes four session counters with the shots; the share counts avj..avm are the four.
+	public static int Counter1 { get => avj; set => avj = value; }
+	public static int Counter2 { get => avk; set => avk = value; }
+	public static int Counter3 { get => avl; set => avl = value; }
+	public static int Counter4 { get => avm; set => avm = value; }
+	// Mail modes ben, beo, bep (send screen -2080724568); GetPhotoNextState tests bep's role as GetStatusText beo.
+	public static int ShareACount { get => ben; set => ben = value; }
+	public static int ShareBCount { get => beo; set => beo = value; }
+	public static int ShareCCount { get => bep; set => bep = value; }
+	public static int MessageMailMode { get => bep; set => bep = value; }
+	// Print mode 1 goes to -2080724703 after the photo (GetStatusText bgi == 1) and after mail.
+	public static int PrintMode { get => bgi; set => bgi = value; }
+	public static int ActivityBCaptureMode { get => bgi; set => bgi = value; }
+	// The print screen -2080724720 is saved for bgi == 1, bgj, bgq, bgl, bet (GetStatusText): the same or-test.
+	public static bool ActivityBTrimEnabled { get => bgq; set => bgq = value; }
+	public static bool ActivityBSpeedEnabled { get => bgl; set => bgl = value; }
+	public static bool ActivityBSoundEnabled { get => bet; set => bet = value; }
+	// The screen -2080724733 after a print: the options' azk, loaded with its item count azl beside bgj and bit.
+	public static bool ConfirmPayment { get => azk; set => azk = value; }
+	public static bool ActivityBPreviewEnabled { get => azk; set => azk = value; }
+	// The form screen's name, id, e-mail checks: azd, aze, azf, the options' column beside aza, azb, azc.
+	public static bool NameRequired { get => azd; set => azd = value; }
+	public static bool IdRequired { get => aze; set => aze = value; }
+	public static bool ValidateEmail { get => azf; set => azf = value; }
+	// Mode 1 ends at -2080723072: the options' 3-way axs, loaded and reset with that screen's count azg.
+	public static int IdentityMode { get => axs; set => axs = value; }
+	public static int Edition { get => axs; set => axs = value; }
+	// The session's photo count: the wizard's bio; ApplyStepRules shows picture slots 2 to bio + 1.
+	public static int PhotoCount { get => bio; set => bio = value; }
+	// Photos taken: GetStatusText takes more while axc < bio; the last shot's thumbnail is PhotoIndex - 1.
+	public static int axc { get => CaptureIndex; set => CaptureIndex = value; }
+	public static int PhotoIndex { get => CaptureIndex; set => CaptureIndex = value; }
+	// The review screens' retake count (axe, ApplyStepRules) is zeroed by ResetState with the shots.
+	public static int RetakeCount { get => axe; set => axe = value; }
+	// The session record: date, time, name, id, e-mail (MainWindow.6.cs:483, MainWindow.7.cs:592-597).
+	public static string UserName { get => aww; set => aww = value; }
+	public static string UserId { get => awx; set => awx = value; }
+	public static string UserEmail { get => awy; set => awy = value; }
+	// The print screen's dpi, 1 = 150 and 2 = 300 (ShowSizedPreview, GetStatusText).
+	public static int PrintQuality { get => ayg; set => ayg = value; }
 	// The text id offset: LiveIndexUI.cs:629 and TextEditorPanel.cs:211 on the same panel.
 	public static int ResourceOffset { get => ayy; set => ayy = value; }
 	// The same screens (ProjectorWindow.HandleKeyState and MainWindow.RebuildMenuItems).
@@ -389,6 +467,10 @@ public static partial class AppConfig
 	public static bool QueueListOptionA { get => bcz; set => bcz = value; }
 	public static bool QueueListOptionB { get => bda; set => bda = value; }
 	public static bool QueueListOptionC { get => bdb; set => bdb = value; }
+	// The history list's three screens: bdd, bde, bdf, the options' third row beside bcz, bda, bdb (level 3).
+	public static bool HistoryListOptionA { get => bdd; set => bdd = value; }
+	public static bool HistoryListOptionB { get => bde; set => bde = value; }
+	public static bool HistoryListOptionC { get => bdf; set => bdf = value; }
 	// The design lists are built from these names and saved back into them (SyncListsToSettings).
 	public static List<string> LeftListNames { get => LeftEntries; set => LeftEntries = value; }
 	public static List<string> RightListNames { get => RightEntries; set => RightEntries = value; }
