@@ -125,24 +125,23 @@ public static partial class AppConfig
 		ShowStatusBadge, SkipKaraokeCapture, TemplateAfterSticker, TertiaryFlag, UseFixedSize, UseMediaTimeout1,
 		UseMediaTimeout2, UseMediaTimeout3, UseMediaTimeout4, UseMediaTimeout5, UseMediaTimeout6, UsePreCapture,
 		UseShadow, VideoAnswer;
-	public static int ActivityBExtraMode,
-		AnswerCount, avj, avk, avl, avm, axe, axf, axg, ayg, ayz,
+	public static int AnswerCount, avj, avk, avl, avm, axe, axf, axg, ayg, ayz,
 		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, bhw, bio, bip, biq, bir, bit,
 		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount,
 		CurrentPage, CurrentStep, DefaultCategory, DefaultStyle, ElapsedMinutes,
-		EmailMode, ExitAction, FaceTriggerCount, FrameMode, IdleSeconds, ImageFormatIndex,
-		InactivityThreshold, InitialCount, LanguageIndex, LinkMailMode, ListMailMode, LoopCounter,
-		Orientation, PhotoSongMode, PhotoVideoMode, PlayCounter,
+		EmailMode, ExitAction, FaceTriggerCount, FrameMode, ImageFormatIndex,
+		InactivityThreshold, LanguageIndex, LoopCounter,
+		Orientation, PhotoIndex, PhotoSongMode, PhotoVideoMode, PlayCounter,
 		PrintCount, ProgressFrames, QuestionPrintCount, RotationMode,
 		RunMode, SessionIndex, SessionPhotos,
 		ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
-		ShutdownMonth, ShutdownYear, StatusMailMode, TemplateQuestionOption, TotalPhotos, UniqueFrameMode,
+		ShutdownMonth, ShutdownYear, TotalPhotos, UniqueFrameMode,
 		VersionIndex, VideoSongMode, VideoVideoMode;
 	public static double ConvertFrameRate, CountdownDelay, DefaultCountdownDelay, DefaultFontSize, DefaultScale;
 	public static string AnimationFolder, AnswerFile, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya,
-		BackgroundsFolder, BackgroundSpec, BannerText, bfl, bhr, ButtonImagePath, ButtonOverlay, CurrentEventFile,
+		BackgroundsFolder, BackgroundSpec, BannerText, bfl, ButtonImagePath, ButtonOverlay, CurrentEventFile,
 		CurrentPhoto, DefaultButtonText, DefaultFont, DefaultImagePath,
-		DefaultText, ImageExtension, ImageFolder, LanguageSuffix,
+		DefaultText, LanguageSuffix,
 		LastMusicFolder, LastPhotoPath, LastRecordingPath, MediaFolder,
 		MusicFilter, OutputFile, PrintFile, QuestionTemplateFile,
 		RecordingPath, ResourceFolder, ReviewTitle, SecondaryPhoto, SessionFile,
@@ -447,9 +446,8 @@ public static partial class AppConfig
 	public static int Edition { get => axs; set => axs = value; }
 	// The session's photo count: the wizard's bio; ApplyStepRules shows picture slots 2 to bio + 1.
 	public static int PhotoCount { get => bio; set => bio = value; }
-	// Photos taken: GetStatusText takes more while axc < bio; the last shot's thumbnail is PhotoIndex - 1.
+	// Photos taken: GetStatusText takes more while axc < bio; SaveOutput counts them in CaptureIndex.
 	public static int axc { get => CaptureIndex; set => CaptureIndex = value; }
-	public static int PhotoIndex { get => CaptureIndex; set => CaptureIndex = value; }
 	// The review screens' retake count (axe, ApplyStepRules) is zeroed by ResetState with the shots.
 	public static int RetakeCount { get => axe; set => axe = value; }
 	// The session record: date, time, name, id, e-mail (MainWindow.6.cs:483, MainWindow.7.cs:592-597).
@@ -458,6 +456,23 @@ public static partial class AppConfig
 	public static string UserEmail { get => awy; set => awy = value; }
 	// The print screen's dpi, 1 = 150 and 2 = 300 (ShowSizedPreview, GetStatusText).
 	public static int PrintQuality { get => ayg; set => ayg = value; }
+	// Mode 3 writes a report file: the send screen tests ben, beo, bep with the same three session flags.
+	public static int StatusMailMode { get => ben; set => ben = value; }
+	public static int ListMailMode { get => beo; set => beo = value; }
+	public static int LinkMailMode { get => bep; set => bep = value; }
+	// Choice 2 opens the photo's filter screen -2080723296: bed, the options' third 4-way choice with bdz and bec.
+	public static int TemplateQuestionOption { get => bed; set => bed = value; }
+	public static int ActivityBExtraMode { get => bed; set => bed = value; }
+	// The capture screens' action tile shows at once only for bhw <= 0 (ApplyStepRules), else after bhw seconds.
+	public static int IdleSeconds { get => bhw; set => bhw = value; }
+	// The print copies: the wizard's and the options' bis; ResetState takes the print job's copies from it.
+	public static int InitialCount { get => (int)bis; set => bis = value; }
+	// The picture slots' picker opens as MainWindow2's does, on ImageLibraryFolder (bag) and LastImageFolder.
+	public static string ImageFolder { get => bag; set => bag = value; }
+	// Files are named working folder + BuildFileName + bhr (GetStatusText) and written as JPEG, whose
+	// extension is the hidden -2080725328 (SaveImageCopy, the question print).
+	public static string ImageExtension { get => bhr; set => bhr = value; }
+	public static string bhr = StringTable.Get(-2080725328);
 	// The text id offset: LiveIndexUI.cs:629 and TextEditorPanel.cs:211 on the same panel.
 	public static int ResourceOffset { get => ayy; set => ayy = value; }
 	// The same screens (ProjectorWindow.HandleKeyState and MainWindow.RebuildMenuItems).
