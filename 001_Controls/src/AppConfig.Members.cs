@@ -111,18 +111,18 @@ public static partial class AppConfig
 		ActivityBFilterEnabled, ActivityBPropsEnabled,
 		ActivityCReviewSkipped,
 		AdvancedToolsEnabled,
-		AskName, AutoStart, aza, azb, azc, bbf, bbh, bbx, beq, ber, bes, bfn, bgj,
+		AutoStart, aza, azb, azc, bbf, bbh, bbx, beq, ber, bes, bfn, bgj,
 		bgl, bgo, bgp, bgq, bih, bim, bkm, bkn, bky, BlankBackground, ble, blf, CamerasEnabled, ChargeEnabled,
 		ClearOnReset, ConfirmCancel, ConvertEnabled,
-		ExitRequested, ExtraPageEnabled, ExtrasEnabled, GalleryEnabled,
-		IncludeVideo, IntroEnabled, IsAddingItem, IsBatchMode, IsBusy, IsEditing,
+		ExitRequested, ExtraPageEnabled,
+		IncludeVideo, IsAddingItem, IsBatchMode, IsBusy, IsEditing,
 		IsLoadingPage, IsLocked, IsRebuilding, IsRunning, IsSavingLayout, IsTextInputFocused, KaraokeAudio,
 		KaraokeOnly, KeepId, KeepItemsOnCapture, KeepName, LinkOnly, ListsChanged, LockEnabled,
 		ModeAEnabled, ModeBEnabled, ModeCEnabled, ModeDEnabled, PagesDirty, PreviewMode, PreviewTransitions,
 		PrimaryFlag, QuestionRecording, QuickLoadMode, RandomPhotos, RandomVideos,
 		ReviewFirstPhoto, SaveDirectly, SaveLayoutCopies, ScanToolEnabled, SecondaryFlag,
 		ShowAlert, ShowGuides, ShowItemsOnCountdown, ShowModeSelection,
-		ShowStatusBadge, SkipKaraokeCapture, TemplateAfterSticker, TertiaryFlag, UseFixedSize, UseMediaTimeout1,
+		ShowStatusBadge, SkipKaraokeCapture, TertiaryFlag, UseFixedSize, UseMediaTimeout1,
 		UseMediaTimeout2, UseMediaTimeout3, UseMediaTimeout4, UseMediaTimeout5, UseMediaTimeout6, UsePreCapture,
 		UseShadow, VideoAnswer;
 	public static int AnswerCount, avj, avk, avl, avm, axe, axf, axg, ayg, ayz,
@@ -133,17 +133,17 @@ public static partial class AppConfig
 		InactivityThreshold, LanguageIndex, LoopCounter,
 		Orientation, PhotoIndex, PhotoSongMode, PhotoVideoMode, PlayCounter,
 		PrintCount, ProgressFrames, QuestionPrintCount, RotationMode,
-		RunMode, SessionIndex, SessionPhotos,
+		SessionIndex, SessionPhotos,
 		ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
 		ShutdownMonth, ShutdownYear, TotalPhotos, UniqueFrameMode,
 		VersionIndex, VideoSongMode, VideoVideoMode;
 	public static double ConvertFrameRate, CountdownDelay, DefaultCountdownDelay, DefaultFontSize, DefaultScale;
-	public static string AnimationFolder, AnswerFile, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya,
+	public static string AnimationFolder, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya,
 		BackgroundsFolder, BackgroundSpec, BannerText, bfl, ButtonImagePath, ButtonOverlay, CurrentEventFile,
 		CurrentPhoto, DefaultButtonText, DefaultFont, DefaultImagePath,
 		DefaultText, LanguageSuffix,
 		LastMusicFolder, LastPhotoPath, LastRecordingPath, MediaFolder,
-		MusicFilter, OutputFile, PrintFile, QuestionTemplateFile,
+		MusicFilter, OutputFile, PrintFile,
 		RecordingPath, ResourceFolder, ReviewTitle, SecondaryPhoto, SessionFile,
 		SessionName, SessionNumber, ShareLink, SnapshotPath, StoredImage1, StoredImage2, StoredImage3,
 		UploadTitle, VersionName, VideoFile;
@@ -473,6 +473,21 @@ public static partial class AppConfig
 	// extension is the hidden -2080725328 (SaveImageCopy, the question print).
 	public static string ImageExtension { get => bhr; set => bhr = value; }
 	public static string bhr = StringTable.Get(-2080725328);
+	// Modes above 3 hide the item arrows (ApplyStepRules) and take a press anywhere: the wizard's screen mode ayy.
+	public static int RunMode { get => ayy; set => ayy = value; }
+	// The closing screen -2080724585, opened by bgo (ShowEndCredit, GetStatusText).
+	public static bool GalleryEnabled { get => bgo; set => bgo = value; }
+	// The terms screen -2080723009 (Agree, Disagree, the terms file): bee, the one switch above the options' terms file bgn.
+	public static bool AskName { get => bee; set => bee = value; }
+	public static bool ExtrasEnabled { get => bee; set => bee = value; }
+	// After the first photo the photo screen replaces the props screen: axc > 0 && bky (GetStatusText).
+	public static bool TemplateAfterSticker { get => bky; set => bky = value; }
+	// Files deleted before a question and a message (GetInitialState; AdvanceToNextFile deletes axb), read by
+	// the answer and message editors (ApplyStepRules: axb, awz).
+	public static string AnswerFile { get => axb; set => axb = value; }
+	public static string QuestionTemplateFile { get => awz; set => awz = value; }
+	// Each session starts on the attract screen that BuildScreen always builds (GetSelectedLabel takes the first).
+	public static bool IntroEnabled = true;
 	// The text id offset: LiveIndexUI.cs:629 and TextEditorPanel.cs:211 on the same panel.
 	public static int ResourceOffset { get => ayy; set => ayy = value; }
 	// The same screens (ProjectorWindow.HandleKeyState and MainWindow.RebuildMenuItems).
