@@ -8,7 +8,7 @@ public static partial class AppConfig
 	// Screen building (BuildScreen and the screen builders in AppConfig.cs)
 	public static bool FrameStyle, IsBuilding, MirrorDisplay, PortraitPreview, SettingsChanged, StretchDisplay,
 		SuppressRefresh, UseCustomBackground;
-	public static int GridColumns, GridRows, HalfHeight, HalfWidth, LayoutMode, PhotoHeight, PhotoWidth,
+	public static int GridColumns, GridRows, HalfHeight, HalfWidth, PhotoHeight, PhotoWidth,
 		SavedScreenHeight, SavedScreenWidth;
 	public static double GridHeight, GridLeft, GridTop, GridWidth, LayoutHeight, LayoutWidth, LayoutX, LayoutY;
 	public static string BackgroundName, DefaultCaption, ErrorText, IconFolder, InfoText, MenuImageStyle,
@@ -111,7 +111,7 @@ public static partial class AppConfig
 		ActivityBFilterEnabled, ActivityBPropsEnabled,
 		ActivityCReviewSkipped,
 		AdvancedToolsEnabled,
-		AutoStart, aza, azb, azc, bbf, bbh, bbx, beq, ber, bes, bfn, bgj,
+		AutoStart, aza, azb, azc, bbf, bbx, beq, ber, bes, bfn, bgj,
 		bgl, bgo, bgp, bgq, bih, bim, bkm, bkn, bky, BlankBackground, ble, blf, CamerasEnabled, ChargeEnabled,
 		ClearOnReset, ConfirmCancel, ConvertEnabled,
 		ExitRequested, ExtraPageEnabled,
@@ -137,7 +137,7 @@ public static partial class AppConfig
 		ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
 		ShutdownMonth, ShutdownYear, TotalPhotos, UniqueFrameMode,
 		VersionIndex, VideoSongMode, VideoVideoMode;
-	public static double ConvertFrameRate, CountdownDelay, DefaultCountdownDelay, DefaultFontSize, DefaultScale;
+	public static double ConvertFrameRate, CountdownDelay, DefaultCountdownDelay, DefaultScale;
 	public static string AnimationFolder, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya,
 		BackgroundsFolder, BackgroundSpec, BannerText, bfl, ButtonImagePath, ButtonOverlay, CurrentEventFile,
 		CurrentPhoto, DefaultButtonText, DefaultFont, DefaultImagePath,
@@ -469,8 +469,7 @@ public static partial class AppConfig
 	public static int InitialCount { get => (int)bis; set => bis = value; }
 	// The picture slots' picker opens as MainWindow2's does, on ImageLibraryFolder (bag) and LastImageFolder.
 	public static string ImageFolder { get => bag; set => bag = value; }
-	// Files are named working folder + BuildFileName + bhr (GetStatusText) and written as JPEG, whose
-	// extension is the hidden -2080725328 (SaveImageCopy, the question print).
+	// Named working folder + BuildFileName + bhr (GetStatusText), written as JPEG: extension -2080725328 (SaveImageCopy).
 	public static string ImageExtension { get => bhr; set => bhr = value; }
 	public static string bhr = StringTable.Get(-2080725328);
 	// Modes above 3 hide the item arrows (ApplyStepRules) and take a press anywhere: the wizard's screen mode ayy.
@@ -482,12 +481,17 @@ public static partial class AppConfig
 	public static bool ExtrasEnabled { get => bee; set => bee = value; }
 	// After the first photo the photo screen replaces the props screen: axc > 0 && bky (GetStatusText).
 	public static bool TemplateAfterSticker { get => bky; set => bky = value; }
-	// Files deleted before a question and a message (GetInitialState; AdvanceToNextFile deletes axb), read by
-	// the answer and message editors (ApplyStepRules: axb, awz).
+	// Deleted before a question and a message (GetInitialState, AdvanceToNextFile); the editors load axb, awz.
 	public static string AnswerFile { get => axb; set => axb = value; }
 	public static string QuestionTemplateFile { get => awz; set => awz = value; }
 	// Each session starts on the attract screen that BuildScreen always builds (GetSelectedLabel takes the first).
 	public static bool IntroEnabled = true;
+	// The wizard stores the chosen layout in bjz (SelectLayout) and BuildScreen places the screens by it.
+	public static int LayoutMode { get => bjz; set => bjz = value; }
+	// The design mode: in bbh ApplyStepRules shows the designer's controls and placeholders and no share limits.
+	public static bool bbh { get => IsEditing; set => IsEditing = value; }
+	// Items built at size 0 get DefaultFontSize, and WPF takes no size 0; MeasureText measures them at 12.
+	public static double DefaultFontSize = 12;
 	// The text id offset: LiveIndexUI.cs:629 and TextEditorPanel.cs:211 on the same panel.
 	public static int ResourceOffset { get => ayy; set => ayy = value; }
 	// The same screens (ProjectorWindow.HandleKeyState and MainWindow.RebuildMenuItems).
