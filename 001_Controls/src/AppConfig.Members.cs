@@ -111,10 +111,10 @@ public static partial class AppConfig
 		ActivityBFilterEnabled, ActivityBPropsEnabled,
 		ActivityCReviewSkipped,
 		AdvancedToolsEnabled,
-		AutoStart, aza, azb, azc, bbf, bbx, beq, ber, bes, bfn, bgj,
+		AskName, AutoStart, aza, azb, azc, bbf, bbx, beq, ber, bes, bfn, bgj,
 		bgl, bgo, bgp, bgq, bih, bim, bkm, bkn, bky, BlankBackground, ble, blf, CamerasEnabled, ChargeEnabled,
 		ClearOnReset, ConfirmCancel, ConvertEnabled,
-		ExitRequested, ExtraPageEnabled,
+		ExitRequested, ExtraPageEnabled, ExtrasEnabled,
 		IncludeVideo, IsAddingItem, IsBatchMode, IsBusy, IsEditing,
 		IsLoadingPage, IsLocked, IsRebuilding, IsRunning, IsSavingLayout, IsTextInputFocused, KaraokeAudio,
 		KaraokeOnly, KeepId, KeepItemsOnCapture, KeepName, LinkOnly, ListsChanged, LockEnabled,
@@ -476,9 +476,6 @@ public static partial class AppConfig
 	public static int RunMode { get => ayy; set => ayy = value; }
 	// The closing screen -2080724585, opened by bgo (ShowEndCredit, GetStatusText).
 	public static bool GalleryEnabled { get => bgo; set => bgo = value; }
-	// The terms screen -2080723009 (Agree, Disagree, the terms file): bee, the one switch above the options' terms file bgn.
-	public static bool AskName { get => bee; set => bee = value; }
-	public static bool ExtrasEnabled { get => bee; set => bee = value; }
 	// After the first photo the photo screen replaces the props screen: axc > 0 && bky (GetStatusText).
 	public static bool TemplateAfterSticker { get => bky; set => bky = value; }
 	// Deleted before a question and a message (GetInitialState, AdvanceToNextFile); the editors load axb, awz.
