@@ -430,7 +430,7 @@ public static partial class AppConfig
 	// Print mode 1 goes to -2080724703 after the photo (GetStatusText bgi == 1) and after mail.
 	public static int PrintMode { get => bgi; set => bgi = value; }
 	public static int ActivityBCaptureMode { get => bgi; set => bgi = value; }
-	// The print screen -2080724720 is saved for bgi == 1, bgj, bgq, bgl, bet (GetStatusText): the same or-test.
+	// The print screen -2080724720 is kept for bgi == 1, bgj, bgq, bgl, bet (GetStatusText); the last three only or-ed, in its order.
 	public static bool ActivityBTrimEnabled { get => bgq; set => bgq = value; }
 	public static bool ActivityBSpeedEnabled { get => bgl; set => bgl = value; }
 	public static bool ActivityBSoundEnabled { get => bet; set => bet = value; }
