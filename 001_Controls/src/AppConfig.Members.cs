@@ -510,8 +510,9 @@ public static partial class AppConfig
 	public static CaptureSession CameraController { get => Capture; set => Capture = value; }
 	public static CaptureSession BackgroundPlayer { get => Capture; set => Capture = value; }
 	public static CaptureSession Player { get => Capture; set => Capture = value; }
-	// The running kiosk window (fhk is its page surface).
-	public static App.Controls.MainWindow avy { get => MainWindow; set => MainWindow = value; }
+	// The running kiosk window (fhk is its page surface, which the wizard sizes to the paper); made
+	// when first needed, as for the screen builder.
+	public static App.Controls.MainWindow avy { get => Screens; set => MainWindow = value; }
 	// The session's shot counter: SaveOutput saves thumbnail CaptureIndex and then counts the shot
 	// (MainWindow.cs:587), the face overlay saves the latest thumbnail as ShotCount - 1
 	// (MainWindow.4.cs:427), and ResetState sets ShotCount to 0 for the next session.
