@@ -233,7 +233,7 @@ public static partial class AppConfig
 	public static int PhotoCount;
 	public static double awg, awh, SecondsPerImage;
 	public static string asy, asz, avc, bak, CurrDir, CustomMediaFolder, DefaultAudioFile, DefaultSoundPath,
-		EmptyText, EventFilePath, FontName, ImageFilePattern, ImageLibraryFolder, imgFile, imgName, imgPath,
+		EmptyText, EventFilePath, FontName, ImageLibraryFolder, imgFile, imgName, imgPath,
 		PhotoImagePath, PlaceholderImagePath, ReportFolder, SoundFolder, SoundPath,
 		SoundsFolder;
 	public static App.Controls.MainWindow MainWindow;
@@ -510,6 +510,9 @@ public static partial class AppConfig
 	public static CaptureSession CameraController { get => Capture; set => Capture = value; }
 	public static CaptureSession BackgroundPlayer { get => Capture; set => Capture = value; }
 	public static CaptureSession Player { get => Capture; set => Capture = value; }
+	// The pictures of a folder are listed with the same pattern: GetFiles(folder, ImageFilePattern)
+	// in the keyboard's picture list as bmp(folder, asz) in the picture picker (ImagePickerDialog.cs:297).
+	public static string ImageFilePattern { get => asz; set => asz = value; }
 	// The running kiosk window (fhk is its page surface, which the wizard sizes to the paper); made
 	// when first needed, as for the screen builder.
 	public static App.Controls.MainWindow avy { get => Screens; set => MainWindow = value; }
