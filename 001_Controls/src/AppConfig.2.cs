@@ -993,7 +993,7 @@ public static partial class AppConfig
         bmt(bab);
         bac = awr + StringTable.eau(-2080734174);
         bmt(bac);
-        // The picture of the closing page (SaveDefaultImage) is kept with the pages, named after it.
+        // The picture of the print page (SaveDefaultImage) is kept with the pages, named after it.
         DefaultImagePath = bac + StringTable.eau(-2080724720) + StringTable.eau(-2080720398);
         bbb = azq + StringTable.eau(-2080734161);
         awp = azq + awu + StringTable.eau(-2080724179);
@@ -1065,6 +1065,9 @@ public static partial class AppConfig
         bci = azq + StringTable.eau(-2080733404);
         DrawingHelpers.RenderTitledThumbnail(bci, StringTable.eau(-2080733410));
         azz = aws + StringTable.eau(-2080733430);
+        // The camera view's picture while no camera shows: ImageViewer shows this file of the program
+        // on the same image that ResetTargetImages fills with NoCameraImagePath.
+        NoCameraImagePath = aws + StringTable.eau(-2080750002);
         // The download and page base: no web address is named in the code, so packs and pages are
         // looked up beside the program's other files.
         atp = aws;

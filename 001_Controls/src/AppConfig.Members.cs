@@ -214,7 +214,7 @@ public static partial class AppConfig
 		SecondaryRunLength, SecondaryThreshold, SecondFilterMax, SecondFilterMin, SlideshowFade, SlideshowInterval,
 		SlideshowSpeed, SlideshowVolume, StartDelay, StartupScreen, StripLayout, Transition, TransitionDelay,
 		TransitionDuration, VideoSourceHeight, VideoSourceWidth, WatermarkSize;
-	public static double FrameRate, PreviewFrameRate;
+	public static double FrameRate, Opacity, PreviewFrameRate;
 	public static string AltAudioDeviceName, asq, atp, AudioCompressor,
 		AudioDeviceName, AudioFormat, ayd, CacheFolder, CaptureSize,
 		CountdownText, CriteriaText, CurrentLanguage, CurrentScreenFile, DefaultFolder, EventName,
@@ -287,8 +287,9 @@ public static partial class AppConfig
 	public static List<string> VideoPlaceholders = new List<string>();
 	// The groups a look is copied in (ApplyCategoryProperties), by the keys the items write
 	// (BaseItem.DescribeState, DescribeText, DesignSurface.DescribeState): the page's own look,
-	// place and size, style, the sound (behind the design check boxes), and what stays each item's
-	// own; the rest of the keys is group 4.
+	// place and size, style, the optional keys behind the design check boxes (the keyboard's font
+	// and key size, OnScreenKeyboard.ApplySetting, each behind its own box; the sound behind the
+	// third), and what stays each item's own; the rest of the keys is group 4.
 	public static string[] GeneralKeys = { "BackgroundMode", "BackgroundSpec", "BackgroundAlignment", "BackgroundColor",
 		"BackgroundImage", "BackgroundStyle", "ShowText", "ShowMainText", "ShowMainTextColoured", "TransitionType",
 		"FadeCurrent", "FadeNext", "TransitionSeconds", "NextFactor", "CurrentFactor" };
@@ -297,7 +298,8 @@ public static partial class AppConfig
 		"Padding", "Filled", "BackgroundColor", "BackgroundStyle", "ShowShadow", "ShadowColor", "ShadowDepth",
 		"ShadowAngle", "Opacity", "HighlightColor", "GlowColor", "FontFamily", "FontSize", "Bold", "Italic",
 		"LineSpacing", "Alignment", "ColorMode", "Foreground", "Outline", "GradientType", "GradientAngle" };
-	public static string[] OptionalKeys = { "SoundPath", "Volume", "FadeIn", "FadeOut" };
+	public static string[] OptionalKeys = { StringTable.Get(-2080720880), StringTable.Get(-2080720865), "SoundPath",
+		"Volume", "FadeIn", "FadeOut" };
 	public static string[] ExcludedKeys = { "Kind", "Action", "ActionText", "ActionTarget", "Source", "SourceType",
 		"TextKey", "Tag", "ZOrder", "Locked", "State", "Remaining", "Entries", "Url", "ItemType", "TriggerCode",
 		"Header", "ItemKind", "LastPage", "BackgroundImage" };
@@ -617,8 +619,6 @@ public static partial class AppConfig
 	public static bool Flag70 { get => ShareEmail; set => ShareEmail = value; }
 	// The video length the wizard and the options set (5 to 9999 seconds) and the kiosk reads.
 	public static int RecordingSeconds { get => bhv; set => bhv = value; }
-	// The same track bar as a hundredth (OptionsForm.cs:364, CaptureSettingsForm.cs:512).
-	public static double Opacity { get => asp; set => asp = value; }
 
 	/// <summary>
 	/// A language the settings form offers; Code is what CurrentLanguage holds.
@@ -657,10 +657,11 @@ public static partial class AppConfig
 	public static bool UseRgb32 { get => UseAlphaChannel; set => UseAlphaChannel = value; }
 	public static bool UseRgb32Frames { get => UseAlphaChannel; set => UseAlphaChannel = value; }
 
-	// Values that nothing else sets: the kiosk's three second-screen displays are in use wherever
-	// their monitors are connected, and no edition name is shown while the licence is refused
-	// (EditionNames is not in the code; below zero the about box hides the edition).
-	public static int SecondScreenCount = 3;
+	// The kiosk's three second-screen displays are in use (on the monitors connected) when the
+	// settings form's second-display choice, which nothing else reads, is yes.
+	public static int SecondScreenCount => UseSecondaryDisplay ? 3 : 0;
+	// No edition name is shown while the licence is refused (EditionNames is not in the code;
+	// below zero the about box hides the edition).
 	public static int EditionIndex = -1;
 	// The recording is set up from the names the capture settings form shows: it records at the
 	// capture size and frame rate, a photo is a frame of the preview at the preview size
