@@ -305,7 +305,7 @@ public sealed class SelectionForm : System.Windows.Forms.Form
 		this.buttonExport.Name = "bnExport";
 		this.buttonExport.Size = new System.Drawing.Size(74, 34);
 		this.buttonExport.TabIndex = 156;
-		this.buttonExport.Tag = "LangTag;Export;117";
+		this.buttonExport.Tag = "117";
 		this.buttonExport.UseVisualStyleBackColor = false;
 		this.buttonExport.Click += new EventHandler(ExportClick);
 		this.buttonCancel.BackColor = System.Drawing.Color.FromArgb(33, 33, 33);
@@ -318,7 +318,7 @@ public sealed class SelectionForm : System.Windows.Forms.Form
 		this.buttonCancel.Name = "bnCancel";
 		this.buttonCancel.Size = new System.Drawing.Size(82, 34);
 		this.buttonCancel.TabIndex = 155;
-		this.buttonCancel.Tag = "LangTag;Cancel;19";
+		this.buttonCancel.Tag = "19";
 		this.buttonCancel.UseVisualStyleBackColor = false;
 		this.buttonCancel.Click += new EventHandler(CancelClick);
 		this.buttonOk.BackColor = System.Drawing.Color.FromArgb(33, 33, 33);
@@ -331,7 +331,7 @@ public sealed class SelectionForm : System.Windows.Forms.Form
 		this.buttonOk.Name = "bnOK";
 		this.buttonOk.Size = new System.Drawing.Size(82, 34);
 		this.buttonOk.TabIndex = 157;
-		this.buttonOk.Tag = "LangTag;Confirm;177";
+		this.buttonOk.Tag = "177";
 		this.buttonOk.UseVisualStyleBackColor = false;
 		this.buttonOk.Click += new EventHandler(OkClick);
 		this.listBooth.BackColor = System.Drawing.Color.FromArgb(46, 46, 46);
@@ -352,7 +352,7 @@ public sealed class SelectionForm : System.Windows.Forms.Form
 		this.textHelp.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 		this.textHelp.Size = new System.Drawing.Size(256, 371);
 		this.textHelp.TabIndex = 161;
-		this.textHelp.Tag = "LangTag;MinorButton;35";
+		this.textHelp.Tag = "35";
 		base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
 		base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		this.BackColor = System.Drawing.Color.FromArgb(26, 26, 26);
@@ -367,7 +367,7 @@ public sealed class SelectionForm : System.Windows.Forms.Form
 		base.MaximizeBox = false;
 		base.Name = "formImport";
 		base.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-		this.Tag = "LangTag;MajorButton;7";
+		this.Tag = "7";
 		Load += new EventHandler(FormLoad);
 		base.ResumeLayout(false);
 		base.PerformLayout();
@@ -444,7 +444,7 @@ public sealed class ChoiceDialog : System.Windows.Forms.Form
 		this.buttonDefault.Name = "bnDefault";
 		this.buttonDefault.Size = new System.Drawing.Size(262, 30);
 		this.buttonDefault.TabIndex = 153;
-		this.buttonDefault.Tag = "LangTag;UseDefBThm;17370";
+		this.buttonDefault.Tag = "17370";
 		this.buttonDefault.UseVisualStyleBackColor = false;
 		this.buttonDefault.Click += new EventHandler(DefaultClick);
 		this.buttonOk.BackColor = System.Drawing.Color.FromArgb(33, 33, 33);
@@ -458,7 +458,7 @@ public sealed class ChoiceDialog : System.Windows.Forms.Form
 		this.buttonOk.Name = "bnOK";
 		this.buttonOk.Size = new System.Drawing.Size(92, 30);
 		this.buttonOk.TabIndex = 152;
-		this.buttonOk.Tag = "LangTag;Cancel;19";
+		this.buttonOk.Tag = "19";
 		this.buttonOk.UseVisualStyleBackColor = false;
 		this.buttonUploaded.BackColor = System.Drawing.Color.FromArgb(33, 33, 33);
 
@@ -471,7 +471,7 @@ public sealed class ChoiceDialog : System.Windows.Forms.Form
 		this.buttonUploaded.Name = "bnCancel";
 		this.buttonUploaded.Size = new System.Drawing.Size(262, 30);
 		this.buttonUploaded.TabIndex = 154;
-		this.buttonUploaded.Tag = "LangTag;UseUpldBThm;17371";
+		this.buttonUploaded.Tag = "17371";
 		this.buttonUploaded.UseVisualStyleBackColor = false;
 		this.buttonUploaded.Click += new EventHandler(UploadedClick);
 		this.buttonEmbedded.BackColor = System.Drawing.Color.FromArgb(33, 33, 33);
@@ -485,7 +485,7 @@ public sealed class ChoiceDialog : System.Windows.Forms.Form
 		this.buttonEmbedded.Name = "bnCompanyEmbeddedTemplate";
 		this.buttonEmbedded.Size = new System.Drawing.Size(262, 30);
 		this.buttonEmbedded.TabIndex = 155;
-		this.buttonEmbedded.Tag = "LangTag;UseComBThm;17372";
+		this.buttonEmbedded.Tag = "17372";
 		this.buttonEmbedded.UseVisualStyleBackColor = false;
 		this.buttonEmbedded.Click += new EventHandler(EmbeddedClick);
 		base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
@@ -503,7 +503,7 @@ public sealed class ChoiceDialog : System.Windows.Forms.Form
 		base.MinimizeBox = false;
 		base.Name = "formSelectBG";
 		base.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-		this.Tag = "LangTag;SelectBThm;17374";
+		this.Tag = "17374";
 		((System.ComponentModel.ISupportInitialize)this.pictureLogo).EndInit();
 		base.ResumeLayout(false);
 	}
