@@ -1035,6 +1035,11 @@ public static partial class AppConfig
         }
         bau = bas + LocalizationHelper.GetString(20025) + StringTable.eau(-2080723137);
         bmt(bau);
+        // The event's languages are the folders of bau, named as the setup wizard lists them.
+        foreach (string directory in Directory.GetDirectories(bau))
+        {
+            Languages.Add(new Language { Code = Path.GetFileNameWithoutExtension(directory).ToLower() });
+        }
         baw = bae + LocalizationHelper.GetString(20044) + StringTable.eau(-2080723137);
         bmt(baw);
         bie = bae + LocalizationHelper.GetString(20000) + StringTable.eau(-2080723137);

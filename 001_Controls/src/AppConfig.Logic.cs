@@ -1815,11 +1815,13 @@ public static partial class AppConfig
 
     /// <summary>
     /// Makes code the current language and loads its texts (lines key=value of the file code.txt
-    /// in ConfigDirectory) into Values, from where bmz serves them.
+    /// in ConfigDirectory) into Values, from where bmz serves them, and into Translations, which
+    /// the settings form edits.
     /// </summary>
     public static void LoadLanguage(string code)
     {
         CurrentLanguage = code;
+        Translations.Clear();
         string file = Path.Combine(ConfigDirectory ?? string.Empty, code + ".txt");
         if (!File.Exists(file))
         {
@@ -1831,7 +1833,9 @@ public static partial class AppConfig
             int index = line.IndexOf('=');
             if (index > -1)
             {
-                Values[fwh(line, index).ToLower()] = bmr(line, index + 1);
+                string key = fwh(line, index).ToLower();
+                Values[key] = bmr(line, index + 1);
+                Translations.Add(new Translation { Key = key, Value = Values[key], DefaultValue = Values[key] });
             }
         }
     }

@@ -36,6 +36,10 @@ public static partial class AppConfig
 	// No custom terms file until the options pick one (OptionsForm.Handlers.cs:921).
 	public static string bgn = string.Empty;
 	public static string DefaultTermsFile { get => avc; set => avc = value; }
+	// The settings form shows the terms file when it exists (CaptureSettingsForm.cs:421), as item -99 reads bgn first.
+	public static string TermsFilePath { get => bgn; set => bgn = value; }
+	// With no terms file the form shows the terms text unless it is empty (CaptureSettingsForm.cs:425).
+	public static string TermsText = string.Empty;
 	// The screens of the four design lists, in RebuildMenuItems' order (MainWindow.xaml.cs:377).
 	public static string[] DefaultItemsA = {
 		StringTable.Get(-2080723021), StringTable.Get(-2080723009), StringTable.Get(-2080723027),
@@ -80,12 +84,11 @@ public static partial class AppConfig
 		Value26, Value27, Value28, Value29, Value30, Value31, Value32, Value33, Value34, Value35, Value36, Value37,
 		Value38, Value39, Value40, Value41, Value42, Value43, Value44, Value48, Value49,
 		Value50;
-	public static long bfh;
 	public static float bgu;
 	public static double arm, arn, ImageResolution, Number1, Number2, Number3, Number4;
 	public static string ass, ast, asu, asw, asx, ata, atb, avw, awp, awq, awr, aws, awt, awu, azn, azp, azq, azr,
 		azs, azu, azv, azw, azx, azy, azz, bab, bac, bad, bae, baf, baj, bal, bam, ban, bao, bap, baq, bar, bas,
-		bat, baw, bax, bay, baz, bba, bbb, bch, bci, bcj, bhs, bht, bia, bib, bie, bkx, bmg, ConfigDirectory,
+		bat, baw, bax, bay, baz, bba, bbb, bch, bci, bcj, bia, bib, bie, bkx, bmg, ConfigDirectory,
 		LicenseFilePath, ModeLabel, Text1, Text2, Text3, Text4, Text5,
 		Text6, Text7, Text8, Text9, Text10, Text11, Text12, Text13, Text14, Text15, Text16, Text17, Text18,
 		Text19, Text20;
@@ -180,7 +183,7 @@ public static partial class AppConfig
 		ViewIndex, ZoomIndex;
 	public static long bis;
 	public static double asp, bbo, bbp, blz;
-	public static string azt, bai, bau, bid, bjf, bjs, bjt, bjy, bkc, bkd, bmd;
+	public static string azt, bai, bau, bid, bjs, bjy, bkc, bkd, bmd;
 	public static Color bjq, bjr;
 	// The program's own version, as the about box shows it.
 	public static System.Version Version = typeof(AppConfig).Assembly.GetName().Version;
@@ -216,11 +219,11 @@ public static partial class AppConfig
 		TransitionDuration, VideoSourceHeight, VideoSourceWidth, WatermarkSize;
 	public static double FrameRate, Opacity, PreviewFrameRate;
 	public static string AltAudioDeviceName, asq, atp, AudioCompressor,
-		AudioDeviceName, AudioFormat, ayd, CacheFolder, CaptureSize,
+		AudioDeviceName, AudioFormat, ayd, CacheFolder,
 		CountdownText, CriteriaText, CurrentLanguage, CurrentScreenFile, DefaultFolder, EventName,
-		EventTitle, ExternalSourcePath, NoCameraImagePath, OutputFormat, PreviewSize,
+		EventTitle, ExternalSourcePath, NoCameraImagePath, OutputFormat,
 		PrimaryReferenceFile, ReferenceSizeFile, SecondaryReferenceFile,
-		SecondAudioFormat, ShareAccount, ShareText, TermsFilePath, TermsText, VideoCompressor,
+		SecondAudioFormat, ShareAccount, ShareText, VideoCompressor,
 		VideoDeviceName, VideoSubtype;
 	public static List<string> Records = new List<string>();
 	public static System.Drawing.Image OverlayImage, ScreenImage;
@@ -270,6 +273,8 @@ public static partial class AppConfig
 	// The JPEG pictures of the pages (SaveBitmap) are written at full quality, as the program's
 	// other JPEGs (RotateImage, the setup wizard's previews).
 	public static int JpegQuality = 100;
+	// The pictures that ResizeImageIfNeeded and the image copy save again (AppConfig.2.cs:761-786) are such JPEGs.
+	public static long bfh { get => JpegQuality; set => JpegQuality = (int)value; }
 	// The program's field separator: the records that RegisterFile writes with Separator are split
 	// at '\u00FF' (CaptureSettingsForm.cs:598), as the stored choices are (AppConfig.3.cs:947); the
 	// steps (bbu), tags and price lines (FieldSeparator) are written and split by the program too.
@@ -278,6 +283,8 @@ public static partial class AppConfig
 	public static string Separator = "\u00FF";
 	// The fonts the setup wizard offers: those installed.
 	public static List<string> ayn = new List<string>(System.Array.ConvertAll(System.Drawing.FontFamily.Families, f => f.Name));
+	// The wizard's font starts as the one its previews draw in for an unknown name (new Font's fallback).
+	public static string bjt = System.Drawing.FontFamily.GenericSansSerif.Name;
 	public static List<string> HistoryEntries = new List<string>();
 	public static List<string> LeftEntries = new List<string>();
 	public static List<string> QueueEntries = new List<string>();
@@ -568,6 +575,8 @@ public static partial class AppConfig
 	// form select it by name.
 	public static string bje { get => VideoDeviceName; set => VideoDeviceName = value; }
 	public static string CameraName { get => VideoDeviceName; set => VideoDeviceName = value; }
+	// The chosen microphone (SetupWizard.cs:396, 430), as the recording and the settings form select it by name.
+	public static string bjf { get => AudioDeviceName; set => AudioDeviceName = value; }
 	// The event's name and language as the wizard sets them and the settings form shows them.
 	public static string ayj { get => EventName; set => EventName = value; }
 	public static string ayl { get => CurrentLanguage; set => CurrentLanguage = value; }
@@ -668,6 +677,11 @@ public static partial class AppConfig
 	// (TryCaptureSnapshot), and formats and codecs come from the same device lists.
 	public static string VideoSizeName { get => CaptureSize; set => CaptureSize = value; }
 	public static string PhotoSizeName { get => PreviewSize; set => PreviewSize = value; }
+	// The stored frame sizes are these: ConfigurePreview opens VideoSizeName at GetVideoWidth/Height (bhs) and PhotoSizeName at GetPhotoWidth/Height (bht), CaptureSession.cs:361-438.
+	public static string bhs { get => CaptureSize; set => CaptureSize = value; }
+	public static string bht { get => PreviewSize; set => PreviewSize = value; }
+	// No size until the settings form picks one: SaveResolutionSettings then puts its default in.
+	public static string CaptureSize = string.Empty, PreviewSize = string.Empty;
 	public static double VideoFrameRate { get => FrameRate; set => FrameRate = value; }
 	public static string VideoSubtypeName { get => VideoSubtype; set => VideoSubtype = value; }
 	public static string AudioFormatName { get => AudioFormat; set => AudioFormat = value; }

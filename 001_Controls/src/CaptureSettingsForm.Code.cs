@@ -255,12 +255,19 @@ public sealed partial class CaptureSettingsForm : Form
         AppConfig.UploadOption1 = uploadOption1CheckBox.Checked;
         AppConfig.UploadOption2 = uploadOption2CheckBox.Checked;
         AppConfig.UploadOption3 = uploadOption3CheckBox.Checked;
-        AppConfig.TermsText = termsTextBox.Text;
+        // The terms shown from the terms file are kept in that file, which the kiosk reads.
+        if (System.IO.File.Exists(AppConfig.TermsFilePath))
+            System.IO.File.WriteAllText(AppConfig.TermsFilePath, termsTextBox.Text);
+        else
+            AppConfig.TermsText = termsTextBox.Text;
         AppConfig.DisplayOption1 = displayOption1CheckBox.Checked;
         AppConfig.DisplayOption2 = displayOption2CheckBox.Checked;
         AppConfig.DisplayOption3 = displayOption3CheckBox.Checked;
         for (int i = 0; i < translationValueBoxes.Count && i < AppConfig.Translations.Count; i++)
+        {
             AppConfig.Translations[i].Value = translationValueBoxes[i].Text;
+            AppConfig.Values[AppConfig.Translations[i].Key] = translationValueBoxes[i].Text;
+        }
         AppConfig.TransitionDuration = Number(transitionDurationTextBox, AppConfig.TransitionDuration);
         AppConfig.TransitionDelay = Number(transitionDelayTextBox, AppConfig.TransitionDelay);
         AppConfig.StripLayout = Index(AppConfig.StripLayout, stripLayoutRadioButton0, stripLayoutRadioButton1, stripLayoutRadioButton2, stripLayoutRadioButton3);

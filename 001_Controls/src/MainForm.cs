@@ -131,9 +131,10 @@ public sealed class MainForm : Form
     {
         SetupWizard wizard = new SetupWizard();
         wizard.ShowDialog(this);
+        // The wizard's Finish rebuilds the screens keeping the theme texts of the run's first build
+        // (BuildScreen(true)), so that first build still comes in StartKiosk.
         if (wizard.LaunchRequested)
         {
-            screensBuilt = true;
             StartKiosk(false);
         }
     }

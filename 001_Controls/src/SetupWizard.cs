@@ -2250,6 +2250,7 @@ public sealed class SetupWizard: Form
       this.backgroundPicture.SizeMode = PictureBoxSizeMode.Zoom;
       this.backgroundPicture.TabIndex = 1;
       this.backgroundPicture.TabStop = false;
+      this.backgroundPicture.MouseUp += new MouseEventHandler(this.BackgroundColorPanel_MouseUp);
       this.buttonsPage.BackColor = System.Drawing.Color.FromArgb(26, 26, 26);
       this.buttonsPage.Controls.Add((Control) this.buttonsNoteLabel);
       this.buttonsPage.Controls.Add((Control) this.languageCombo);
@@ -2303,6 +2304,7 @@ public sealed class SetupWizard: Form
       this.hideButtonsCheck.UseVisualStyleBackColor = true;
       this.hideButtonsCheck.Visible = false;
       this.hideButtonsCheck.CheckedChanged += new EventHandler(this.HideButtonsCheck_CheckedChanged);
+      this.hideButtonsCheck.CheckedChanged += new EventHandler(this.HideButtonsOption_CheckedChanged);
       this.buttonFrameButton.BackColor = System.Drawing.Color.FromArgb(33, 33, 33);
       this.buttonFrameButton.Cursor = Cursors.Default;
       this.buttonFrameButton.FlatStyle = FlatStyle.Flat;
@@ -2605,6 +2607,7 @@ public sealed class SetupWizard: Form
       this.eventNameTextBox.TabIndex = 129;
       this.eventNameTextBox.Visible = false;
       this.eventNameTextBox.Enter += new EventHandler(this.EventNameTextBox_Enter);
+      this.eventNameTextBox.Click += new EventHandler(this.EventNameTextBox_Click);
       this.eventNameLabel.ForeColor = System.Drawing.Color.White;
       this.eventNameLabel.Location = new System.Drawing.Point(30, 185);
       this.eventNameLabel.Margin = new Padding(2, 0, 2, 0);
