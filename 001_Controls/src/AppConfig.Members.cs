@@ -258,9 +258,10 @@ public static partial class AppConfig
 	public static char[] auu { get => KeyValueSeparator; set => KeyValueSeparator = value; }
 
 	// Values that nothing else sets: the separator the item state writers use ("ShowSeconds=",
-	// ClockWidget.cs:54), and empty lists and players in place of null, which their readers
+	// ClockWidget.cs:54), with the full-width colon of the corner buttons' lines ("QrZone：",
+	// AppConfig.4.cs:753), and empty lists and players in place of null, which their readers
 	// would throw on.
-	public static char[] KeyValueSeparator = { '=' };
+	public static char[] KeyValueSeparator = { '=', '：' };
 	// The kiosk opens on the first monitor (screen numbers start at 1), closes by the corner taps
 	// (no key sequence is set) and starts with an empty session record.
 	public static int ScreenNumber = 1;
