@@ -105,7 +105,7 @@ public partial class BaseItem
     public void ResetScale() => SetScale(1.0);
 
     // Attributes, source, media.
-    public void __nbb90f9c3010e172d07af3abd(string name, string text) => SetAttribute(name, text);
+    public void __nbb90f9c3010e172d07af3abd(string name, string text) => SetAttribute(WrittenKey(name), text);
     public void __nbb90f9c3010e172d07af3abd(string file) => SetSourcePath(file);
     public int __nbb90f9c3010e172d07af3abd() => ImageSize;
     public void __nbb90f9c3010e172d07af3abd(int value) => ImageSize = value;

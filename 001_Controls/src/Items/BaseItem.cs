@@ -1016,6 +1016,23 @@ public partial class BaseItem : Border
     public virtual void ApplySetting(string name, string text) => SetProperty(name, text);
 
     /// <summary>
+    /// A key read from a page file in the case this item writes it (SettingsText), since the second
+    /// screen reads its keys in lower case (ProjectorWindow.LoadSceneFile); an unknown key stays.
+    /// </summary>
+    public string WrittenKey(string name)
+    {
+        foreach (string line in SettingsText().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            string key = line.Split(AppConfig.auu, 2)[0];
+            if (string.Equals(key, name, StringComparison.OrdinalIgnoreCase))
+            {
+                return key;
+            }
+        }
+        return name;
+    }
+
+    /// <summary>
     /// Reads back one line that DescribeState wrote; unknown keys are left alone.
     /// </summary>
     public virtual void SetProperty(string name, string text)
