@@ -232,10 +232,13 @@ public static partial class AppConfig
 		UseBackgroundThreads, UseCustomMediaFolder, UseModernLayout;
 	public static int PhotoCount;
 	public static double awg, awh, SecondsPerImage;
-	public static string asy, asz, avc, bak, CurrDir, CustomMediaFolder, DefaultAudioFile, DefaultSoundPath,
+	public static string asy, asz, avc, bak, CurrDir, CustomMediaFolder,
 		EmptyText, EventFilePath, FontName, ImageLibraryFolder, imgFile, imgName, imgPath,
 		PhotoImagePath, PlaceholderImagePath, ReportFolder, SoundFolder, SoundPath,
 		SoundsFolder;
+	// No default sound is named in the code: a clip or sound with no file of its own stays empty,
+	// which FileItem.LoadSource takes as no source (s != string.Empty) and LoadSounds as no file.
+	public static string DefaultAudioFile = string.Empty, DefaultSoundPath = string.Empty;
 	public static App.Controls.MainWindow MainWindow;
 	public static System.Windows.Point bcb;
 	public static string[] PrnFrmName;
