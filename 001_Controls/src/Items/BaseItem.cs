@@ -939,7 +939,7 @@ public partial class BaseItem : Border
         Line(text, "Scalable", IsScalable);
         Line(text, "FullScreen", IsFullScreen);
         Line(text, "TextKey", TextKey);
-        return text.ToString().TrimEnd();
+        return text.ToString();
     }
 
     /// <summary>

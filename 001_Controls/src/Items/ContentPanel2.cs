@@ -349,7 +349,7 @@ public class ContentPanel2 : BaseItem
         return false;
     }
 
-    public override string DescribeState() => base.DescribeState() + Environment.NewLine + DescribeText() + Environment.NewLine + GetMediaAttributes(true).TrimEnd();
+    public override string DescribeState() => base.DescribeState() + Environment.NewLine + DescribeText() + Environment.NewLine + GetMediaAttributes(true);
 
     public override void SetProperty(string name, string text)
     {
