@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using App.Controls;
 
@@ -189,7 +190,7 @@ public sealed class MainForm : Form
     }
 
     /// <summary>
-    /// Shows the second-screen window on the last monitor, cycling through the saved pages.
+    /// Shows the second-screen window on the last monitor with the pages of the designer's second list.
     /// </summary>
     private void ShowProjector()
     {
@@ -197,18 +198,14 @@ public sealed class MainForm : Form
         {
             projector = new ProjectorWindow();
         }
-        // Each saved page has its index file (name + Get(-2080720587)) in the pages folder, as the
-        // kiosk writes it; the separator entry after the last page sends the cycle back to the first.
+        // The pages of the designer's second list, whose names HandleKeyState takes in this mode,
+        // that have their index file (name + Get(-2080720587)) in the pages folder; as that list
+        // shows them (RebuildMenuItems), the separator after the first sends the cycle back to it.
         string indexName = StringTable.eau(-2080720587);
-        List<string> pages = new List<string>();
-        foreach (string file in System.IO.Directory.GetFiles(AppConfig.bac, "*" + indexName))
-        {
-            string name = System.IO.Path.GetFileName(file);
-            pages.Add(name.Substring(0, name.Length - indexName.Length));
-        }
+        List<string> pages = AppConfig.DefaultItemsB.Union(AppConfig.ItemsB).Where(name => System.IO.File.Exists(AppConfig.bac + name.ToLower() + indexName)).ToList();
         if (pages.Count > 0)
         {
-            pages.Add(StringTable.eau(-2080724601));
+            pages.Insert(1, StringTable.eau(-2080724601));
             projector.Configure(true, Screen.AllScreens.Length, 2, pages, false);
             projector.LoadFirstFile();
         }
