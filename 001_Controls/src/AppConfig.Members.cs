@@ -235,10 +235,13 @@ public static partial class AppConfig
 		UseBackgroundThreads, UseCustomMediaFolder, UseModernLayout;
 	public static int PhotoCount;
 	public static double awg, awh, SecondsPerImage;
-	public static string asy, asz, avc, bak, CurrDir, CustomMediaFolder, DefaultAudioFile, DefaultSoundPath,
+	public static string asy, asz, avc, bak, CurrDir, CustomMediaFolder,
 		EmptyText, EventFilePath, FontName, ImageLibraryFolder, imgFile, imgName, imgPath,
 		PhotoImagePath, PlaceholderImagePath, ReportFolder, SoundFolder, SoundPath,
 		SoundsFolder;
+	// No default sound is named in the code: a clip or sound with no file of its own stays empty,
+	// which FileItem.LoadSource takes as no source (s != string.Empty) and LoadSounds as no file.
+	public static string DefaultAudioFile = string.Empty, DefaultSoundPath = string.Empty;
 	public static App.Controls.MainWindow MainWindow;
 	public static System.Windows.Point bcb;
 	public static string[] PrnFrmName;
@@ -261,9 +264,10 @@ public static partial class AppConfig
 	public static char[] auu { get => KeyValueSeparator; set => KeyValueSeparator = value; }
 
 	// Values that nothing else sets: the separator the item state writers use ("ShowSeconds=",
-	// ClockWidget.cs:54), and empty lists and players in place of null, which their readers
+	// ClockWidget.cs:54), with the full-width colon of the corner buttons' lines ("QrZone：",
+	// AppConfig.4.cs:753), and empty lists and players in place of null, which their readers
 	// would throw on.
-	public static char[] KeyValueSeparator = { '=' };
+	public static char[] KeyValueSeparator = { '=', '：' };
 	// The kiosk opens on the first monitor (screen numbers start at 1), closes by the corner taps
 	// (no key sequence is set) and starts with an empty session record.
 	public static int ScreenNumber = 1;
