@@ -62,12 +62,25 @@ public class EditorItem : BaseItem
     public void dsv(string text) => SetValue(text);
 
     /// <summary>
-    /// Takes what was typed as the item's value.
+    /// Takes what was typed as the item's value: a name, id or e-mail box gives it back to the
+    /// value the window filled it from (aww, awx, awy: ApplyStepRules).
     /// </summary>
     public void CommitText()
     {
         committed = GetText();
         base.SetValue(committed);
+        if (Kind == ElementKind.NameField)
+        {
+            AppConfig.UserName = committed;
+        }
+        else if (Kind == ElementKind.IdField)
+        {
+            AppConfig.UserId = committed;
+        }
+        else if (Kind == ElementKind.EmailField)
+        {
+            AppConfig.UserEmail = committed;
+        }
     }
 
     /// <summary>

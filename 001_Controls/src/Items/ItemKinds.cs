@@ -61,18 +61,44 @@ public enum ElementKind
     Photo_Background = 99, s = 99,                                  // DesignSurface (the page)
 
     None = -1,
-    Balloon = 100, Balloon_Text, Canvas, Caption, Changer_Warter_Mark, Choice_Multi_Text, Choice_Single_Text,
-    Clip_Image, CommentInput, ConfirmText, Connect_Password, Decoration, Decoration_Number, Default,
-    E_Mail_Address, Effect_Image, EmailField, EmailInput, EmailLabel, ExitCategoryButton, Frame, FramePicker,
-    Frame_Button, Game_Banner, Game_Button, Generic, Go_Change_Background, Guide_Image, IdField, Intro_Image,
-    KaraokeIcon, KaraokeText, KeyboardPanel, Keyboard_1_Button, Keyboard_Button, Keyboard_Button_1,
-    Lasy_Eye_Check_Box, Lasy_Eye_Check_Box_Plus, Lasy_Eye_Grid, Lasy_Eye_Number, MenuIcon, MenuText,
-    MessageIcon, MessageInput, MessageText, Mini_Game_Share_Button, Multy_Line_Text, MusicSelector, Music_List,
-    NameField, NameInput, NameLabel, Notes, One_Line_Text, One_Line_Timer_Text, PhoneInput, PhoneLabel,
-    PhotoDisplay, PhotoIcon, PhotoText, Photoworks_Size_Adjustment, Picture_Size_Adjustment, Placed_Picture,
-    PreviewInput, PrintPreview, PrintText, Print_Layout, Print_Number_Button, QuestionIcon, QuestionText,
-    ReviewCategoryButton, ReviewItem, ReviewText, RichText, ScrollingRichText, Select_All, Share_URL,
-    StartItem, Static_Gift_Image, StickerPicker, UploadCategoryButton, VideoIcon, VideoPlayback, VideoText, Viewer_Text
+    Balloon = 100, Balloon_Text, Canvas, Changer_Warter_Mark, Choice_Multi_Text, Choice_Single_Text,
+    Clip_Image, ConfirmText, Connect_Password, Decoration, Decoration_Number, Default, E_Mail_Address,
+    Effect_Image, ExitCategoryButton, Frame, Frame_Button, Game_Banner, Game_Button, Generic,
+    Go_Change_Background, Guide_Image, Intro_Image, Keyboard_1_Button, Keyboard_Button,
+    Keyboard_Button_1, Lasy_Eye_Check_Box, Lasy_Eye_Check_Box_Plus, Lasy_Eye_Grid, Lasy_Eye_Number,
+    Mini_Game_Share_Button, Multy_Line_Text, MusicSelector, Music_List, One_Line_Text,
+    One_Line_Timer_Text, Photoworks_Size_Adjustment, Picture_Size_Adjustment, Placed_Picture,
+    PrintPreview, Print_Layout, Print_Number_Button, ReviewCategoryButton, ReviewItem, ReviewText,
+    RichText, ScrollingRichText, Select_All, Share_URL, StartItem, Static_Gift_Image,
+    UploadCategoryButton, Viewer_Text,
+
+    // One role under the builder's name (AppConfig.BuildScreen) and the kiosk's (ApplyStepRules,
+    // HandleCommand), by the order and count of the builder's calls and the readers' tests.
+    // The form's and the message screen's label and box for the name, id and e-mail, hidden in
+    // turn by aza, azb, azc (bkm, bkn), checked as name, id and e-mail and filled from aww, awx, awy:
+    NameLabel = Game_Button, NameInput = One_Line_Text, NameField = One_Line_Text,
+    PhoneLabel = Game_Banner, PhoneInput = One_Line_Timer_Text, IdField = One_Line_Timer_Text,
+    EmailLabel = Music_List, EmailInput = Multy_Line_Text, EmailField = Multy_Line_Text,
+    // The message box (answerBox, awz) and the question's answer box (axb), each its screen's one
+    // many-line box:
+    MessageInput = Choice_Single_Text, CommentInput = Choice_Multi_Text,
+    // The chooser's five buttons (icon, text) in the builder's order video, photo, message,
+    // question, karaoke, hidden in turn by big, bii, bij, bik, bil; the photo text takes label 61
+    // or 62 by the photo count and the question text the step's question (bbv[1]); the chooser's
+    // title, label 6, takes the index of the one activity on:
+    VideoIcon = Print_Layout, VideoText = Print_Number_Button, PhotoIcon = Balloon, PhotoText = Picture,
+    MessageIcon = Balloon_Text, MessageText = Decoration, QuestionIcon = Decoration_Number,
+    QuestionText = Frame, KaraokeIcon = Default, KaraokeText = Select_All, Caption = Frame_Button,
+    // The ten-entry menu's icon and text, counted against azg:
+    MenuIcon = Photoworks_Size_Adjustment, MenuText = Canvas,
+    // The sticker, frame and song grids, each its picker screen's page (currentPage):
+    StickerPicker = Lasy_Eye_Check_Box, FramePicker = Lasy_Eye_Check_Box_Plus, KeyboardPanel = Lasy_Eye_Grid,
+    // The print screen's text, label 82 (or 136 by the photo count):
+    PrintText = Guide_Image,
+    // The message review's box (awz), the answer review's box (axb) and its clip, hidden for a
+    // video and for a text answer in turn, and the karaoke screen's clip (the song picked):
+    Notes = Effect_Image, PreviewInput = Viewer_Text, PhotoDisplay = E_Mail_Address,
+    VideoPlayback = Keyboard_Button_1
 }
 
 /// <summary>
