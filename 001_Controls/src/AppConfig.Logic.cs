@@ -1566,11 +1566,16 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// Redraws the screen being built, so its picker shows the selections already made.
+    /// Gives the picker screen being built its paging buttons under the grid, Previous and More
+    /// (HandleCommand turns the grid's pages with them, ApplyStepRules hides them when one page
+    /// holds every entry); a picker screen loaded without More gets them this way too (bmr,
+    /// LoadLayout).
     /// </summary>
     private static void RestoreSelections()
     {
-        Screens.Current.Refresh();
+        double size = ButtonSize / 2;
+        Screens.AddImageButton(ElementKind.Generic, MenuImageStyle, string.Empty, ActionCode.Previous, GridLeft, GridTop + GridHeight, size, size);
+        Screens.AddImageButton(ElementKind.Generic, MenuImageStyle, string.Empty, ActionCode.More, GridLeft + GridWidth - size, GridTop + GridHeight, size, size);
     }
 
     public static void bmr() => RestoreSelections();
