@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -19,6 +20,7 @@ public class EditorItem : BaseItem
     public readonly RichTextBox Input = new RichTextBox();
     private EventHandler enterPressed;
     private string committed = string.Empty;
+    private string file = string.Empty;
     private int maxLines = 1;
 
     public EditorItem()
@@ -59,11 +61,28 @@ public class EditorItem : BaseItem
     /// </summary>
     public string GetText() => new TextRange(Input.Document.ContentStart, Input.Document.ContentEnd).Text.TrimEnd('\r', '\n');
     public void SetText(string text) => SetValue(text);
-    public void dsv(string text) => SetValue(text);
+
+    /// <summary>
+    /// Ties the box to a text file (the message's awz, the answer's axb): it shows what the file
+    /// holds, nothing while there is none, and CommitText writes the box back to it.
+    /// </summary>
+    public void dsv(string path)
+    {
+        file = path ?? string.Empty;
+        SetValue(string.Empty);
+        if (File.Exists(file))
+        {
+            using (FileStream stream = File.OpenRead(file))
+            {
+                new TextRange(Input.Document.ContentStart, Input.Document.ContentEnd).Load(stream, DataFormats.Rtf);
+            }
+        }
+    }
 
     /// <summary>
     /// Takes what was typed as the item's value: a name, id or e-mail box gives it back to the
-    /// value the window filled it from (aww, awx, awy: ApplyStepRules).
+    /// value the window filled it from (aww, awx, awy: ApplyStepRules), a box tied to a file
+    /// writes it there for the message and question steps (HandleCommand).
     /// </summary>
     public void CommitText()
     {
@@ -80,6 +99,13 @@ public class EditorItem : BaseItem
         else if (Kind == ElementKind.EmailField)
         {
             AppConfig.UserEmail = committed;
+        }
+        else if (file != string.Empty)
+        {
+            using (FileStream stream = new FileStream(file, FileMode.Create))
+            {
+                new TextRange(Input.Document.ContentStart, Input.Document.ContentEnd).Save(stream, DataFormats.Rtf);
+            }
         }
     }
 
