@@ -153,11 +153,14 @@ namespace App.Controls
 
         /// <summary>
         /// The recording has started: the seconds that hold back presses and the stop tile on a
-        /// recording screen (HandleCommand, OnSecondTick) count from now.
+        /// recording screen (HandleCommand, OnSecondTick) count from now, and the items hidden
+        /// while it started come back (its counter, its Next button), as ResumePlayback brings
+        /// them back at once when no recording starts.
         /// </summary>
         public void NotifyRecordingStarted()
         {
             inactivityTicks = 0;
+            StopAnimatedItems();
         }
 
         public void HandleRecordingStarted() => NotifyRecordingStarted();
