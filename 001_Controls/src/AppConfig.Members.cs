@@ -21,6 +21,9 @@ public static partial class AppConfig
 	public static int ScreenHeight = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height;
 	public static int ScaleFactor = 1;
 	public static int CountdownSeconds = 3;
+	// The photo's countdown screen takes the shot after the builder's countdown, within the
+	// screen's own time (UpdateCursorsAndTimers); InitializeTimers starts CountdownDelay from it.
+	public static double DefaultCountdownDelay = CountdownSeconds;
 	public static int PreviewWidth = 800, PreviewHeight = 600;
 	public static double ButtonSize = 100, ButtonSpacing = 20, PreviewLeft = 40, PreviewTop = 120, TextLeft = 40,
 		CenteredTextLeft = 40, TitleTop = 40, TitleFontSize = 48;
@@ -134,7 +137,7 @@ public static partial class AppConfig
 		PrintCount, ProgressFrames, QuestionPrintCount, RotationMode, SessionIndex, SessionPhotos, ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
 		ShutdownMonth, ShutdownYear, TotalPhotos, UniqueFrameMode,
 		VersionIndex, VideoSongMode, VideoVideoMode;
-	public static double ConvertFrameRate, CountdownDelay, DefaultCountdownDelay, DefaultScale;
+	public static double ConvertFrameRate, CountdownDelay, DefaultScale;
 	public static string AnimationFolder, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya,
 		BackgroundsFolder, BackgroundSpec, BannerText, bfl, ButtonImagePath, ButtonOverlay, CurrentEventFile,
 		CurrentPhoto, DefaultButtonText, DefaultFont, DefaultImagePath,
