@@ -721,8 +721,8 @@ public static partial class AppConfig {
 					ElementKind.Generic,
 					PreviewLeft,
 					PreviewTop,
-					PhotoWidth,
-					PhotoHeight,
+					PreviewWidth,
+					PreviewHeight,
 					FrameStyle, true);
 				TextSize = MeasureLabel(135, false, ActionCode.Nothing, TitleFontSize, false);
 				if (LayoutMode == 4) {
