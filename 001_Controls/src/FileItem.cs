@@ -96,6 +96,16 @@ public sealed class FileItem : BaseItem
         StartPlayback();
     }
 
+    // Display mode 1, which the builder gives the review and share screens' clip views, plays
+    // the session's recording once there is one.
+    public override void OnLoaded()
+    {
+        if (GetDisplayMode() == 1 && !string.IsNullOrEmpty(AppConfig.VideoFile))
+        {
+            LoadSource(AppConfig.VideoFile);
+        }
+    }
+
     public override void OnWidthChanged(double val)
     {
         base.OnWidthChanged(val);

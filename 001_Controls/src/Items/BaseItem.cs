@@ -756,6 +756,7 @@ public partial class BaseItem : Border
     public virtual void SetDisplayDuration(double value) => displayDuration = value;
     public double GetDisplayDuration() => displayDuration;
     public virtual void SetDisplayMode(int value) => displayMode = value;
+    public int GetDisplayMode() => displayMode;
     public virtual void SetAnimationType(int value) => animationType = value;
     public virtual void SetTransitionType(int value) => transitionType = value;
     public virtual void SetLoopCount(int value) => loopCount = value;

@@ -103,12 +103,31 @@ public class ImageSlot : BaseItem
         }
     }
 
+    /// <summary>
+    /// Shows the item's own picture or, with none, the session's picture its number stands for:
+    /// 1 the photo just taken, 2 to 11 the session's photos in turn (their caption pictures,
+    /// which ApplyStepRules hides past the photo count), 12 the print image (GetStatusText), as
+    /// the builder numbers the photo review's and the share screen's pictures.
+    /// </summary>
     public override void OnLoaded()
     {
         base.OnLoaded();
+        int slot = GetFrameIndex();
         if (GetSource() != string.Empty)
         {
             ShowFile(GetSource());
+        }
+        else if (slot == 1)
+        {
+            ShowFile(AppConfig.PhotoFile);
+        }
+        else if (slot >= 2 && slot < 12)
+        {
+            ShowFile(AppConfig.CaptionFiles[slot - 2]);
+        }
+        else if (slot == 12)
+        {
+            ShowFile(AppConfig.avu);
         }
     }
 
