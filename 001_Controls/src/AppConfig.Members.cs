@@ -103,6 +103,9 @@ public static partial class AppConfig
 	public static List<string> ActionLabels = new List<string>();
 	public static List<string> avb = new List<string>();
 	public static string[] azh = new string[10];
+	// The ten-entry menu's screens (Menu_Item_1..10, HandleCommand): the first of the two ten-entry
+	// lists that ResetDefaults empties together (AppConfig.2.cs:879-883).
+	public static string[] ShortcutScreens { get => azh; set => azh = value; }
 	public static string[] azi = new string[10];
 	public static List<string> bck = new List<string>();
 	public static int[] MultiChoiceValues = new int[10];
@@ -162,7 +165,7 @@ public static partial class AppConfig
 	public static System.Windows.Point BottomPosition, DeckPosition, EditorPanelPosition, FooterPosition,
 		LeftCanvasPosition, PopupPanelPosition, SideLayerPosition;
 	public static bool[] ShortcutFlags;
-	public static string[] bbv, ShortcutScreens;
+	public static string[] bbv;
 	public static int[] RepeatCounts = new int[10];
 	// One slot per photo of a session (PhotoCount 1 to 10, picture slots 2 to 11): ResetState clears
 	// ten captions (MainWindow.4.cs:601), SaveOutput fills the slot of the shot just taken.
