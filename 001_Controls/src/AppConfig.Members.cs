@@ -133,10 +133,10 @@ public static partial class AppConfig
 		UseShadow, VideoAnswer;
 	public static int   AnswerCount, avj, avk, avl, avm, axe, axf, axg, ayg, ayz,
 		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, bhw, bip, biq, bir, bit,
-		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount, CurrentPage, CurrentStep, DefaultCategory, DefaultStyle, ElapsedMinutes,
+		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount, CurrentPage, DefaultCategory, DefaultStyle, ElapsedMinutes,
 		EmailMode, ExitAction, FaceTriggerCount, FrameMode, ImageFormatIndex,
 		InactivityThreshold, LanguageIndex, LoopCounter,
-		Orientation, PhotoIndex, PhotoSongMode, PhotoVideoMode, PlayCounter,
+		Orientation, PhotoSongMode, PhotoVideoMode, PlayCounter,
 		PrintCount, ProgressFrames, QuestionPrintCount, RotationMode, SessionIndex, SessionPhotos, ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
 		ShutdownMonth, ShutdownYear, TotalPhotos, UniqueFrameMode,
 		VersionIndex, VideoSongMode, VideoVideoMode;
@@ -202,7 +202,7 @@ public static partial class AppConfig
 		CountdownSound, CriteriaEnabled, DebugMode, DisplayOption1, DisplayOption2,
 		DisplayOption3, EffectsOnPreview, EffectsOnPrint, EffectsOnVideo,
 		ExternalSourceEnabled, FaceDetectionEnabled, FilterEnabled, FlipHorizontal, FlipVertical, FullScreen,
-		HasKaraokeActions, HasPhotoActions, HasVideoActions, HideCursor, IsEnabled,
+		HideCursor, IsEnabled,
 		KeepOriginal, MuteAudio, PhotoBackgroundEnabled, PhotoCroppingEnabled, PlaySounds, PreviewPaused,
 		PreviewResumeAllowed, RightToLeft, SaveOption1, SaveOption2, SaveOption3, SaveOption4,
 		SaveOption5, SaveOption6, SaveOption7, ScreensaverEnabled, SecondFilterEnabled, ShareEmail, SharePrint,
@@ -391,6 +391,11 @@ public static partial class AppConfig
 	public static bool ActivityCEnabled { get => bil; set => bil = value; }
 	public static bool ActivityDEnabled { get => bij; set => bij = value; }
 	public static bool ActivityEEnabled { get => bik; set => bik = value; }
+	// The capture session picks the preview size by the activities on, video and karaoke before
+	// photo (CaptureSession.cs:364-391), as the design lists do by ActivityA/C and ActivityB.
+	public static bool HasVideoActions { get => big; set => big = value; }
+	public static bool HasPhotoActions { get => bii; set => bii = value; }
+	public static bool HasKaraokeActions { get => bil; set => bil = value; }
 	// Review screens: the wizard's option per activity (bkh..bkl as big..bil); its sub-answers blb..blf are read there.
 	public static bool ActivityAReviewEnabled { get => bkh; set => bkh = value; }
 	public static bool VideoEffectEnabled { get => bkh; set => bkh = value; }
@@ -455,6 +460,12 @@ public static partial class AppConfig
 	public static int Edition { get => axs; set => axs = value; }
 	// Photos taken: GetStatusText takes more while axc < bio; SaveOutput counts them in CaptureIndex.
 	public static int axc { get => CaptureIndex; set => CaptureIndex = value; }
+	// The same count: a redo takes PhotoIndex one back for the retake and the photo filter saves
+	// thumbnail PhotoIndex - 1 (MainWindow.6.cs:1094, 1313), as SaveOutput saves CaptureIndex
+	// and then counts it; RecordHistory keeps CurrentStep - 1 as the PhotoIndex that Back puts
+	// back (MainWindow.3.cs:144, MainWindow.6.cs:366), so the step counts the shots from 1.
+	public static int PhotoIndex { get => CaptureIndex; set => CaptureIndex = value; }
+	public static int CurrentStep { get => CaptureIndex + 1; set => CaptureIndex = value - 1; }
 	// The review screens' retake count (axe, ApplyStepRules) is zeroed by ResetState with the shots.
 	public static int RetakeCount { get => axe; set => axe = value; }
 	// The session record: date, time, name, id, e-mail (MainWindow.6.cs:483, MainWindow.7.cs:592-597).
