@@ -11,7 +11,7 @@ public static partial class AppConfig
 	public static int GridColumns, GridRows, HalfHeight, HalfWidth, LayoutMode, PhotoHeight, PhotoWidth,
 		SavedScreenHeight, SavedScreenWidth;
 	public static double GridHeight, GridLeft, GridTop, GridWidth, LayoutHeight, LayoutWidth, LayoutX, LayoutY;
-	public static string BackgroundName, DefaultCaption, ErrorText, IconFolder, InfoText, MenuImageStyle,
+	public static string BackgroundName, DefaultCaption, ErrorText, InfoText, MenuImageStyle,
 		PlaceholderText, ThemeName, WarningIcon;
 	public static Color TextColor;
 	public static System.Windows.Size TextSize;
@@ -145,9 +145,9 @@ public static partial class AppConfig
 		BackgroundsFolder, BackgroundSpec, BannerText, bfl, ButtonImagePath, ButtonOverlay, CurrentEventFile,
 		CurrentPhoto, DefaultButtonText, DefaultFont, DefaultImagePath,
 		DefaultText, LanguageSuffix,
-		LastMusicFolder, LastPhotoPath, LastRecordingPath, MediaFolder,
+		LastMusicFolder, LastPhotoPath, LastRecordingPath,
 		MusicFilter, OutputFile, PrintFile,
-		RecordingPath, ResourceFolder, ReviewTitle, SecondaryPhoto, SessionFile,
+		RecordingPath, ReviewTitle, SecondaryPhoto, SessionFile,
 		SessionName, SessionNumber, ShareLink, SnapshotPath, StoredImage1, StoredImage2, StoredImage3,
 		UploadTitle, VersionName, VideoFile;
 	public static ActionCode CurrentAction, MediaType;
@@ -345,6 +345,11 @@ public static partial class AppConfig
 	public static string FilesPath { get => aws; set => aws = value; }
 	public static string MultiLang { get => aws; set => aws = value; }
 	public static string CursorFolder { get => aws; set => aws = value; }
+	// So do the kiosk screens' icons, the countdown's background, the progress frames and the
+	// cancel screen's picture (AppConfig.cs:710, 1269, MainWindow.cs:1004, MainWindow.2.cs:538).
+	public static string IconFolder { get => aws; set => aws = value; }
+	public static string ResourceFolder { get => aws; set => aws = value; }
+	public static string MediaFolder { get => aws; set => aws = value; }
 	// The chosen language's content folder, made just before StartBackgroundWorker unpacks the
 	// language's archive into ExtractFolder (InitializeFolders); its picture folders live in it.
 	public static string ExtractFolder { get => bae; set => bae = value; }
