@@ -11,7 +11,7 @@ public static partial class AppConfig
 	public static int GridColumns, GridRows, HalfHeight, HalfWidth, LayoutMode, PhotoHeight, PhotoWidth,
 		SavedScreenHeight, SavedScreenWidth;
 	public static double GridHeight, GridLeft, GridTop, GridWidth, LayoutHeight, LayoutWidth, LayoutX, LayoutY;
-	public static string BackgroundName, DefaultCaption, ErrorText, IconFolder, InfoText, MenuImageStyle,
+	public static string BackgroundName, DefaultCaption, ErrorText, InfoText, MenuImageStyle,
 		PlaceholderText, ThemeName, WarningIcon;
 	public static Color TextColor;
 	public static System.Windows.Size TextSize;
@@ -21,6 +21,9 @@ public static partial class AppConfig
 	public static int ScreenHeight = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height;
 	public static int ScaleFactor = 1;
 	public static int CountdownSeconds = 3;
+	// The photo's countdown screen takes the shot after the builder's countdown, within the
+	// screen's own time (UpdateCursorsAndTimers); InitializeTimers starts CountdownDelay from it.
+	public static double DefaultCountdownDelay = CountdownSeconds;
 	public static int PreviewWidth = 800, PreviewHeight = 600;
 	public static double ButtonSize = 100, ButtonSpacing = 20, PreviewLeft = 40, PreviewTop = 120, TextLeft = 40,
 		CenteredTextLeft = 40, TitleTop = 40, TitleFontSize = 48;
@@ -103,6 +106,9 @@ public static partial class AppConfig
 	public static List<string> ActionLabels = new List<string>();
 	public static List<string> avb = new List<string>();
 	public static string[] azh = new string[10];
+	// The ten-entry menu's screens (Menu_Item_1..10, HandleCommand): the first of the two ten-entry
+	// lists that ResetDefaults empties together (AppConfig.2.cs:879-883).
+	public static string[] ShortcutScreens { get => azh; set => azh = value; }
 	public static string[] azi = new string[10];
 	public static List<string> bck = new List<string>();
 	public static int[] MultiChoiceValues = new int[10];
@@ -130,21 +136,21 @@ public static partial class AppConfig
 		UseShadow, VideoAnswer;
 	public static int   AnswerCount, avj, avk, avl, avm, axe, axf, axg, ayg, ayz,
 		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, bhw, bip, biq, bir, bit,
-		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount, CurrentPage, CurrentStep, DefaultCategory, DefaultStyle, ElapsedMinutes,
+		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount, CurrentPage, DefaultCategory, DefaultStyle, ElapsedMinutes,
 		EmailMode, ExitAction, FaceTriggerCount, FrameMode, ImageFormatIndex,
 		InactivityThreshold, LanguageIndex, LoopCounter,
-		Orientation, PhotoIndex, PhotoSongMode, PhotoVideoMode, PlayCounter,
+		Orientation, PhotoSongMode, PhotoVideoMode, PlayCounter,
 		PrintCount, ProgressFrames, QuestionPrintCount, RotationMode, SessionIndex, SessionPhotos, ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
 		ShutdownMonth, ShutdownYear, TotalPhotos, UniqueFrameMode,
 		VersionIndex, VideoSongMode, VideoVideoMode;
-	public static double ConvertFrameRate, CountdownDelay, DefaultCountdownDelay, DefaultScale;
+	public static double ConvertFrameRate, CountdownDelay, DefaultScale;
 	public static string AnimationFolder, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya,
 		BackgroundsFolder, BackgroundSpec, BannerText, bfl, ButtonImagePath, ButtonOverlay, CurrentEventFile,
 		CurrentPhoto, DefaultButtonText, DefaultFont, DefaultImagePath,
 		DefaultText, LanguageSuffix,
-		LastMusicFolder, LastPhotoPath, LastRecordingPath, MediaFolder,
+		LastMusicFolder, LastPhotoPath, LastRecordingPath,
 		MusicFilter, OutputFile, PrintFile,
-		RecordingPath, ResourceFolder, ReviewTitle, SecondaryPhoto, SessionFile,
+		RecordingPath, ReviewTitle, SecondaryPhoto, SessionFile,
 		SessionName, SessionNumber, ShareLink, SnapshotPath, StoredImage1, StoredImage2, StoredImage3,
 		UploadTitle, VersionName, VideoFile;
 	public static ActionCode CurrentAction, MediaType;
@@ -162,7 +168,7 @@ public static partial class AppConfig
 	public static System.Windows.Point BottomPosition, DeckPosition, EditorPanelPosition, FooterPosition,
 		LeftCanvasPosition, PopupPanelPosition, SideLayerPosition;
 	public static bool[] ShortcutFlags;
-	public static string[] bbv, ShortcutScreens;
+	public static string[] bbv;
 	public static int[] RepeatCounts = new int[10];
 	// One slot per photo of a session (PhotoCount 1 to 10, picture slots 2 to 11): ResetState clears
 	// ten captions (MainWindow.4.cs:601), SaveOutput fills the slot of the shot just taken.
@@ -199,7 +205,7 @@ public static partial class AppConfig
 		CountdownSound, CriteriaEnabled, DebugMode, DisplayOption1, DisplayOption2,
 		DisplayOption3, EffectsOnPreview, EffectsOnPrint, EffectsOnVideo,
 		ExternalSourceEnabled, FaceDetectionEnabled, FilterEnabled, FlipHorizontal, FlipVertical, FullScreen,
-		HasKaraokeActions, HasPhotoActions, HasVideoActions, HideCursor, IsEnabled,
+		HideCursor, IsEnabled,
 		KeepOriginal, MuteAudio, PhotoBackgroundEnabled, PhotoCroppingEnabled, PlaySounds, PreviewPaused,
 		PreviewResumeAllowed, RightToLeft, SaveOption1, SaveOption2, SaveOption3, SaveOption4,
 		SaveOption5, SaveOption6, SaveOption7, ScreensaverEnabled, SecondFilterEnabled, ShareEmail, SharePrint,
@@ -350,6 +356,11 @@ public static partial class AppConfig
 	public static string FilesPath { get => aws; set => aws = value; }
 	public static string MultiLang { get => aws; set => aws = value; }
 	public static string CursorFolder { get => aws; set => aws = value; }
+	// So do the kiosk screens' icons, the countdown's background, the progress frames and the
+	// cancel screen's picture (AppConfig.cs:710, 1269, MainWindow.cs:1004, MainWindow.2.cs:538).
+	public static string IconFolder { get => aws; set => aws = value; }
+	public static string ResourceFolder { get => aws; set => aws = value; }
+	public static string MediaFolder { get => aws; set => aws = value; }
 	// The chosen language's content folder, made just before StartBackgroundWorker unpacks the
 	// language's archive into ExtractFolder (InitializeFolders); its picture folders live in it.
 	public static string ExtractFolder { get => bae; set => bae = value; }
@@ -396,6 +407,11 @@ public static partial class AppConfig
 	public static bool ActivityCEnabled { get => bil; set => bil = value; }
 	public static bool ActivityDEnabled { get => bij; set => bij = value; }
 	public static bool ActivityEEnabled { get => bik; set => bik = value; }
+	// The capture session picks the preview size by the activities on, video and karaoke before
+	// photo (CaptureSession.cs:364-391), as the design lists do by ActivityA/C and ActivityB.
+	public static bool HasVideoActions { get => big; set => big = value; }
+	public static bool HasPhotoActions { get => bii; set => bii = value; }
+	public static bool HasKaraokeActions { get => bil; set => bil = value; }
 	// Review screens: the wizard's option per activity (bkh..bkl as big..bil); its sub-answers blb..blf are read there.
 	public static bool ActivityAReviewEnabled { get => bkh; set => bkh = value; }
 	public static bool VideoEffectEnabled { get => bkh; set => bkh = value; }
@@ -460,6 +476,12 @@ public static partial class AppConfig
 	public static int Edition { get => axs; set => axs = value; }
 	// Photos taken: GetStatusText takes more while axc < bio; SaveOutput counts them in CaptureIndex.
 	public static int axc { get => CaptureIndex; set => CaptureIndex = value; }
+	// The same count: a redo takes PhotoIndex one back for the retake and the photo filter saves
+	// thumbnail PhotoIndex - 1 (MainWindow.6.cs:1094, 1313), as SaveOutput saves CaptureIndex
+	// and then counts it; RecordHistory keeps CurrentStep - 1 as the PhotoIndex that Back puts
+	// back (MainWindow.3.cs:144, MainWindow.6.cs:366), so the step counts the shots from 1.
+	public static int PhotoIndex { get => CaptureIndex; set => CaptureIndex = value; }
+	public static int CurrentStep { get => CaptureIndex + 1; set => CaptureIndex = value - 1; }
 	// The review screens' retake count (axe, ApplyStepRules) is zeroed by ResetState with the shots.
 	public static int RetakeCount { get => axe; set => axe = value; }
 	// The session record: date, time, name, id, e-mail (MainWindow.6.cs:483, MainWindow.7.cs:592-597).
