@@ -94,7 +94,6 @@ public static partial class AppConfig
 	public static List<string> ayq = new List<string>();
 	public static System.DateTime ReferenceDate;
 	public static System.Drawing.Bitmap bbq;
-	public static System.Windows.Point Position1, Position2, Position3, Position4, Position5, Position6;
 	public static string[] bav;
 	public static List<ActionCode> ActionCodes = new List<ActionCode>();
 	public static List<string> ActionLabels = new List<string>();
@@ -157,7 +156,21 @@ public static partial class AppConfig
 	public static PreviewForm Preview;
 	public static System.Windows.Controls.TextBlock StatusText;
 	public static System.Windows.Point BottomPosition, DeckPosition, EditorPanelPosition, FooterPosition,
-		LeftCanvasPosition, PopupPanelPosition, SideLayerPosition;
+		LeftCanvasPosition;
+	// The text editor panel is dragged by its title (LiveIndexUI.cs:757) and placed back
+	// (MainWindow.xaml.cs:285, 918) under the other name.
+	public static System.Windows.Point PopupPanelPosition { get => EditorPanelPosition; set => EditorPanelPosition = value; }
+	// The colour panel keeps its drag's end in bcb (ColorPickerPanel.cs:137) and is placed from this.
+	public static System.Windows.Point SideLayerPosition { get => bcb; set => bcb = value; }
+	// LoadSettings2 and SaveSettings keep six points, as MoveToScreen places the designer's six
+	// panels in that order (MainWindow.xaml.cs:917-922); the loader sets .X and .Y, so each is the
+	// panel's point itself.
+	public static ref System.Windows.Point Position1 => ref LeftCanvasPosition;
+	public static ref System.Windows.Point Position2 => ref EditorPanelPosition;
+	public static ref System.Windows.Point Position3 => ref DeckPosition;
+	public static ref System.Windows.Point Position4 => ref FooterPosition;
+	public static ref System.Windows.Point Position5 => ref BottomPosition;
+	public static ref System.Windows.Point Position6 => ref bcb;
 	public static bool[] ShortcutFlags;
 	public static string[] bbv, ShortcutScreens;
 	public static int[] RepeatCounts = new int[10];

@@ -373,7 +373,7 @@ namespace App.Controls
 				this.FooterLabel = (Label)target;
 				this.FooterLabel.MouseDown += this.StartDragFromList;
 				this.FooterLabel.MouseMove += this.HandleListMouseMove;
-				this.FooterLabel.MouseUp += this.HandleBackCanvasMouseDown;
+				this.FooterLabel.MouseUp += this.HandleCanvasMouseDown;
 				return;
 			case 47:
 				this.RotateLeftButton = (Button)target;
@@ -461,7 +461,7 @@ namespace App.Controls
 				this.MediaLabel = (Label)target;
 				this.MediaLabel.MouseDown += this.HandleSecondListMouseDown;
 				this.MediaLabel.MouseMove += this.HandleSecondListMouseMove;
-				this.MediaLabel.MouseUp += this.HandleCanvasMouseDown;
+				this.MediaLabel.MouseUp += this.HandleBackCanvasMouseDown;
 				return;
 			case 69:
 				this.MediaPlayButton = (Button)target;
