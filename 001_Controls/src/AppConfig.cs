@@ -42,7 +42,11 @@ public static partial class AppConfig {
 				DefaultCaption = StringTable.Get(-2080722975);
 				MenuImageStyle = StringTable.Get(-2080721010);
 			}
-			LayoutDialog.ApplyPreset();
+			// The wizard's build sets the print layout for its photo count; the build of each run keeps
+			// the layout the settings hold.
+			if (reloading) {
+				LayoutDialog.ApplyPreset();
+			}
 			InitializeTimers();
 			EnsureFolder(DataFolder);
 			ItemsA.Clear();
