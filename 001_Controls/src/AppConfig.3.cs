@@ -997,6 +997,11 @@ public static partial class AppConfig
                         {
                             StatusManager.PipeDelayMs = deout_int;
                         }
+                        else if (int.TryParse(str_split[0], out int textId) && textId > 0)
+                        {
+                            // A caption typed over built-in text textId (SaveSettings).
+                            TextOverrides[FindTextOverrideIndex(textId)].Text = fye(str_split[1]);
+                        }
                         else
                         {
                             if (isLicensedVersion(1, false))

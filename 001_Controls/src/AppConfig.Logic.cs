@@ -194,6 +194,7 @@ public static partial class AppConfig
         ActionLabels.Clear();
         PriceEntries.Clear();
         paySettings.Clear();
+        TextOverrides.Clear();
         LoadSettings2();
     }
 
@@ -426,6 +427,8 @@ public static partial class AppConfig
             W(-2080763960, Flag61);
             foreach (string pay in paySettings) W(-2080756262, pay);
             for (int i = 0; i < ActionCodes.Count; i++) W(-2080763975, (int)ActionCodes[i] + "\u00ff" + ActionLabels[i]);
+            // The texts typed over built-in ones (TextOverrides), each on a line under its text id.
+            foreach (TextOverride text in TextOverrides.Where(t => t.Text != string.Empty)) writer.WriteLine(text.Id + separator + fya(text.Text));
             W(-2080763991, StatusManager.RetryCount);
             W(-2080764032, StatusManager.PollIntervalMs);
             W(-2080764300, StatusManager.PipeTimeoutSeconds);
