@@ -47,8 +47,7 @@ namespace App.Controls {
                 item = videoItemPanel;
             } else if (kind == ElementKind.First) {
                 // songCount is the next free index into songSlots, and 20 is both the limit and
-                // the array bound. Unlike the other counted kinds, no toolbar button is disabled
-                // when the limit is reached.
+                // the array bound.
                 if (songCount < 20) {
                     if (songSlots[songCount] == null) {
                         songSlots[songCount] = new DialogButtonItem();
@@ -56,6 +55,11 @@ namespace App.Controls {
 
                     item = songSlots[songCount];
                     songCount++;
+
+                    // Have we hit our First page limit?
+                    if (songCount == 20) {
+                        Animator.Disable(ScanButton);
+                    }
                 } else {
                     return null;
                 }
@@ -121,7 +125,7 @@ namespace App.Controls {
 
                     // Have we hit our SignatureScreen page limit?
                     if (titleCount == 1) {
-                        Animator.Disable(RedoButton);
+                        Animator.Disable(FitButton);
                     }
                 } else {
                     return null;
@@ -256,8 +260,6 @@ namespace App.Controls {
                     return null;
                 }
             } else if (kind == ElementKind.Postcard) {
-                // Only one Postcard is allowed, but no button is disabled for it. Further calls
-                // simply return null.
                 if (screenCount < 1) {
                     if (screenSlots[screenCount] == null) {
                         screenSlots[screenCount] = new ScreenItem(MediaPlayer);
@@ -265,6 +267,11 @@ namespace App.Controls {
 
                     item = screenSlots[screenCount];
                     screenCount++;
+
+                    // Have we hit our Postcard page limit?
+                    if (screenCount == 1) {
+                        Animator.Disable(RedoButton);
+                    }
                 } else {
                     return null;
                 }
