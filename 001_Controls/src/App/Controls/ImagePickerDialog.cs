@@ -236,9 +236,6 @@ namespace App.Controls
 			{
 				if (ItemChecked[i])
 				{
-					// IsConfirmed is set as soon as anything is checked, before OK is pressed;
-					// Cancel and the media check reset it.
-					IsConfirmed = true;
 					VisibilityHelper.fvd(OkButton);
 					return;
 				}
