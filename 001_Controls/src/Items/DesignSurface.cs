@@ -150,9 +150,10 @@ public class DesignSurface : BaseItem
     public double GetContentHeight() => Height;
 
     /// <summary>
-    /// The editor's zoom of the whole page.
+    /// The editor's zoom of the whole page, with the frames and handles laid over it on the same
+    /// host canvas (their size is divided by the zoom, MainWindow.SizeShape).
     /// </summary>
-    public void SetZoom(double zoom) => LayoutTransform = new ScaleTransform(zoom, zoom);
+    public void SetZoom(double zoom) => HostCanvas.LayoutTransform = new ScaleTransform(zoom, zoom);
 
     #region Background
 
