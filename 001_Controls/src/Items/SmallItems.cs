@@ -12,11 +12,22 @@ public class ScaleItem : BaseItem
 
 /// <summary>
 /// The fixed-size drawing item of a page: while one is on the page, presses on the live camera
-/// picture draw (InkOverlay.Recording).
+/// picture draw (InkOverlay.Recording) with the pen of the palette it shows, which makes itself
+/// InkOverlay.Host.
 /// </summary>
 public class SliderItem : BaseItem
 {
-    public SliderItem() => CardType = ElementKind.Slider;
+    private readonly App.Controls.ColorPaletteControl palette = new App.Controls.ColorPaletteControl();
+
+    public SliderItem()
+    {
+        CardType = ElementKind.Slider;
+        SetContent(palette);
+    }
+
+    // Like the keyboard, the item keeps the palette's own size whatever size it is given.
+    public override void SetWidth(double width) => base.SetWidth(palette.Width);
+    public override void SetHeight(double height) => base.SetHeight(palette.Height);
 }
 
 /// <summary>
