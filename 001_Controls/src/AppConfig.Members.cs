@@ -30,6 +30,14 @@ public static partial class AppConfig
 	// The builder's input fields take a font family as its other texts take DefaultFont, the font
 	// that BuildScreen sets first (ApplyFont) and AddImageItem gives the counters.
 	public static string InputStyle { get => DefaultFont; set => DefaultFont = value; }
+	// The designer's new items are made as the builder makes its own: a button takes the default
+	// caption that BuildScreen sets and nothing reads (AppConfig.cs:42), a banner the input fields'
+	// font (AddNumberField, the same call as AddInput's), a media view no file of its own.
+	public static string DefaultButtonText { get => DefaultCaption; set => DefaultCaption = value; }
+	public static string BannerText { get => DefaultFont; set => DefaultFont = value; }
+	public static string DefaultText = string.Empty;
+	// A new camera panel stands upright when the camera's frame is turned (CaptureSession.cs:427).
+	public static int Orientation { get => CameraRotation; set => CameraRotation = value; }
 	// BuildScreen's terms text is item -99, which TextEditorPanel fills from bgn when that file
 	// exists and from avc otherwise (TextEditorPanel.cs:244-256).
 	public static string CustomTermsFile { get => bgn; set => bgn = value; }
@@ -129,15 +137,15 @@ public static partial class AppConfig
 		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount, CurrentPage, CurrentStep, DefaultCategory, DefaultStyle, ElapsedMinutes,
 		EmailMode, ExitAction, FaceTriggerCount, FrameMode, ImageFormatIndex,
 		InactivityThreshold, LanguageIndex, LoopCounter,
-		Orientation, PhotoIndex, PhotoSongMode, PhotoVideoMode, PlayCounter,
+		PhotoIndex, PhotoSongMode, PhotoVideoMode, PlayCounter,
 		PrintCount, ProgressFrames, QuestionPrintCount, RotationMode, SessionIndex, SessionPhotos, ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
 		ShutdownMonth, ShutdownYear, TotalPhotos, UniqueFrameMode,
 		VersionIndex, VideoSongMode, VideoVideoMode;
 	public static double ConvertFrameRate, CountdownDelay, DefaultCountdownDelay, DefaultScale;
-	public static string AnimationFolder, asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya,
-		BackgroundsFolder, BackgroundSpec, BannerText, bfl, ButtonImagePath, ButtonOverlay, CurrentEventFile,
-		CurrentPhoto, DefaultButtonText, DefaultFont, DefaultImagePath,
-		DefaultText, LanguageSuffix,
+	public static string asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya,
+		BackgroundsFolder, BackgroundSpec, bfl, ButtonImagePath, ButtonOverlay, CurrentEventFile,
+		CurrentPhoto, DefaultFont, DefaultImagePath,
+		LanguageSuffix,
 		LastMusicFolder, LastPhotoPath, LastRecordingPath, MediaFolder,
 		MusicFilter, OutputFile, PrintFile,
 		RecordingPath, ResourceFolder, ReviewTitle, SecondaryPhoto, SessionFile,
@@ -148,7 +156,9 @@ public static partial class AppConfig
 	public static App.Controls.ColorPickerPanel ColorPicker;
 	// The one capture session (its state is static): ImageViewer, the wizard and the kiosk use it.
 	public static CaptureSession Capture = new CaptureSession();
-	public static Color BackgroundColor, DefaultColor, LogoBackgroundColor;
+	public static Color BackgroundColor, DefaultColor;
+	// A page with a background picture has black behind it, as AddMenuEntry gives a blank one.
+	public static Color LogoBackgroundColor = Colors.Black;
 	public static DesignerItem SharedBar;
 	public static List<string> ReviewOptions, UploadOptions;
 	public static List<string> bbm = new List<string>();
@@ -483,6 +493,9 @@ public static partial class AppConfig
 	public static int InitialCount { get => (int)bis; set => bis = value; }
 	// The picture slots' picker opens as MainWindow2's does, on ImageLibraryFolder (bag) and LastImageFolder.
 	public static string ImageFolder { get => bag; set => bag = value; }
+	// The animated picture (OrbitAnimator, a picture slot) is picked in the same library
+	// (MainWindow.3.cs:765-767); the code builds no folder of its own for it.
+	public static string AnimationFolder { get => bag; set => bag = value; }
 	// Named working folder + BuildFileName + bhr (GetStatusText), written as JPEG: extension -2080725328 (SaveImageCopy).
 	public static string ImageExtension { get => bhr; set => bhr = value; }
 	public static string bhr = StringTable.Get(-2080725328);
