@@ -29,6 +29,8 @@ namespace App.Controls
             this.RootCanvas.Children.Add(this.Scene);
             this.RootCanvas.Children.Add(this.overlayPanel);
             this.cycleTimer.Tick += new EventHandler(this.CycleTimer_Tick);
+            // MainForm keeps this one window: closing it hides it, so the next click shows it again.
+            this.Closing += (sender, e) => { e.Cancel = true; this.HideDisplay(); };
         }
 
         /// <summary>
@@ -295,6 +297,7 @@ namespace App.Controls
         {
             this.isKeepDisplay = false;
             this.isTemporaryDisplay = false;
+            this.ResetElements();
             this.Hide();
         }
 
