@@ -238,7 +238,9 @@ public static partial class AppConfig
 		SoundsFolder;
 	public static App.Controls.MainWindow MainWindow;
 	public static System.Windows.Point bcb;
-	public static string[] PrnFrmName;
+	// The print frames whose previews the filter panel (ThumbnailCacheBuilder) draws: nothing fills
+	// the list, so it starts empty and the panel draws without previews.
+	public static string[] PrnFrmName = new string[0];
 
 	// Names that other files use for a value declared above.
 	public static bool DesignMode { get => IsEditing; set => IsEditing = value; }
