@@ -395,6 +395,9 @@ public static partial class AppConfig {
 			SetGridArea(false);
 			ThumbnailGenerator selSymbols = Screens.AddSymbolGrid(
 				ElementKind.StickerPicker, GridLeft, GridTop, GridWidth, GridHeight);
+			// What MainWindow.HandleCommand does with a pick, by screen: this one plays the picked
+			// background (the window keeps one grid, so each screen sets its own).
+			selSymbols.ItemType = ItemKind.Preview;
 			selSymbols.SetColumns(GridColumns);
 			selSymbols.SetRows(GridRows);
 			selSymbols.SetSpacing((int)(25 * ScaleFactor));
@@ -456,6 +459,8 @@ public static partial class AppConfig {
 			SetGridArea(false);
 			selSymbols = Screens.AddSymbolGrid(
 				ElementKind.FramePicker, GridLeft, GridTop, GridWidth, GridHeight);
+			// A pick here becomes the current photo.
+			selSymbols.ItemType = ItemKind.Phototarget;
 			selSymbols.SetColumns(GridColumns);
 			selSymbols.SetRows(GridRows);
 			selSymbols.SetSpacing((int)(25 * ScaleFactor));
@@ -495,6 +500,8 @@ public static partial class AppConfig {
 				10 * ScaleFactor + TextSize.Height,
 				GridWidth,
 				(ScreenHeight - (TextSize.Height * 3f)) - 10);
+			// The karaoke screen (GetInitialState): a pick is the song's title.
+			textGrid.ItemType = ItemKind.Phototargeta;
 			textGrid.SetColumns(6);
 			textGrid.SetRows(1);
 			textGrid.SetSpacing((int)(25 * ScaleFactor));
