@@ -19,7 +19,7 @@ public class ThumbnailGenerator : ContentPanel
     }
 
     /// <summary>
-    /// Saves one still of a video as path + ".jpg" and its size as "WxH" in path + ".txt". frame is
+    /// Saves one still of a video as path + ".jpg" and its size as "W,H" in path + ".txt". frame is
     /// a position in seconds, not a frame index. The caller is blocked for delay seconds.
     /// </summary>
     public static void CaptureVideoFrame(string path, int delay, int frame)
@@ -65,7 +65,7 @@ public class ThumbnailGenerator : ContentPanel
             encoder.Save(savestream);
         }
     
-        File.WriteAllText(path + ".txt", width + "x" + height);
+        File.WriteAllText(path + ".txt", width + "," + height);
         player.Close();
     }
 
