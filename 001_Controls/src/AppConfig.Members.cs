@@ -71,10 +71,9 @@ public static partial class AppConfig
 		Flag24, Flag25, Flag26, Flag27, Flag28, Flag29, Flag30, Flag31, Flag32, Flag33, Flag34, Flag35, Flag36,
 		Flag37, Flag38, Flag39, Flag40, Flag41, Flag42, Flag43, Flag44, Flag45, Flag46, Flag47, Flag48,
 		Flag51, Flag52, Flag53, Flag54, Flag55, Flag56, Flag57, Flag58, Flag59, Flag60, Flag61, Flag62,
-		Flag63, Flag64, Flag65, Flag66, IsAlternateLicense,
-		UseAlphaChannel;
+		Flag63, Flag64, Flag65, Flag66, IsAlternateLicense;
 	public static int atu, atv, auk, axs, ayt, bbr, bbs, bdy, beb, bed, bfi, bfj, bhb, bhc, bhd, bhe, bhf, bhg,
-		bhh, bhq, blo, blp, blq, blr, BytesPerPixel, currentTheme, LicenseBonus, LicenseLevel, ModeIndex, Value1,
+		bhh, bhq, blo, blp, blq, blr, currentTheme, LicenseBonus, LicenseLevel, ModeIndex, Value1,
 		Value2, Value3, Value4, Value5, Value6, Value7, Value8, Value9, Value10, Value11, Value12, Value13,
 		Value14, Value15, Value16, Value17, Value18, Value19, Value20, Value21, Value22, Value23, Value24, Value25,
 		Value26, Value27, Value28, Value29, Value30, Value31, Value32, Value33, Value34, Value35, Value36, Value37,
@@ -651,6 +650,10 @@ public static partial class AppConfig
 	public static bool ConfirmActions { get => TertiaryFlag; set => TertiaryFlag = value; }
 	// The history records the event file under this name and compares it under CurrentEventFile.
 	public static string CurrentEventTag { get => CurrentEventFile; set => CurrentEventFile = value; }
+	// Until a settings file says otherwise, frames are 32-bit, the 4 bytes PixelMatcher starts with
+	// (LoadSettings2 sets the three together).
+	public static bool UseAlphaChannel = true;
+	public static int BytesPerPixel = 4;
 	// The grabbers take 32-bit frames exactly when the pixel size is 4 bytes (LoadSettings2).
 	public static bool ate { get => UseAlphaChannel; set => UseAlphaChannel = value; }
 	public static bool Use32BitFrames { get => UseAlphaChannel; set => UseAlphaChannel = value; }
