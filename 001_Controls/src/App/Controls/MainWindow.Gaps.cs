@@ -442,12 +442,14 @@ namespace App.Controls
         }
 
         /// <summary>
-        /// Names the recording about to start (ResumePlayback); the rename timer later gives it the
-        /// extension of the file actually written.
+        /// Names the recording about to start (ResumePlayback) with the extension of its recording
+        /// method (0 AVI, 1 ASF, else MP4, as BeginCapture sets it); a helper's recording keeps the
+        /// extension of the file it wrote (the rename timer).
         /// </summary>
         private void SaveCurrentItem()
         {
-            AppConfig.RecordingPath = AppConfig.GetWorkingFilePath() + BuildFileName(AppConfig.EventType.ToString(), AppConfig.SessionPhotos);
+            string extension = AppConfig.RecordingMethodIndex == 0 ? ".avi" : AppConfig.RecordingMethodIndex == 1 ? ".wmv" : ".mp4";
+            AppConfig.RecordingPath = AppConfig.GetWorkingFilePath() + BuildFileName(AppConfig.EventType.ToString(), AppConfig.SessionPhotos) + extension;
         }
 
         /// <summary>
