@@ -155,13 +155,13 @@ public static class StatusManager
     }
 
     /// <summary>
-    /// Only letters, digits, underscore and hyphen pass, so any value with a drive letter or path
-    /// separator fails; an empty string passes.
+    /// The folder's own name (the last part of the path) may hold only letters, digits, underscore
+    /// and hyphen; an empty string passes.
     /// </summary>
     public static bool IsValidPath(string str)
     {
         System.Text.RegularExpressions.Regex rg = new System.Text.RegularExpressions.Regex(@"^[a-zA-Z0-9_-]*$");
-        return rg.IsMatch(str);
+        return rg.IsMatch(System.IO.Path.GetFileName(str));
     }
 
     public static bool ValidateWorkingFolder()
