@@ -28,7 +28,8 @@ public sealed class PrintJob
 
 	public static string NoPrinterName = LocalizationHelper.GetString(1250);
 
-	public static string[] PrinterNames = new string[4];
+	// Every slot starts empty, the "no printer" that the checks below and the settings form compare with.
+	public static string[] PrinterNames = { string.Empty, string.Empty, string.Empty, string.Empty };
 
 	public static bool isRotationEnabled = false;
 
