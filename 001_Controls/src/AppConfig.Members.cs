@@ -211,7 +211,7 @@ public static partial class AppConfig
 		ViewIndex, ZoomIndex;
 	public static long bis;
 	public static double asp, bbo, bbp, blz;
-	public static string azt, bai, bau, bid, bjs, bjy, bkc, bkd, bmd;
+	public static string azt, bai, bau, bid, bjs, bjy, bkc, bmd;
 	public static Color bjq, bjr;
 	// The program's own version, as the about box shows it.
 	public static System.Version Version = typeof(AppConfig).Assembly.GetName().Version;
@@ -319,6 +319,9 @@ public static partial class AppConfig
 	public static List<string> ayn = new List<string>(System.Array.ConvertAll(System.Drawing.FontFamily.Families, f => f.Name));
 	// The wizard's font starts as the one its previews draw in for an unknown name (new Font's fallback).
 	public static string bjt = System.Drawing.FontFamily.GenericSansSerif.Name;
+	// The wizard's font choice writes bkd and bjt together (SetupWizard.cs:1009-1010); the picture
+	// picker's badges read bkd (ImagePickerDialog.cs:170).
+	public static string bkd { get => bjt; set => bjt = value; }
 	public static List<string> HistoryEntries = new List<string>();
 	public static List<string> LeftEntries = new List<string>();
 	public static List<string> QueueEntries = new List<string>();

@@ -448,6 +448,9 @@ namespace App.Controls
                     this.motionItem = new ButtonItem(false);
                 }
                 item = this.motionItem;
+            } else {
+                // A kind the second screen does not show: its lines are skipped, as for a full slot.
+                return null;
             }
 
             this.Scene.bru.Children.Add(item);
