@@ -1603,14 +1603,27 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// The step screen, which LoadStep fills with the current step.
+    /// The step screen, which LoadStep fills with the current step and ApplyStepRules shows by the
+    /// step's type: the label (111, or 42), the question beside the step's clip, the ten number
+    /// buttons (Multi_Choice_1 to 10, labelled from auh), the video and text answer buttons, Next
+    /// and Skip.
     /// </summary>
     private static void BuildReviewScreens()
     {
         Screens.AddScreen(StringTable.Get(-2080723445), ItemKind.Normal, Alignment.Center, BackgroundName, 60, 0, true, true, true);
-        Screens.AddMediaView(ElementKind.PhotoDisplay, PreviewLeft, PreviewTop, PreviewWidth, PreviewHeight, string.Empty, FrameStyle);
+        Screens.AddMediaView(ElementKind.Connect_Password, PreviewLeft, PreviewTop, PreviewWidth, PreviewHeight, string.Empty, FrameStyle);
+        TextSize = MeasureLabel(111, false, ActionCode.Nothing, 0, false);
+        Screens.AddText(ElementKind.Intro_Image, 111, false, string.Empty, TextLeft, TitleTop, TextSize.Width, TextSize.Height, 0, 4, false, ActionCode.Nothing);
+        SetGridArea(false);
+        Screens.AddText(ElementKind.QuestionText, -3, false, string.Empty, GridLeft, GridTop, GridWidth, GridHeight / 2, 0, 4, false, ActionCode.Nothing);
+        for (int i = 0; i < 10; i++)
+        {
+            Screens.AddText(ElementKind.Keyboard_Button, -1, false, string.Empty, GridLeft + (i % 2) * GridWidth / 2, GridTop + GridHeight / 2 + (i / 2) * GridHeight / 10, GridWidth / 2, GridHeight / 10, 0, 4, false, ActionCode.Multi_Choice_1 + i);
+        }
+        Screens.AddImageButton(ElementKind.Generic, MenuImageStyle, string.Empty, ActionCode.Video_Answer, HalfWidth - (250 * ScaleFactor), ScreenHeight - ButtonSize - ButtonSpacing, ButtonSize, ButtonSize);
+        Screens.AddImageButton(ElementKind.Generic, MenuImageStyle, string.Empty, ActionCode.Text_Answer, HalfWidth + (170 * ScaleFactor), ScreenHeight - ButtonSize - ButtonSpacing, ButtonSize, ButtonSize);
         AddButton(ScreenWidth - (150 * ScaleFactor) - ButtonSize, -2, ActionCode.Next, 66, ElementKind.None, ElementKind.Text);
-        AddNavigationButtons(true, true, false, false);
+        AddNavigationButtons(true, true, false, true);
     }
 
     /// <summary>
