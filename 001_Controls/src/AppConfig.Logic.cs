@@ -1620,8 +1620,9 @@ public static partial class AppConfig
         {
             Screens.AddText(ElementKind.Keyboard_Button, -1, false, string.Empty, GridLeft + (i % 2) * GridWidth / 2, GridTop + GridHeight / 2 + (i / 2) * GridHeight / 10, GridWidth / 2, GridHeight / 10, 0, 4, false, ActionCode.Multi_Choice_1 + i);
         }
-        Screens.AddImageButton(ElementKind.Generic, MenuImageStyle, string.Empty, ActionCode.Video_Answer, HalfWidth - (250 * ScaleFactor), ScreenHeight - ButtonSize - ButtonSpacing, ButtonSize, ButtonSize);
-        Screens.AddImageButton(ElementKind.Generic, MenuImageStyle, string.Empty, ActionCode.Text_Answer, HalfWidth + (170 * ScaleFactor), ScreenHeight - ButtonSize - ButtonSpacing, ButtonSize, ButtonSize);
+        // Captioned as the step's label names a video (42) and a text answer (111) (ApplyStepRules).
+        AddButton(HalfWidth - (250 * ScaleFactor), -2, ActionCode.Video_Answer, 42, ElementKind.None, ElementKind.Text);
+        AddButton(HalfWidth + (170 * ScaleFactor), -1, ActionCode.Text_Answer, 111, ElementKind.None, ElementKind.Text);
         AddButton(ScreenWidth - (150 * ScaleFactor) - ButtonSize, -2, ActionCode.Next, 66, ElementKind.None, ElementKind.Text);
         AddNavigationButtons(true, true, false, true);
     }

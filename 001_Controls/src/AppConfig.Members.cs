@@ -146,7 +146,7 @@ public static partial class AppConfig
 		EmailMode, ExitAction, FaceTriggerCount, FrameMode, ImageFormatIndex,
 		InactivityThreshold, LanguageIndex, LoopCounter,
 		PhotoSongMode, PhotoVideoMode, PlayCounter,
-		PrintCount, ProgressFrames, QuestionPrintCount, RotationMode, SessionIndex, SessionPhotos, ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
+		PrintCount, ProgressFrames, QuestionPrintCount, RotationMode, SessionPhotos, ShutdownDay, ShutdownHour, ShutdownMinute, ShutdownMinutes, ShutdownMode,
 		ShutdownMonth, ShutdownYear, TotalPhotos, UniqueFrameMode,
 		VersionIndex, VideoSongMode, VideoVideoMode;
 	public static double ConvertFrameRate, CountdownDelay, DefaultScale;
@@ -418,6 +418,9 @@ public static partial class AppConfig
 	// LoadStep and BuildArgumentString work on ayq, axf and bbv.
 	public static List<string> Steps { get => ayq; set => ayq = value; }
 	public static int StepIndex { get => axf; set => axf = value; }
+	// The session's step, as SessionInfo is its fields: ResetState starts each session at step 0
+	// (MainWindow.4.cs:593), which nothing else does and nothing reads under this name.
+	public static int SessionIndex { get => axf; set => axf = value; }
 	public static int StepDepth { get => axg; set => axg = value; }
 	public static string[] SessionInfo { get => bbv; set => bbv = value; }
 	public static string[] MediaSettings { get => bbv; set => bbv = value; }
