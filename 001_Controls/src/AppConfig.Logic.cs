@@ -1628,16 +1628,12 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// One timed screen per picture in ScreensFolder, named after the file.
+    /// Called while the print page is still open, before it is committed: it opens no page of its
+    /// own, so the print page's background, border and final flag are saved with it. The pages made
+    /// in the designer are kept in their own files, and BuildExtraScreens lists them.
     /// </summary>
     private static void BuildCustomScreens()
     {
-        foreach (string file in GetFiles(ScreensFolder, "*", SearchOption.TopDirectoryOnly, 0).Where(IsImageFile))
-        {
-            Screens.AddScreen(Path.GetFileNameWithoutExtension(file), ItemKind.Timed, Alignment.Stretch, BackgroundName, 4, 0, true, true, true);
-            Screens.AddPicture(ElementKind.Generic, file, 0, 0, ScreenWidth, ScreenHeight, false, 0);
-            Screens.CommitScreen();
-        }
     }
 
     /// <summary>
