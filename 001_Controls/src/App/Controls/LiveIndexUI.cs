@@ -711,6 +711,8 @@ namespace App.Controls
                 {
                     AppConfig.TextOverrides[AppConfig.FindTextOverrideIndex(num)].Text = this.GetInputText();
                 }
+                // The texts are saved by SaveSettings, which the designer's close runs when this is set.
+                AppConfig.SettingsChanged = true;
                 this.Target.SetValue(string.Empty);
                 this.hasPendingChange = false;
             }
@@ -756,6 +758,7 @@ namespace App.Controls
             // Saves the final position so the panel can be placed there again later.
             AppConfig.EditorPanelPosition.X = this.panelLeft;
             AppConfig.EditorPanelPosition.Y = this.panelTop;
+            AppConfig.SettingsChanged = true;
             e.Handled = true;
         }
 

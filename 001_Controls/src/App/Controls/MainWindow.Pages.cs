@@ -696,6 +696,7 @@
                 CancelDrag(by);
                 AppConfig.FooterPosition.X = dragX;
                 AppConfig.FooterPosition.Y = dragY;
+                AppConfig.SettingsChanged = true;
             }
 
             private void OpenHelpTopic(object @as, System.Windows.RoutedEventArgs by)
@@ -726,6 +727,7 @@
                 CancelDrag(by);
                 AppConfig.BottomPosition.X = dragX;
                 AppConfig.BottomPosition.Y = dragY;
+                AppConfig.SettingsChanged = true;
             }
 
             private void ResetTabOne(object @as, System.Windows.RoutedEventArgs by)

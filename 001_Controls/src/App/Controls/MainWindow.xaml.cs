@@ -1108,6 +1108,7 @@ namespace App.Controls
             CancelDrag(e);
             AppConfig.LeftCanvasPosition.X = dragLeft;
             AppConfig.LeftCanvasPosition.Y = dragTop;
+            AppConfig.SettingsChanged = true;
         }
 
         public void AddMenuEntry(string strID, global::ItemKind fbPos, Alignment fbAlign, string strLogo, double ddx, double ddy, bool bShowText, bool bShowMainText, bool bShowMainTextWithColour)
