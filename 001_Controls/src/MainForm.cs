@@ -146,6 +146,12 @@ public sealed class MainForm : Form
     /// </summary>
     private void StartKiosk(bool design)
     {
+        // The run first makes its own checks (folder, free space, questions, camera, microphone);
+        // when they refuse, the error has been shown and this form stays.
+        if (!design && AppConfig.PrepareRecording(true) == 0)
+        {
+            return;
+        }
         Kiosk();
         if (!screensBuilt)
         {
