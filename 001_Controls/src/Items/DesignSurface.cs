@@ -91,7 +91,9 @@ public class DesignSurface : BaseItem
     /// </summary>
     public ToolState GetEndMode() => itemKind == ItemKind.Timed ? ToolState.Completed : ToolState.Active;
     public ToolState GetToolState() => GetEndMode();
-    public new ToolState GetState() => itemKind == ItemKind.Timed ? ToolState.Thumbnail : GetEndMode();
+    // A counter's end (OnNextClick) moves on from the 3-2-1 screen (Timed) and ends a recording
+    // at its length on the recording screens (Normal), as the guest's Next does.
+    public new ToolState GetState() => itemKind == ItemKind.Interactive ? GetEndMode() : ToolState.Thumbnail;
     public bool WaitsForChoice => itemKind == ItemKind.Interactive;
 
     /// <summary>
