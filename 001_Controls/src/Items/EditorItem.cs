@@ -64,7 +64,9 @@ public class EditorItem : BaseItem
 
     /// <summary>
     /// Ties the box to a text file (the message's awz, the answer's axb): it shows what the file
-    /// holds, nothing while there is none, and CommitText writes the box back to it.
+    /// holds, or writes the empty box to it while there is none (so Skip, which commits no box,
+    /// finds the file that the message and question steps open), and CommitText writes the box
+    /// back to it.
     /// </summary>
     public void dsv(string path)
     {
@@ -76,6 +78,10 @@ public class EditorItem : BaseItem
             {
                 new TextRange(Input.Document.ContentStart, Input.Document.ContentEnd).Load(stream, DataFormats.Rtf);
             }
+        }
+        else if (file != string.Empty)
+        {
+            CommitText();
         }
     }
 
