@@ -126,7 +126,7 @@ public static partial class AppConfig
 		ActivityBFilterEnabled, ActivityBPropsEnabled,
 		ActivityCReviewSkipped,
 		AdvancedToolsEnabled,
-		AskName, AutoStart, aza, azb, azc, bbf, bbx, beq, ber, bes, bfn, bgj,
+		AskName, AutoStart, aza, azb, azc, bbf, beq, ber, bes, bfn, bgj,
 		bgl, bgo, bgp, bgq, bih, bim, bkm, bkn, bky, BlankBackground, ble, blf, CamerasEnabled, ChargeEnabled,
 		ClearOnReset, ConfirmCancel, ConvertEnabled,
 		ExitRequested, ExtraPageEnabled, ExtrasEnabled,
@@ -810,4 +810,7 @@ public static partial class AppConfig
 	// The session's video: the recording (AddVideoAnswer) that the converter steps convert, as
 	// VideoFile after the recording (MainWindow.6.cs:340) and ayb on the save thread (ProcessFileConversion).
 	public static string ayb { get => VideoFile; set => VideoFile = value; }
+	// issue 31
+	// The question's video answer: the step's Video_Answer/Text_Answer press sets VideoAnswer (MainWindow.6.cs:1161-1165), which the routing reads; the step rules read bbx for the same choice (MainWindow.5.cs:537, 638, 771).
+	public static bool bbx { get => VideoAnswer; set => VideoAnswer = value; }
 }
