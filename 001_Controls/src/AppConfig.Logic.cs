@@ -1433,12 +1433,11 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// The kiosk's colours follow the theme colours read from the settings.
+    /// The kiosk's colours follow the theme colours read from the settings; the texts take TextColor.
     /// </summary>
     private static void InitializeColors()
     {
         BackgroundColor = ThemeColor;
-        DefaultColor = ThemeAltColor;
     }
 
     private static void InitializeTimers()
@@ -1656,6 +1655,36 @@ public static partial class AppConfig
                 ItemsA.Add(name);
             }
         }
+    }
+
+    /// <summary>
+    /// The screens of a run: built when they never were (the first screen BuildScreen builds has no
+    /// index file yet, as OpenPage tells a page never saved); otherwise the saved pages stay as the
+    /// designer left them and the rest is set as BuildScreen sets it, the lists from their defaults,
+    /// then the designer's own pages.
+    /// </summary>
+    public static void LoadScreens()
+    {
+        if (!File.Exists(PagesFolder + StringTable.Get(-2080723021).ToLower() + StringTable.Get(-2080720587)))
+        {
+            BuildScreen(false);
+            return;
+        }
+        ApplyFont(LocalizationHelper.GetString(388));
+        InitializeColors();
+        InitializeTimers();
+        ItemsA.Clear();
+        ItemsA.AddRange(DefaultItemsA);
+        ItemsB.Clear();
+        ItemsB.AddRange(DefaultItemsB);
+        ItemsC.Clear();
+        ItemsC.AddRange(DefaultItemsC);
+        ItemsD.Clear();
+        ItemsD.AddRange(DefaultItemsD);
+        BuildExtraScreens();
+        ValidateLinks();
+        LoadSounds();
+        RefreshScreenList();
     }
 
     /// <summary>

@@ -11,9 +11,7 @@ public static partial class AppConfig
 	public static int GridColumns, GridRows, HalfHeight, HalfWidth, LayoutMode, PhotoHeight, PhotoWidth,
 		SavedScreenHeight, SavedScreenWidth;
 	public static double GridHeight, GridLeft, GridTop, GridWidth, LayoutHeight, LayoutWidth, LayoutX, LayoutY;
-	public static string BackgroundName, DefaultCaption, ErrorText, InfoText, MenuImageStyle,
-		PlaceholderText, ThemeName, WarningIcon;
-	public static Color TextColor;
+	public static string BackgroundName, DefaultCaption, ErrorText, InfoText, WarningIcon;
 	public static System.Windows.Size TextSize;
 	// The screens are built for the monitor that the kiosk opens on first (MoveToScreen(1) sets the
 	// same size again), at scale 1, with the sizes of BuildScreen's own example (ButtonSize 100).
@@ -164,7 +162,7 @@ public static partial class AppConfig
 	public static App.Controls.ColorPickerPanel ColorPicker;
 	// The one capture session (its state is static): ImageViewer, the wizard and the kiosk use it.
 	public static CaptureSession Capture = new CaptureSession();
-	public static Color BackgroundColor, DefaultColor;
+	public static Color BackgroundColor;
 	// A page with a background picture has black behind it, as AddMenuEntry gives a blank one.
 	public static Color LogoBackgroundColor = Colors.Black;
 	public static DesignerItem SharedBar;
@@ -810,4 +808,18 @@ public static partial class AppConfig
 	// The session's video: the recording (AddVideoAnswer) that the converter steps convert, as
 	// VideoFile after the recording (MainWindow.6.cs:340) and ayb on the save thread (ProcessFileConversion).
 	public static string ayb { get => VideoFile; set => VideoFile = value; }
+
+	// issue 30
+	// The theme texts BuildScreen keeps on the wizard's build (reloading) are what Finish sets just
+	// before it (SetupWizard.cs:889-892): the event name, prefilled with text 134 (SetupWizard.cs:1271)
+	// as the title is (AppConfig.cs:39); the background picture, empty at the start as ThemeName is
+	// (AppConfig.2.cs:473, AppConfig.cs:41); the button frame, whose default is key -2080721010 in
+	// both (SetupWizard.cs:184, AppConfig.cs:43).
+	public static string PlaceholderText { get => ayj; set => ayj = value; }
+	public static string ThemeName { get => bkc; set => bkc = value; }
+	public static string MenuImageStyle { get => bid; set => bid = value; }
+	// The text colour, white in the wizard and on the first build (SetupWizard.cs:183, AppConfig.cs:40),
+	// is the wizard's bkb (ThemeColor, kept in the settings), and the colour the builder's texts take.
+	public static Color TextColor { get => bkb; set => bkb = value; }
+	public static Color DefaultColor { get => TextColor; set => TextColor = value; }
 }

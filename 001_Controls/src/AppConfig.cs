@@ -42,7 +42,7 @@ public static partial class AppConfig {
 				DefaultCaption = StringTable.Get(-2080722975);
 				MenuImageStyle = StringTable.Get(-2080721010);
 			}
-			// The wizard's build sets the print layout for its photo count; the build of each run keeps
+			// The wizard's build sets the print layout for its photo count; a run's first build keeps
 			// the layout the settings hold.
 			if (reloading) {
 				LayoutDialog.ApplyPreset();

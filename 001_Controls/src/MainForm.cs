@@ -132,8 +132,7 @@ public sealed class MainForm : Form
     {
         SetupWizard wizard = new SetupWizard();
         wizard.ShowDialog(this);
-        // The wizard's Finish rebuilds the screens keeping the theme texts of the run's first build
-        // (BuildScreen(true)), so that first build still comes in StartKiosk.
+        // The wizard's Finish builds the screens with its theme (BuildScreen(true)); the run opens them.
         if (wizard.LaunchRequested)
         {
             StartKiosk(false);
@@ -141,8 +140,8 @@ public sealed class MainForm : Form
     }
 
     /// <summary>
-    /// Builds the screens once, with the progress window showing, then shows the kiosk in run or
-    /// design mode on the full screen.
+    /// Readies the screens once (built only when they never were), with the progress window showing,
+    /// then shows the kiosk in run or design mode on the full screen.
     /// </summary>
     private void StartKiosk(bool design)
     {
@@ -151,7 +150,7 @@ public sealed class MainForm : Form
         {
             ProgressForm progress = new ProgressForm(string.Empty);
             progress.Show(this);
-            AppConfig.BuildScreen(false);
+            AppConfig.LoadScreens();
             ProgressForm.ProgressValue = 100;
             screensBuilt = true;
         }
