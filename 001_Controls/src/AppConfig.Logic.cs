@@ -67,13 +67,14 @@ public static partial class AppConfig
 
     /// <summary>
     /// Reads the program-wide preferences kept in the user's registry: the booth to start with
-    /// (ayt, -1 for the main settings), whether the setup notice shows again (aup) and whether
-    /// updates are looked for at the start.
+    /// (ayt, -1 for the main settings), whether the setup notice shows again (aup), whether
+    /// updates are looked for at the start, and the camera and microphone chosen (none: empty).
     /// </summary>
     public static void bnv()
     {
         ayt = -1;
         aup = true;
+        VideoDeviceName = AudioDeviceName = string.Empty;
         using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(PreferencesKey + awq))
         {
             if (key != null)
@@ -81,12 +82,14 @@ public static partial class AppConfig
                 ayt = Convert.ToInt32(key.GetValue(nameof(ayt), -1));
                 aup = Convert.ToBoolean(key.GetValue(nameof(aup), true));
                 CheckForUpdatesOnStart = Convert.ToBoolean(key.GetValue(nameof(CheckForUpdatesOnStart), false));
+                VideoDeviceName = Convert.ToString(key.GetValue(nameof(VideoDeviceName), string.Empty));
+                AudioDeviceName = Convert.ToString(key.GetValue(nameof(AudioDeviceName), string.Empty));
             }
         }
     }
 
     /// <summary>
-    /// Writes back what bnv reads, so the start booth and the notice choice survive a restart.
+    /// Writes back what bnv reads, so the start booth, the notice choice and the devices survive a restart.
     /// </summary>
     public static void bod()
     {
@@ -95,6 +98,8 @@ public static partial class AppConfig
             key.SetValue(nameof(ayt), ayt);
             key.SetValue(nameof(aup), aup.ToString());
             key.SetValue(nameof(CheckForUpdatesOnStart), CheckForUpdatesOnStart.ToString());
+            key.SetValue(nameof(VideoDeviceName), VideoDeviceName);
+            key.SetValue(nameof(AudioDeviceName), AudioDeviceName);
         }
     }
 
