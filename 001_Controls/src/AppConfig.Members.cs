@@ -250,7 +250,6 @@ public static partial class AppConfig
 		AudioDeviceName, AudioFormat, ayd, CacheFolder,
 		CountdownText, CriteriaText, CurrentLanguage, CurrentScreenFile, DefaultFolder, EventName,
 		EventTitle, ExternalSourcePath, NoCameraImagePath, OutputFormat,
-		PrimaryReferenceFile, ReferenceSizeFile, SecondaryReferenceFile,
 		SecondAudioFormat, ShareAccount, ShareText, VideoCompressor,
 		VideoDeviceName, VideoSubtype;
 	public static List<string> Records = new List<string>();
@@ -810,4 +809,10 @@ public static partial class AppConfig
 	// The session's video: the recording (AddVideoAnswer) that the converter steps convert, as
 	// VideoFile after the recording (MainWindow.6.cs:340) and ayb on the save thread (ProcessFileConversion).
 	public static string ayb { get => VideoFile; set => VideoFile = value; }
+	// issue 33
+	// SaveResolutionSettings writes azx as the primary then the secondary frame's width and height, the four sizes TryRestoreState splits (AppConfig.2.cs:627, PixelMatcher.cs:126-141).
+	public static string ReferenceSizeFile { get => azx; set => azx = value; }
+	// The two reference pictures: of the files InitializeFolders names beside azx, the pair kept in the project folder azq, in the same primary then secondary order (AppConfig.2.cs:1064-1065).
+	public static string PrimaryReferenceFile { get => azv; set => azv = value; }
+	public static string SecondaryReferenceFile { get => azw; set => azw = value; }
 }
