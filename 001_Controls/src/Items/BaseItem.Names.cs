@@ -96,7 +96,9 @@ public partial class BaseItem
     // State and counts.
     public bool MarkedForRemoval { get => ExcludeFromSave; set => ExcludeFromSave = value; }
     public int GetSlotState() => State;
-    public int GetState() => State;
+    // The picture in state 1 that a filter or face overlay pick redraws (HandleCommand) is the
+    // builder's slot 1 (AddPicture(..., 1) through SetStyleIndex), the photo just taken.
+    public int GetState() => GetFrameIndex();
     public void SetState(int value) => State = value;
     public void SetMode(int value) => State = value;
     public int GetEntryCount() => GetRemaining();
