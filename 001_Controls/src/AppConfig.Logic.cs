@@ -1584,13 +1584,21 @@ public static partial class AppConfig
     public static void bmr() => RestoreSelections();
 
     /// <summary>
-    /// The two video screens reached from the recording flow: the extra capture screen and the
-    /// preview of the recording.
+    /// The photo's filter screen, which ApplyStepRules and the kiosk read as such: the photo just
+    /// taken (picture slot 1) beside the filter picker, whose entries are the filter numbers that
+    /// HandleCommand parses into copyIndex (0 keeps the photo as taken, 1 to 19 are ImageFilters'
+    /// filters), applied when the screen is left; then the preview of the recording.
     /// </summary>
     private static void BuildVideoScreens()
     {
         Screens.AddScreen(StringTable.Get(-2080723296), ItemKind.Normal, Alignment.Center, BackgroundName, 60, 0, true, true, true);
-        Screens.AddCameraView(ElementKind.Generic, PreviewLeft, PreviewTop, PreviewWidth, PreviewHeight, FrameStyle, true);
+        Screens.AddPicture(ElementKind.Generic, string.Empty, PreviewLeft, PreviewTop, PreviewWidth, PreviewHeight, FrameStyle, 1);
+        SetGridArea(false);
+        TextBlock2 filters = Screens.AddTextGrid(ElementKind.Lasy_Eye_Number, GridLeft, GridTop, GridWidth, GridHeight);
+        filters.ItemType = ItemKind.Phototargetb;
+        filters.SetEntries(Enumerable.Range(0, 20).Select(n => n.ToString()).ToList(), false);
+        filters.SetColumns(4);
+        filters.SetRows(5);
         AddButton(HalfWidth + (170 * ScaleFactor), -2, ActionCode.OK, 66, ElementKind.None, ElementKind.Text);
         AddNavigationButtons(true, true, false, false);
 
@@ -1828,11 +1836,15 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// The chosen photo becomes the last photo, which the photo display shows.
+    /// The chosen picture (a frame picked on the frame screen, or a placeholder) becomes the
+    /// overlay that the capture session draws on the live view and the save on the photo; as
+    /// PlayNextVideo waits while Player.Play's clip is loaded (fileLoaded), PlayNextSong waits
+    /// while this overlay is on.
     /// </summary>
     public static void DisplayPhoto(bool fullScreen, bool slideshow)
     {
-        LastPhotoPath = CurrentPhoto;
+        OverlayImage = LoadImage(CurrentPhoto);
+        CaptureSession.overlayActive = true;
     }
 
     /// <summary>
