@@ -347,8 +347,6 @@ public static partial class AppConfig
 	public static string[] ExcludedKeys = { "Kind", "Action", "ActionText", "ActionTarget", "Source", "SourceType",
 		"TextKey", "Tag", "ZOrder", "Locked", "State", "Remaining", "Entries", "Url", "ItemType", "TriggerCode",
 		"Header", "ItemKind", "LastPage", "BackgroundImage" };
-	public static string[] AnswerTargets = new string[10];
-	public static string[] AnswerTexts = new string[10];
 	public static MediaPlayer MusicPlayer = new MediaPlayer();
 	public static MediaPlayer SoundPlayer = new MediaPlayer();
 	public static MediaPlayer VideoPlayer = new MediaPlayer();
@@ -594,7 +592,7 @@ public static partial class AppConfig
 	public static string DisplayFolder { get => bab; set => bab = value; }
 	// The labels of the answer keys of codes 40 and up (MainWindow.5.cs:586) are the answer texts
 	// logged for the answer picked (MainWindow.6.cs:483).
-	public static string[] auh { get => AnswerTexts; set => AnswerTexts = value; }
+	public static string[] auh => AnswerTexts;
 	// Where a capture ends (MainWindow.6.cs:350, MainWindow.7.cs:49) the displays show the file
 	// given when it began; a video playing on a page is shown on the first (FileItem.cs:296).
 	public static SecondScreenDisplay TriggerA => Display1;
@@ -810,4 +808,15 @@ public static partial class AppConfig
 	// The session's video: the recording (AddVideoAnswer) that the converter steps convert, as
 	// VideoFile after the recording (MainWindow.6.cs:340) and ayb on the save thread (ProcessFileConversion).
 	public static string ayb { get => VideoFile; set => VideoFile = value; }
+
+	// issue 31
+	// A number answer goes to its step as the step's own next step bbv[8] does (MainWindow.6.cs:485-520, .7.cs:115-136):
+	// the answers and their steps are the question entry's fields 5 and 6, which nothing else reads (the options
+	// grid's two read-only columns between the answer kind and Skip), one answer a line; an answer with no step of
+	// its own goes on in order (the key -2080720740 that both places read as the next step).
+	public static string[] AnswerTexts => AnswerLines(5);
+	public static string[] AnswerTargets => System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(AnswerLines(6), System.Linq.Enumerable.Repeat(StringTable.Get(-2080720740), 10)));
+	private static string[] AnswerLines(int field) => bbv[field].Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+	// The second-screen window that MainForm shows (ShowProjector), which the kiosk tells of each page it opens.
+	public static App.Controls.ProjectorWindow Projector;
 }

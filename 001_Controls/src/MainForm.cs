@@ -197,7 +197,7 @@ public sealed class MainForm : Form
     {
         if (projector == null)
         {
-            projector = new ProjectorWindow();
+            projector = AppConfig.Projector = new ProjectorWindow();
         }
         // The pages of the designer's second list, whose names HandleKeyState takes in this mode,
         // that have their index file (name + Get(-2080720587)) in the pages folder; as that list

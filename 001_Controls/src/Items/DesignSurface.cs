@@ -87,12 +87,11 @@ public class DesignSurface : BaseItem
     /// <summary>
     /// What the end of the page does: a timed page moves on by itself, also when its countdown
     /// ends (the builder's 3-2-1 screen has no time of its own), any other runs its end action
-    /// (ApplyEndAction; one that waits for the guest's choice and has none ends the session).
+    /// (ApplyEndAction; one that has none ends the session).
     /// </summary>
     public ToolState GetEndMode() => itemKind == ItemKind.Timed ? ToolState.Completed : ToolState.Active;
     public ToolState GetToolState() => GetEndMode();
     public new ToolState GetState() => itemKind == ItemKind.Timed ? ToolState.Thumbnail : GetEndMode();
-    public bool WaitsForChoice => itemKind == ItemKind.Interactive;
 
     /// <summary>
     /// Seconds the page stays (AddMenuEntry's first offset).

@@ -199,6 +199,13 @@ namespace App.Controls
                 }
             }
             CurrentMode = pageName;
+            // The second screen follows the kiosk's state: the page just left ends the layout that
+            // it showed there, and a page that its mode lists shows its own (HandleKeyState).
+            if (AppConfig.Projector != null)
+            {
+                AppConfig.Projector.ResumeIfSuspended();
+                AppConfig.Projector.HandleKeyState(pageName);
+            }
             if (deck != null)
                 deck.CurrentPage = pageName;
             // Counts the layout files of this page; zero means the page has never been saved.

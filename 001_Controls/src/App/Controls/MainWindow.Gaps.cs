@@ -359,12 +359,12 @@ namespace App.Controls
 
         /// <summary>
         /// When a page's time runs out, its own action runs, as a press on the page does
-        /// (ShowOverlayIfReady); a page that waits for the guest's choice and has none ends the
+        /// (ShowOverlayIfReady); a page that has none (HandleCommand has nothing to route) ends the
         /// session, so an idle booth goes back to the attract screen.
         /// </summary>
         private void ApplyEndAction()
         {
-            if (PageProcessor.WaitsForChoice && PageProcessor.GetKind() == ActionCode.Nothing)
+            if (PageProcessor.GetKind() == ActionCode.Nothing)
             {
                 ApplyNavigation();
                 return;
