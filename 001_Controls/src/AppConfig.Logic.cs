@@ -1711,11 +1711,12 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// The highest built-in element kind; elements above it plus one were added from templates.
+    /// The numbers a new print layout keeps below the session's photos (2 to 11) besides the photo
+    /// just taken (1, the removal test's + 1): none, so every photo slot of the old layout goes.
     /// </summary>
     public static void RefreshKindLimits()
     {
-        BaseKindCount = Enum.GetValues(typeof(ElementKind)).Cast<ElementKind>().Select(k => Convert.ToInt32(k)).DefaultIfEmpty(0).Max();
+        BaseKindCount = 0;
     }
 
     #endregion

@@ -265,7 +265,7 @@ public static partial class AppConfig
 	public static double awg, awh, SecondsPerImage;
 	public static string asy, asz, avc, bak, CurrDir, CustomMediaFolder,
 		EmptyText, EventFilePath, FontName, ImageLibraryFolder, imgFile, imgName, imgPath,
-		PhotoImagePath, PlaceholderImagePath, ReportFolder, SoundFolder, SoundPath,
+		PlaceholderImagePath, ReportFolder, SoundFolder, SoundPath,
 		SoundsFolder;
 	// No default sound is named in the code: a clip or sound with no file of its own stays empty,
 	// which FileItem.LoadSource takes as no source (s != string.Empty) and LoadSounds as no file.
@@ -810,4 +810,7 @@ public static partial class AppConfig
 	// The session's video: the recording (AddVideoAnswer) that the converter steps convert, as
 	// VideoFile after the recording (MainWindow.6.cs:340) and ayb on the save thread (ProcessFileConversion).
 	public static string ayb { get => VideoFile; set => VideoFile = value; }
+	// issue 32
+	// The layout preview's photo is the sample photo saved at the photo's size fws x fww (SaveResolutionSettings, AppConfig.2.cs:622-624), the size DrawLayout fits it to (GetPhotoWidth/GetPhotoHeight).
+	public static string PhotoImagePath { get => bch; set => bch = value; }
 }

@@ -1623,6 +1623,9 @@ public static partial class AppConfig {
 			Screens.Current.SetBackgroundColor(Colors.White);
 			Screens.Current.Refresh();
 			BuildCustomScreens();
+			// One picture per photo where the layout dialog draws it on this page, for the layout the
+			// settings hold (the preset on the wizard's build), as its OK puts them (EditLayoutTemplate).
+			Screens.AddLayoutSlots(new LayoutDialog(ScreenWidth, ScreenHeight));
 
 			// The jump to the saved start screen happens only on a reload with a non-empty name,
 			// and before the pending screen is committed.

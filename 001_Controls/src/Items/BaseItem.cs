@@ -182,9 +182,10 @@ public partial class BaseItem : Border
     public void SetAction(ActionCode value) => action = value;
 
     /// <summary>
-    /// The type code as a number, the kind the editor counts and filters by.
+    /// The number the editor counts and filters by: a picture's slot number (ImageSlot.OnLoaded),
+    /// 0 for an item with none. A new print layout removes the session's photos, above 1.
     /// </summary>
-    public int GetKind() => (int)cardType;
+    public int GetKind() => frameIndex;
 
     /// <summary>
     /// Set by the editor to mark the selected item; the outline shows while it is set.

@@ -94,6 +94,11 @@ namespace App.Controls
         double previewWidth;
         double previewHeight;
         ImageSource photoImage;
+        /// <summary>
+        /// Each numbered photo the last preview drew and its rectangle, in the units of the size
+        /// the dialog was given (the print page's); the window puts a picture slot on each.
+        /// </summary>
+        public readonly System.Collections.Generic.List<System.Tuple<int, Rect>> Slots = new System.Collections.Generic.List<System.Tuple<int, Rect>>();
         public LayoutDialog(double width, double height)
         {
             this.InitializeComponent();
@@ -233,6 +238,7 @@ namespace App.Controls
         private void DrawPhoto(DrawingContext dc, double x, double y, double width, double height, int number)
         {
             dc.DrawImage(photoImage, new Rect(x, y, width, height));
+            Slots.Add(System.Tuple.Create(number, new Rect(x, y, width, height)));
             FormattedText ft = new FormattedText(number.ToString(),
                 System.Globalization.CultureInfo.CurrentUICulture, DrawingHelpers.GetFlowDirection(),
                 new Typeface(new FontFamily(AppConfig.FontName), FontStyles.Normal, FontWeights.Normal, FontStretches.Normal), 120, new SolidColorBrush(Colors.Black));
@@ -272,6 +278,7 @@ namespace App.Controls
         /// </summary>
         private void RenderPreview()
         {
+            Slots.Clear();
             DrawingVisual dv = new DrawingVisual();
             DrawingContext dc = dv.RenderOpen();
             dc.DrawRectangle(new SolidColorBrush(Colors.White), null, new Rect(0, 0, previewWidth, previewHeight));

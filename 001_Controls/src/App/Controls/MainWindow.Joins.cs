@@ -69,6 +69,16 @@ namespace App.Controls
 
         public TextElement AddPicture(ElementKind kind, string source, double x, double y, double width, double height, bool highlight, int styleIndex) => AddTextLabel(kind, source, x, y, width, height, highlight, styleIndex);
 
+        /// <summary>
+        /// One picture per photo the layout drew, where it drew it: photo n is slot n + 1, which
+        /// shows the session's n-th photo (ImageSlot.OnLoaded); user-added (-1), so a new layout removes it.
+        /// </summary>
+        public void AddLayoutSlots(LayoutDialog layout)
+        {
+            foreach (System.Tuple<int, System.Windows.Rect> slot in layout.Slots)
+                AddTextLabel((ElementKind)(-1), string.Empty, slot.Item2.X, slot.Item2.Y, slot.Item2.Width, slot.Item2.Height, false, slot.Item1 + 1);
+        }
+
         public DialogButtonItem AddImageButton(ElementKind kind, string source, string overlay, ActionCode action, double x, double y, double width, double height) => AddDialogButton(kind, source, overlay, action, x, y, width, height);
 
         public LineItem AddSymbolGrid(ElementKind kind, double x, double y, double width, double height) => AddLine(kind, x, y, width, height);

@@ -1092,6 +1092,11 @@
                     {
                         RemoveMarked(null, null);
                     }
+                    // The new layout's slots replace the old ones, unless the edition kept those (RemoveMarked).
+                    if (!flag || AppConfig.CheckEdition(1, false))
+                    {
+                        AddLayoutSlots(layoutDialog);
+                    }
                     OnActionSelected(1);
                     return;
                 }
