@@ -262,7 +262,7 @@ public static partial class AppConfig
 	public static double awg, awh, SecondsPerImage;
 	public static string asy, asz, avc, bak, CurrDir, CustomMediaFolder,
 		EmptyText, EventFilePath, FontName, ImageLibraryFolder, imgFile, imgName, imgPath,
-		PhotoImagePath, PlaceholderImagePath, ReportFolder, SoundFolder, SoundPath,
+		PlaceholderImagePath, ReportFolder, SoundFolder, SoundPath,
 		SoundsFolder;
 	// No default sound is named in the code: a clip or sound with no file of its own stays empty,
 	// which FileItem.LoadSource takes as no source (s != string.Empty) and LoadSounds as no file.
@@ -839,4 +839,7 @@ public static partial class AppConfig
 	private static string[] AnswerLines(int field) => bbv[field].Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 	// The second-screen window that MainForm shows (ShowProjector), which the kiosk tells of each page it opens.
 	public static App.Controls.ProjectorWindow Projector;
+	// issue 32
+	// The layout preview's photo is the sample photo saved at the photo's size fws x fww (SaveResolutionSettings, AppConfig.2.cs:622-624), the size DrawLayout fits it to (GetPhotoWidth/GetPhotoHeight).
+	public static string PhotoImagePath { get => bch; set => bch = value; }
 }
