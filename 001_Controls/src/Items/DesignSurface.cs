@@ -140,14 +140,14 @@ public class DesignSurface : BaseItem
     public bool IsFinalScreen { get => IsLastPage; set => IsLastPage = value; }
     public void SetBorderWidth(double width) => SetBorderThickness(width);
     public void UseBackgroundImage(bool value) => SetBackgroundMode(value ? 0 : 1);
-    public void bsk(Alignment mode) => resetMode = mode;
+    public void bsk(Alignment mode) => SetAlignment(mode);
 
     // The page size under the names SetupWizard and ImagePickerDialog use (paper width, height).
     public double fzm() => Width;
     public double bsl() => Height;
     public void bsk(double width) => SetWidth(width);
     public void bsl(double height) => SetHeight(height);
-    public Alignment fzp() => captureFormat;
+    public Alignment fzp() => backgroundAlignment;
     public double GetX() => Left;
     public double GetY() => Top;
     public double GetContentWidth() => Width;
