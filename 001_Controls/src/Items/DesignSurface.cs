@@ -87,13 +87,14 @@ public class DesignSurface : BaseItem
     /// <summary>
     /// What the end of the page does: a timed page moves on by itself, also when its countdown
     /// ends (the builder's 3-2-1 screen has no time of its own), any other runs its end action
-    /// (ApplyEndAction; one that has none ends the session).
+    /// (ApplyEndAction).
     /// </summary>
     public ToolState GetEndMode() => itemKind == ItemKind.Timed ? ToolState.Completed : ToolState.Active;
     public ToolState GetToolState() => GetEndMode();
     // A counter's end (OnNextClick) moves on from the 3-2-1 screen (Timed) and ends a recording
     // at its length on the recording screens (Normal), as the guest's Next does.
     public new ToolState GetState() => itemKind == ItemKind.Interactive ? GetEndMode() : ToolState.Thumbnail;
+    public bool WaitsForChoice => itemKind == ItemKind.Interactive;
 
     /// <summary>
     /// Seconds the page stays (AddMenuEntry's first offset).

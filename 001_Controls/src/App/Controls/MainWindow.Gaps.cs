@@ -359,19 +359,27 @@ namespace App.Controls
 
         /// <summary>
         /// When a page's time runs out, its own action runs, as a press on the page does
-        /// (ShowOverlayIfReady); a page that has none (HandleCommand has nothing to route) ends the
-        /// session, so an idle booth goes back to the attract screen.
+        /// (ShowOverlayIfReady). A page that has none moves on as the guest's Next does (a review
+        /// goes on to the next photo); one that waits for the guest's choice, or that Next leaves
+        /// open (a box or an answer still empty), ends the session, so an idle booth goes back to
+        /// the attract screen.
         /// </summary>
         private void ApplyEndAction()
         {
-            if (PageProcessor.GetKind() == ActionCode.Nothing)
+            string page = CurrentMode;
+            bool idle = PageProcessor.GetKind() == ActionCode.Nothing;
+            if (idle && PageProcessor.WaitsForChoice)
             {
                 ApplyNavigation();
                 return;
             }
-            CurrentKind = PageProcessor.GetKind();
+            CurrentKind = idle ? ActionCode.Next : PageProcessor.GetKind();
             currentTag = PageProcessor.ItemTag;
             HandleCommand(false);
+            if (idle && CurrentMode == page)
+            {
+                ApplyNavigation();
+            }
         }
 
         /// <summary>
