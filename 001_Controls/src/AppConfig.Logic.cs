@@ -341,7 +341,7 @@ public static partial class AppConfig
             W(-2080753926, ReportMailer.SenderAddress);
             W(-2080753938, ReportMailer.SenderPassword);
             W(-2080753982, ReportMailer.AlternateRecipient);
-            W(-2080753998, ReportMailer.BulkRecipients);
+            W(-2080753998, fya(ReportMailer.BulkRecipients));
             W(-2080754010, ReportMailer.RetryCount);
             W(-2080754047, ReportMailer.IntervalMinutes);
             W(-2080755334, ReportMailer.AttachLogFile);
@@ -504,12 +504,12 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// Normalises a recipient list: entries split at ';' or ',', trimmed, empty ones dropped,
-    /// joined again with ';'.
+    /// Normalises a recipient list saved with fya: its line breaks turned back (fye), entries split
+    /// at ';' or ',', trimmed, empty ones dropped, joined again with ';'.
     /// </summary>
     private static string ParseRecipients(string text)
     {
-        return string.Join(";", text.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(r => r.Trim()).Where(r => r != string.Empty));
+        return string.Join(";", fye(text).Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(r => r.Trim()).Where(r => r != string.Empty));
     }
 
     /// <summary>
@@ -1836,15 +1836,15 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// Makes code the current language and loads its texts (lines key=value of the file code.txt
-    /// in ConfigDirectory) into Values, from where bmz serves them, and into Translations, which
-    /// the settings form edits.
+    /// Makes code the current language and loads the texts (lines key=value of Language.txt in
+    /// ConfigDirectory, the file LoadSettings3 reads) into Values, from where bmz serves them, and
+    /// into Translations, which the settings form edits and SaveLanguage writes back.
     /// </summary>
     public static void LoadLanguage(string code)
     {
         CurrentLanguage = code;
         Translations.Clear();
-        string file = Path.Combine(ConfigDirectory ?? string.Empty, code + ".txt");
+        string file = ConfigDirectory + "\\Language.txt";
         if (!File.Exists(file))
         {
             return;
@@ -1857,8 +1857,20 @@ public static partial class AppConfig
             {
                 string key = fwh(line, index).ToLower();
                 Values[key] = bmr(line, index + 1);
-                Translations.Add(new Translation { Key = key, Value = Values[key], DefaultValue = Values[key] });
+                Translations.Add(new Translation { Key = key, Value = fye(Values[key]), DefaultValue = Values[key] });
             }
+        }
+    }
+
+    /// <summary>
+    /// Writes the edited Translations back to ConfigDirectory\Language.txt as key=value lines,
+    /// their line breaks as the literal \n that bmp turns back.
+    /// </summary>
+    public static void SaveLanguage()
+    {
+        if (Translations.Count > 0)
+        {
+            File.WriteAllLines(ConfigDirectory + "\\Language.txt", Translations.Select(t => t.Key + "=" + fya(t.Value)));
         }
     }
 

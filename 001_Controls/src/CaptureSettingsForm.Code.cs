@@ -268,6 +268,7 @@ public sealed partial class CaptureSettingsForm : Form
             AppConfig.Translations[i].Value = translationValueBoxes[i].Text;
             AppConfig.Values[AppConfig.Translations[i].Key] = translationValueBoxes[i].Text;
         }
+        AppConfig.SaveLanguage();
         AppConfig.TransitionDuration = Number(transitionDurationTextBox, AppConfig.TransitionDuration);
         AppConfig.TransitionDelay = Number(transitionDelayTextBox, AppConfig.TransitionDelay);
         AppConfig.StripLayout = Index(AppConfig.StripLayout, stripLayoutRadioButton0, stripLayoutRadioButton1, stripLayoutRadioButton2, stripLayoutRadioButton3);
