@@ -49,8 +49,6 @@ public static partial class AppConfig
 	public static string DefaultTermsFile { get => avc; set => avc = value; }
 	// The settings form shows the terms file when it exists (CaptureSettingsForm.cs:421), as item -99 reads bgn first.
 	public static string TermsFilePath { get => bgn; set => bgn = value; }
-	// With no terms file the form shows the terms text unless it is empty (CaptureSettingsForm.cs:425).
-	public static string TermsText = string.Empty;
 	// The screens of the four design lists, in RebuildMenuItems' order (MainWindow.xaml.cs:377).
 	public static string[] DefaultItemsA = {
 		StringTable.Get(-2080723021), StringTable.Get(-2080723009), StringTable.Get(-2080723027),
@@ -205,7 +203,7 @@ public static partial class AppConfig
 
 	// Options, setup wizard, activation and about
 	public static bool arx, aup, azk, bcu, bcy, bcz, bda, bdb, bdc, bdd, bde, bdf, bdg, bdu, bet, beu, bge, bgg,
-		bin, bjg, bjh, bju, bjv, bjw, bjx, bkg, bkh, bki, bkj, bku, blb, blc, bld, bmb, bmc, bmf,
+		bin, bjg, bjh, bju, bjv, bjw, bkg, bkh, bki, bkj, bku, blb, blc, bld, bmb, bmc, bmf,
 		CheckForUpdatesOnStart, IsOnTheScene, ShowInstructions;
 	public static int ayu, ayy, bcq, bcr, bcs, bct, bdv, bhv, bma, SingleCameraIndex,
 		ViewIndex, ZoomIndex;
@@ -687,6 +685,14 @@ public static partial class AppConfig
 	public static bool Flag70 { get => ShareEmail; set => ShareEmail = value; }
 	// The video length the wizard and the options set (5 to 9999 seconds) and the kiosk reads.
 	public static int RecordingSeconds { get => bhv; set => bhv = value; }
+
+	// issue 30
+	// With no terms file the kiosk's terms item shows the file avc (TextEditorPanel.cs:249-256) and the
+	// settings form the terms text (CaptureSettingsForm.cs:425-428), which it writes back (Code.cs:262).
+	public static string TermsText { get => System.IO.File.Exists(avc) ? System.IO.File.ReadAllText(avc) : string.Empty; set { if (value != TermsText) System.IO.File.WriteAllText(avc, value); } }
+	// The layout previews keep the picture azt when LoadBackground made it from the chosen background
+	// bjs (SetupWizard.cs:810-813), as the text and buttons previews show it; else the colour bjr.
+	public static bool bjx => System.IO.File.Exists(bjs);
 
 	/// <summary>
 	/// A language the settings form offers; Code is what CurrentLanguage holds.
