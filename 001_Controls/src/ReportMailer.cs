@@ -146,7 +146,7 @@ public static class ReportMailer
 
     private static void AddRecipients(MailMessage message, string addresses)
     {
-        foreach (string address in (addresses ?? string.Empty).Split(new char[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries))
+        foreach (string address in (addresses ?? string.Empty).Split(new char[] { ',', ';', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
         {
             message.To.Add(address.Trim());
         }
