@@ -18,10 +18,12 @@ public static partial class AppConfig
 	public static int ScreenWidth = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width;
 	public static int ScreenHeight = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height;
 	public static int ScaleFactor = 1;
-	public static int CountdownSeconds = 3;
-	// The photo's countdown screen takes the shot after the builder's countdown, within the
-	// screen's own time (UpdateCursorsAndTimers); InitializeTimers starts CountdownDelay from it.
-	public static double DefaultCountdownDelay = CountdownSeconds;
+	// The recording screens' counters start at the recording length (AppConfig.cs:608, 855), which
+	// ApplyStepRules sets again to bhv on the video screen (MainWindow.5.cs:596); the 3-2-1 has its own 3.
+	public static int CountdownSeconds { get => bhv; set => bhv = value; }
+	// The photo's countdown screen takes the shot after the builder's 3-2-1 (AppConfig.cs:570), within
+	// the screen's own time (UpdateCursorsAndTimers); InitializeTimers starts CountdownDelay from it.
+	public static double DefaultCountdownDelay = 3;
 	public static int PreviewWidth = 800, PreviewHeight = 600;
 	public static double ButtonSize = 100, ButtonSpacing = 20, PreviewLeft = 40, PreviewTop = 120, TextLeft = 40,
 		CenteredTextLeft = 40, TitleTop = 40, TitleFontSize = 48;
