@@ -205,7 +205,7 @@ public static partial class AppConfig
 	public static bool arx, aup, azk, bcu, bcy, bcz, bda, bdb, bdc, bdd, bde, bdf, bdg, bdu, bet, beu, bge, bgg,
 		bin, bjg, bjh, bju, bjv, bjw, bkg, bkh, bki, bkj, bku, blb, blc, bld, bmb, bmc, bmf,
 		CheckForUpdatesOnStart, IsOnTheScene, ShowInstructions;
-	public static int ayu, ayy, bcq, bcr, bcs, bct, bdv, bhv, bma, SingleCameraIndex,
+	public static int ayu, ayy, bcq, bcr, bcs, bct, bdv, bma, SingleCameraIndex,
 		ViewIndex, ZoomIndex;
 	public static long bis;
 	public static double asp, bbo, bbp, blz;
@@ -690,6 +690,10 @@ public static partial class AppConfig
 	// The layout previews keep the picture azt when LoadBackground made it from the chosen background
 	// bjs (SetupWizard.cs:810-813), as the text and buttons previews show it; else the colour bjr.
 	public static bool bjx => System.IO.File.Exists(bjs);
+
+	// issue bhv
+	// No settings key keeps the video length, so each start takes the wizard's default (SetupWizard.cs:211).
+	public static int bhv = 20;
 
 	/// <summary>
 	/// A language the settings form offers; Code is what CurrentLanguage holds.
