@@ -11,7 +11,9 @@ public static partial class AppConfig
 	public static int GridColumns, GridRows, HalfHeight, HalfWidth, LayoutMode, PhotoHeight, PhotoWidth,
 		SavedScreenHeight, SavedScreenWidth;
 	public static double GridHeight, GridLeft, GridTop, GridWidth, LayoutHeight, LayoutWidth, LayoutX, LayoutY;
-	public static string BackgroundName, DefaultCaption, ErrorText, InfoText, WarningIcon;
+	public static string BackgroundName, ErrorText, InfoText, WarningIcon;
+	// The designer's new button takes the first build's caption (AppConfig.cs:42) also when the run builds nothing.
+	public static string DefaultCaption = StringTable.Get(-2080722975);
 	public static System.Windows.Size TextSize;
 	// The screens are built for the monitor that the kiosk opens on first (MoveToScreen(1) sets the
 	// same size again), at scale 1, with the sizes of BuildScreen's own example (ButtonSize 100).
@@ -683,7 +685,6 @@ public static partial class AppConfig
 	// The video length the wizard and the options set (5 to 9999 seconds) and the kiosk reads.
 	public static int RecordingSeconds { get => bhv; set => bhv = value; }
 
-	// issue 30
 	// With no terms file the kiosk's terms item shows the file avc (TextEditorPanel.cs:249-256) and the
 	// settings form the terms text (CaptureSettingsForm.cs:425-428), which it writes back (Code.cs:262).
 	public static string TermsText { get => System.IO.File.Exists(avc) ? System.IO.File.ReadAllText(avc) : string.Empty; set { if (value != TermsText) System.IO.File.WriteAllText(avc, value); } }
@@ -691,7 +692,6 @@ public static partial class AppConfig
 	// bjs (SetupWizard.cs:810-813), as the text and buttons previews show it; else the colour bjr.
 	public static bool bjx => System.IO.File.Exists(bjs);
 
-	// issue bhv
 	// No settings key keeps the video length, so each start takes the wizard's default (SetupWizard.cs:211).
 	public static int bhv = 20;
 
@@ -817,11 +817,9 @@ public static partial class AppConfig
 	// The session's video: the recording (AddVideoAnswer) that the converter steps convert, as
 	// VideoFile after the recording (MainWindow.6.cs:340) and ayb on the save thread (ProcessFileConversion).
 	public static string ayb { get => VideoFile; set => VideoFile = value; }
-	// issue 31
 	// The question's video answer: the step's Video_Answer/Text_Answer press sets VideoAnswer (MainWindow.6.cs:1161-1165), which the routing reads; the step rules read bbx for the same choice (MainWindow.5.cs:537, 638, 771).
 	public static bool bbx { get => VideoAnswer; set => VideoAnswer = value; }
 
-	// issue 30
 	// The theme texts BuildScreen keeps on the wizard's build (reloading) are what Finish sets just
 	// before it (SetupWizard.cs:889-892): the event name, prefilled with text 134 (SetupWizard.cs:1271)
 	// as the title is (AppConfig.cs:39); the background picture, empty at the start as ThemeName is
@@ -834,14 +832,12 @@ public static partial class AppConfig
 	// is the wizard's bkb (ThemeColor, kept in the settings), and the colour the builder's texts take.
 	public static Color TextColor { get => bkb; set => bkb = value; }
 	public static Color DefaultColor { get => TextColor; set => TextColor = value; }
-	// issue 33
 	// SaveResolutionSettings writes azx as the primary then the secondary frame's width and height, the four sizes TryRestoreState splits (AppConfig.2.cs:627, PixelMatcher.cs:126-141).
 	public static string ReferenceSizeFile { get => azx; set => azx = value; }
 	// The two reference pictures: of the files InitializeFolders names beside azx, the pair kept in the project folder azq, in the same primary then secondary order (AppConfig.2.cs:1064-1065).
 	public static string PrimaryReferenceFile { get => azv; set => azv = value; }
 	public static string SecondaryReferenceFile { get => azw; set => azw = value; }
 
-	// issue 31
 	// A number answer goes to its step as the step's own next step bbv[8] does (MainWindow.6.cs:485-520, .7.cs:115-136):
 	// the answers and their steps are the question entry's fields 5 and 6, which nothing else reads (the options
 	// grid's two read-only columns between the answer kind and Skip), one answer a line; an answer with no step of
@@ -851,7 +847,6 @@ public static partial class AppConfig
 	private static string[] AnswerLines(int field) => bbv[field].Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 	// The second-screen window that MainForm shows (ShowProjector), which the kiosk tells of each page it opens.
 	public static App.Controls.ProjectorWindow Projector;
-	// issue 32
 	// The layout preview's photo is the sample photo saved at the photo's size fws x fww (SaveResolutionSettings, AppConfig.2.cs:622-624), the size DrawLayout fits it to (GetPhotoWidth/GetPhotoHeight).
 	public static string PhotoImagePath { get => bch; set => bch = value; }
 }

@@ -148,7 +148,10 @@ public static class ReportMailer
     {
         foreach (string address in (addresses ?? string.Empty).Split(new char[] { ',', ';', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
         {
-            message.To.Add(address.Trim());
+            if (address.Trim() != string.Empty)
+            {
+                message.To.Add(address.Trim());
+            }
         }
     }
 

@@ -620,6 +620,7 @@ namespace App.Controls {
             AppSettings.Counter3 = 0;
             AppSettings.Counter4 = 0;
             AppSettings.CurrentPhoto = string.Empty;
+            CaptureSession.overlayActive = false;
             AppSettings.SecondaryPhoto = string.Empty;
             AppSettings.OutputFile = string.Empty;
             AppSettings.DeleteTempFiles();
