@@ -512,8 +512,14 @@ namespace App.Controls {
 
         private void OnNextClick(object sender, EventArgs e) {
             if (!AppSettings.IsEditing && PageProcessor.GetState() == ToolState.Thumbnail) {
+                string page = CurrentMode;
                 CurrentKind = ButtonAction.Next;
                 HandleCommand(false);
+                // A count that ends on a page that Next leaves open (an answer still empty) ends the
+                // session, as a page's time does (ApplyEndAction).
+                if (CurrentMode == page) {
+                    ApplyNavigation();
+                }
             }
         }
 

@@ -634,10 +634,9 @@ namespace App.Controls
 						else
 							item.__n2544fd63f028592c41b1fc6a(AppConfig.bbv[1]);
 					}
-					// A video answer records for the video length, as the video screen's counter (above);
-					// a text answer has no recording, and a count of 0 never ends the page.
+					// The answer takes the video length, as the video screen's counter (above).
 					if (item is LockedItem)
-						item.__n986fd50371833af54c45b3d5(AppConfig.bbx ? AppConfig.bhv : 0);
+						item.__n986fd50371833af54c45b3d5(AppConfig.bhv);
 
 					if (AppConfig.bbx)
 					{
