@@ -1177,19 +1177,20 @@ public static partial class AppConfig
     public static void FixImageFile(string path, ImageFormat format) => ConvertImageFile(path, format);
 
     /// <summary>
-    /// Draws OverlayImage stretched over source and writes the result into target as JPEG.
+    /// Draws over source what the live view draws (CaptureSession.ProcessFrame): OverlayImage
+    /// stretched while the frame is on, then the ink; writes the result into target as JPEG.
     /// </summary>
     public static void ApplyOverlay(string source, string target)
     {
-        if (OverlayImage == null)
-        {
-            return;
-        }
         using (System.Drawing.Image image = LoadImage(source, true))
         {
             using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(image))
             {
-                graphics.DrawImage(OverlayImage, 0, 0, image.Width, image.Height);
+                if (CaptureSession.overlayActive && OverlayImage != null)
+                {
+                    graphics.DrawImage(OverlayImage, 0, 0, image.Width, image.Height);
+                }
+                InkOverlay.Paint(graphics, image.Width, image.Height);
             }
             bmp(image, target, ImageFormat.Jpeg, 100L);
         }
@@ -1679,8 +1680,14 @@ public static partial class AppConfig
             BuildScreen(false);
             return;
         }
+        HalfWidth = ScreenWidth / 2;
+        HalfHeight = ScreenHeight / 2;
         ApplyFont(LocalizationHelper.GetString(388));
         InitializeColors();
+        // The paging buttons that bmr gives back at run time sit under the grid the build sets
+        // last, the text picker's.
+        TextSize = MeasureLabel(162, false, ActionCode.Nothing, 0, false);
+        SetGridArea(true);
         InitializeTimers();
         ItemsA.Clear();
         ItemsA.AddRange(DefaultItemsA);
@@ -1913,6 +1920,7 @@ public static partial class AppConfig
     {
         if (Translations.Count > 0)
         {
+            Directory.CreateDirectory(ConfigDirectory);
             File.WriteAllLines(ConfigDirectory + "\\Language.txt", Translations.Select(t => t.Key + "=" + fya(t.Value)));
         }
     }

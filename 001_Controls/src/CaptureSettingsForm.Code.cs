@@ -96,7 +96,7 @@ public sealed partial class CaptureSettingsForm : Form
         if (parent != this)
             return;
         Text = titleText;
-        FormClosing += (s, e) => { StoreSettings(); AppConfig.SaveSettings(); };
+        FormClosing += (s, e) => { StoreSettings(); AppConfig.SaveSettings(); AppConfig.SaveLanguage(); };
         translationScrollBar.Scroll += (s, e) => translationPanel.Top = -e.NewValue;
         // The buttons of the greyed features show the licence message instead.
         statusTestButton.Click += (s, e) => { if (AppConfig.HasFeature(3, true)) StatusManager.RefreshStatus(printerStatusLabel1, false); };
@@ -268,7 +268,6 @@ public sealed partial class CaptureSettingsForm : Form
             AppConfig.Translations[i].Value = translationValueBoxes[i].Text;
             AppConfig.Values[AppConfig.Translations[i].Key] = translationValueBoxes[i].Text;
         }
-        AppConfig.SaveLanguage();
         AppConfig.TransitionDuration = Number(transitionDurationTextBox, AppConfig.TransitionDuration);
         AppConfig.TransitionDelay = Number(transitionDelayTextBox, AppConfig.TransitionDelay);
         AppConfig.StripLayout = Index(AppConfig.StripLayout, stripLayoutRadioButton0, stripLayoutRadioButton1, stripLayoutRadioButton2, stripLayoutRadioButton3);

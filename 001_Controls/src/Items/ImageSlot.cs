@@ -23,6 +23,11 @@ public class ImageSlot : BaseItem
         animation.AddLoopCompleted((sender, e) => finished?.Invoke(this, EventArgs.Empty));
         VisibilityHelper.Hide(animation);
         SetStretch(Stretch.Uniform);
+        // In the designer a picture with nothing to show still takes the clicks on its area.
+        if (AppConfig.DesignMode)
+        {
+            ItemGrid.Background = Brushes.Transparent;
+        }
     }
 
     public void AddSizeChangedHandler(EventHandler handler) => finished += handler;
