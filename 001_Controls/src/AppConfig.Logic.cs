@@ -1784,6 +1784,12 @@ public static partial class AppConfig
         {
             bbv[i] = i < fields.Length ? fields[i] : string.Empty;
         }
+        // A step whose answer the guest does not choose answers as its kind says: a video for
+        // -2080720488, a text otherwise.
+        if (bbv[4] != StringTable.Get(-2080720478))
+        {
+            bbx = bbv[4] == StringTable.Get(-2080720488);
+        }
     }
 
     /// <summary>

@@ -894,9 +894,24 @@ public sealed partial class OptionsForm
         StoreEntries();
     }
 
-    /// <summary>The path cell is read-only: a click picks its file.</summary>
+    /// <summary>
+    /// The read-only cells are filled by a click: the path cell picks its file, and the number
+    /// answers and their steps (AnswerTexts, AnswerTargets) take a text, one a line, typed with the
+    /// literal \n of the one-line texts.
+    /// </summary>
     private void EntryGridCellClick(object sender, DataGridViewCellEventArgs e)
     {
+        if (e.RowIndex >= 0 && (e.ColumnIndex == valueColumn.Index || e.ColumnIndex == nameColumn.Index))
+        {
+            DataGridViewCell cell = entryGrid.Rows[e.RowIndex].Cells[e.ColumnIndex];
+            string text = AppConfig.fya(Convert.ToString(cell.Value));
+            if (AppConfig.ShowInputDialog(cell.OwningColumn.HeaderText, cell.OwningColumn.HeaderText, 32767, ref text) == DialogResult.OK)
+            {
+                cell.Value = AppConfig.fye(text);
+                StoreEntries();
+            }
+            return;
+        }
         if (e.RowIndex < 0 || e.ColumnIndex != widthColumn.Index)
             return;
         List<string> files = PickImages(AppConfig.bag, true);

@@ -69,7 +69,7 @@ public enum ElementKind
     Mini_Game_Share_Button, Multy_Line_Text, MusicSelector, Music_List, One_Line_Text,
     One_Line_Timer_Text, Photoworks_Size_Adjustment, Picture_Size_Adjustment, Placed_Picture,
     PrintPreview, Print_Layout, Print_Number_Button, ReviewCategoryButton, ReviewItem, ReviewText,
-    RichText, ScrollingRichText, Select_All, Share_URL, StartItem, Static_Gift_Image,
+    RichText, ScrollingRichText, Select_All, StartItem, Static_Gift_Image,
     UploadCategoryButton, Viewer_Text,
 
     // One role under the builder's name (AppConfig.BuildScreen) and the kiosk's (ApplyStepRules,
@@ -98,7 +98,9 @@ public enum ElementKind
     // The message review's box (awz), the answer review's box (axb) and its clip, hidden for a
     // video and for a text answer in turn, and the karaoke screen's clip (the song picked):
     Notes = Effect_Image, PreviewInput = Viewer_Text, PhotoDisplay = E_Mail_Address,
-    VideoPlayback = Keyboard_Button_1
+    VideoPlayback = Keyboard_Button_1,
+    // The answer screen's camera view, its two labels and its counter, hidden for a text answer:
+    Share_URL = ReviewItem
 }
 
 /// <summary>

@@ -634,9 +634,10 @@ namespace App.Controls
 						else
 							item.__n2544fd63f028592c41b1fc6a(AppConfig.bbv[1]);
 					}
-					// The answer takes the video length, as the video screen's counter (above).
+					// A video answer records for the video length, as the video screen's counter (above);
+					// a text answer has no recording, and a count of 0 never ends the page.
 					if (item is LockedItem)
-						item.__n986fd50371833af54c45b3d5(AppConfig.bhv);
+						item.__n986fd50371833af54c45b3d5(AppConfig.bbx ? AppConfig.bhv : 0);
 
 					if (AppConfig.bbx)
 					{
