@@ -1685,9 +1685,9 @@ public static partial class AppConfig
         ApplyFont(LocalizationHelper.GetString(388));
         InitializeColors();
         // The paging buttons that bmr gives back at run time sit under the grid the build sets
-        // last, the text picker's.
-        TextSize = MeasureLabel(162, false, ActionCode.Nothing, 0, false);
-        SetGridArea(true);
+        // last, the step screen's (BuildReviewScreens).
+        TextSize = MeasureLabel(111, false, ActionCode.Nothing, 0, false);
+        SetGridArea(false);
         InitializeTimers();
         ItemsA.Clear();
         ItemsA.AddRange(DefaultItemsA);
@@ -1924,7 +1924,7 @@ public static partial class AppConfig
     /// </summary>
     public static void SaveLanguage()
     {
-        if (Translations.Count > 0)
+        if (Translations.Count > 0 && ConfigDirectory != string.Empty)
         {
             Directory.CreateDirectory(ConfigDirectory);
             File.WriteAllLines(ConfigDirectory + "\\Language.txt", Translations.Select(t => t.Key + "=" + fya(t.Value)));

@@ -817,7 +817,7 @@ public static partial class AppConfig
 	// The session's video: the recording (AddVideoAnswer) that the converter steps convert, as
 	// VideoFile after the recording (MainWindow.6.cs:340) and ayb on the save thread (ProcessFileConversion).
 	public static string ayb { get => VideoFile; set => VideoFile = value; }
-	// The question's video answer: the step's Video_Answer/Text_Answer press sets VideoAnswer (MainWindow.6.cs:1161-1165), which the routing reads; the step rules read bbx for the same choice (MainWindow.5.cs:537, 638, 771).
+	// The question's video answer: the step's Video_Answer/Text_Answer press sets VideoAnswer (MainWindow.6.cs:1161-1165), or bnj from a kind the guest does not choose, which the routing reads; the step rules read bbx for the same choice (MainWindow.5.cs:537, 638, 771).
 	public static bool bbx { get => VideoAnswer; set => VideoAnswer = value; }
 
 	// The theme texts BuildScreen keeps on the wizard's build (reloading) are what Finish sets just

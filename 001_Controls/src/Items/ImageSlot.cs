@@ -23,11 +23,6 @@ public class ImageSlot : BaseItem
         animation.AddLoopCompleted((sender, e) => finished?.Invoke(this, EventArgs.Empty));
         VisibilityHelper.Hide(animation);
         SetStretch(Stretch.Uniform);
-        // In the designer a picture with nothing to show still takes the clicks on its area.
-        if (AppConfig.DesignMode)
-        {
-            ItemGrid.Background = Brushes.Transparent;
-        }
     }
 
     public void AddSizeChangedHandler(EventHandler handler) => finished += handler;
@@ -117,6 +112,8 @@ public class ImageSlot : BaseItem
     public override void OnLoaded()
     {
         base.OnLoaded();
+        // In the designer a picture with no file of its own still takes the clicks on its area.
+        ItemGrid.Background = AppConfig.DesignMode && GetSource() == string.Empty ? Brushes.Transparent : null;
         int slot = GetFrameIndex();
         if (GetSource() != string.Empty)
         {

@@ -30,8 +30,8 @@ global using ConnectorItem = TextBlock2;
 /// layout files (Card is the same enum): each item class sets its own in its constructor and
 /// MainWindow.CreateItem (ProjectorWindow.AddElement on the second screen) builds the class back
 /// from it, so each code stands for one class; the names on one line are the names the files use
-/// for that code. The other values are the roles the screen builders give items (Kind); -1 is no
-/// role.
+/// for that code. The other values are the roles the screen builders give items (Kind), which the
+/// layout files keep by number too; -1 is no role.
 /// </summary>
 public enum ElementKind
 {
@@ -69,7 +69,7 @@ public enum ElementKind
     Mini_Game_Share_Button, Multy_Line_Text, MusicSelector, Music_List, One_Line_Text,
     One_Line_Timer_Text, Photoworks_Size_Adjustment, Picture_Size_Adjustment, Placed_Picture,
     PrintPreview, Print_Layout, Print_Number_Button, ReviewCategoryButton, ReviewItem, ReviewText,
-    RichText, ScrollingRichText, Select_All, StartItem, Static_Gift_Image,
+    RichText, ScrollingRichText, Select_All, StartItem = Select_All + 2, Static_Gift_Image,
     UploadCategoryButton, Viewer_Text,
 
     // One role under the builder's name (AppConfig.BuildScreen) and the kiosk's (ApplyStepRules,
@@ -99,7 +99,8 @@ public enum ElementKind
     // video and for a text answer in turn, and the karaoke screen's clip (the song picked):
     Notes = Effect_Image, PreviewInput = Viewer_Text, PhotoDisplay = E_Mail_Address,
     VideoPlayback = Keyboard_Button_1,
-    // The answer screen's camera view, its two labels and its counter, hidden for a text answer:
+    // The answer screen's camera view, its two labels and its counter, hidden for a text answer
+    // (the value after Select_All stays free, so saved pages keep the roles that follow):
     Share_URL = ReviewItem
 }
 

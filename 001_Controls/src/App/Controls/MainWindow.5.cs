@@ -81,7 +81,7 @@ namespace App.Controls
 						if (CurrentMode == StringTable.eau(-2080723206) || CurrentMode == StringTable.eau(-2080724644))
 						{
 							// The radio state is read into bbx only when the options canvas is
-							// shown, so in other cases bbx keeps its previous value.
+							// shown; for the other kinds bnj has set bbx from the step's kind.
 							if (AppConfig.bbv[4] == StringTable.eau(-2080720478))
 							{
 								VisibilityHelper.aiv(OptionsCanvas);
