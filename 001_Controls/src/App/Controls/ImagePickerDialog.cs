@@ -249,6 +249,10 @@ namespace App.Controls
 			// index into FilePaths and ItemChecked.
 			int indexEntry = Convert.ToInt32((e.Source as Rectangle).Tag);
 			int itemIndex = indexEntry + (int)PageScrollBar.Value;
+			if (itemIndex >= ItemChecked.Count)
+			{
+				return;
+			}
 			// In single-selection mode, clicking an unchecked item clears the others first, so at
 			// most one item stays checked; clicking the checked item only unchecks it.
 			if (singleSelection && !ItemChecked[itemIndex])
