@@ -15,7 +15,7 @@ namespace App.Controls
     {
         /// <summary>
         /// Layout settings are static so they outlive the dialog; each instance snapshots them on
-        /// creation and writes them back on Cancel.
+        /// creation and writes them back when it closes without OK.
         /// </summary>
         public static int Rows = 3;
         public static int Columns = 1;
@@ -102,6 +102,7 @@ namespace App.Controls
         public LayoutDialog(double width, double height)
         {
             this.InitializeComponent();
+            Confirmed = false;
             LocalizationHelper.TranslateVisualTree(PreviewCanvas);
             this.Title = LocalizationHelper.GetString(1300);
             ComboBoxItem comboBoxItem = null;
@@ -304,24 +305,35 @@ namespace App.Controls
             bmp.Render(dv);
             PreviewImage.Source = bmp;
         }
+        /// <summary>
+        /// Closing without OK restores every setting from the snapshot.
+        /// </summary>
+        protected override void OnClosed(System.EventArgs e)
+        {
+            if (!Confirmed)
+            {
+                Rows = savedRows;
+                Columns = savedColumns;
+                Spacing = savedSpacing;
+                Margin = savedMargin;
+                ColumnMajor = savedColumnMajor;
+                Placement = savedPlacement;
+                LayoutMode = savedLayoutMode;
+            }
+            base.OnClosed(e);
+        }
         private void OkButton_Click(object sender, RoutedEventArgs e)
         {
             Confirmed = true;
             this.Close();
         }
         /// <summary>
-        /// Restores every setting from the snapshot so preview edits are undone.
+        /// Closing without OK restores every setting from the snapshot (OnClosed), so preview edits
+        /// are undone.
         /// </summary>
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
             Confirmed = false;
-            Rows = savedRows;
-            Columns = savedColumns;
-            Spacing = savedSpacing;
-            Margin = savedMargin;
-            ColumnMajor = savedColumnMajor;
-            Placement = savedPlacement;
-            LayoutMode = savedLayoutMode;
             this.Close();
         }
         /// <summary>
