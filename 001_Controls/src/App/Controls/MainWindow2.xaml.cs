@@ -95,6 +95,7 @@ namespace App.Controls
             IndicatorSwatch.SwatchColor = Colors.White;
             VideoPlayer.LoadedBehavior = System.Windows.Controls.MediaState.Manual;
             VideoPlayer.MediaOpened += new RoutedEventHandler(OnMediaOpened);
+            VideoPlayer.MediaFailed += (s, a) => frameCaptured = true;
             DrawingHelpers.SetPositionAndSize(ImagePreview, Canvas.GetLeft(VideoPlayer), Canvas.GetTop(VideoPlayer), VideoPlayer.Width, VideoPlayer.Height);
             ImagePreview.Source = DrawingHelpers.LoadImage(AppConfig.ProgramDataFolder + StringTable.Get(-2080740717));
             captureTimer.Tick += new EventHandler(OnCaptureTimerTick);
@@ -159,7 +160,7 @@ namespace App.Controls
                         {
                             Application.DoEvents();
                         }
-                        while (!frameCaptured);
+                        while (!frameCaptured && !cancelRequested);
                     }
                     if (File.Exists(thumbnailPath))
                         File.Copy(thumbnailPath, outputFolder + Path.GetFileName(thumbnailPath), true);
@@ -189,7 +190,7 @@ namespace App.Controls
                 {
                     File.Copy(AppConfig.ProgramDataFolder + viewerFileName, outputFolder + viewerFileName, true);
                     var str = string.Empty;
-                    if (ImageRadio.IsChecked.Value)
+                    if (ImageRadio.IsChecked.Value && !string.IsNullOrEmpty(backgroundImagePath))
                     {
                         str = outputFolder + StringTable.Get(-2080742031) + Path.GetExtension(backgroundImagePath);
                         File.Copy(backgroundImagePath, str, true);
