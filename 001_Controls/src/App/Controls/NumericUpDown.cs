@@ -72,7 +72,7 @@ namespace App.Controls
 
 		private void DecrementButton_Click(object sender, System.Windows.RoutedEventArgs e)
 		{
-			this.currentValue -= this.step;
+			this.currentValue = System.Double.IsNaN(this.currentValue) ? this.maximum : this.currentValue - this.step;
 			if (this.currentValue < this.minimum)
 			{
 				this.currentValue = this.minimum;
@@ -93,7 +93,7 @@ namespace App.Controls
 
 		private void IncrementButton_Click(object sender, System.Windows.RoutedEventArgs e)
 		{
-			this.currentValue += this.step;
+			this.currentValue = System.Double.IsNaN(this.currentValue) ? this.minimum : this.currentValue + this.step;
 			if (this.currentValue > this.maximum)
 			{
 				this.currentValue = this.maximum;
