@@ -331,7 +331,7 @@ namespace App.Controls
 
                 // Zeroing the counts lets the next load refill each pool from slot 0, reusing the
                 // existing instances.
-                this.itemCount = this.imageSlotCount = this.videoItemCount = this.textPanelCount = this.editorPanelCount = this.fileItemCount = this.lockedItemCount = this.clockWidgetCount = this.imageViewerCount = 0;
+                this.itemCount = this.imageSlotCount = this.videoItemCount = this.textPanelCount = this.audioItemCount = this.editorPanelCount = this.fileItemCount = this.lockedItemCount = this.clockWidgetCount = this.imageViewerCount = 0;
             }
         }
 
