@@ -946,8 +946,9 @@ public static partial class AppConfig
                             // code that is not a number throws here, before either list changes.
                             string[] choiceParts = str_split[1].Split('ÿ');
 
-                            ActionCodes.Add((ActionCode)Convert.ToInt32(choiceParts[0]));
+                            ActionCode choiceCode = (ActionCode)Convert.ToInt32(choiceParts[0]);
                             ActionLabels.Add(choiceParts[1]);
+                            ActionCodes.Add(choiceCode);
                         }
                         else if (str_split[0] == StringTable.Get(-2080763991))
                         {
