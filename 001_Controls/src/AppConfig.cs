@@ -17,6 +17,8 @@ public static partial class AppConfig {
 			SettingsChanged = true;
 			IsBuilding = true;
 			SuppressRefresh = true;
+			bool savedStretchDisplay = StretchDisplay;
+			bool savedMirrorDisplay = MirrorDisplay;
 			// Portrait preview temporarily forces a 1080x1920 canvas, with no stretch or mirror,
 			// and saves the real size so it can be restored at the very end.
 			if (PortraitPreview) {
@@ -131,15 +133,14 @@ public static partial class AppConfig {
 			AddNavigationButtons(true, true, true, false);
 
 			string AD1_Code_input_hint_tip = string.Empty;
-			if (CustomTermsFile == string.Empty) {
+			if (!File.Exists(CustomTermsFile)) {
 				AD1_Code_input_hint_tip = DefaultTermsFile;
 			} else {
 				AD1_Code_input_hint_tip = CustomTermsFile;
 			}
-			// The whole terms file is read at build time, and a missing or unreadable file throws
-			// here and stops the build part way through. An empty CustomTermsFile selects
-			// DefaultTermsFile.
-			AD1_Code_input_hint_tip = File.ReadAllText(AD1_Code_input_hint_tip);
+			// The whole terms file is read at build time. As item -99 does, a custom terms file that
+			// is not named or not there selects DefaultTermsFile; with neither, the text is empty.
+			AD1_Code_input_hint_tip = File.Exists(AD1_Code_input_hint_tip) ? File.ReadAllText(AD1_Code_input_hint_tip) : string.Empty;
 
 			ProgressForm.ProgressValue = 5;
 			Screens.AddScreen(StringTable.Get(-2080723009), ItemKind.Interactive, Alignment.Center, BackgroundName, 300, 0, true, true, true);
@@ -1737,14 +1738,16 @@ public static partial class AppConfig {
 			SuppressRefresh = false;
 			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 
-			SaveSettings();
-
-			// This restore runs only after SaveSettings, so the saved settings still hold the
-			// 1080x1920 preview size, not the real one.
+			// This restore runs before SaveSettings, so the saved settings hold the real size,
+			// not the 1080x1920 preview size.
 			if (PortraitPreview) {
 				PortraitPreview = false;
 				ScreenWidth = SavedScreenWidth;
 				ScreenHeight = SavedScreenHeight;
+				StretchDisplay = savedStretchDisplay;
+				MirrorDisplay = savedMirrorDisplay;
 			}
+
+			SaveSettings();
 		}
 }
