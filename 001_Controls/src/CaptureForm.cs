@@ -56,7 +56,9 @@ public sealed class CaptureForm : Form
     {
         Calibration.SetFrameSize(640, 480);
 
-        AppConfig.CurrentScreenFile = screenFiles[screenIndex];
+        if (screenIndex < 0 || screenIndex >= screenFiles.Length) screenIndex = 0;
+
+        if (screenFiles.Length > 0) AppConfig.CurrentScreenFile = screenFiles[screenIndex];
 
         Calibration.Load(AppConfig.CurrentScreenFile);
 
@@ -145,12 +147,13 @@ public sealed class CaptureForm : Form
                 g.FillEllipse(Brushes.Red, Calibration.Corners[3].X - 5, Calibration.Corners[3].Y - 5, 10, 10);
             }
         }
-        else
+        else if (AppConfig.ScreenImage != null)
         {
-            // Without calibration, the layout image covers the whole frame.
+            // Without calibration, the layout image, when the folder holds one, covers the whole frame.
             g.DrawImage(AppConfig.ScreenImage, new Rectangle(0, 0, f.bitmapWidth, f.bitmapHeight));
         }
 
+        g.Dispose();
         isDrawingFrame = false;
     }
 
