@@ -573,8 +573,8 @@ sealed public class CaptureSession : VideoGrabberWPF {
             PixelMatcher.ProcessRegion(visibleHiddenFormHDC, w, h, overlayActive);
         }
         if (overlayActive || InkOverlay.HasVisibleStrokes()) {
-            // The Graphics object is not disposed here.
-            Graphics g = Graphics.FromHdcInternal(backBufferHDC);
+            // The Graphics object is disposed once the frame has been drawn.
+            using (Graphics g = Graphics.FromHdcInternal(backBufferHDC)) {
             if (overlayActive) {
                 if (IsOverlayEnabled()) {
                     Calibration.RenderBackground(visibleHiddenFormHDC, w, h, g);
@@ -585,6 +585,7 @@ sealed public class CaptureSession : VideoGrabberWPF {
             }
 
             InkOverlay.Paint(g, w, h);
+            }
         }
     }
 
