@@ -289,13 +289,30 @@ public sealed class DownloadForm : Form
 
     private void ExtractArchive()
     {
-        ZipFile zipFile = new ZipFile();
-        zipFile = ZipFile.Read(this.ArchivePath);
-        this.totalEntries = zipFile.Count;
-        foreach (ZipEntry zipEntry in zipFile)
+        try
         {
-            zipEntry.Extract(AppConfig.ExtractFolder, ExtractExistingFileAction.OverwriteSilently);
-            this.extractedEntries = this.extractedEntries + 1;
+            ZipFile zipFile = new ZipFile();
+            zipFile = ZipFile.Read(this.ArchivePath);
+            this.totalEntries = zipFile.Count;
+            foreach (ZipEntry zipEntry in zipFile)
+            {
+                zipEntry.Extract(AppConfig.ExtractFolder, ExtractExistingFileAction.OverwriteSilently);
+                this.extractedEntries = this.extractedEntries + 1;
+            }
+        }
+        catch (Exception ex)
+        {
+            // A window the user has already closed is left as it is.
+            if (!this.IsHandleCreated)
+            {
+                return;
+            }
+            this.BeginInvoke(new Action(() =>
+            {
+                this.Succeeded = false;
+                MessageDialog.Show(ex.Message, false, false);
+                this.StopAndClose();
+            }));
         }
     }
 }
