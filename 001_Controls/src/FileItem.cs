@@ -416,6 +416,8 @@ public sealed class FileItem : BaseItem
             }
             else
             {
+                if (MediaPlayer.Source == null && !string.IsNullOrEmpty(Source))
+                    MediaPlayer.Source = new Uri(Source);
                 MediaPlayer.Stop();
                 MediaPlayer.Position = new TimeSpan(0);
                 MediaPlayer.Play();
