@@ -37,6 +37,7 @@ public sealed class FrameGrabber : VideoGrabberWPF
     if (this.lockedData == null)
       return;
     this.bitmap.UnlockBits(this.lockedData);
+    this.lockedData = (BitmapData) null;
   }
 
   public void AllocateFrame(int frameWidth, int frameHeight)
