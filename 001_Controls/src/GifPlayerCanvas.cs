@@ -32,10 +32,14 @@ public sealed partial class GifPlayerCanvas : Canvas
             frameTimer = new DispatcherTimer();
             frameTimer.Tick += OnFrameTimerTick;
         }
-        // Frames are cleared but not removed from Children; LoadGif appends new ones without
+        // Frames are removed from Children and cleared; LoadGif appends new ones without
         // clearing.
         frameTimer.Stop();
 
+        foreach (Image image in frameImages)
+        {
+            this.Children.Remove(image);
+        }
         frameImages.Clear();
         frameInfos.Clear();
 
@@ -57,7 +61,7 @@ public sealed partial class GifPlayerCanvas : Canvas
 
         // When the previous frame asks to be restored to the background, the earlier image is
         // hidden before the current one is shown.
-        if (currentFrame > 0 && frameInfos[currentFrame].GetDisposal() == FrameDisposal.RestoreBackground)
+        if (currentFrame > 0 && frameInfos[currentFrame - 1].GetDisposal() == FrameDisposal.RestoreBackground)
         {
             frameImages[currentFrame - 1].Visibility = Visibility.Collapsed;
         }
