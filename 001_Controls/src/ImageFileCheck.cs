@@ -108,9 +108,9 @@ public sealed partial class ImageFileCheck: Canvas
             return;
         }
 
-        // Only the previous frame is hidden, and only when the current frame's disposal is
+        // Only the previous frame is hidden, and only when the previous frame's disposal is
         // RestoreBackground. Otherwise earlier frames stay shown underneath.
-        if (this.frameIndex > 0 && this.framesInfo[this.frameIndex].GetDisposalMethod() == DisposalMethod.RestoreBackground)
+        if (this.frameIndex > 0 && this.framesInfo[this.frameIndex - 1].GetDisposalMethod() == DisposalMethod.RestoreBackground)
         {
             VisibilityHelper.Hide(this.frames[this.frameIndex - 1]);
         }
