@@ -567,7 +567,7 @@ public static class ImageFilters
          //check indexed colour pixels
          if (bmp.PixelFormat == PixelFormat.Format1bppIndexed || bmp.PixelFormat == PixelFormat.Format4bppIndexed || bmp.PixelFormat == PixelFormat.Format8bppIndexed || bmp.PixelFormat == PixelFormat.Indexed)
          {
-            destinationPath = sourcePath;
+            bmp.Save(destinationPath);
             return;
          }
 
