@@ -88,6 +88,10 @@ public sealed class MediaElementPlayer : BaseItem
 
     public void LoadAndPlay()
     {
+        if (this.media == null)
+        {
+            return;
+        }
         this.media.Stop();
         this.media.Source = new System.Uri(this.GetSourcePath());
         this.media.Position = new System.TimeSpan(0);
@@ -139,6 +143,7 @@ public sealed class MediaElementPlayer : BaseItem
             if (!AppConfig.IsErrorWindowVisible)
             {
                 this.media.Play();
+                this.IsPlaying = true;
             }
         }
     }
