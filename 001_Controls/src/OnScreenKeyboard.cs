@@ -762,6 +762,14 @@ VisibilityHelper.SetVisible(keys[21].Surface,true);
 
 
 ClearShift(); }
+private static string EscapeSendKeys(string value) {
+StringBuilder escaped=new StringBuilder();
+foreach (char c in value) {
+if ("+^%~(){}[]".IndexOf(c) >= 0) {escaped.Append('{').Append(c).Append('}');}
+else {escaped.Append(c);}
+}
+return escaped.ToString();
+}
 /// <summary>
 /// Handles every key. Any exception, including the case where no tile matches the button, is
 /// swallowed by the outer catch so a key press never breaks the kiosk.
@@ -950,7 +958,7 @@ ClearShift();
 lastKeyMode=mode;
 return;
 case 7:
-if (AppConfig.UseModernLayout)
+if (AppConfig.UseModernLayout && imageFiles.Length > 0)
 {
 // Repeated presses page forward through the pictures. Coming from any other mode restarts at the
 // first picture.
@@ -1009,8 +1017,9 @@ else {
 }
 }
 else {
-// SendKeys gives special meaning to some characters, such as + ^ % ~ and braces. A caption made of
-// them is sent as a key command rather than literal text.
+// SendKeys gives special meaning to some characters, such as + ^ % ~ and braces. Typed captions
+// have them wrapped in braces so they arrive as literal text.
+if (mode==0) {text=EscapeSendKeys(text);}
 System.Windows.Forms.SendKeys.Send(text);
 }
 }
