@@ -133,6 +133,7 @@ public static class PixelMatcher
                 {
                     PixelMatcher.ColorThresholdSquared = AppConfig.PrimaryThreshold * AppConfig.PrimaryThreshold;
                     PixelMatcher.DimPercent = AppConfig.PrimaryDimPercent;
+                    PixelMatcher.LoadShadowBitmap(AppConfig.PrimaryReferenceFile);
                     PixelMatcher.GapFill = AppConfig.PrimaryGapFill;
                     PixelMatcher.RunLength = AppConfig.PrimaryRunLength;
                     return true;
@@ -142,6 +143,7 @@ public static class PixelMatcher
             {
                 PixelMatcher.ColorThresholdSquared = AppConfig.SecondaryThreshold * AppConfig.SecondaryThreshold;
                 PixelMatcher.DimPercent = AppConfig.SecondaryDimPercent;
+                PixelMatcher.LoadShadowBitmap(AppConfig.SecondaryReferenceFile);
                 PixelMatcher.GapFill = AppConfig.SecondaryGapFill;
                 PixelMatcher.RunLength = AppConfig.SecondaryRunLength;
                 return true;
@@ -579,9 +581,9 @@ public static class PixelMatcher
         int rowBytes = width * 3;
         int rowOffset = 0;
         byte* target = (byte*) (void*) frame;
-        // The fill source is always the static overlay, even when CaptureSession has a cached
-        // frame.
-        byte* source = (byte*) (void*) PixelMatcher.overlayData.Scan0;
+        // The fill source is the same backdrop as the first pass, so a cached frame from
+        // CaptureSession is used when present.
+        byte* source = !CaptureSession.hasCache ? (byte*) (void*) PixelMatcher.overlayData.Scan0 : (byte*) (void*) CaptureSession.currentCache.LockedData.Scan0;
         int gapCount = 0;
         bool closed = false;
         // The scan stops GapFill + 1 pixels before the end of the row, so the look-ahead stays
@@ -663,8 +665,8 @@ public static class PixelMatcher
         else
         {
             // This is the 32bpp counterpart of ProcessPixelRegion. Whole pixels are copied as
-            // uints, and index counts pixels for both views. The blend arithmetic still uses
-            // RunLength * 3 bytes on 4-byte pixels, so its spans do not line up with pixel
+            // uints, and index counts pixels for both views. The blend arithmetic uses
+            // RunLength * 4 bytes on 4-byte pixels, so its spans line up with pixel
             // boundaries the way they do in 24bpp.
             byte* framePixel = (byte*) (void*) frame;
             uint* framePixels = (uint*) (void*) frame;
@@ -679,10 +681,10 @@ public static class PixelMatcher
             bool inMatch = false;
             bool endRun = false;
             bool startRun = false;
-            int runBytes = PixelMatcher.RunLength * 3;
-            int lastByte = runBytes - 1;
-            int middleByte = runBytes - 2;
-            int firstByte = runBytes - 3;
+            int runBytes = PixelMatcher.RunLength * 4;
+            int lastByte = runBytes - 2;
+            int middleByte = runBytes - 3;
+            int firstByte = runBytes - 4;
             int pixelIndex = 0;
             bool inMask = true;
             int index = 0;
@@ -857,7 +859,7 @@ public static class PixelMatcher
                                 }
                                 else if (runIndex == PixelMatcher.RunLength)
                                 {
-                                    for (int k = 0; k < runBytes - 3; ++k)
+                                    for (int k = 0; k < runBytes - 4; ++k)
                                         blendTarget[k] = blendSource[k];
                                     blendTarget[lastByte] = (byte) ((blendTarget[lastByte] >> 1) + (blendSource[lastByte] >> 1));
                                     blendTarget[middleByte] = (byte) ((blendTarget[middleByte] >> 1) + (blendSource[middleByte] >> 1));
@@ -886,7 +888,7 @@ public static class PixelMatcher
             int rowBytes = width * PixelMatcher.BytesPerPixel;
             int rowOffset = 0;
             byte* target = (byte*) (void*) frame;
-            byte* source = (byte*) (void*) PixelMatcher.overlayData.Scan0;
+            byte* source = !CaptureSession.hasCache ? (byte*) (void*) PixelMatcher.overlayData.Scan0 : (byte*) (void*) CaptureSession.currentCache.LockedData.Scan0;
             int gapCount = 0;
             bool closed = false;
             int limit = width - PixelMatcher.GapFill - 1;
