@@ -141,6 +141,7 @@ public sealed class PreviewAnimator
         // hide the element from the origin outward. At radius 1 the clear zone reaches 0.75 of
         // each half-axis, beyond the box corners at about 0.707, so nothing of current stays
         // visible.
+        circleMask.GradientStops.Clear();
         circleMask.GradientStops.Add(new GradientStop(Colors.Transparent, 0));
         circleMask.GradientStops.Add(new GradientStop(Colors.Transparent, 0.75));
         circleMask.GradientStops.Add(new GradientStop(Colors.Black, 1));
@@ -179,9 +180,11 @@ public sealed class PreviewAnimator
         currentScaleXAnimation.FillBehavior = FillBehavior.HoldEnd;
         currentScaleYAnimation.FillBehavior = FillBehavior.HoldEnd;
 
-        // Each call to Setup adds another Tick handler and three more gradient stops to the shared
-        // mask.
+        // Each call to Setup keeps a single Tick handler per timer and three gradient stops on the
+        // shared mask.
+        endTimer.Tick -= End;
         endTimer.Tick += End;
+        halfTimer.Tick -= Half;
         halfTimer.Tick += Half;
     }
 
