@@ -160,17 +160,11 @@ public sealed class PreviewForm : Form
 			Grabber.StoragePath = AppConfig.RecordingFolder;
 		}
 		// Clears the device-level flips so that only the software flips below take effect; the
-		// software flips are only ever switched on here, never reset to false.
+		// software flips follow the current settings on every capture.
 		Grabber.SetVideoControlMode2(TVideoControl.vc_FlipHorizontal, false);
 		Grabber.SetVideoControlMode2(TVideoControl.vc_FlipVertical, false);
-		if (AppConfig.FlipHorizontal)
-		{
-			Grabber.VideoProcessing_FlipHorizontal = true;
-		}
-		if (AppConfig.FlipVertical)
-		{
-			Grabber.VideoProcessing_FlipVertical = true;
-		}
+		Grabber.VideoProcessing_FlipHorizontal = AppConfig.FlipHorizontal;
+		Grabber.VideoProcessing_FlipVertical = AppConfig.FlipVertical;
 		Grabber.StartRecording();
 		// The input level is applied after StartRecording, when the audio device is open, and only
 		// if its setting is enabled.
