@@ -21,7 +21,7 @@ public sealed class ThumbnailCacheBuilder : ThumbnailGenerator
         if (!AppConfig.PrintFrame & File.Exists(AppConfig.imgFile))
         {
             baseName = AppConfig.imgPath;
-            // Index 0 names the shared 360x360 copy; per-layout previews use their layout index,
+            // Index 0 names the shared 360x360 copy; per-layout previews use "_" and their layout index,
             // so reruns find existing files instead of rebuilding them.
             ofp = baseName + AppConfig.MakeTransPicName(Conversions.ToString("PRINT_PHOTO"), 1) + 0 + Path.GetExtension(AppConfig.imgFile);
 			
@@ -36,7 +36,7 @@ public sealed class ThumbnailCacheBuilder : ThumbnailGenerator
             {
                 // Extension follows the source in use, so it matches whichever of the two source
                 // paths was chosen.
-                string ouptPrintImgFile = baseName + AppConfig.MakeTransPicName(Conversions.ToString("PRINT_PHOTO"), 1) + PrnFrm + Path.GetExtension(ofp) ;
+                string ouptPrintImgFile = baseName + AppConfig.MakeTransPicName(Conversions.ToString("PRINT_PHOTO"), 1) + "_" + PrnFrm + Path.GetExtension(ofp) ;
                 if (!File.Exists(ouptPrintImgFile))
 {
                 ImageFilters.ProcessImageFile(ofp, ouptPrintImgFile, PrnFrm);
