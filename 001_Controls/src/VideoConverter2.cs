@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using NReco.VideoConverter;
@@ -162,7 +163,7 @@ public sealed class VideoConverter2
   frameHeight = height;
   // Input argument is the seconds per frame, e.g. 25 fps gives 0.04; a framesPerSecond of zero
   // yields Infinity.
-  settings.CustomInputArgs = StringTable.eau(-2080641924) + (1.0 / framesPerSecond).ToString();
+  settings.CustomInputArgs = StringTable.eau(-2080641924) + (1.0 / framesPerSecond).ToString(CultureInfo.InvariantCulture);
   // Quality value is inverted against 51, so a setting of 31 becomes 20.
   settings.CustomOutputArgs = StringTable.eau(-2080641946) + (51 - AppConfig.bfx).ToString() + StringTable.eau(-2080641981);
   if (frameWidth > 0 && frameHeight > 0)
@@ -219,11 +220,12 @@ public sealed class VideoConverter2
   }
  }
  /// <summary>
- /// Succeeded is never reset here, so a previous success stays true if a later run fails.
+ /// Succeeded is reset at the start of each run, so it reflects only the latest run.
  /// </summary>
  private void RunConversion(object sender, DoWorkEventArgs e)
  {
   Progress = 0;
+  Succeeded = false;
   try
   {
    converter.ConvertMedia(sourceFile, null, destinationFile, null, settings);
@@ -243,7 +245,11 @@ public sealed class VideoConverter2
  private void OnConvertProgress(object sender, ConvertProgressEventArgs e)
  {
   // Percent from processed versus total seconds, e.g. 30 of 120 s gives 25; a zero total duration
-  // gives a non-finite ratio and Convert throws.
+  // is skipped because the ratio would be non-finite.
+  if (e.TotalDuration.TotalSeconds <= 0)
+  {
+   return;
+  }
   Progress = Convert.ToInt32(100.0 * e.Processed.TotalSeconds / e.TotalDuration.TotalSeconds);
   progressHandler?.Invoke(Progress);
  }
