@@ -45,6 +45,10 @@ public class CaptureLibraryTests
         {
             TOnLogEventArgs log = null;
             grabber.OnLog += (sender, e) => log = e;
+            // A second handler that comes and goes leaves the first one its messages.
+            OnLogEventHandler passing = (sender, e) => { };
+            grabber.OnLog += passing;
+            grabber.OnLog -= passing;
             grabber.VideoDevice = grabber.FindIndexInListByName(grabber.VideoDevices, "A camera that is not plugged in", false, true);
 
             Assert.False(grabber.StartPreview());

@@ -54,18 +54,19 @@ namespace VidGrab
                     _SetOnLog(m_VideoGrabber, m_OnLogCb);
                 }
             }
-            // Removing any single handler unregisters the native callback for all subscribers. The
-            // handlers still in OnLog_ get no more log messages until another add registers the
-            // wrapper again.
+            // Removing a handler unregisters the native callback only when no subscribers remain.
+            // The handlers still in OnLog_ keep receiving log messages.
             remove
             {
-                // The native side is detached before the managed list changes. No callback can
-                // then arrive while the handler list and the wrapper field are being modified.
-                _SetOnLog(m_VideoGrabber, null);
                 OnLog_ -= value;
-                // Clearing the field makes the next add create and register a fresh wrapper
-                // delegate.
-                m_OnLogCb = null;
+                // The native side is detached once the last handler is gone.
+                if (hl == null)
+                {
+                    _SetOnLog(m_VideoGrabber, null);
+                    // Clearing the field makes the next add create and register a fresh wrapper
+                    // delegate.
+                    m_OnLogCb = null;
+                }
             }
         }
 
@@ -74,8 +75,8 @@ namespace VidGrab
         /// </summary>
         public event OnMotionDetectedEventHandler OnMotionDetected
         {
-            // Follows the same rules as OnLog. The native engine keeps one wrapper pointer, the
-            // managed list may hold many handlers, and a removal stops delivery to all of them.
+            // The native engine keeps one wrapper pointer, the managed list may hold many
+            // handlers, and a removal stops delivery to all of them.
             add
             {
                 // When hm is non-null the subscription is ignored without any error.
