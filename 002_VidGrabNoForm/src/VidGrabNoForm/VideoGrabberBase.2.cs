@@ -59,6 +59,7 @@ namespace VidGrabNoForm
 				this.OnFrameOverlayUsingDIB_ -= value;
 				// Clearing the field makes the next subscription build a new delegate and allocate
 				// a new GCHandle. The handle field is then overwritten by that allocation.
+				if (m_OnFrameOverlayUsingDIBCbGC.IsAllocated) m_OnFrameOverlayUsingDIBCbGC.Free();
 				this.m_OnFrameOverlayUsingDIBCb = null; //release callback instance
 			}
 		}//event
@@ -92,6 +93,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnFrameProgress(this.m_VideoGrabber, null);
 				this.OnFrameProgress_ -= value;
+				if (m_OnFrameProgressCbGC.IsAllocated) m_OnFrameProgressCbGC.Free();
 				this.m_OnFrameProgressCb = null; //release callback instance
 			}
 		}//event
@@ -127,6 +129,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnFrameProgress2(this.m_VideoGrabber, null);
 				this.OnFrameProgress2_ -= value;
+				if (m_OnFrameProgress2CbGC.IsAllocated) m_OnFrameProgress2CbGC.Free();
 				this.m_OnFrameProgress2Cb = null; //release callback instance
 			}
 		}//event
@@ -156,6 +159,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnGraphBuilt(this.m_VideoGrabber, null);
 				this.OnGraphBuilt_ -= value;
+				if (m_OnGraphBuiltCbGC.IsAllocated) m_OnGraphBuiltCbGC.Free();
 				this.m_OnGraphBuiltCb = null; //release callback instance
 			}
 		}//event
@@ -187,6 +191,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnInactive(this.m_VideoGrabber, null);
 				this.OnInactive_ -= value;
+				if (m_OnInactiveCbGC.IsAllocated) m_OnInactiveCbGC.Free();
 				this.m_OnInactiveCb = null; //release callback instance
 			}
 		}//event
@@ -215,6 +220,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnLastCommandCompleted(this.m_VideoGrabber, null);
 				this.OnLastCommandCompleted_ -= value;
+				if (m_OnLastCommandCompletedCbGC.IsAllocated) m_OnLastCommandCompletedCbGC.Free();
 				this.m_OnLastCommandCompletedCb = null; //release callback instance
 			}
 		}//event
@@ -245,6 +251,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnLog(this.m_VideoGrabber, null);
 				this.OnLog_ -= value;
+				if (m_OnLogCbGC.IsAllocated) m_OnLogCbGC.Free();
 				this.m_OnLogCb = null; //release callback instance
 			}
 		}//event
@@ -280,6 +287,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnMotionDetected(this.m_VideoGrabber, null);
 				this.OnMotionDetected_ -= value;
+				if (m_OnMotionDetectedCbGC.IsAllocated) m_OnMotionDetectedCbGC.Free();
 				this.m_OnMotionDetectedCb = null; //release callback instance
 			}
 		}//event
@@ -314,6 +322,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnMotionNotDetected(this.m_VideoGrabber, null);
 				this.OnMotionNotDetected_ -= value;
+				if (m_OnMotionNotDetectedCbGC.IsAllocated) m_OnMotionNotDetectedCbGC.Free();
 				this.m_OnMotionNotDetectedCb = null; //release callback instance
 			}
 		}//event
@@ -346,6 +355,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnMouseDown_Video(this.m_VideoGrabber, null);
 				this.OnMouseDown_Video_ -= value;
+				if (m_OnMouseDown_VideoCbGC.IsAllocated) m_OnMouseDown_VideoCbGC.Free();
 				this.m_OnMouseDown_VideoCb = null; //release callback instance
 			}
 		}//event
@@ -377,6 +387,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnMouseDown_Window(this.m_VideoGrabber, null);
 				this.OnMouseDown_Window_ -= value;
+				if (m_OnMouseDown_WindowCbGC.IsAllocated) m_OnMouseDown_WindowCbGC.Free();
 				this.m_OnMouseDown_WindowCb = null; //release callback instance
 			}
 		}//event
@@ -408,6 +419,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnMouseEnter(this.m_VideoGrabber, null);
 				this.OnMouseEnter_ -= value;
+				if (m_OnMouseEnterCbGC.IsAllocated) m_OnMouseEnterCbGC.Free();
 				this.m_OnMouseEnterCb = null; //release callback instance
 			}
 		}//event
@@ -439,6 +451,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnMouseLeave(this.m_VideoGrabber, null);
 				this.OnMouseLeave_ -= value;
+				if (m_OnMouseLeaveCbGC.IsAllocated) m_OnMouseLeaveCbGC.Free();
 				this.m_OnMouseLeaveCb = null; //release callback instance
 			}
 		}//event
@@ -471,6 +484,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnMouseMove_Video(this.m_VideoGrabber, null);
 				this.OnMouseMove_Video_ -= value;
+				if (m_OnMouseMove_VideoCbGC.IsAllocated) m_OnMouseMove_VideoCbGC.Free();
 				this.m_OnMouseMove_VideoCb = null; //release callback instance
 			}
 		}//event
@@ -502,6 +516,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnMouseMove_Window(this.m_VideoGrabber, null);
 				this.OnMouseMove_Window_ -= value;
+				if (m_OnMouseMove_WindowCbGC.IsAllocated) m_OnMouseMove_WindowCbGC.Free();
 				this.m_OnMouseMove_WindowCb = null; //release callback instance
 			}
 		}//event
@@ -533,6 +548,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnMouseUp_Video(this.m_VideoGrabber, null);
 				this.OnMouseUp_Video_ -= value;
+				if (m_OnMouseUp_VideoCbGC.IsAllocated) m_OnMouseUp_VideoCbGC.Free();
 				this.m_OnMouseUp_VideoCb = null; //release callback instance
 			}
 		}//event
@@ -564,6 +580,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnMouseUp_Window(this.m_VideoGrabber, null);
 				this.OnMouseUp_Window_ -= value;
+				if (m_OnMouseUp_WindowCbGC.IsAllocated) m_OnMouseUp_WindowCbGC.Free();
 				this.m_OnMouseUp_WindowCb = null; //release callback instance
 			}
 		}//event
@@ -595,6 +612,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnMouseWheel(this.m_VideoGrabber, null);
 				this.OnMouseWheel_ -= value;
+				if (m_OnMouseWheelCbGC.IsAllocated) m_OnMouseWheelCbGC.Free();
 				this.m_OnMouseWheelCb = null; //release callback instance
 			}
 		}//event
@@ -624,6 +642,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnMultipurposeEncoderCompleted(this.m_VideoGrabber, null);
 				this.OnMultipurposeEncoderCompleted_ -= value;
+				if (m_OnMultipurposeEncoderCompletedCbGC.IsAllocated) m_OnMultipurposeEncoderCompletedCbGC.Free();
 				this.m_OnMultipurposeEncoderCompletedCb = null; //release callback instance
 			}
 		}//event
@@ -652,6 +671,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnMultipurposeEncoderError(this.m_VideoGrabber, null);
 				this.OnMultipurposeEncoderError_ -= value;
+				if (m_OnMultipurposeEncoderErrorCbGC.IsAllocated) m_OnMultipurposeEncoderErrorCbGC.Free();
 				this.m_OnMultipurposeEncoderErrorCb = null; //release callback instance
 			}
 		}//event
@@ -680,6 +700,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnMultipurposeEncoderProgress(this.m_VideoGrabber, null);
 				this.OnMultipurposeEncoderProgress_ -= value;
+				if (m_OnMultipurposeEncoderProgressCbGC.IsAllocated) m_OnMultipurposeEncoderProgressCbGC.Free();
 				this.m_OnMultipurposeEncoderProgressCb = null; //release callback instance
 			}
 		}//event
@@ -708,6 +729,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnNoVideoDevices(this.m_VideoGrabber, null);
 				this.OnNoVideoDevices_ -= value;
+				if (m_OnNoVideoDevicesCbGC.IsAllocated) m_OnNoVideoDevicesCbGC.Free();
 				this.m_OnNoVideoDevicesCb = null; //release callback instance
 			}
 		}//event
@@ -739,6 +761,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnPlayerBufferingData(this.m_VideoGrabber, null);
 				this.OnPlayerBufferingData_ -= value;
+				if (m_OnPlayerBufferingDataCbGC.IsAllocated) m_OnPlayerBufferingDataCbGC.Free();
 				this.m_OnPlayerBufferingDataCb = null; //release callback instance
 			}
 		}//event
@@ -767,6 +790,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnPlayerEndOfPlaylist(this.m_VideoGrabber, null);
 				this.OnPlayerEndOfPlaylist_ -= value;
+				if (m_OnPlayerEndOfPlaylistCbGC.IsAllocated) m_OnPlayerEndOfPlaylistCbGC.Free();
 				this.m_OnPlayerEndOfPlaylistCb = null; //release callback instance
 			}
 		}//event
@@ -795,6 +819,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnPlayerEndOfStream(this.m_VideoGrabber, null);
 				this.OnPlayerEndOfStream_ -= value;
+				if (m_OnPlayerEndOfStreamCbGC.IsAllocated) m_OnPlayerEndOfStreamCbGC.Free();
 				this.m_OnPlayerEndOfStreamCb = null; //release callback instance
 			}
 		}//event
@@ -823,6 +848,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnPlayerOpened(this.m_VideoGrabber, null);
 				this.OnPlayerOpened_ -= value;
+				if (m_OnPlayerOpenedCbGC.IsAllocated) m_OnPlayerOpenedCbGC.Free();
 				this.m_OnPlayerOpenedCb = null; //release callback instance
 			}
 		}//event
@@ -851,6 +877,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnPlayerStateChanged(this.m_VideoGrabber, null);
 				this.OnPlayerStateChanged_ -= value;
+				if (m_OnPlayerStateChangedCbGC.IsAllocated) m_OnPlayerStateChangedCbGC.Free();
 				this.m_OnPlayerStateChangedCb = null; //release callback instance
 			}
 		}//event
@@ -883,6 +910,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnPlayerUpdateTrackbarPosition(this.m_VideoGrabber, null);
 				this.OnPlayerUpdateTrackbarPosition_ -= value;
+				if (m_OnPlayerUpdateTrackbarPositionCbGC.IsAllocated) m_OnPlayerUpdateTrackbarPositionCbGC.Free();
 				this.m_OnPlayerUpdateTrackbarPositionCb = null; //release callback instance
 			}
 		}//event
@@ -911,6 +939,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnPreviewStarted(this.m_VideoGrabber, null);
 				this.OnPreviewStarted_ -= value;
+				if (m_OnPreviewStartedCbGC.IsAllocated) m_OnPreviewStartedCbGC.Free();
 				this.m_OnPreviewStartedCb = null; //release callback instance
 			}
 		}//event
@@ -945,6 +974,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnRawAudioSample(this.m_VideoGrabber, null);
 				this.OnRawAudioSample_ -= value;
+				if (m_OnRawAudioSampleCbGC.IsAllocated) m_OnRawAudioSampleCbGC.Free();
 				this.m_OnRawAudioSampleCb = null; //release callback instance
 			}
 		}//event
@@ -978,6 +1008,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnRawVideoSample(this.m_VideoGrabber, null);
 				this.OnRawVideoSample_ -= value;
+				if (m_OnRawVideoSampleCbGC.IsAllocated) m_OnRawVideoSampleCbGC.Free();
 				this.m_OnRawVideoSampleCb = null; //release callback instance
 			}
 		}//event
@@ -1006,6 +1037,7 @@ namespace VidGrabNoForm
 			{
 				this._SetOnRecordingCompleted(this.m_VideoGrabber, null);
 				this.OnRecordingCompleted_ -= value;
+				if (m_OnRecordingCompletedCbGC.IsAllocated) m_OnRecordingCompletedCbGC.Free();
 				this.m_OnRecordingCompletedCb = null; //release callback instance
 			}
 		}//event
