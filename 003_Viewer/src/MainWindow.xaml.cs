@@ -105,6 +105,8 @@ namespace Viewer
             if (File.Exists(path + "settings.txt"))
             {
                 string[] lines = File.ReadAllLines(path + "settings.txt");
+                // The first line is the exporter's solid-colour choice, so "false" asks for the
+                // background picture.
                 hasBackgroundFile = lines[0].ToLower() == "false";
                 // A background file name is read only when there are exactly four lines. It is
                 // relative to the program folder.
@@ -239,6 +241,7 @@ namespace Viewer
             // Manual behaviour is needed so Play, Pause and Stop calls drive playback.
             capturePlayer.LoadedBehavior = MediaState.Manual;
             capturePlayer.MediaOpened += new RoutedEventHandler(CapturePlayer_MediaOpened);
+            capturePlayer.MediaFailed += (s, ev) => { capturePlayer.Close(); snapshotTaken = true; };
             Global.SetPositionAndSize(capturePlayer, (screenW-320)/2, (screenH-240)/2, 320, 240);
             canvas.Opacity = 0;
             canvas.IsHitTestVisible = false;
@@ -514,6 +517,9 @@ namespace Viewer
         {
             if (thmType[currentThm]==0)
             {
+                sliderTimer.Stop();
+                videoPlayer.Stop();
+                videoPlayer.Close();
                 image.Source = LoadImage(thms[currentThm]);
                 Global.Show(image);
                 Global.Hide(videoPlayer);
