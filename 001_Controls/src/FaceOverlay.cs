@@ -287,7 +287,8 @@ public static partial class FaceOverlay
             detectedFaces = faceClassifier.DetectMultiScale(bf, 1.15, 3);
             FaceOverlay.TrackedFace.cka(FaceOverlay.trackedFaces, detectedFaces);
         }
-        FaceOverlay.DrawOverlays(System.Drawing.Graphics.FromHdcInternal(hdc), true);
+        using (System.Drawing.Graphics g = System.Drawing.Graphics.FromHdcInternal(hdc))
+            FaceOverlay.DrawOverlays(g, true);
        
 
     }
