@@ -63,6 +63,7 @@ namespace VidGrab
                 if (hl == null)
                 {
                     _SetOnLog(m_VideoGrabber, null);
+                    if (m_OnLogCbGC.IsAllocated) m_OnLogCbGC.Free();
                     // Clearing the field makes the next add create and register a fresh wrapper
                     // delegate.
                     m_OnLogCb = null;
@@ -102,6 +103,7 @@ namespace VidGrab
                 // dropped.
                 _SetOnMotionDetected(m_VideoGrabber, null);
                 OnMotionDetected_ -= value;
+                if (m_OnMotionDetectedCbGC.IsAllocated) m_OnMotionDetectedCbGC.Free();
                 m_OnMotionDetectedCb = null;
             }
         }
@@ -134,6 +136,7 @@ namespace VidGrab
                 // Unregistering clears the native slot even if other handlers remain subscribed.
                 _SetOnMotionNotDetected(m_VideoGrabber, null);
                 OnMotionNotDetected_ -= value;
+                if (m_OnMotionNotDetectedCbGC.IsAllocated) m_OnMotionNotDetectedCbGC.Free();
                 m_OnMotionNotDetectedCb = null;
             }
         }
@@ -169,6 +172,7 @@ namespace VidGrab
                 // Removing one handler stops native mouse-down delivery for every subscriber.
                 _SetOnMouseDown(m_VideoGrabber, null);
                 OnMouseDown_ -= value;
+                if (m_OnMouseDownCbGC.IsAllocated) m_OnMouseDownCbGC.Free();
                 m_OnMouseDownCb = null;
             }
         }
@@ -200,6 +204,7 @@ namespace VidGrab
                 // Native unregistration comes before the managed list changes.
                 _SetOnMouseDown_Video(m_VideoGrabber, null);
                 OnMouseDown_Video_ -= value;
+                if (m_OnMouseDown_VideoCbGC.IsAllocated) m_OnMouseDown_VideoCbGC.Free();
                 m_OnMouseDown_VideoCb = null;
             }
         }
@@ -231,6 +236,7 @@ namespace VidGrab
                 // After any removal no window mouse-down callbacks arrive until another add.
                 _SetOnMouseDown_Window(m_VideoGrabber, null);
                 OnMouseDown_Window_ -= value;
+                if (m_OnMouseDown_WindowCbGC.IsAllocated) m_OnMouseDown_WindowCbGC.Free();
                 m_OnMouseDown_WindowCb = null;
             }
         }
@@ -263,6 +269,7 @@ namespace VidGrab
                 // Detaching here silences the event for all remaining handlers.
                 _SetOnMouseEnter(m_VideoGrabber, null);
                 OnMouseEnter_ -= value;
+                if (m_OnMouseEnterCbGC.IsAllocated) m_OnMouseEnterCbGC.Free();
                 m_OnMouseEnterCb = null;
             }
         }
@@ -293,6 +300,7 @@ namespace VidGrab
                 // Native delivery stops before the handler list is changed.
                 _SetOnMouseLeave(m_VideoGrabber, null);
                 OnMouseLeave_ -= value;
+                if (m_OnMouseLeaveCbGC.IsAllocated) m_OnMouseLeaveCbGC.Free();
                 m_OnMouseLeaveCb = null;
             }
         }
@@ -325,6 +333,7 @@ namespace VidGrab
                 // Removing any one handler stops mouse-move delivery to the rest.
                 _SetOnMouseMove(m_VideoGrabber, null);
                 OnMouseMove_ -= value;
+                if (m_OnMouseMoveCbGC.IsAllocated) m_OnMouseMoveCbGC.Free();
                 m_OnMouseMoveCb = null;
             }
         }
@@ -355,6 +364,7 @@ namespace VidGrab
                 // The native slot is cleared first, then the handler and the wrapper reference.
                 _SetOnMouseMove_Video(m_VideoGrabber, null);
                 OnMouseMove_Video_ -= value;
+                if (m_OnMouseMove_VideoCbGC.IsAllocated) m_OnMouseMove_VideoCbGC.Free();
                 m_OnMouseMove_VideoCb = null;
             }
         }
@@ -385,6 +395,7 @@ namespace VidGrab
                 // After this call the native side holds no pointer for this event.
                 _SetOnMouseMove_Window(m_VideoGrabber, null);
                 OnMouseMove_Window_ -= value;
+                if (m_OnMouseMove_WindowCbGC.IsAllocated) m_OnMouseMove_WindowCbGC.Free();
                 m_OnMouseMove_WindowCb = null;
             }
         }
@@ -415,6 +426,7 @@ namespace VidGrab
                 // Any removal stops mouse-up delivery for all handlers.
                 _SetOnMouseUp(m_VideoGrabber, null);
                 OnMouseUp_ -= value;
+                if (m_OnMouseUpCbGC.IsAllocated) m_OnMouseUpCbGC.Free();
                 m_OnMouseUpCb = null;
             }
         }
@@ -445,6 +457,7 @@ namespace VidGrab
                 // Native unregistration comes before the managed state changes.
                 _SetOnMouseUp_Video(m_VideoGrabber, null);
                 OnMouseUp_Video_ -= value;
+                if (m_OnMouseUp_VideoCbGC.IsAllocated) m_OnMouseUp_VideoCbGC.Free();
                 m_OnMouseUp_VideoCb = null;
             }
         }
@@ -475,6 +488,7 @@ namespace VidGrab
                 // This clears the native callback regardless of how many handlers remain.
                 _SetOnMouseUp_Window(m_VideoGrabber, null);
                 OnMouseUp_Window_ -= value;
+                if (m_OnMouseUp_WindowCbGC.IsAllocated) m_OnMouseUp_WindowCbGC.Free();
                 m_OnMouseUp_WindowCb = null;
             }
         }
@@ -505,6 +519,7 @@ namespace VidGrab
                 // Wheel delivery stops for every subscriber after any removal.
                 _SetOnMouseWheel(m_VideoGrabber, null);
                 OnMouseWheel_ -= value;
+                if (m_OnMouseWheelCbGC.IsAllocated) m_OnMouseWheelCbGC.Free();
                 m_OnMouseWheelCb = null;
             }
         }
@@ -538,6 +553,7 @@ namespace VidGrab
                 // either.
                 _SetOnMultipurposeEncoderCompleted(m_VideoGrabber, null);
                 OnMultipurposeEncoderCompleted_ -= value;
+                if (m_OnMultipurposeEncoderCompletedCbGC.IsAllocated) m_OnMultipurposeEncoderCompletedCbGC.Free();
                 m_OnMultipurposeEncoderCompletedCb = null;
             }
         }
@@ -568,6 +584,7 @@ namespace VidGrab
                 // After this call, encoder errors reach no managed handler.
                 _SetOnMultipurposeEncoderError(m_VideoGrabber, null);
                 OnMultipurposeEncoderError_ -= value;
+                if (m_OnMultipurposeEncoderErrorCbGC.IsAllocated) m_OnMultipurposeEncoderErrorCbGC.Free();
                 m_OnMultipurposeEncoderErrorCb = null;
             }
         }
@@ -599,6 +616,7 @@ namespace VidGrab
                 // Removing one handler stops progress reporting to all of them.
                 _SetOnMultipurposeEncoderProgress(m_VideoGrabber, null);
                 OnMultipurposeEncoderProgress_ -= value;
+                if (m_OnMultipurposeEncoderProgressCbGC.IsAllocated) m_OnMultipurposeEncoderProgressCbGC.Free();
                 m_OnMultipurposeEncoderProgressCb = null;
             }
         }
@@ -630,6 +648,7 @@ namespace VidGrab
                 // The native slot is cleared before the handler is removed.
                 _SetOnNoVideoDevices(m_VideoGrabber, null);
                 OnNoVideoDevices_ -= value;
+                if (m_OnNoVideoDevicesCbGC.IsAllocated) m_OnNoVideoDevicesCbGC.Free();
                 m_OnNoVideoDevicesCb = null;
             }
         }
@@ -660,6 +679,7 @@ namespace VidGrab
                 // Any removal ends buffering notifications for every subscriber.
                 _SetOnPlayerBufferingData(m_VideoGrabber, null);
                 OnPlayerBufferingData_ -= value;
+                if (m_OnPlayerBufferingDataCbGC.IsAllocated) m_OnPlayerBufferingDataCbGC.Free();
                 m_OnPlayerBufferingDataCb = null;
             }
         }
@@ -690,6 +710,7 @@ namespace VidGrab
                 // Native delivery stops before the managed list changes.
                 _SetOnPlayerEndOfPlaylist(m_VideoGrabber, null);
                 OnPlayerEndOfPlaylist_ -= value;
+                if (m_OnPlayerEndOfPlaylistCbGC.IsAllocated) m_OnPlayerEndOfPlaylistCbGC.Free();
                 m_OnPlayerEndOfPlaylistCb = null;
             }
         }
@@ -720,6 +741,7 @@ namespace VidGrab
                 // After any removal no end-of-stream callbacks arrive.
                 _SetOnPlayerEndOfStream(m_VideoGrabber, null);
                 OnPlayerEndOfStream_ -= value;
+                if (m_OnPlayerEndOfStreamCbGC.IsAllocated) m_OnPlayerEndOfStreamCbGC.Free();
                 m_OnPlayerEndOfStreamCb = null;
             }
         }
@@ -750,6 +772,7 @@ namespace VidGrab
                 // Unregistering here affects all remaining subscribers.
                 _SetOnPlayerOpened(m_VideoGrabber, null);
                 OnPlayerOpened_ -= value;
+                if (m_OnPlayerOpenedCbGC.IsAllocated) m_OnPlayerOpenedCbGC.Free();
                 m_OnPlayerOpenedCb = null;
             }
         }
@@ -780,6 +803,7 @@ namespace VidGrab
                 // Native unregistration comes first, then the list update.
                 _SetOnPlayerStateChanged(m_VideoGrabber, null);
                 OnPlayerStateChanged_ -= value;
+                if (m_OnPlayerStateChangedCbGC.IsAllocated) m_OnPlayerStateChangedCbGC.Free();
                 m_OnPlayerStateChangedCb = null;
             }
         }
@@ -811,6 +835,7 @@ namespace VidGrab
                 // Any removal stops position updates for every subscriber.
                 _SetOnPlayerUpdateTrackbarPosition(m_VideoGrabber, null);
                 OnPlayerUpdateTrackbarPosition_ -= value;
+                if (m_OnPlayerUpdateTrackbarPositionCbGC.IsAllocated) m_OnPlayerUpdateTrackbarPositionCbGC.Free();
                 m_OnPlayerUpdateTrackbarPositionCb = null;
             }
         }
@@ -841,6 +866,7 @@ namespace VidGrab
                 // The native slot is cleared before the handler is removed.
                 _SetOnPreviewStarted(m_VideoGrabber, null);
                 OnPreviewStarted_ -= value;
+                if (m_OnPreviewStartedCbGC.IsAllocated) m_OnPreviewStartedCbGC.Free();
                 m_OnPreviewStartedCb = null;
             }
         }
@@ -872,6 +898,7 @@ namespace VidGrab
                 // Removing any handler stops audio frame delivery to all of them.
                 _SetOnRawAudioSample(m_VideoGrabber, null);
                 OnRawAudioSample_ -= value;
+                if (m_OnRawAudioSampleCbGC.IsAllocated) m_OnRawAudioSampleCbGC.Free();
                 m_OnRawAudioSampleCb = null;
             }
         }
@@ -903,6 +930,7 @@ namespace VidGrab
                 // Native delivery stops before the handler list is changed.
                 _SetOnRawVideoSample(m_VideoGrabber, null);
                 OnRawVideoSample_ -= value;
+                if (m_OnRawVideoSampleCbGC.IsAllocated) m_OnRawVideoSampleCbGC.Free();
                 m_OnRawVideoSampleCb = null;
             }
         }
@@ -933,6 +961,7 @@ namespace VidGrab
                 // After any removal no completion callback reaches the other handlers.
                 _SetOnRecordingCompleted(m_VideoGrabber, null);
                 OnRecordingCompleted_ -= value;
+                if (m_OnRecordingCompletedCbGC.IsAllocated) m_OnRecordingCompletedCbGC.Free();
                 m_OnRecordingCompletedCb = null;
             }
         }
@@ -963,6 +992,7 @@ namespace VidGrab
                 // Unregistering silences the event for all subscribers.
                 _SetOnRecordingPaused(m_VideoGrabber, null);
                 OnRecordingPaused_ -= value;
+                if (m_OnRecordingPausedCbGC.IsAllocated) m_OnRecordingPausedCbGC.Free();
                 m_OnRecordingPausedCb = null;
             }
         }
@@ -993,6 +1023,7 @@ namespace VidGrab
                 // The native slot is cleared first, then the handler and the wrapper reference.
                 _SetOnRecordingReadyToStart(m_VideoGrabber, null);
                 OnRecordingReadyToStart_ -= value;
+                if (m_OnRecordingReadyToStartCbGC.IsAllocated) m_OnRecordingReadyToStartCbGC.Free();
                 m_OnRecordingReadyToStartCb = null;
             }
         }
@@ -1023,6 +1054,7 @@ namespace VidGrab
                 // Any removal stops recording-started delivery to every remaining handler.
                 _SetOnRecordingStarted(m_VideoGrabber, null);
                 OnRecordingStarted_ -= value;
+                if (m_OnRecordingStartedCbGC.IsAllocated) m_OnRecordingStartedCbGC.Free();
                 m_OnRecordingStartedCb = null;
             }
         }
