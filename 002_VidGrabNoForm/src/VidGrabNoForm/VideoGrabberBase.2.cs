@@ -57,8 +57,8 @@ namespace VidGrabNoForm
 				// engine does not call into a list that is being changed.
 				this._SetOnFrameOverlayUsingDIB(this.m_VideoGrabber, null);
 				this.OnFrameOverlayUsingDIB_ -= value;
-				// Clearing the field makes the next subscription build a new delegate and allocate
-				// a new GCHandle. The handle field is then overwritten by that allocation.
+				// The handle is freed and the field cleared, so the next subscription builds a new
+				// delegate and allocates a new GCHandle.
 				if (m_OnFrameOverlayUsingDIBCbGC.IsAllocated) m_OnFrameOverlayUsingDIBCbGC.Free();
 				this.m_OnFrameOverlayUsingDIBCb = null; //release callback instance
 			}
@@ -229,8 +229,8 @@ namespace VidGrabNoForm
 		/// </summary>
 		public event OnLogEventHandler OnLog
 		{
-			// Same pattern for OnLog. The delegate must stay rooted for as long as the engine may
-			// emit log messages.
+			// The add follows the same pattern for OnLog. The delegate must stay rooted for as long
+			// as the engine may emit log messages.
 			add
 			{
 				if (OnLogEvent == null)
@@ -245,14 +245,17 @@ namespace VidGrabNoForm
 					this._SetOnLog(this.m_VideoGrabber, this.m_OnLogCb);
 				}
 			}
-			// Unregisters natively before dropping the handler. Log messages stop for all
-			// subscribers.
+			// Unregisters natively once the last handler is gone; the handlers still subscribed
+			// keep receiving log messages.
 			remove
 			{
-				this._SetOnLog(this.m_VideoGrabber, null);
 				this.OnLog_ -= value;
-				if (m_OnLogCbGC.IsAllocated) m_OnLogCbGC.Free();
-				this.m_OnLogCb = null; //release callback instance
+				if (OnLogEvent == null)
+				{
+					this._SetOnLog(this.m_VideoGrabber, null);
+					if (m_OnLogCbGC.IsAllocated) m_OnLogCbGC.Free();
+					this.m_OnLogCb = null; //release callback instance
+				}
 			}
 		}//event
         /// <summary>
