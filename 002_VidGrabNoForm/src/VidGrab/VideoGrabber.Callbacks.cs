@@ -112,6 +112,7 @@ namespace VidGrab
 			{
 				_SetOnFrameBitmap(m_VideoGrabber, null);
 				OnFrameBitmap_ -= value;
+				if (m_OnFrameBitmapCbGC.IsAllocated) m_OnFrameBitmapCbGC.Free();
 				m_OnFrameBitmapCb = null;
 			}
 		}

@@ -157,6 +157,7 @@ namespace VidGrabNoForm
             {
                 this._SetOnFrameBitmap(this.m_VideoGrabber, null);
                 this.OnFrameBitmap_ -= value;
+                if (m_OnFrameBitmapCbGC.IsAllocated) m_OnFrameBitmapCbGC.Free();
                 this.m_OnFrameBitmapCb = null;
             }
         }
@@ -184,6 +185,7 @@ namespace VidGrabNoForm
             {
                 this._SetOnRecordingStarted(this.m_VideoGrabber, null);
                 this.OnRecordingStarted_ -= value;
+                if (m_OnRecordingStartedCbGC.IsAllocated) m_OnRecordingStartedCbGC.Free();
                 this.m_OnRecordingStartedCb = null;
             }
         }
