@@ -244,8 +244,8 @@ public class TextEditorPanel : BaseItem
 		else if (ResourceIndex == -99)
 		{
 			string path = string.Empty;
-			// Index -99 reads AppConfig.bgn when that file exists, else AppConfig.avc; a missing
-			// second file throws.
+			// Index -99 reads AppConfig.bgn when that file exists, else AppConfig.avc; with neither,
+			// the text is empty.
 			if (File.Exists(AppConfig.bgn))
 			{
 				path = AppConfig.bgn;
@@ -254,7 +254,7 @@ public class TextEditorPanel : BaseItem
 			{
 				path = AppConfig.avc;
 			}
-			textArea.Text = File.ReadAllText(path);
+			textArea.Text = File.Exists(path) ? File.ReadAllText(path) : string.Empty;
 		}
 		else
 		{
