@@ -8,27 +8,27 @@
             /// Loads a page layout from the given base path. The layout file suffix is appended
             /// here, so callers pass the path without it.
             /// </summary>
-            public void LoadFile(string @as)
+            public void LoadFile(string path)
             {
                 // The loading flag is cleared only when the file exists and the mode is not quick
                 // load. A missing file or a quick load returns with it still set.
                 AppConfig.IsLoadingPage = true;
-                @as += StringTable.Get(-2080724179);
-                if (System.IO.File.Exists(@as))
+                path += StringTable.Get(-2080724179);
+                if (System.IO.File.Exists(path))
                 {
                     // Quick load returns early, so zoom, view state, layers and the click flag
                     // below are not refreshed.
                     if (AppConfig.QuickLoadMode)
                     {
                         ClearEntries();
-                        LoadLayout(@as);
+                        LoadLayout(path);
                         return;
                     }
                     else if (AppConfig.DesignMode)
                     {
                         ClearEntries();
                         ShowToolButtons();
-                        LoadLayout(@as);
+                        LoadLayout(path);
                         ApplyStepRules();
                         ApplyButton.ToolTip = LocalizationHelper.GetString(715);
                         CancelButton.ToolTip = LocalizationHelper.GetString(716);
@@ -64,7 +64,7 @@
                     else
                     {
                         ClearEntries();
-                        LoadLayout(@as);
+                        LoadLayout(path);
                         ApplyStepRules();
                     }
                     AppConfig.IsLoadingPage = false;
@@ -97,13 +97,13 @@
             /// Opens the numbered page file of the current screen and records the index, so the
             /// last page viewed is kept.
             /// </summary>
-            private void OpenEntry(int @as)
+            private void OpenEntry(int index)
             {
-                LoadFile(AppConfig.PagesFolder + NormalizePageName(CurrentMode) + StringTable.Get(-2080720605) + @as);
+                LoadFile(AppConfig.PagesFolder + NormalizePageName(CurrentMode) + StringTable.Get(-2080720605) + index);
                 SaveIndexFile();
             }
 
-            private void GoPrevious(object @as, System.Windows.RoutedEventArgs by)
+            private void GoPrevious(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (currentIndex > 0)
                 {
@@ -117,7 +117,7 @@
             /// remainingFiles is an upper bound that includes itself, so index remainingFiles is
             /// still opened.
             /// </summary>
-            private void GoNext(object @as, System.Windows.RoutedEventArgs by)
+            private void GoNext(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (currentIndex < remainingFiles)
                 {
@@ -143,9 +143,9 @@
                     OpenFile(LocalizationHelper.GetString(855));
                     return;
                 }
-                for (int @as = 0; @as < selection.Items.Count; @as++)
+                for (int i = 0; i < selection.Items.Count; i++)
                 {
-                    if (selection.Items[@as].Kind != (ElementKind)(-1))
+                    if (selection.Items[i].Kind != (ElementKind)(-1))
                     {
                         OpenFile(LocalizationHelper.GetString(856));
                         return;
@@ -171,7 +171,7 @@
             /// that may be removed. An element that may not be removed raises one message after the
             /// loop, not one per element.
             /// </summary>
-            private void RemoveMarked(object @as, System.Windows.RoutedEventArgs by)
+            private void RemoveMarked(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (!AppConfig.CheckEdition(1, true))
                 {
@@ -239,24 +239,24 @@
             private void SyncListsToSettings()
             {
                 AppConfig.LeftEntries.Clear();
-                for (int @as = 0; @as < LeftListBox.Items.Count; @as++)
+                for (int i = 0; i < LeftListBox.Items.Count; i++)
                 {
-                    AppConfig.LeftEntries.Add(LocalizationHelper.GetTranslation(((System.Windows.Controls.ListBoxItem)LeftListBox.Items[@as]).Content.ToString()));
+                    AppConfig.LeftEntries.Add(LocalizationHelper.GetTranslation(((System.Windows.Controls.ListBoxItem)LeftListBox.Items[i]).Content.ToString()));
                 }
                 AppConfig.RightEntries.Clear();
-                for (int by = 0; by < RightListBox.Items.Count; by++)
+                for (int i = 0; i < RightListBox.Items.Count; i++)
                 {
-                    AppConfig.RightEntries.Add(LocalizationHelper.GetTranslation(((System.Windows.Controls.ListBoxItem)RightListBox.Items[by]).Content.ToString()));
+                    AppConfig.RightEntries.Add(LocalizationHelper.GetTranslation(((System.Windows.Controls.ListBoxItem)RightListBox.Items[i]).Content.ToString()));
                 }
                 AppConfig.QueueEntries.Clear();
-                for (int @do = 0; @do < QueueListBox.Items.Count; @do++)
+                for (int i = 0; i < QueueListBox.Items.Count; i++)
                 {
-                    AppConfig.QueueEntries.Add(LocalizationHelper.GetTranslation(((System.Windows.Controls.ListBoxItem)QueueListBox.Items[@do]).Content.ToString()));
+                    AppConfig.QueueEntries.Add(LocalizationHelper.GetTranslation(((System.Windows.Controls.ListBoxItem)QueueListBox.Items[i]).Content.ToString()));
                 }
                 AppConfig.HistoryEntries.Clear();
-                for (int @if = 0; @if < HistoryListBox.Items.Count; @if++)
+                for (int i = 0; i < HistoryListBox.Items.Count; i++)
                 {
-                    AppConfig.HistoryEntries.Add(LocalizationHelper.GetTranslation(((System.Windows.Controls.ListBoxItem)HistoryListBox.Items[@if]).Content.ToString()));
+                    AppConfig.HistoryEntries.Add(LocalizationHelper.GetTranslation(((System.Windows.Controls.ListBoxItem)HistoryListBox.Items[i]).Content.ToString()));
                 }
             }
 
@@ -306,7 +306,7 @@
             /// <summary>
             /// forceTick suppresses the whole shutdown path, so the app keeps running.
             /// </summary>
-            public void CloseWindow(object @as, System.Windows.RoutedEventArgs by)
+            public void CloseWindow(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (!forceTick)
                 {
@@ -329,7 +329,7 @@
             /// The camera is stopped while a centered 640x480 panel is added, swapped to 480x640 in
             /// portrait, and then restarted.
             /// </summary>
-            private void OpenCenteredDialog(object @as, System.Windows.RoutedEventArgs by)
+            private void OpenCenteredDialog(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.CameraController.Stop();
                 AppConfig.IsAddingItem = true;
@@ -348,7 +348,7 @@
                 OpenPage(CurrentMode, false);
             }
 
-            private void OpenSmallDialog(object @as, System.Windows.RoutedEventArgs by)
+            private void OpenSmallDialog(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.IsAddingItem = true;
                 AddTextItem((ElementKind)(-1), (PageProcessor.GetWidth() - 320.0) / 2.0, (PageProcessor.GetHeight() - 240.0) / 2.0, 320.0, 240.0, AppConfig.DefaultText, false);
@@ -357,7 +357,7 @@
                 OpenPage(CurrentMode, false);
             }
 
-            private void OpenPanelDialog(object @as, System.Windows.RoutedEventArgs by)
+            private void OpenPanelDialog(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.IsAddingItem = true;
                 AddTextLabel((ElementKind)(-1), string.Empty, (PageProcessor.GetWidth() - 300.0) / 2.0, (PageProcessor.GetHeight() - 225.0) / 2.0, 300.0, 225.0, false, 0);
@@ -366,7 +366,7 @@
                 OpenPage(CurrentMode, false);
             }
 
-            private void OpenWideDialog(object @as, System.Windows.RoutedEventArgs by)
+            private void OpenWideDialog(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.IsAddingItem = true;
                 // The vertical offset uses 100 while the height is 200, so the button sits 50
@@ -377,7 +377,7 @@
                 OpenPage(CurrentMode, false);
             }
 
-            private void OpenSquareDialog(object @as, System.Windows.RoutedEventArgs by)
+            private void OpenSquareDialog(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.IsAddingItem = true;
                 AddImageItem((ElementKind)(-1), 5, (PageProcessor.GetWidth() - 200.0) / 2.0, (PageProcessor.GetHeight() - 200.0) / 2.0, 200.0, 200.0, 200.0);
@@ -386,43 +386,43 @@
                 OpenPage(CurrentMode, false);
             }
 
-            private void OpenTypedPanel(object @as, System.Windows.RoutedEventArgs by)
+            private void OpenTypedPanel(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (AppConfig.CheckEdition(2, true))
                 {
                     AppConfig.IsAddingItem = true;
-                    BaseItem cp = CreateItem((Card)13);
-                    cp.SetBounds((PageProcessor.GetWidth() - 300.0) / 2.0, (PageProcessor.GetHeight() - 225.0) / 2.0, 300.0, 225.0, 1.0, 0.0);
-                    cp.SetBorderThickness(4.0);
+                    BaseItem item = CreateItem((Card)13);
+                    item.SetBounds((PageProcessor.GetWidth() - 300.0) / 2.0, (PageProcessor.GetHeight() - 225.0) / 2.0, 300.0, 225.0, 1.0, 0.0);
+                    item.SetBorderThickness(4.0);
                     AppConfig.IsAddingItem = false;
                     AdvancePageIndex();
                     OpenPage(CurrentMode, false);
                 }
             }
 
-            private void OpenColoredPanel(object @as, System.Windows.RoutedEventArgs by)
+            private void OpenColoredPanel(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (AppConfig.CheckEdition(2, true))
                 {
                     AppConfig.IsAddingItem = true;
-                    BaseItem cp = CreateItem((Card)14);
-                    cp.SetForegroundColor(AppConfig.BackgroundColor);
-                    cp.SetBounds((PageProcessor.GetWidth() - 300.0) / 2.0, (PageProcessor.GetHeight() - 225.0) / 2.0, 300.0, 225.0, 1.0, 0.0);
-                    cp.SetBorderThickness(4.0);
+                    BaseItem item = CreateItem((Card)14);
+                    item.SetForegroundColor(AppConfig.BackgroundColor);
+                    item.SetBounds((PageProcessor.GetWidth() - 300.0) / 2.0, (PageProcessor.GetHeight() - 225.0) / 2.0, 300.0, 225.0, 1.0, 0.0);
+                    item.SetBorderThickness(4.0);
                     AppConfig.IsAddingItem = false;
                     AdvancePageIndex();
                     OpenPage(CurrentMode, false);
                 }
             }
 
-            private void OpenAltPanel(object @as, System.Windows.RoutedEventArgs by)
+            private void OpenAltPanel(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (AppConfig.CheckEdition(2, true))
                 {
                     AppConfig.IsAddingItem = true;
-                    BaseItem cp = CreateItem((Card)15);
-                    cp.SetBounds((PageProcessor.GetWidth() - 300.0) / 2.0, (PageProcessor.GetHeight() - 225.0) / 2.0, 300.0, 225.0, 1.0, 0.0);
-                    cp.SetBorderThickness(4.0);
+                    BaseItem item = CreateItem((Card)15);
+                    item.SetBounds((PageProcessor.GetWidth() - 300.0) / 2.0, (PageProcessor.GetHeight() - 225.0) / 2.0, 300.0, 225.0, 1.0, 0.0);
+                    item.SetBorderThickness(4.0);
                     AppConfig.IsAddingItem = false;
                     AdvancePageIndex();
                     OpenPage(CurrentMode, false);
@@ -433,16 +433,16 @@
             /// Turning a box on is allowed only if the edition level is met; otherwise it is
             /// switched back off. Turning it off is never blocked.
             /// </summary>
-            private bool ToggleCheckBox(System.Windows.Controls.CheckBox @as, int by)
+            private bool ToggleCheckBox(System.Windows.Controls.CheckBox checkBox, int editionLevel)
             {
-                if (@as.IsChecked.Value)
+                if (checkBox.IsChecked.Value)
                 {
-                    @as.IsChecked = AppConfig.CheckEdition(by, true);
+                    checkBox.IsChecked = AppConfig.CheckEdition(editionLevel, true);
                 }
-                return @as.IsChecked.Value;
+                return checkBox.IsChecked.Value;
             }
 
-            private void ShowOptionPanel(object @as, System.Windows.RoutedEventArgs by)
+            private void ShowOptionPanel(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (ToggleCheckBox(SkipCheck, 1))
                 {
@@ -450,21 +450,21 @@
                 }
             }
 
-            private void TurnOnOptionX(object @as, System.Windows.RoutedEventArgs by)
+            private void TurnOnOptionX(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.ShowGuides = true;
                 ApplyViewState();
                 OpenPage(CurrentMode, false);
             }
 
-            private void TurnOffOptionX(object @as, System.Windows.RoutedEventArgs by)
+            private void TurnOffOptionX(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.ShowGuides = false;
                 ApplyViewState();
                 OpenPage(CurrentMode, false);
             }
 
-            private void HideOptionPanel(object @as, System.Windows.RoutedEventArgs by)
+            private void HideOptionPanel(object sender, System.Windows.RoutedEventArgs e)
             {
                 VisibilityHelper.Hide(FooterCanvas);
             }
@@ -474,7 +474,7 @@
             /// index 0 or on a heading entry, so an entry never moves above the heading of its
             /// group.
             /// </summary>
-            private void MoveItemUp(object @as, System.Windows.RoutedEventArgs by)
+            private void MoveItemUp(object sender, System.Windows.RoutedEventArgs e)
             {
                 // List-change events are muted while the entry is removed and reinserted.
                 // Otherwise the selection handlers would fire on the temporary removal.
@@ -512,7 +512,7 @@
             /// removal the index already points at the next entry, so the insert lands just past
             /// the first usable entry.
             /// </summary>
-            private void MoveItemDown(object @as, System.Windows.RoutedEventArgs by)
+            private void MoveItemDown(object sender, System.Windows.RoutedEventArgs e)
             {
                 suppressListEvents = true;
                 int num = activeList.SelectedIndex;
@@ -539,12 +539,12 @@
                 suppressListEvents = false;
             }
 
-            private bool ContainsItemName(System.Windows.Controls.ListBox @as, string by)
+            private bool ContainsItemName(System.Windows.Controls.ListBox listBox, string name)
             {
-                by = by.ToLower();
-                for (int @do = 0; @do < @as.Items.Count; @do++)
+                name = name.ToLower();
+                for (int i = 0; i < listBox.Items.Count; i++)
                 {
-                    if (by == LocalizationHelper.GetTranslation(((System.Windows.Controls.ListBoxItem)@as.Items[@do]).Content.ToString()).ToLower())
+                    if (name == LocalizationHelper.GetTranslation(((System.Windows.Controls.ListBoxItem)listBox.Items[i]).Content.ToString()).ToLower())
                     {
                         return true;
                     }
@@ -557,10 +557,10 @@
             /// reserved prefix, and names already used in any of the four lists. The check is
             /// case-insensitive.
             /// </summary>
-            private bool ValidateNewName(string @as)
+            private bool ValidateNewName(string name)
             {
-                @as = @as.Trim();
-                if (@as == string.Empty)
+                name = name.Trim();
+                if (name == string.Empty)
                 {
                     OpenFile(LocalizationHelper.GetString(859));
                     return false;
@@ -569,7 +569,7 @@
                 {
                     // The name is checked by writing an empty file with it in the temp folder. Any
                     // exception, such as from invalid path characters, counts as an invalid name.
-                    System.IO.File.WriteAllText(AppConfig.TempFolder + @as + StringTable.Get(-2080724179), string.Empty);
+                    System.IO.File.WriteAllText(AppConfig.TempFolder + name + StringTable.Get(-2080724179), string.Empty);
                 }
                 catch
                 {
@@ -578,29 +578,29 @@
                 }
                 bool flag = false;
                 // IndexOf equal to 0 means the lowered name starts with a reserved prefix.
-                if (@as.ToLower().IndexOf(StringTable.Get(-2080720424)) == 0)
+                if (name.ToLower().IndexOf(StringTable.Get(-2080720424)) == 0)
                 {
                     flag = true;
                 }
-                else if (@as.ToLower().IndexOf(StringTable.Get(-2080720441)) == 0)
+                else if (name.ToLower().IndexOf(StringTable.Get(-2080720441)) == 0)
                 {
                     flag = true;
                 }
                 if (!flag)
                 {
-                    flag = ContainsItemName(LeftListBox, @as);
+                    flag = ContainsItemName(LeftListBox, name);
                 }
                 if (!flag)
                 {
-                    flag = ContainsItemName(RightListBox, @as);
+                    flag = ContainsItemName(RightListBox, name);
                 }
                 if (!flag)
                 {
-                    flag = ContainsItemName(QueueListBox, @as);
+                    flag = ContainsItemName(QueueListBox, name);
                 }
                 if (!flag)
                 {
-                    flag = ContainsItemName(HistoryListBox, @as);
+                    flag = ContainsItemName(HistoryListBox, name);
                 }
                 if (flag)
                 {
@@ -614,16 +614,16 @@
             /// Sizes the canvas to the working area of a screen. Screen numbers are 1-based, and a
             /// number past the last screen falls back to screen 1.
             /// </summary>
-            public void SetActiveScreen(int @as, bool by)
+            public void SetActiveScreen(int screenNumber, bool fillsScreen)
             {
-                if (@as > System.Linq.Enumerable.Count(System.Windows.Forms.Screen.AllScreens))
+                if (screenNumber > System.Linq.Enumerable.Count(System.Windows.Forms.Screen.AllScreens))
                 {
-                    @as = 1;
+                    screenNumber = 1;
                 }
                 // A value of 0 or less is not caught by the check above and would index out of
                 // range.
-                var workingArea = System.Windows.Forms.Screen.AllScreens[@as - 1].WorkingArea;
-                PageProcessor.FillsScreen = by;
+                var workingArea = System.Windows.Forms.Screen.AllScreens[screenNumber - 1].WorkingArea;
+                PageProcessor.FillsScreen = fillsScreen;
                 // A zero width or height keeps the previous canvas size rather than collapsing it.
                 if (workingArea.Width > 0)
                 {
@@ -640,7 +640,7 @@
             /// "&lt;name&gt;&lt;sep&gt;1" and "&lt;name&gt;&lt;sep&gt;2" exist, the suggested name
             /// ends in 3.
             /// </summary>
-            private void AddNewEntry(object @as, System.Windows.RoutedEventArgs by)
+            private void AddNewEntry(object sender, System.Windows.RoutedEventArgs e)
             {
                 int num = 1;
                 while (true)
@@ -671,45 +671,45 @@
                 UpdateSelectionControls();
             }
 
-            private void StartDragFromList(object @as, System.Windows.Input.MouseButtonEventArgs by)
+            private void StartDragFromList(object sender, System.Windows.Input.MouseButtonEventArgs e)
             {
-                BeginLabelDrag(FooterLabel, FooterCanvas, by);
+                BeginLabelDrag(FooterLabel, FooterCanvas, e);
             }
 
-            private void HandleListMouseMove(object @as, System.Windows.Input.MouseEventArgs by)
+            private void HandleListMouseMove(object sender, System.Windows.Input.MouseEventArgs e)
             {
-                DragCanvas(FooterCanvas, by);
+                DragCanvas(FooterCanvas, e);
             }
 
-            private void HandleSecondListMouseDown(object @as, System.Windows.Input.MouseButtonEventArgs by)
+            private void HandleSecondListMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
             {
-                BeginLabelDrag(MediaLabel, BottomCanvas, by);
+                BeginLabelDrag(MediaLabel, BottomCanvas, e);
             }
 
-            private void HandleSecondListMouseMove(object @as, System.Windows.Input.MouseEventArgs by)
+            private void HandleSecondListMouseMove(object sender, System.Windows.Input.MouseEventArgs e)
             {
-                DragCanvas(BottomCanvas, by);
+                DragCanvas(BottomCanvas, e);
             }
 
-            private void HandleCanvasMouseDown(object @as, System.Windows.Input.MouseButtonEventArgs by)
+            private void HandleCanvasMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
             {
-                CancelDrag(by);
+                CancelDrag(e);
                 AppConfig.FooterPosition.X = dragX;
                 AppConfig.FooterPosition.Y = dragY;
                 AppConfig.SettingsChanged = true;
             }
 
-            private void OpenHelpTopic(object @as, System.Windows.RoutedEventArgs by)
+            private void OpenHelpTopic(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.ShowHelpTopic(9003);
             }
 
-            private void ClearPreviewChecked(object @as, System.Windows.RoutedEventArgs by)
+            private void ClearPreviewChecked(object sender, System.Windows.RoutedEventArgs e)
             {
                 OptionCheckB.IsChecked = false;
             }
 
-            private void ShowPreviewGroup(object @as, System.Windows.RoutedEventArgs by)
+            private void ShowPreviewGroup(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (ToggleCheckBox(OptionCheckB, 1))
                 {
@@ -717,26 +717,26 @@
                 }
             }
 
-            private void HidePreviewGroup(object @as, System.Windows.RoutedEventArgs by)
+            private void HidePreviewGroup(object sender, System.Windows.RoutedEventArgs e)
             {
                 VisibilityHelper.Hide(BottomCanvas);
             }
 
-            private void HandleBackCanvasMouseDown(object @as, System.Windows.Input.MouseButtonEventArgs by)
+            private void HandleBackCanvasMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
             {
-                CancelDrag(by);
+                CancelDrag(e);
                 AppConfig.BottomPosition.X = dragX;
                 AppConfig.BottomPosition.Y = dragY;
                 AppConfig.SettingsChanged = true;
             }
 
-            private void ResetTabOne(object @as, System.Windows.RoutedEventArgs by)
+            private void ResetTabOne(object sender, System.Windows.RoutedEventArgs e)
             {
                 ApplyViewState();
                 LoadSelection(1, true);
             }
 
-            private void AddTextBox(object @as, System.Windows.RoutedEventArgs by)
+            private void AddTextBox(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (AppConfig.CheckEdition(2, true))
                 {
@@ -750,42 +750,42 @@
                 }
             }
 
-            private void SetPageTwoHidden(object @as, System.Windows.RoutedEventArgs by)
+            private void SetPageTwoHidden(object sender, System.Windows.RoutedEventArgs e)
             {
                 LoadSelection(2, false);
             }
 
-            private void SetPageTwoVisible(object @as, System.Windows.RoutedEventArgs by)
+            private void SetPageTwoVisible(object sender, System.Windows.RoutedEventArgs e)
             {
                 LoadSelection(2, true);
             }
 
-            private void SetPageThreeHidden(object @as, System.Windows.RoutedEventArgs by)
+            private void SetPageThreeHidden(object sender, System.Windows.RoutedEventArgs e)
             {
                 LoadSelection(3, false);
             }
 
-            private void SetPageThreeVisible(object @as, System.Windows.RoutedEventArgs by)
+            private void SetPageThreeVisible(object sender, System.Windows.RoutedEventArgs e)
             {
                 LoadSelection(3, true);
             }
 
-            private void SetPageFourHidden(object @as, System.Windows.RoutedEventArgs by)
+            private void SetPageFourHidden(object sender, System.Windows.RoutedEventArgs e)
             {
                 LoadSelection(4, false);
             }
 
-            private void SetPageFourVisible(object @as, System.Windows.RoutedEventArgs by)
+            private void SetPageFourVisible(object sender, System.Windows.RoutedEventArgs e)
             {
                 LoadSelection(4, true);
             }
 
-            private void SetPageFiveHidden(object @as, System.Windows.RoutedEventArgs by)
+            private void SetPageFiveHidden(object sender, System.Windows.RoutedEventArgs e)
             {
                 LoadSelection(5, false);
             }
 
-            private void ApplyLockOnCheck(object @as, System.Windows.RoutedEventArgs by)
+            private void ApplyLockOnCheck(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (ToggleCheckBox(OptionCheckC, 2))
                 {
@@ -793,37 +793,37 @@
                 }
             }
 
-            private void ClearLockFlag(object @as, System.Windows.RoutedEventArgs by)
+            private void ClearLockFlag(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.LockEnabled = false;
             }
 
-            private void EnablePrimaryFlag(object @as, System.Windows.RoutedEventArgs by)
+            private void EnablePrimaryFlag(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.PrimaryFlag = true;
             }
 
-            private void DisablePrimaryFlag(object @as, System.Windows.RoutedEventArgs by)
+            private void DisablePrimaryFlag(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.PrimaryFlag = false;
             }
 
-            private void ClearSecondaryFlag(object @as, System.Windows.RoutedEventArgs by)
+            private void ClearSecondaryFlag(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.SecondaryFlag = false;
             }
 
-            private void ClearTertiaryFlag(object @as, System.Windows.RoutedEventArgs by)
+            private void ClearTertiaryFlag(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.TertiaryFlag = false;
             }
 
-            private void SetTertiaryFlag(object @as, System.Windows.RoutedEventArgs by)
+            private void SetTertiaryFlag(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.TertiaryFlag = true;
             }
 
-            private void SetSecondaryFlag(object @as, System.Windows.RoutedEventArgs by)
+            private void SetSecondaryFlag(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.SecondaryFlag = true;
             }
@@ -831,7 +831,7 @@
             /// <summary>
             /// Print quality 1 and 2 map to 150 and 300 DPI. Any other value prints at 96.
             /// </summary>
-            private void ShowSizedPreview(object @as, System.Windows.RoutedEventArgs by)
+            private void ShowSizedPreview(object sender, System.Windows.RoutedEventArgs e)
             {
                 int defaultDpi = 96;
                 if (AppConfig.PrintQuality == 1)
@@ -847,7 +847,7 @@
                 new PrintJob(AppConfig.PrintFilePath, 1, !OptionCheckD.IsChecked.Value, OptionCheckE.IsChecked.Value);
             }
 
-            private void AddPlaceholderBox(object @as, System.Windows.RoutedEventArgs by)
+            private void AddPlaceholderBox(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (!AppConfig.CheckEdition(2, true))
                 {
@@ -860,7 +860,7 @@
                 OpenPage(CurrentMode, false);
             }
 
-            private void SetPageFiveVisible(object @as, System.Windows.RoutedEventArgs by)
+            private void SetPageFiveVisible(object sender, System.Windows.RoutedEventArgs e)
             {
                 LoadSelection(5, true);
             }
@@ -868,12 +868,12 @@
             /// <summary>
             /// CEF is shut down on every closing request, including one that is later cancelled.
             /// </summary>
-            private void OnClosingGuard(object @as, System.ComponentModel.CancelEventArgs by)
+            private void OnClosingGuard(object sender, System.ComponentModel.CancelEventArgs e)
             {
                 CefSetup.Shutdown();
             }
 
-            private void AddPanelTwo(object @as, System.Windows.RoutedEventArgs by)
+            private void AddPanelTwo(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (!AppConfig.CheckEdition(3, true))
                 {
@@ -889,7 +889,7 @@
                 VisibilityHelper.Disable(RecordButton);
             }
 
-            private void AddCircleShape(object @as, System.Windows.RoutedEventArgs by)
+            private void AddCircleShape(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (AppConfig.CheckEdition(3, true))
                 {
@@ -901,7 +901,7 @@
                 }
             }
 
-            private void AddBanner(object @as, System.Windows.RoutedEventArgs by)
+            private void AddBanner(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (AppConfig.CheckEdition(3, true))
                 {
@@ -919,12 +919,12 @@
             /// Renames the current screen. Its page files on disk are renamed, then the list entry,
             /// then the matching entry in the settings list of the active category.
             /// </summary>
-            private void RenameSelectedEntry(object by, System.Windows.Input.MouseButtonEventArgs e)
+            private void RenameSelectedEntry(object sender, System.Windows.Input.MouseButtonEventArgs e)
             {
                 if (PageProcessor.HasPage)
                 {
                     System.Collections.Generic.List<string> list = null;
-                    string @in = CurrentMode.ToLower();
+                    string oldName = CurrentMode.ToLower();
                     string text = CurrentMode;
                     if (AppConfig.ShowInputDialog(LocalizationHelper.GetString(864), LocalizationHelper.GetString(865), 15, ref text) != System.Windows.Forms.DialogResult.OK || !ValidateNewName(text))
                     {
@@ -932,14 +932,14 @@
                     }
                     // The lowered old name plus the pattern suffix picks every page file of this
                     // screen, one per entry index.
-                    string[] files = System.IO.Directory.GetFiles(AppConfig.PagesFolder, @in + StringTable.Get(-2080720821));
+                    string[] files = System.IO.Directory.GetFiles(AppConfig.PagesFolder, oldName + StringTable.Get(-2080720821));
                     for (int i = 0; i < System.Linq.Enumerable.Count(files); i++)
                     {
                         // The path is lowered before Replace so the lowered old name matches. The
                         // new file name therefore takes a lowered folder path and the new name as
                         // typed.
                         files[i] = files[i].ToLower();
-                        string contents = files[i].Replace(@in, text);
+                        string contents = files[i].Replace(oldName, text);
                         System.IO.File.Move(files[i], contents);
                     }
                     CurrentMode = text;
@@ -965,7 +965,7 @@
                     // not 1 to 4, list stays null and Count throws.
                     for (int j = 0; j < System.Linq.Enumerable.Count(list); j++)
                     {
-                        if (list[j] == @in)
+                        if (list[j] == oldName)
                         {
                             list[j] = text;
                             break;
@@ -974,7 +974,7 @@
                 }
             }
 
-            private void AddFramePanel(object @as, System.Windows.RoutedEventArgs by)
+            private void AddFramePanel(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (AppConfig.CheckEdition(3, true))
                 {
@@ -986,11 +986,11 @@
                 }
             }
 
-            private void OnSelectedVersionChanged(object @as, System.Windows.RoutedPropertyChangedEventArgs<object> by)
+            private void OnSelectedVersionChanged(object sender, System.Windows.RoutedPropertyChangedEventArgs<object> e)
             {
                 ApplyViewState();
                 // The selector is 1-based and VersionIndex is 0-based.
-                AppConfig.VersionIndex = System.Convert.ToInt32(by.NewValue) - 1;
+                AppConfig.VersionIndex = System.Convert.ToInt32(e.NewValue) - 1;
                 AppConfig.ApplyVersion();
                 OpenPage(CurrentMode, false);
                 if (CurrentMode == StringTable.Get(-2080723445))
@@ -1005,13 +1005,13 @@
                 ScaleLabel.Content = ScaleLabel.Content + StringTable.Get(-2080720842) + AppConfig.VersionName;
             }
 
-            private void SaveAndRefresh(object @as, System.Windows.RoutedEventArgs by)
+            private void SaveAndRefresh(object sender, System.Windows.RoutedEventArgs e)
             {
                 SaveDocument();
                 RemoveMarked(null, null);
             }
 
-            private void AddWideBox(object @as, System.Windows.RoutedEventArgs by)
+            private void AddWideBox(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (AppConfig.CheckEdition(3, true))
                 {
@@ -1023,38 +1023,38 @@
                 }
             }
 
-            private void SaveShortcut(object @as, System.Windows.RoutedEventArgs by)
+            private void SaveShortcut(object sender, System.Windows.RoutedEventArgs e)
             {
                 SaveDocument();
             }
 
-            private void ReloadShortcut(object @as, System.Windows.RoutedEventArgs by)
+            private void ReloadShortcut(object sender, System.Windows.RoutedEventArgs e)
             {
                 ReloadSaved();
             }
 
             /// <summary>
-            /// "by" is 1-based: 1 returns the first element of the kind, and a count that is too
+            /// "occurrence" is 1-based: 1 returns the first element of the kind, and a count that is too
             /// large returns null.
             /// </summary>
-            public BaseItem FindNthItemOfKind(int @as, int by)
+            public BaseItem FindNthItemOfKind(int kind, int occurrence)
             {
                 int num = 0;
-                for (int @do = 0; @do < elementCount; @do++)
+                for (int i = 0; i < elementCount; i++)
                 {
-                    if (elements[@do].GetKind() == @as)
+                    if (elements[i].GetKind() == kind)
                     {
                         num++;
-                        if (num == by)
+                        if (num == occurrence)
                         {
-                            return elements[@do];
+                            return elements[i];
                         }
                     }
                 }
                 return null;
             }
 
-            private void ShowHelpMessage(object @as, System.Windows.RoutedEventArgs by)
+            private void ShowHelpMessage(object sender, System.Windows.RoutedEventArgs e)
             {
                 OpenFile(LocalizationHelper.GetString(813));
                 if (!MessageDialog.Cancelled)
@@ -1068,7 +1068,7 @@
             /// above BaseKindCount + 1. On other screens, a background template is picked and its
             /// parts are applied.
             /// </summary>
-            private void EditLayoutTemplate(object @as, System.Windows.RoutedEventArgs by)
+            private void EditLayoutTemplate(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (CurrentMode == StringTable.Get(-2080724720))
                 {
@@ -1117,7 +1117,7 @@
                 }
             }
 
-            private void AddHeaderBar(object @as, System.Windows.RoutedEventArgs by)
+            private void AddHeaderBar(object sender, System.Windows.RoutedEventArgs e)
             {
                 if (AppConfig.CheckEdition(1, true))
                 {
@@ -1135,7 +1135,7 @@
             /// general keys, 2 layout keys, 3 style keys for a matching card kind, 4 everything not
             /// claimed by another list, and 5 optional keys gated by the three flags.
             /// </summary>
-            private void ApplyCategoryProperties(BaseItem by, int @as)
+            private void ApplyCategoryProperties(BaseItem item, int category)
             {
                 // The last entry of pathParts is never applied because the loop stops one short of
                 // it.
@@ -1148,7 +1148,7 @@
                     {
                         continue;
                     }
-                    switch (@as)
+                    switch (category)
                     {
                         case 1:
                             {
@@ -1158,7 +1158,7 @@
                                 {
                                     continue;
                                 }
-                                by.ApplyAttribute(array[0], array[1]);
+                                item.ApplyAttribute(array[0], array[1]);
                                 break;
                             }
                         case 2:
@@ -1167,16 +1167,16 @@
                                 {
                                     continue;
                                 }
-                                by.ApplyAttribute(array[0], array[1]);
+                                item.ApplyAttribute(array[0], array[1]);
                                 break;
                             }
                         case 3:
                             {
-                                if (!System.Linq.Enumerable.Contains(AppConfig.StyleKeys, array[0]) || by.GetCardKind() != cardKind)
+                                if (!System.Linq.Enumerable.Contains(AppConfig.StyleKeys, array[0]) || item.GetCardKind() != cardKind)
                                 {
                                     continue;
                                 }
-                                by.ApplyAttribute(array[0], array[1]);
+                                item.ApplyAttribute(array[0], array[1]);
                                 break;
                             }
                         case 4:
@@ -1184,11 +1184,11 @@
                                 // For these two element types one named key is applied even if it
                                 // is on an excluded list. Then the pair is skipped so it is not
                                 // applied twice.
-                                if (by is OrbitAnimator || by is ImagePreview)
+                                if (item is OrbitAnimator || item is ImagePreview)
                                 {
                                     if (array[0] == StringTable.Get(-2080720863))
                                     {
-                                        by.ApplyAttribute(array[0], array[1]);
+                                        item.ApplyAttribute(array[0], array[1]);
                                         continue;
                                     }
                                 }
@@ -1198,7 +1198,7 @@
                                 {
                                     continue;
                                 }
-                                by.ApplyAttribute(array[0], array[1]);
+                                item.ApplyAttribute(array[0], array[1]);
                                 break;
                             }
                         case 5:
@@ -1214,19 +1214,19 @@
                                 {
                                     if (AppConfig.PrimaryFlag)
                                     {
-                                        by.ApplyAttribute(array[0], array[1]);
+                                        item.ApplyAttribute(array[0], array[1]);
                                     }
                                 }
                                 else if (array[0] == StringTable.Get(-2080720865))
                                 {
                                     if (AppConfig.SecondaryFlag)
                                     {
-                                        by.ApplyAttribute(array[0], array[1]);
+                                        item.ApplyAttribute(array[0], array[1]);
                                     }
                                 }
                                 else if (AppConfig.TertiaryFlag)
                                 {
-                                    by.ApplyAttribute(array[0], array[1]);
+                                    item.ApplyAttribute(array[0], array[1]);
                                 }
                                 break;
                             }
@@ -1239,10 +1239,10 @@
             /// mode 1 resets the page background from the stored properties, modes 2 to 5 copy
             /// stored properties onto elements of the current card, and -1 changes no background.
             /// </summary>
-            private void ApplyModeToItems(int @as)
+            private void ApplyModeToItems(int mode)
             {
                 System.Windows.Media.Color color = System.Windows.Media.Colors.Black;
-                switch (@as)
+                switch (mode)
                 {
                     case 0:
                         PageProcessor.ClearBackground();
@@ -1259,7 +1259,7 @@
                 }
                 for (int i = 0; i < elementCount; i++)
                 {
-                    if (@as == 0)
+                    if (mode == 0)
                     {
                         if (elements[i] is TextEditorPanel || elements[i] is LockedItem)
                         {
@@ -1280,7 +1280,7 @@
                     {
                         // Modes above 1 touch only elements on the current card. Mode 1 changes
                         // only the page itself, so this loop skips every element for it.
-                        if (@as <= 1 || elements[i].CardId != currentCard)
+                        if (mode <= 1 || elements[i].CardId != currentCard)
                         {
                             continue;
                         }
@@ -1298,7 +1298,7 @@
                         }
                         if (flag)
                         {
-                            ApplyCategoryProperties(elements[i], @as);
+                            ApplyCategoryProperties(elements[i], mode);
                         }
                     }
                 }
@@ -1308,13 +1308,13 @@
             /// <summary>
             /// Sets a Windows Forms window as the native owner of this WPF window.
             /// </summary>
-            public void SetOwnerWindow(System.Windows.Forms.Form @as)
+            public void SetOwnerWindow(System.Windows.Forms.Form owner)
             {
                 var windowInteropHelper = new System.Windows.Interop.WindowInteropHelper(System.Windows.Window.GetWindow(this));
-                windowInteropHelper.Owner = @as.Handle;
+                windowInteropHelper.Owner = owner.Handle;
             }
 
-            private void ShowHostWindow(object @as, System.Windows.RoutedEventArgs by)
+            private void ShowHostWindow(object sender, System.Windows.RoutedEventArgs e)
             {
                 AppConfig.Preview = new PreviewForm();
                 // EnsureHandle creates the native handle if the window has not been shown yet, so
@@ -1322,10 +1322,10 @@
                 AppConfig.Preview.AttachToParent(new System.Windows.Interop.WindowInteropHelper(System.Windows.Window.GetWindow(this)).EnsureHandle());
             }
 
-            private void SetCanvasSize(double @as, double by)
+            private void SetCanvasSize(double width, double height)
             {
-                PageProcessor.SetWidth(@as);
-                PageProcessor.SetHeight(by);
+                PageProcessor.SetWidth(width);
+                PageProcessor.SetHeight(height);
                 AdvancePageIndex();
             }
         }
