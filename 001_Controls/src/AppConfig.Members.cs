@@ -21,7 +21,7 @@ public static partial class AppConfig
 	public static int ScreenHeight = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height;
 	public static int ScaleFactor = 1;
 	// The recording screens' counters start at the recording length (AppConfig.cs:608, 855), which
-	// ApplyStepRules sets again to bhv on the video screen (MainWindow.5.cs:596); the 3-2-1 has its own 3.
+	// ApplyStepRules sets again to bhv on the video screen (MainWindow.StepRules.cs:596); the 3-2-1 has its own 3.
 	public static int CountdownSeconds { get => bhv; set => bhv = value; }
 	// The photo's countdown screen takes the shot after the builder's 3-2-1 (AppConfig.cs:570), within
 	// the screen's own time (UpdateCursorsAndTimers); InitializeTimers starts CountdownDelay from it.
@@ -113,7 +113,7 @@ public static partial class AppConfig
 	public static List<string> avb = new List<string>();
 	public static string[] azh = new string[10];
 	// The ten-entry menu's screens (Menu_Item_1..10, HandleCommand): the first of the two ten-entry
-	// lists that ResetDefaults empties together (AppConfig.2.cs:879-883).
+	// lists that ResetDefaults empties together (AppConfig.Folders.cs:879-883).
 	public static string[] ShortcutScreens { get => azh; set => azh = value; }
 	public static string[] azi = new string[10];
 	public static List<string> bck = new List<string>();
@@ -193,7 +193,7 @@ public static partial class AppConfig
 	public static string[] bbv;
 	public static int[] RepeatCounts = new int[10];
 	// One slot per photo of a session (PhotoCount 1 to 10, picture slots 2 to 11): ResetState clears
-	// ten captions (MainWindow.4.cs:601), SaveOutput fills the slot of the shot just taken.
+	// ten captions (MainWindow.Session.cs:601), SaveOutput fills the slot of the shot just taken.
 	public static string[] Captions = new string[10];
 	public static string[] CaptionFiles = new string[10];
 	public static string[] CapturedFiles = new string[10];
@@ -294,7 +294,7 @@ public static partial class AppConfig
 
 	// Values that nothing else sets: the separator the item state writers use ("ShowSeconds=",
 	// ClockWidget.cs:54), with the full-width colon of the corner buttons' lines ("QrZone：",
-	// AppConfig.4.cs:753), and empty lists and players in place of null, which their readers
+	// AppConfig.Values.cs:753), and empty lists and players in place of null, which their readers
 	// would throw on.
 	public static char[] KeyValueSeparator = { '=', '：' };
 	// The kiosk opens on the first monitor (screen numbers start at 1), closes by the corner taps
@@ -306,10 +306,10 @@ public static partial class AppConfig
 	// The JPEG pictures of the pages (SaveBitmap) are written at full quality, as the program's
 	// other JPEGs (RotateImage, the setup wizard's previews).
 	public static int JpegQuality = 100;
-	// The pictures that ResizeImageIfNeeded and the image copy save again (AppConfig.2.cs:761-786) are such JPEGs.
+	// The pictures that ResizeImageIfNeeded and the image copy save again (AppConfig.Folders.cs:761-786) are such JPEGs.
 	public static long bfh { get => JpegQuality; set => JpegQuality = (int)value; }
 	// The program's field separator: the records that RegisterFile writes with Separator are split
-	// at '\u00FF' (CaptureSettingsForm.cs:598), as the stored choices are (AppConfig.3.cs:947); the
+	// at '\u00FF' (CaptureSettingsForm.cs:598), as the stored choices are (AppConfig.LoadSettings.cs:947); the
 	// steps (bbu), tags and price lines (FieldSeparator) are written and split by the program too.
 	public static string bbu = "\u00FF";
 	public static string FieldSeparator = "\u00FF";
@@ -381,7 +381,7 @@ public static partial class AppConfig
 	public static string MultiLang { get => aws; set => aws = value; }
 	public static string CursorFolder { get => aws; set => aws = value; }
 	// So do the kiosk screens' icons, the countdown's background, the progress frames and the
-	// cancel screen's picture (AppConfig.cs:710, 1269, MainWindow.cs:1004, MainWindow.2.cs:538).
+	// cancel screen's picture (AppConfig.cs:710, 1269, MainWindow.cs:1004, MainWindow.Editing.cs:538).
 	public static string IconFolder { get => aws; set => aws = value; }
 	public static string ResourceFolder { get => aws; set => aws = value; }
 	public static string MediaFolder { get => aws; set => aws = value; }
@@ -392,7 +392,7 @@ public static partial class AppConfig
 	// it too, and LoadSettings2 copies its settings when the user has none yet.
 	public static string InstallSettingsFolder { get => azp; set => azp = value; }
 	// Zoom is set as ZoomFactor (OnZoomChanged) and read as ZoomLevel (ApplyZoom); the handles
-	// grow as the display is zoomed out (MainWindow.2.cs:336), so DisplayScale is the same zoom.
+	// grow as the display is zoomed out (MainWindow.Editing.cs:336), so DisplayScale is the same zoom.
 	public static double ZoomFactor { get => ZoomLevel; set => ZoomLevel = value; }
 	public static double DisplayScale { get => ZoomLevel; set => ZoomLevel = value; }
 	// The gallery export copies the viewer and its picture from the program's files (as
@@ -408,22 +408,22 @@ public static partial class AppConfig
 	public static string LastImageFolder { get => baj; set => baj = value; }
 	// The same photo: copied to the display file altFallbackName (MainWindow.cs:579, .6.cs:1091).
 	public static string PhotoFile { get => LastPhotoPath; set => LastPhotoPath = value; }
-	// Same keyboard bar placement: MainWindow.5.cs:1069 and MainWindow.Pages.cs:1118.
+	// Same keyboard bar placement: MainWindow.StepRules.cs:1069 and MainWindow.Pages.cs:1118.
 	public static double bbc { get => ScreenWidth; set => ScreenWidth = (int)value; }
 	public static double bbd { get => ScreenHeight; set => ScreenHeight = (int)value; }
-	// The step list: MainWindow.6.cs:489-521 and MainWindow.7.cs:115-136 do the same steps;
+	// The step list: MainWindow.States.cs:489-521 and MainWindow.Component.cs:115-136 do the same steps;
 	// LoadStep and BuildArgumentString work on ayq, axf and bbv.
 	public static List<string> Steps { get => ayq; set => ayq = value; }
 	public static int StepIndex { get => axf; set => axf = value; }
 	// The session's step, as SessionInfo is its fields: ResetState starts each session at step 0
-	// (MainWindow.4.cs:593), which nothing else does and nothing reads under this name.
+	// (MainWindow.Session.cs:593), which nothing else does and nothing reads under this name.
 	public static int SessionIndex { get => axf; set => axf = value; }
 	public static int StepDepth { get => axg; set => axg = value; }
 	public static string[] SessionInfo { get => bbv; set => bbv = value; }
 	public static string[] MediaSettings { get => bbv; set => bbv = value; }
 	public static string[] Arguments { get => bbv; set => bbv = value; }
-	// Same tests with the same pages: GetStatusText (MainWindow.7.cs) and GetInitialState and
-	// GetPhotoNextState (MainWindow.6.cs).
+	// Same tests with the same pages: GetStatusText (MainWindow.Component.cs) and GetInitialState and
+	// GetPhotoNextState (MainWindow.States.cs).
 	public static bool ShowEndCredit { get => bgo; set => bgo = value; }
 	public static bool AskEmail { get => azc; set => azc = value; }
 	public static int PhotoModeOption { get => bdz; set => bdz = value; }
@@ -504,14 +504,14 @@ public static partial class AppConfig
 	// Photos taken: GetStatusText takes more while axc < bio; SaveOutput counts them in CaptureIndex.
 	public static int axc { get => CaptureIndex; set => CaptureIndex = value; }
 	// The same count: a redo takes PhotoIndex one back for the retake and the photo filter saves
-	// thumbnail PhotoIndex - 1 (MainWindow.6.cs:1094, 1313), as SaveOutput saves CaptureIndex
+	// thumbnail PhotoIndex - 1 (MainWindow.States.cs:1094, 1313), as SaveOutput saves CaptureIndex
 	// and then counts it; RecordHistory keeps CurrentStep - 1 as the PhotoIndex that Back puts
-	// back (MainWindow.3.cs:144, MainWindow.6.cs:366), so the step counts the shots from 1.
+	// back (MainWindow.PageView.cs:144, MainWindow.States.cs:366), so the step counts the shots from 1.
 	public static int PhotoIndex { get => CaptureIndex; set => CaptureIndex = value; }
 	public static int CurrentStep { get => CaptureIndex + 1; set => CaptureIndex = value - 1; }
 	// The review screens' retake count (axe, ApplyStepRules) is zeroed by ResetState with the shots.
 	public static int RetakeCount { get => axe; set => axe = value; }
-	// The session record: date, time, name, id, e-mail (MainWindow.6.cs:483, MainWindow.7.cs:592-597).
+	// The session record: date, time, name, id, e-mail (MainWindow.States.cs:483, MainWindow.Component.cs:592-597).
 	public static string UserName { get => aww; set => aww = value; }
 	public static string UserId { get => awx; set => awx = value; }
 	public static string UserEmail { get => awy; set => awy = value; }
@@ -531,7 +531,7 @@ public static partial class AppConfig
 	// The picture slots' picker opens as MainWindow2's does, on ImageLibraryFolder (bag) and LastImageFolder.
 	public static string ImageFolder { get => bag; set => bag = value; }
 	// The animated picture (OrbitAnimator, a picture slot) is picked in the same library
-	// (MainWindow.3.cs:765-767); the code builds no folder of its own for it.
+	// (MainWindow.PageView.cs:765-767); the code builds no folder of its own for it.
 	public static string AnimationFolder { get => bag; set => bag = value; }
 	// Named working folder + BuildFileName + bhr (GetStatusText), written as JPEG: extension -2080725328 (SaveImageCopy).
 	public static string ImageExtension { get => bhr; set => bhr = value; }
@@ -583,16 +583,16 @@ public static partial class AppConfig
 	public static App.Controls.MainWindow avy { get => Screens; set => MainWindow = value; }
 	// The session's shot counter: SaveOutput saves thumbnail CaptureIndex and then counts the shot
 	// (MainWindow.cs:587), the face overlay saves the latest thumbnail as ShotCount - 1
-	// (MainWindow.4.cs:427), and ResetState sets ShotCount to 0 for the next session.
+	// (MainWindow.Session.cs:427), and ResetState sets ShotCount to 0 for the next session.
 	public static int ShotCount { get => CaptureIndex; set => CaptureIndex = value; }
 	// SaveOutput clears the numbered work files from bab (DeleteTempFiles) and copies file 0 into
 	// DisplayFolder (MainWindow.cs:565-568), as the face overlay copies it into WorkFolder
-	// (MainWindow.4.cs:420).
+	// (MainWindow.Session.cs:420).
 	public static string DisplayFolder { get => bab; set => bab = value; }
-	// The labels of the answer keys of codes 40 and up (MainWindow.5.cs:586) are the answer texts
-	// logged for the answer picked (MainWindow.6.cs:483).
+	// The labels of the answer keys of codes 40 and up (MainWindow.StepRules.cs:586) are the answer texts
+	// logged for the answer picked (MainWindow.States.cs:483).
 	public static string[] auh => AnswerTexts;
-	// Where a capture ends (MainWindow.6.cs:350, MainWindow.7.cs:49) the displays show the file
+	// Where a capture ends (MainWindow.States.cs:350, MainWindow.Component.cs:49) the displays show the file
 	// given when it began; a video playing on a page is shown on the first (FileItem.cs:296).
 	public static SecondScreenDisplay TriggerA => Display1;
 	public static SecondScreenDisplay TriggerB => Display2;
@@ -610,7 +610,7 @@ public static partial class AppConfig
 	// the capture saves the fallback picture in place of a snapshot (MainWindow.cs:466-470).
 	public static string FallbackImagePath { get => NoCameraImagePath; set => NoCameraImagePath = value; }
 	// The two stored pictures that a session in the unique frame mode deletes at its end
-	// (MainWindow.4.cs:746) are the two temp files that InitializeFolders names just before the
+	// (MainWindow.Session.cs:746) are the two temp files that InitializeFolders names just before the
 	// wizard's temp picture azt, and that nothing else reads.
 	public static string StoredImageFile1 { get => azr; set => azr = value; }
 	public static string StoredImageFile2 { get => azs; set => azs = value; }
@@ -644,7 +644,7 @@ public static partial class AppConfig
 	public static string Theme2FileName { get => bkc; set => bkc = value; }
 	public static string Theme3FileName { get => bid; set => bid = value; }
 	// The wizard's shadow and (licence 1) border switches: the kiosk's text shadow
-	// (MainWindow.2.cs:614) and the frame BuildScreen draws round the camera view (AppConfig.cs:93).
+	// (MainWindow.Editing.cs:614) and the frame BuildScreen draws round the camera view (AppConfig.cs:93).
 	public static bool bkf { get => UseShadow; set => UseShadow = value; }
 	public static bool bke { get => FrameStyle; set => FrameStyle = value; }
 	// The event's date and time are the one date line LoadSettings2 reads and SaveSettings writes.
@@ -719,7 +719,7 @@ public static partial class AppConfig
 	}
 
 	// The design window's check boxes are set from one name and write another (MainWindow.cs
-	// ApplyControlVisibility against the handlers MainWindow.7.cs wires to the same boxes).
+	// ApplyControlVisibility against the handlers MainWindow.Component.cs wires to the same boxes).
 	public static bool OptionC { get => LockEnabled; set => LockEnabled = value; }
 	public static bool ShowHidden { get => PrimaryFlag; set => PrimaryFlag = value; }
 	public static bool AutoSave { get => SecondaryFlag; set => SecondaryFlag = value; }
@@ -768,7 +768,7 @@ public static partial class AppConfig
 	public static int VideoWidth { get => VideoSourceWidth; set => VideoSourceWidth = value; }
 	public static int VideoHeight { get => VideoSourceHeight; set => VideoSourceHeight = value; }
 	// PreviewForm sets the same camera controls, in the same order, as ApplyCameraSettings does for
-	// the capture session (AppConfig.2.cs:637).
+	// the capture session (AppConfig.Folders.cs:637).
 	public static bool ExposureEnabled { get => bhm; set => bhm = value; }
 	public static int ExposureValue { get => bhf; set => bhf = value; }
 	public static bool GainEnabled { get => bho; set => bho = value; }
@@ -798,9 +798,9 @@ public static partial class AppConfig
 	public static int ImageWidth { get => atu; set => atu = value; }
 	public static int ImageHeight { get => atv; set => atv = value; }
 	// The print page (the page of key -2080724720) is saved at the print dpi to the print image
-	// avv before it is printed, as the kiosk does (MainWindow.7.cs:61-75 against MainWindow.Pages.cs:843).
+	// avv before it is printed, as the kiosk does (MainWindow.Component.cs:61-75 against MainWindow.Pages.cs:843).
 	public static string PrintFilePath { get => avv; set => avv = value; }
-	// The print step prints the print page that the step before saved as avu (MainWindow.7.cs:56-78,
+	// The print step prints the print page that the step before saved as avu (MainWindow.Component.cs:56-78,
 	// MainWindow.cs:772).
 	public static string VideoPath { get => avu; set => avu = value; }
 	// The calibration's screens: of the folders InitializeFolders makes in bae (+ a translated
@@ -815,15 +815,15 @@ public static partial class AppConfig
 	public static bool bkr = true;
 	public static bool bcl = true;
 	// The session's video: the recording (AddVideoAnswer) that the converter steps convert, as
-	// VideoFile after the recording (MainWindow.6.cs:340) and ayb on the save thread (ProcessFileConversion).
+	// VideoFile after the recording (MainWindow.States.cs:340) and ayb on the save thread (ProcessFileConversion).
 	public static string ayb { get => VideoFile; set => VideoFile = value; }
-	// The question's video answer: the step's Video_Answer/Text_Answer press sets VideoAnswer (MainWindow.6.cs:1161-1165), or bnj from a kind the guest does not choose, which the routing reads; the step rules read bbx for the same choice (MainWindow.5.cs:537, 638, 771).
+	// The question's video answer: the step's Video_Answer/Text_Answer press sets VideoAnswer (MainWindow.States.cs:1161-1165), or bnj from a kind the guest does not choose, which the routing reads; the step rules read bbx for the same choice (MainWindow.StepRules.cs:537, 638, 771).
 	public static bool bbx { get => VideoAnswer; set => VideoAnswer = value; }
 
 	// The theme texts BuildScreen keeps on the wizard's build (reloading) are what Finish sets just
 	// before it (SetupWizard.cs:889-892): the event name, prefilled with text 134 (SetupWizard.cs:1271)
 	// as the title is (AppConfig.cs:39); the background picture, empty at the start as ThemeName is
-	// (AppConfig.2.cs:473, AppConfig.cs:41); the button frame, whose default is key -2080721010 in
+	// (AppConfig.Folders.cs:473, AppConfig.cs:41); the button frame, whose default is key -2080721010 in
 	// both (SetupWizard.cs:184, AppConfig.cs:43).
 	public static string PlaceholderText { get => ayj; set => ayj = value; }
 	public static string ThemeName { get => bkc; set => bkc = value; }
@@ -832,13 +832,13 @@ public static partial class AppConfig
 	// is the wizard's bkb (ThemeColor, kept in the settings), and the colour the builder's texts take.
 	public static Color TextColor { get => bkb; set => bkb = value; }
 	public static Color DefaultColor { get => TextColor; set => TextColor = value; }
-	// SaveResolutionSettings writes azx as the primary then the secondary frame's width and height, the four sizes TryRestoreState splits (AppConfig.2.cs:627, PixelMatcher.cs:126-141).
+	// SaveResolutionSettings writes azx as the primary then the secondary frame's width and height, the four sizes TryRestoreState splits (AppConfig.Folders.cs:627, PixelMatcher.cs:126-141).
 	public static string ReferenceSizeFile { get => azx; set => azx = value; }
-	// The two reference pictures: of the files InitializeFolders names beside azx, the pair kept in the project folder azq, in the same primary then secondary order (AppConfig.2.cs:1064-1065).
+	// The two reference pictures: of the files InitializeFolders names beside azx, the pair kept in the project folder azq, in the same primary then secondary order (AppConfig.Folders.cs:1064-1065).
 	public static string PrimaryReferenceFile { get => azv; set => azv = value; }
 	public static string SecondaryReferenceFile { get => azw; set => azw = value; }
 
-	// A number answer goes to its step as the step's own next step bbv[8] does (MainWindow.6.cs:485-520, .7.cs:115-136):
+	// A number answer goes to its step as the step's own next step bbv[8] does (MainWindow.States.cs:485-520, .7.cs:115-136):
 	// the answers and their steps are the question entry's fields 5 and 6, which nothing else reads (the options
 	// grid's two read-only columns between the answer kind and Skip), one answer a line; an answer with no step of
 	// its own goes on in order (the key -2080720740 that both places read as the next step).
@@ -847,6 +847,6 @@ public static partial class AppConfig
 	private static string[] AnswerLines(int field) => bbv[field].Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 	// The second-screen window that MainForm shows (ShowProjector), which the kiosk tells of each page it opens.
 	public static App.Controls.ProjectorWindow Projector;
-	// The layout preview's photo is the sample photo saved at the photo's size fws x fww (SaveResolutionSettings, AppConfig.2.cs:622-624), the size DrawLayout fits it to (GetPhotoWidth/GetPhotoHeight).
+	// The layout preview's photo is the sample photo saved at the photo's size fws x fww (SaveResolutionSettings, AppConfig.Folders.cs:622-624), the size DrawLayout fits it to (GetPhotoWidth/GetPhotoHeight).
 	public static string PhotoImagePath { get => bch; set => bch = value; }
 }

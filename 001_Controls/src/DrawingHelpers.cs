@@ -11,7 +11,7 @@ using System.Windows.Media.Imaging;
 
 /// <summary>
 /// Placement, geometry and image loading for the WPF windows. Angles are in degrees, clockwise on
-/// screen as RotateTransform turns. MainWindow.2.cs calls this class DisplayHelper.
+/// screen as RotateTransform turns. MainWindow.Editing.cs calls this class DisplayHelper.
 /// </summary>
 public static class DrawingHelpers
 {

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 /// <summary>
-/// The designer's editor for a list panel's settings (MainWindow.3.cs, on a double click): its
+/// The designer's editor for a list panel's settings (MainWindow.PageView.cs, on a double click): its
 /// title, its entries one per line, and for the media panels (mode 0 text, 1 video, 2 audio) where
 /// the entries come from (OptionIndex, the folder Caption) and the three options. The other modes
 /// (3 review, 4 upload, 5 exit, 6 banner) edit the title and the entries only. The caller reads

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 /// <summary>
-/// The controls InitializeComponent (OptionsForm.2.cs) creates, in its order.
+/// The controls InitializeComponent (OptionsForm.Designer.cs) creates, in its order.
 /// </summary>
 public sealed partial class OptionsForm : Form
 {

@@ -41,7 +41,7 @@ public sealed partial class OptionsForm
             labels.Add(label);
             generalTab.Controls.Add(label);
         }
-        // The grid's check and type cells hold the texts the kiosk compares (MainWindow.5.cs, .7.cs).
+        // The grid's check and type cells hold the texts the kiosk compares (MainWindow.StepRules.cs, .7.cs).
         visibleColumn.TrueValue = StringTable.eau(-2080720497);
         visibleColumn.FalseValue = string.Empty;
         typeColumn.Items.Add(StringTable.eau(-2080720740));
@@ -467,7 +467,7 @@ public sealed partial class OptionsForm
         AppConfig.bdg = true;
     }
 
-    // Element switches per screen: three rows, two columns, and two more below (MainWindow.5.cs).
+    // Element switches per screen: three rows, two columns, and two more below (MainWindow.StepRules.cs).
     private void StartupChanged(object sender, EventArgs e)
     {
         AppConfig.aza = startupCheck.Checked;
@@ -727,7 +727,7 @@ public sealed partial class OptionsForm
         AppConfig.blk = AppConfig.bmp(separatorTextBox, 1, 99);
     }
 
-    // Each group's three radios choose 1 to 3 of ben, beo and bep (MainWindow.5.cs, .7.cs).
+    // Each group's three radios choose 1 to 3 of ben, beo and bep (MainWindow.StepRules.cs, .7.cs).
     private void PosTopChanged(object sender, EventArgs e)
     {
         if (posTopRadio.Checked)
@@ -986,7 +986,7 @@ public sealed partial class OptionsForm
     }
 
     // Three groups: a choice 0 to 3 each (bdz and bec equal to 2 show the pages of bbm and bbn,
-    // MainWindow.7.cs) and the button for that group's images.
+    // MainWindow.Component.cs) and the button for that group's images.
     private void FormatCsvChanged(object sender, EventArgs e)
     {
         if (formatCsvRadio.Checked)

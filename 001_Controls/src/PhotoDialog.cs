@@ -4,7 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 
 /// <summary>
-/// Reprints photos of the event (the Reprint_Photos action, MainWindow.6.cs): it lists the
+/// Reprints photos of the event (the Reprint_Photos action, MainWindow.States.cs): it lists the
 /// pictures of the working folder, newest first, shows the one picked and prints it with the
 /// number of copies the caller gives.
 /// </summary>

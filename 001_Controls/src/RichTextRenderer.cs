@@ -5,7 +5,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
 /// <summary>
-/// Saves a WPF element as it looks on screen to a JPEG file: the printed answer sheet (MainWindow.6.cs)
+/// Saves a WPF element as it looks on screen to a JPEG file: the printed answer sheet (MainWindow.States.cs)
 /// and the video thumbnails of the gallery export (MainWindow2).
 /// </summary>
 public static class RichTextRenderer

@@ -1,6 +1,6 @@
 // Stand-in for Emgu.CV (the .NET wrapper of OpenCV; no package served here runs its native part on
 // these machines). Face detection is done by the native library, so this is a plain stand-in written
-// from the project's calls (FaceOverlay.cs; imports in AppConfig.4.cs and MainWindow.5.cs): a Mat owns
+// from the project's calls (FaceOverlay.cs; imports in AppConfig.Values.cs and MainWindow.StepRules.cs): a Mat owns
 // real unmanaged memory of its size, the image operations leave their target as it is, and the
 // classifier finds no faces.
 using System;
@@ -66,7 +66,7 @@ namespace Emgu.CV.CvEnum
     public enum ImreadModes { AnyColor = 4 }
 }
 
-// Imported by AppConfig.4.cs and MainWindow.5.cs without using any of their types; these keep the
+// Imported by AppConfig.Values.cs and MainWindow.StepRules.cs without using any of their types; these keep the
 // namespaces in being.
 namespace Emgu.CV.Structure { internal static class NamespaceHolder { } }
 namespace Emgu.CV.VideoSurveillance { internal static class NamespaceHolder { } }

@@ -1,5 +1,5 @@
 // Stand-in for MRG.Controls.UI.LoadingCircle (a Windows Forms spinner control; not served by any package
-// registry here). Written from the project's calls (DownloadForm.cs, AppConfig.4.cs LoadingForm): a small
+// registry here). Written from the project's calls (DownloadForm.cs, AppConfig.Values.cs LoadingForm): a small
 // working spinner of spokes that turns while Active, on a background that may be transparent.
 using System;
 using System.Drawing;

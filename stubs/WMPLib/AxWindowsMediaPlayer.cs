@@ -1,6 +1,6 @@
 // Stand-in for AxWMPLib / WMPLib (the interop wrappers of the Windows Media Player ActiveX control; not
 // served by any package registry here). Windows Media Player is a host program, so this is a plain
-// stand-in written from the project's calls (VideoPlayerForm.cs; import in MainWindow.6.cs): an empty
+// stand-in written from the project's calls (VideoPlayerForm.cs; import in MainWindow.States.cs): an empty
 // Windows Forms control that keeps what it is given and plays nothing.
 using System.ComponentModel;
 using System.Windows.Forms;

@@ -117,7 +117,7 @@ namespace VidGrab
 			}
 		}
 
-		// Private events that the public ones above and in videograbber.2.cs store their handlers in.
+		// Private events that the public ones above and in VideoGrabber.Events.cs store their handlers in.
 		private event OnPlayerUpdateTrackbarPositionEventHandler OnPlayerUpdateTrackbarPosition_ { add { AddHandler(ref ik, value); } remove { RemoveHandler(ref ik, value); } }
 		private event EventHandler OnPreviewStarted_ { add { AddHandler(ref il, value); } remove { RemoveHandler(ref il, value); } }
 		private event OnRawAudioSampleEventHandler OnRawAudioSample_ { add { AddHandler(ref im, value); } remove { RemoveHandler(ref im, value); } }

@@ -18,7 +18,7 @@ namespace App.Controls
     /// </summary>
     public sealed partial class MainWindow
     {
-        // The rubber band of the designer (MainWindow.2.cs) is the group MainWindow.cs declares
+        // The rubber band of the designer (MainWindow.Editing.cs) is the group MainWindow.cs declares
         // after recordingSession, the spinner it draws with.
         private bool isSelecting { get => isDragging; set => isDragging = value; }
         private double selectStartX { get => dragOriginX; set => dragOriginX = value; }
@@ -28,7 +28,7 @@ namespace App.Controls
         private double selectWidth { get => dragWidth; set => dragWidth = value; }
         private double selectHeight { get => dragHeight; set => dragHeight = value; }
 
-        // The handle drag (MainWindow.2.cs) is the group MainWindow.cs declares after totalDragY.
+        // The handle drag (MainWindow.Editing.cs) is the group MainWindow.cs declares after totalDragY.
         private double handleLeft { get => startLeft; set => startLeft = value; }
         private double handleTop { get => startTop; set => startTop = value; }
         private double lastMouseX { get => startWidth; set => startWidth = value; }
