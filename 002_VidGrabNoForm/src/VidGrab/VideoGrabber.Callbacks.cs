@@ -9,38 +9,38 @@ namespace VidGrab
 	public partial class VideoGrabber
 	{
 		// Backing fields of the private events (VideoGrabber.cs and below).
-		private EventHandler hh, hi, hk, id, ig, ih, ii, il, iq, ir;
-		private OnFrameBitmapEventHandler hb;
-		private OnFrameOverlayUsingDCEventHandler hd;
-		private OnFrameOverlayUsingDIBEventHandler he;
-		private OnFrameProgress2EventHandler hg;
-		private OnFrameProgressEventHandler hf;
-		private OnKeyPressEventHandler hj;
-		private OnLogEventHandler hl;
-		private OnMotionDetectedEventHandler hm;
-		private OnMotionNotDetectedEventHandler hn;
-		private OnMouseDownEventHandler ho;
-		private OnMouseDown_VideoEventHandler hp;
-		private OnMouseDown_WindowEventHandler hq;
-		private OnMouseEnterEventHandler hr;
-		private OnMouseLeaveEventHandler hs;
-		private OnMouseMoveEventHandler ht;
-		private OnMouseMove_VideoEventHandler hu;
-		private OnMouseMove_WindowEventHandler hv;
-		private OnMouseUpEventHandler hw;
-		private OnMouseUp_VideoEventHandler hx;
-		private OnMouseUp_WindowEventHandler hy;
-		private OnMouseWheelEventHandler hz;
-		private OnMultipurposeEncoderCompletedEventHandler ia;
-		private OnMultipurposeEncoderErrorEventHandler ib;
-		private OnMultipurposeEncoderProgressEventHandler ic;
-		private OnPlayerBufferingDataEventHandler ie;
-		private OnPlayerStateChangedEventHandler ij;
-		private OnPlayerUpdateTrackbarPositionEventHandler ik;
-		private OnRawAudioSampleEventHandler im;
-		private OnRawVideoSampleEventHandler io;
-		private OnRecordingCompletedEventHandler ip;
-		private OnRecordingStartedEventHandler it;
+		private EventHandler m_OnGraphBuiltHandlers, m_OnInactiveHandlers, m_OnLastCommandCompletedHandlers, m_OnNoVideoDevicesHandlers, m_OnPlayerEndOfPlaylistHandlers, m_OnPlayerEndOfStreamHandlers, m_OnPlayerOpenedHandlers, m_OnPreviewStartedHandlers, m_OnRecordingPausedHandlers, m_OnRecordingReadyToStartHandlers;
+		private OnFrameBitmapEventHandler m_OnFrameBitmapHandlers;
+		private OnFrameOverlayUsingDCEventHandler m_OnFrameOverlayUsingDCHandlers;
+		private OnFrameOverlayUsingDIBEventHandler m_OnFrameOverlayUsingDIBHandlers;
+		private OnFrameProgress2EventHandler m_OnFrameProgress2Handlers;
+		private OnFrameProgressEventHandler m_OnFrameProgressHandlers;
+		private OnKeyPressEventHandler m_OnKeyPressHandlers;
+		private OnLogEventHandler m_OnLogHandlers;
+		private OnMotionDetectedEventHandler m_OnMotionDetectedHandlers;
+		private OnMotionNotDetectedEventHandler m_OnMotionNotDetectedHandlers;
+		private OnMouseDownEventHandler m_OnMouseDownHandlers;
+		private OnMouseDown_VideoEventHandler m_OnMouseDown_VideoHandlers;
+		private OnMouseDown_WindowEventHandler m_OnMouseDown_WindowHandlers;
+		private OnMouseEnterEventHandler m_OnMouseEnterHandlers;
+		private OnMouseLeaveEventHandler m_OnMouseLeaveHandlers;
+		private OnMouseMoveEventHandler m_OnMouseMoveHandlers;
+		private OnMouseMove_VideoEventHandler m_OnMouseMove_VideoHandlers;
+		private OnMouseMove_WindowEventHandler m_OnMouseMove_WindowHandlers;
+		private OnMouseUpEventHandler m_OnMouseUpHandlers;
+		private OnMouseUp_VideoEventHandler m_OnMouseUp_VideoHandlers;
+		private OnMouseUp_WindowEventHandler m_OnMouseUp_WindowHandlers;
+		private OnMouseWheelEventHandler m_OnMouseWheelHandlers;
+		private OnMultipurposeEncoderCompletedEventHandler m_OnMultipurposeEncoderCompletedHandlers;
+		private OnMultipurposeEncoderErrorEventHandler m_OnMultipurposeEncoderErrorHandlers;
+		private OnMultipurposeEncoderProgressEventHandler m_OnMultipurposeEncoderProgressHandlers;
+		private OnPlayerBufferingDataEventHandler m_OnPlayerBufferingDataHandlers;
+		private OnPlayerStateChangedEventHandler m_OnPlayerStateChangedHandlers;
+		private OnPlayerUpdateTrackbarPositionEventHandler m_OnPlayerUpdateTrackbarPositionHandlers;
+		private OnRawAudioSampleEventHandler m_OnRawAudioSampleHandlers;
+		private OnRawVideoSampleEventHandler m_OnRawVideoSampleHandlers;
+		private OnRecordingCompletedEventHandler m_OnRecordingCompletedHandlers;
+		private OnRecordingStartedEventHandler m_OnRecordingStartedHandlers;
 		// Handlers of the engine's channel, TV and compression notifications (VideoGrabberNET.cs).
 		private OnThirdPartyFilterConnectedEventHandler jc;
 		private OnThirdPartyFilterConnected2EventHandler jd;
@@ -96,7 +96,7 @@ namespace VidGrab
 		{
 			add
 			{
-				if (hb == null)
+				if (m_OnFrameBitmapHandlers == null)
 				{
 					OnFrameBitmap_ += value;
 					if (m_OnFrameBitmapCb == null)
@@ -118,15 +118,15 @@ namespace VidGrab
 		}
 
 		// Private events that the public ones above and in VideoGrabber.Events.cs store their handlers in.
-		private event OnPlayerUpdateTrackbarPositionEventHandler OnPlayerUpdateTrackbarPosition_ { add { AddHandler(ref ik, value); } remove { RemoveHandler(ref ik, value); } }
-		private event EventHandler OnPreviewStarted_ { add { AddHandler(ref il, value); } remove { RemoveHandler(ref il, value); } }
-		private event OnRawAudioSampleEventHandler OnRawAudioSample_ { add { AddHandler(ref im, value); } remove { RemoveHandler(ref im, value); } }
-		private event OnRawVideoSampleEventHandler OnRawVideoSample_ { add { AddHandler(ref io, value); } remove { RemoveHandler(ref io, value); } }
-		private event OnRecordingCompletedEventHandler OnRecordingCompleted_ { add { AddHandler(ref ip, value); } remove { RemoveHandler(ref ip, value); } }
-		private event EventHandler OnRecordingPaused_ { add { AddHandler(ref iq, value); } remove { RemoveHandler(ref iq, value); } }
-		private event EventHandler OnRecordingReadyToStart_ { add { AddHandler(ref ir, value); } remove { RemoveHandler(ref ir, value); } }
-		private event OnRecordingStartedEventHandler OnRecordingStarted_ { add { AddHandler(ref it, value); } remove { RemoveHandler(ref it, value); } }
-		private event OnFrameBitmapEventHandler OnFrameBitmap_ { add { AddHandler(ref hb, value); } remove { RemoveHandler(ref hb, value); } }
+		private event OnPlayerUpdateTrackbarPositionEventHandler OnPlayerUpdateTrackbarPosition_ { add { AddHandler(ref m_OnPlayerUpdateTrackbarPositionHandlers, value); } remove { RemoveHandler(ref m_OnPlayerUpdateTrackbarPositionHandlers, value); } }
+		private event EventHandler OnPreviewStarted_ { add { AddHandler(ref m_OnPreviewStartedHandlers, value); } remove { RemoveHandler(ref m_OnPreviewStartedHandlers, value); } }
+		private event OnRawAudioSampleEventHandler OnRawAudioSample_ { add { AddHandler(ref m_OnRawAudioSampleHandlers, value); } remove { RemoveHandler(ref m_OnRawAudioSampleHandlers, value); } }
+		private event OnRawVideoSampleEventHandler OnRawVideoSample_ { add { AddHandler(ref m_OnRawVideoSampleHandlers, value); } remove { RemoveHandler(ref m_OnRawVideoSampleHandlers, value); } }
+		private event OnRecordingCompletedEventHandler OnRecordingCompleted_ { add { AddHandler(ref m_OnRecordingCompletedHandlers, value); } remove { RemoveHandler(ref m_OnRecordingCompletedHandlers, value); } }
+		private event EventHandler OnRecordingPaused_ { add { AddHandler(ref m_OnRecordingPausedHandlers, value); } remove { RemoveHandler(ref m_OnRecordingPausedHandlers, value); } }
+		private event EventHandler OnRecordingReadyToStart_ { add { AddHandler(ref m_OnRecordingReadyToStartHandlers, value); } remove { RemoveHandler(ref m_OnRecordingReadyToStartHandlers, value); } }
+		private event OnRecordingStartedEventHandler OnRecordingStarted_ { add { AddHandler(ref m_OnRecordingStartedHandlers, value); } remove { RemoveHandler(ref m_OnRecordingStartedHandlers, value); } }
+		private event OnFrameBitmapEventHandler OnFrameBitmap_ { add { AddHandler(ref m_OnFrameBitmapHandlers, value); } remove { RemoveHandler(ref m_OnFrameBitmapHandlers, value); } }
 
 		/// <summary>Adds a handler to an event field without a lock, retrying while another thread changes it.</summary>
 		private static void AddHandler<T>(ref T field, T value) where T : class
@@ -155,292 +155,292 @@ namespace VidGrab
 		// Callbacks the engine calls; each raises its event when it has a handler.
 		private void OnLogCb(IntPtr Object, IntPtr Sender, TLogType LogType, string Severity, string InfoMsg)
 		{
-			if (hl != null)
+			if (m_OnLogHandlers != null)
 			{
 				TOnLogEventArgs e = new TOnLogEventArgs { sender = Sender, logType = LogType, severity = Severity, infoMsg = InfoMsg };
-				Notify(() => hl?.Invoke(this, e));
+				Notify(() => m_OnLogHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMotionDetectedCb(IntPtr Object, IntPtr Sender, IntPtr MotionReport)
 		{
-			if (hm != null)
+			if (m_OnMotionDetectedHandlers != null)
 			{
 				TOnMotionDetectedEventArgs e = new TOnMotionDetectedEventArgs { sender = Sender, motionReport = MotionReport };
-				Notify(() => hm?.Invoke(this, e));
+				Notify(() => m_OnMotionDetectedHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMotionNotDetectedCb(IntPtr Object, IntPtr Sender, IntPtr MotionReport)
 		{
-			if (hn != null)
+			if (m_OnMotionNotDetectedHandlers != null)
 			{
 				TOnMotionDetectedEventArgs e = new TOnMotionDetectedEventArgs { sender = Sender, motionReport = MotionReport };
-				Notify(() => hn?.Invoke(this, e));
+				Notify(() => m_OnMotionNotDetectedHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMouseDownCb(IntPtr Object, IntPtr Sender, int VideoWindow, int X, int Y)
 		{
-			if (ho != null)
+			if (m_OnMouseDownHandlers != null)
 			{
 				TOnMouseEventArgs e = new TOnMouseEventArgs { sender = Sender, videoWindow = VideoWindow, x = X, y = Y };
-				Notify(() => ho?.Invoke(this, e));
+				Notify(() => m_OnMouseDownHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMouseDown_VideoCb(IntPtr Object, IntPtr Sender, int VideoWindow, int X, int Y)
 		{
-			if (hp != null)
+			if (m_OnMouseDown_VideoHandlers != null)
 			{
 				TOnMouseEventArgs e = new TOnMouseEventArgs { sender = Sender, videoWindow = VideoWindow, x = X, y = Y };
-				Notify(() => hp?.Invoke(this, e));
+				Notify(() => m_OnMouseDown_VideoHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMouseDown_WindowCb(IntPtr Object, IntPtr Sender, int VideoWindow, int X, int Y)
 		{
-			if (hq != null)
+			if (m_OnMouseDown_WindowHandlers != null)
 			{
 				TOnMouseEventArgs e = new TOnMouseEventArgs { sender = Sender, videoWindow = VideoWindow, x = X, y = Y };
-				Notify(() => hq?.Invoke(this, e));
+				Notify(() => m_OnMouseDown_WindowHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMouseEnterCb(IntPtr Object, IntPtr Sender, int VideoWindow)
 		{
-			if (hr != null)
+			if (m_OnMouseEnterHandlers != null)
 			{
 				TOnVideoMouseEventEventArgs e = new TOnVideoMouseEventEventArgs { sender = Sender, videoWindow = VideoWindow };
-				Notify(() => hr?.Invoke(this, e));
+				Notify(() => m_OnMouseEnterHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMouseLeaveCb(IntPtr Object, IntPtr Sender, int VideoWindow)
 		{
-			if (hs != null)
+			if (m_OnMouseLeaveHandlers != null)
 			{
 				TOnVideoMouseEventEventArgs e = new TOnVideoMouseEventEventArgs { sender = Sender, videoWindow = VideoWindow };
-				Notify(() => hs?.Invoke(this, e));
+				Notify(() => m_OnMouseLeaveHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMouseMoveCb(IntPtr Object, IntPtr Sender, int VideoWindow, int X, int Y)
 		{
-			if (ht != null)
+			if (m_OnMouseMoveHandlers != null)
 			{
 				TOnMouseEventArgs e = new TOnMouseEventArgs { sender = Sender, videoWindow = VideoWindow, x = X, y = Y };
-				Notify(() => ht?.Invoke(this, e));
+				Notify(() => m_OnMouseMoveHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMouseMove_VideoCb(IntPtr Object, IntPtr Sender, int VideoWindow, int X, int Y)
 		{
-			if (hu != null)
+			if (m_OnMouseMove_VideoHandlers != null)
 			{
 				TOnMouseEventArgs e = new TOnMouseEventArgs { sender = Sender, videoWindow = VideoWindow, x = X, y = Y };
-				Notify(() => hu?.Invoke(this, e));
+				Notify(() => m_OnMouseMove_VideoHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMouseMove_WindowCb(IntPtr Object, IntPtr Sender, int VideoWindow, int X, int Y)
 		{
-			if (hv != null)
+			if (m_OnMouseMove_WindowHandlers != null)
 			{
 				TOnMouseEventArgs e = new TOnMouseEventArgs { sender = Sender, videoWindow = VideoWindow, x = X, y = Y };
-				Notify(() => hv?.Invoke(this, e));
+				Notify(() => m_OnMouseMove_WindowHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMouseUpCb(IntPtr Object, IntPtr Sender, int VideoWindow, int X, int Y)
 		{
-			if (hw != null)
+			if (m_OnMouseUpHandlers != null)
 			{
 				TOnMouseEventArgs e = new TOnMouseEventArgs { sender = Sender, videoWindow = VideoWindow, x = X, y = Y };
-				Notify(() => hw?.Invoke(this, e));
+				Notify(() => m_OnMouseUpHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMouseUp_VideoCb(IntPtr Object, IntPtr Sender, int VideoWindow, int X, int Y)
 		{
-			if (hx != null)
+			if (m_OnMouseUp_VideoHandlers != null)
 			{
 				TOnMouseEventArgs e = new TOnMouseEventArgs { sender = Sender, videoWindow = VideoWindow, x = X, y = Y };
-				Notify(() => hx?.Invoke(this, e));
+				Notify(() => m_OnMouseUp_VideoHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMouseUp_WindowCb(IntPtr Object, IntPtr Sender, int VideoWindow, int X, int Y)
 		{
-			if (hy != null)
+			if (m_OnMouseUp_WindowHandlers != null)
 			{
 				TOnMouseEventArgs e = new TOnMouseEventArgs { sender = Sender, videoWindow = VideoWindow, x = X, y = Y };
-				Notify(() => hy?.Invoke(this, e));
+				Notify(() => m_OnMouseUp_WindowHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMouseWheelCb(IntPtr Object, IntPtr Sender, int VideoWindow, bool DirectionUp, int X, int Y)
 		{
-			if (hz != null)
+			if (m_OnMouseWheelHandlers != null)
 			{
 				TOnMouseWheelEventArgs e = new TOnMouseWheelEventArgs { sender = Sender, videoWindow = VideoWindow, directionUp = DirectionUp, x = X, y = Y };
-				Notify(() => hz?.Invoke(this, e));
+				Notify(() => m_OnMouseWheelHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMultipurposeEncoderCompletedCb(IntPtr Object, IntPtr Sender, TMultipurposeEncoderInstance Instance)
 		{
-			if (ia != null)
+			if (m_OnMultipurposeEncoderCompletedHandlers != null)
 			{
 				TOnMultipurposeEncoderNotificationEventArgs e = new TOnMultipurposeEncoderNotificationEventArgs { sender = Sender, multipurposeEncoderInstance = Instance };
-				Notify(() => ia?.Invoke(this, e));
+				Notify(() => m_OnMultipurposeEncoderCompletedHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMultipurposeEncoderErrorCb(IntPtr Object, IntPtr Sender, TMultipurposeEncoderInstance Instance)
 		{
-			if (ib != null)
+			if (m_OnMultipurposeEncoderErrorHandlers != null)
 			{
 				TOnMultipurposeEncoderNotificationEventArgs e = new TOnMultipurposeEncoderNotificationEventArgs { sender = Sender, multipurposeEncoderInstance = Instance };
-				Notify(() => ib?.Invoke(this, e));
+				Notify(() => m_OnMultipurposeEncoderErrorHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnMultipurposeEncoderProgressCb(IntPtr Object, IntPtr Sender, TMultipurposeEncoderInstance Instance)
 		{
-			if (ic != null)
+			if (m_OnMultipurposeEncoderProgressHandlers != null)
 			{
 				TOnMultipurposeEncoderNotificationEventArgs e = new TOnMultipurposeEncoderNotificationEventArgs { sender = Sender, multipurposeEncoderInstance = Instance };
-				Notify(() => ic?.Invoke(this, e));
+				Notify(() => m_OnMultipurposeEncoderProgressHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnNoVideoDevicesCb(IntPtr Object, IntPtr Sender)
 		{
-			if (id != null)
+			if (m_OnNoVideoDevicesHandlers != null)
 			{
-				Notify(() => id?.Invoke(this, EventArgs.Empty));
+				Notify(() => m_OnNoVideoDevicesHandlers?.Invoke(this, EventArgs.Empty));
 			}
 		}
 
 		private void OnPlayerBufferingDataCb(IntPtr Object, IntPtr Sender, int Percent)
 		{
-			if (ie != null)
+			if (m_OnPlayerBufferingDataHandlers != null)
 			{
 				TOnPlayerBufferingDataEventArgs e = new TOnPlayerBufferingDataEventArgs { sender = Sender, percent = Percent };
-				Notify(() => ie?.Invoke(this, e));
+				Notify(() => m_OnPlayerBufferingDataHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnPlayerEndOfPlaylistCb(IntPtr Object, IntPtr Sender)
 		{
-			if (ig != null)
+			if (m_OnPlayerEndOfPlaylistHandlers != null)
 			{
-				Notify(() => ig?.Invoke(this, EventArgs.Empty));
+				Notify(() => m_OnPlayerEndOfPlaylistHandlers?.Invoke(this, EventArgs.Empty));
 			}
 		}
 
 		private void OnPlayerEndOfStreamCb(IntPtr Object, IntPtr Sender)
 		{
-			if (ih != null)
+			if (m_OnPlayerEndOfStreamHandlers != null)
 			{
-				Notify(() => ih?.Invoke(this, EventArgs.Empty));
+				Notify(() => m_OnPlayerEndOfStreamHandlers?.Invoke(this, EventArgs.Empty));
 			}
 		}
 
 		private void OnPlayerOpenedCb(IntPtr Object, IntPtr Sender)
 		{
-			if (ii != null)
+			if (m_OnPlayerOpenedHandlers != null)
 			{
-				Notify(() => ii?.Invoke(this, EventArgs.Empty));
+				Notify(() => m_OnPlayerOpenedHandlers?.Invoke(this, EventArgs.Empty));
 			}
 		}
 
 		private void OnPlayerStateChangedCb(IntPtr Object, IntPtr Sender, TPlayerState OldPlayerState, TPlayerState NewPlayerState)
 		{
-			if (ij != null)
+			if (m_OnPlayerStateChangedHandlers != null)
 			{
 				TOnPlayerStateChangedEventArgs e = new TOnPlayerStateChangedEventArgs { sender = Sender, oldPlayerState = OldPlayerState, newPlayerState = NewPlayerState };
-				Notify(() => ij?.Invoke(this, e));
+				Notify(() => m_OnPlayerStateChangedHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnPlayerUpdateTrackbarPositionCb(IntPtr Object, IntPtr Sender, long TrackPosition)
 		{
-			if (ik != null)
+			if (m_OnPlayerUpdateTrackbarPositionHandlers != null)
 			{
 				TOnPlayerUpdateTrackbarPositionEventArgs e = new TOnPlayerUpdateTrackbarPositionEventArgs { sender = Sender, track_position = TrackPosition };
-				Notify(() => ik?.Invoke(this, e));
+				Notify(() => m_OnPlayerUpdateTrackbarPositionHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnPreviewStartedCb(IntPtr Object, IntPtr Sender)
 		{
-			if (il != null)
+			if (m_OnPreviewStartedHandlers != null)
 			{
-				Notify(() => il?.Invoke(this, EventArgs.Empty));
+				Notify(() => m_OnPreviewStartedHandlers?.Invoke(this, EventArgs.Empty));
 			}
 		}
 
 		private void OnRawAudioSampleCb(IntPtr Object, IntPtr Sender, IntPtr Sample, int Size)
 		{
-			if (im != null)
+			if (m_OnRawAudioSampleHandlers != null)
 			{
 				TOnRawSampleEventArgs e = new TOnRawSampleEventArgs { sender = Sender, sample = Sample, size = Size };
-				Notify(() => im?.Invoke(this, e));
+				Notify(() => m_OnRawAudioSampleHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnRawVideoSampleCb(IntPtr Object, IntPtr Sender, IntPtr Sample, int Size)
 		{
-			if (io != null)
+			if (m_OnRawVideoSampleHandlers != null)
 			{
 				TOnRawSampleEventArgs e = new TOnRawSampleEventArgs { sender = Sender, sample = Sample, size = Size };
-				Notify(() => io?.Invoke(this, e));
+				Notify(() => m_OnRawVideoSampleHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnRecordingCompletedCb(IntPtr Object, IntPtr Sender, string FileName, bool Success)
 		{
-			if (ip != null)
+			if (m_OnRecordingCompletedHandlers != null)
 			{
 				TOnRecordingCompletedEventArgs e = new TOnRecordingCompletedEventArgs { sender = Sender, fileName = FileName, success = Success };
-				Notify(() => ip?.Invoke(this, e));
+				Notify(() => m_OnRecordingCompletedHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnRecordingPausedCb(IntPtr Object, IntPtr Sender)
 		{
-			if (iq != null)
+			if (m_OnRecordingPausedHandlers != null)
 			{
-				Notify(() => iq?.Invoke(this, EventArgs.Empty));
+				Notify(() => m_OnRecordingPausedHandlers?.Invoke(this, EventArgs.Empty));
 			}
 		}
 
 		private void OnRecordingReadyToStartCb(IntPtr Object, IntPtr Sender)
 		{
-			if (ir != null)
+			if (m_OnRecordingReadyToStartHandlers != null)
 			{
-				Notify(() => ir?.Invoke(this, EventArgs.Empty));
+				Notify(() => m_OnRecordingReadyToStartHandlers?.Invoke(this, EventArgs.Empty));
 			}
 		}
 
 		private void OnRecordingStartedCb(IntPtr Object, IntPtr Sender, string FileName)
 		{
-			if (it != null)
+			if (m_OnRecordingStartedHandlers != null)
 			{
 				TOnFileNotificationEventArgs e = new TOnFileNotificationEventArgs { sender = Sender, fileName = FileName };
-				Notify(() => it?.Invoke(this, e));
+				Notify(() => m_OnRecordingStartedHandlers?.Invoke(this, e));
 			}
 		}
 
 		private void OnFrameBitmapCb(IntPtr Object, IntPtr Sender, IntPtr FrameInfo, IntPtr BitmapInfo)
 		{
-			if (hb != null)
+			if (m_OnFrameBitmapHandlers != null)
 			{
 				TOnFrameBitmapEventArgs e = new TOnFrameBitmapEventArgs { sender = Sender, frameInfo = FrameInfo, bitmapInfo = BitmapInfo };
-				if (OnFrameBitmapEventSynchrone && base.InvokeRequired) base.Invoke((DoAction)(() => hb?.Invoke(this, e)));
-				else hb?.Invoke(this, e);
+				if (OnFrameBitmapEventSynchrone && base.InvokeRequired) base.Invoke((DoAction)(() => m_OnFrameBitmapHandlers?.Invoke(this, e)));
+				else m_OnFrameBitmapHandlers?.Invoke(this, e);
 			}
 		}
 

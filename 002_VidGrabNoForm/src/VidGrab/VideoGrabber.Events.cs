@@ -26,9 +26,9 @@ namespace VidGrab
             // OnLog_, but the native side always gets the same single wrapper.
             add
             {
-                // While hl is non-null the whole add is skipped. The handler is then neither
+                // While m_OnLogHandlers is non-null the whole add is skipped. The handler is then neither
                 // stored nor registered, and the call raises no error.
-                if (hl == null)
+                if (m_OnLogHandlers == null)
                 {
                     // The handler joins the managed list before the native side is told about the
                     // wrapper. A log message raised as soon as registration completes therefore
@@ -60,7 +60,7 @@ namespace VidGrab
             {
                 OnLog_ -= value;
                 // The native side is detached once the last handler is gone.
-                if (hl == null)
+                if (m_OnLogHandlers == null)
                 {
                     _SetOnLog(m_VideoGrabber, null);
                     if (m_OnLogCbGC.IsAllocated) m_OnLogCbGC.Free();
@@ -80,8 +80,8 @@ namespace VidGrab
             // handlers, and a removal stops delivery to all of them.
             add
             {
-                // When hm is non-null the subscription is ignored without any error.
-                if (hm == null)
+                // When m_OnMotionDetectedHandlers is non-null the subscription is ignored without any error.
+                if (m_OnMotionDetectedHandlers == null)
                 {
                     OnMotionDetected_ += value;
                     if (m_OnMotionDetectedCb == null)
@@ -116,8 +116,8 @@ namespace VidGrab
             // Same pattern as OnMotionDetected. Only the callback slot on the native side differs.
             add
             {
-                // When hn is non-null the add has no effect.
-                if (hn == null)
+                // When m_OnMotionNotDetectedHandlers is non-null the add has no effect.
+                if (m_OnMotionNotDetectedHandlers == null)
                 {
                     OnMotionNotDetected_ += value;
                     if (m_OnMotionNotDetectedCb == null)
@@ -150,8 +150,8 @@ namespace VidGrab
             // wrapper delegate.
             add
             {
-                // When ho is non-null the handler is dropped without any notice.
-                if (ho == null)
+                // When m_OnMouseDownHandlers is non-null the handler is dropped without any notice.
+                if (m_OnMouseDownHandlers == null)
                 {
                     OnMouseDown_ += value;
                     if (m_OnMouseDownCb == null)
@@ -185,8 +185,8 @@ namespace VidGrab
             // Same rules as OnMouseDown, for mouse presses over the video area.
             add
             {
-                // When hp is non-null the add is skipped.
-                if (hp == null)
+                // When m_OnMouseDown_VideoHandlers is non-null the add is skipped.
+                if (m_OnMouseDown_VideoHandlers == null)
                 {
                     OnMouseDown_Video_ += value;
                     if (m_OnMouseDown_VideoCb == null)
@@ -217,8 +217,8 @@ namespace VidGrab
             // Same rules as OnMouseDown, for presses over the window area outside the video.
             add
             {
-                // When hq is non-null the handler is not registered.
-                if (hq == null)
+                // When m_OnMouseDown_WindowHandlers is non-null the handler is not registered.
+                if (m_OnMouseDown_WindowHandlers == null)
                 {
                     OnMouseDown_Window_ += value;
                     if (m_OnMouseDown_WindowCb == null)
@@ -249,8 +249,8 @@ namespace VidGrab
             // Mouse-enter notifications from the native preview use the shared-wrapper pattern.
             add
             {
-                // When hr is non-null the add does nothing.
-                if (hr == null)
+                // When m_OnMouseEnterHandlers is non-null the add does nothing.
+                if (m_OnMouseEnterHandlers == null)
                 {
                     OnMouseEnter_ += value;
                     if (m_OnMouseEnterCb == null)
@@ -282,8 +282,8 @@ namespace VidGrab
             // Mouse-leave notifications follow the same pattern as OnMouseEnter.
             add
             {
-                // When hs is non-null the subscription is ignored.
-                if (hs == null)
+                // When m_OnMouseLeaveHandlers is non-null the subscription is ignored.
+                if (m_OnMouseLeaveHandlers == null)
                 {
                     OnMouseLeave_ += value;
                     if (m_OnMouseLeaveCb == null)
@@ -314,8 +314,8 @@ namespace VidGrab
             // crosses into managed code once.
             add
             {
-                // When ht is non-null the add is skipped.
-                if (ht == null)
+                // When m_OnMouseMoveHandlers is non-null the add is skipped.
+                if (m_OnMouseMoveHandlers == null)
                 {
                     OnMouseMove_ += value;
                     if (m_OnMouseMoveCb == null)
@@ -346,8 +346,8 @@ namespace VidGrab
             // Same rules as OnMouseMove, for movement over the video area.
             add
             {
-                // When hu is non-null the handler is not added.
-                if (hu == null)
+                // When m_OnMouseMove_VideoHandlers is non-null the handler is not added.
+                if (m_OnMouseMove_VideoHandlers == null)
                 {
                     OnMouseMove_Video_ += value;
                     if (m_OnMouseMove_VideoCb == null)
@@ -377,8 +377,8 @@ namespace VidGrab
             // Same rules as OnMouseMove, for movement over the window area outside the video.
             add
             {
-                // When hv is non-null the add has no effect.
-                if (hv == null)
+                // When m_OnMouseMove_WindowHandlers is non-null the add has no effect.
+                if (m_OnMouseMove_WindowHandlers == null)
                 {
                     OnMouseMove_Window_ += value;
                     if (m_OnMouseMove_WindowCb == null)
@@ -408,8 +408,8 @@ namespace VidGrab
             // Mouse-up notifications from the preview use one shared wrapper delegate.
             add
             {
-                // When hw is non-null the subscription is dropped.
-                if (hw == null)
+                // When m_OnMouseUpHandlers is non-null the subscription is dropped.
+                if (m_OnMouseUpHandlers == null)
                 {
                     OnMouseUp_ += value;
                     if (m_OnMouseUpCb == null)
@@ -439,8 +439,8 @@ namespace VidGrab
             // Same rules as OnMouseUp, for releases over the video area.
             add
             {
-                // When hx is non-null the add is skipped.
-                if (hx == null)
+                // When m_OnMouseUp_VideoHandlers is non-null the add is skipped.
+                if (m_OnMouseUp_VideoHandlers == null)
                 {
                     OnMouseUp_Video_ += value;
                     if (m_OnMouseUp_VideoCb == null)
@@ -470,8 +470,8 @@ namespace VidGrab
             // Same rules as OnMouseUp, for releases outside the video area.
             add
             {
-                // When hy is non-null the handler is ignored.
-                if (hy == null)
+                // When m_OnMouseUp_WindowHandlers is non-null the handler is ignored.
+                if (m_OnMouseUp_WindowHandlers == null)
                 {
                     OnMouseUp_Window_ += value;
                     if (m_OnMouseUp_WindowCb == null)
@@ -501,8 +501,8 @@ namespace VidGrab
             // Wheel notifications follow the same single-wrapper pattern.
             add
             {
-                // When hz is non-null the add does nothing.
-                if (hz == null)
+                // When m_OnMouseWheelHandlers is non-null the add does nothing.
+                if (m_OnMouseWheelHandlers == null)
                 {
                     OnMouseWheel_ += value;
                     if (m_OnMouseWheelCb == null)
@@ -532,8 +532,8 @@ namespace VidGrab
             // Encoder completion is reported through one wrapper delegate shared by all handlers.
             add
             {
-                // When ia is non-null the subscription is not made.
-                if (ia == null)
+                // When m_OnMultipurposeEncoderCompletedHandlers is non-null the subscription is not made.
+                if (m_OnMultipurposeEncoderCompletedHandlers == null)
                 {
                     OnMultipurposeEncoderCompleted_ += value;
                     if (m_OnMultipurposeEncoderCompletedCb == null)
@@ -566,8 +566,8 @@ namespace VidGrab
             // Encoder errors use the same pattern as encoder completion.
             add
             {
-                // When ib is non-null the add is skipped.
-                if (ib == null)
+                // When m_OnMultipurposeEncoderErrorHandlers is non-null the add is skipped.
+                if (m_OnMultipurposeEncoderErrorHandlers == null)
                 {
                     OnMultipurposeEncoderError_ += value;
                     if (m_OnMultipurposeEncoderErrorCb == null)
@@ -598,8 +598,8 @@ namespace VidGrab
             // handler.
             add
             {
-                // When ic is non-null the handler is not registered.
-                if (ic == null)
+                // When m_OnMultipurposeEncoderProgressHandlers is non-null the handler is not registered.
+                if (m_OnMultipurposeEncoderProgressHandlers == null)
                 {
                     OnMultipurposeEncoderProgress_ += value;
                     if (m_OnMultipurposeEncoderProgressCb == null)
@@ -630,8 +630,8 @@ namespace VidGrab
             // to it.
             add
             {
-                // When id is non-null the add has no effect.
-                if (id == null)
+                // When m_OnNoVideoDevicesHandlers is non-null the add has no effect.
+                if (m_OnNoVideoDevicesHandlers == null)
                 {
                     OnNoVideoDevices_ += value;
                     if (m_OnNoVideoDevicesCb == null)
@@ -661,8 +661,8 @@ namespace VidGrab
             // Buffering status follows the same single-wrapper rules.
             add
             {
-                // When ie is non-null the subscription is ignored.
-                if (ie == null)
+                // When m_OnPlayerBufferingDataHandlers is non-null the subscription is ignored.
+                if (m_OnPlayerBufferingDataHandlers == null)
                 {
                     OnPlayerBufferingData_ += value;
                     if (m_OnPlayerBufferingDataCb == null)
@@ -692,8 +692,8 @@ namespace VidGrab
             // End-of-playlist is a plain EventHandler fed by one native wrapper.
             add
             {
-                // When ig is non-null the add is skipped.
-                if (ig == null)
+                // When m_OnPlayerEndOfPlaylistHandlers is non-null the add is skipped.
+                if (m_OnPlayerEndOfPlaylistHandlers == null)
                 {
                     OnPlayerEndOfPlaylist_ += value;
                     if (m_OnPlayerEndOfPlaylistCb == null)
@@ -723,8 +723,8 @@ namespace VidGrab
             // End-of-stream uses the same pattern as end-of-playlist.
             add
             {
-                // When ih is non-null the handler is dropped.
-                if (ih == null)
+                // When m_OnPlayerEndOfStreamHandlers is non-null the handler is dropped.
+                if (m_OnPlayerEndOfStreamHandlers == null)
                 {
                     OnPlayerEndOfStream_ += value;
                     if (m_OnPlayerEndOfStreamCb == null)
@@ -754,8 +754,8 @@ namespace VidGrab
             // Player-opened is a plain EventHandler fed by a shared wrapper.
             add
             {
-                // When ii is non-null the add does nothing.
-                if (ii == null)
+                // When m_OnPlayerOpenedHandlers is non-null the add does nothing.
+                if (m_OnPlayerOpenedHandlers == null)
                 {
                     OnPlayerOpened_ += value;
                     if (m_OnPlayerOpenedCb == null)
@@ -785,8 +785,8 @@ namespace VidGrab
             // State changes are forwarded through one wrapper delegate.
             add
             {
-                // When ij is non-null the subscription is skipped.
-                if (ij == null)
+                // When m_OnPlayerStateChangedHandlers is non-null the subscription is skipped.
+                if (m_OnPlayerStateChangedHandlers == null)
                 {
                     OnPlayerStateChanged_ += value;
                     if (m_OnPlayerStateChangedCb == null)
@@ -817,8 +817,8 @@ namespace VidGrab
             // handlers.
             add
             {
-                // When ik is non-null the add has no effect.
-                if (ik == null)
+                // When m_OnPlayerUpdateTrackbarPositionHandlers is non-null the add has no effect.
+                if (m_OnPlayerUpdateTrackbarPositionHandlers == null)
                 {
                     OnPlayerUpdateTrackbarPosition_ += value;
                     if (m_OnPlayerUpdateTrackbarPositionCb == null)
@@ -848,8 +848,8 @@ namespace VidGrab
             // Preview-started is a plain EventHandler fed by one native wrapper.
             add
             {
-                // When il is non-null the handler is ignored.
-                if (il == null)
+                // When m_OnPreviewStartedHandlers is non-null the handler is ignored.
+                if (m_OnPreviewStartedHandlers == null)
                 {
                     OnPreviewStarted_ += value;
                     if (m_OnPreviewStartedCb == null)
@@ -880,8 +880,8 @@ namespace VidGrab
             // critical, because calls are continuous while capture runs.
             add
             {
-                // When im is non-null the add is skipped.
-                if (im == null)
+                // When m_OnRawAudioSampleHandlers is non-null the add is skipped.
+                if (m_OnRawAudioSampleHandlers == null)
                 {
                     OnRawAudioSample_ += value;
                     if (m_OnRawAudioSampleCb == null)
@@ -912,8 +912,8 @@ namespace VidGrab
             // as long as the source runs.
             add
             {
-                // When io is non-null the subscription is not made.
-                if (io == null)
+                // When m_OnRawVideoSampleHandlers is non-null the subscription is not made.
+                if (m_OnRawVideoSampleHandlers == null)
                 {
                     OnRawVideoSample_ += value;
                     if (m_OnRawVideoSampleCb == null)
@@ -943,8 +943,8 @@ namespace VidGrab
             // Recording completion uses the same single-wrapper pattern.
             add
             {
-                // When ip is non-null the add does nothing.
-                if (ip == null)
+                // When m_OnRecordingCompletedHandlers is non-null the add does nothing.
+                if (m_OnRecordingCompletedHandlers == null)
                 {
                     OnRecordingCompleted_ += value;
                     if (m_OnRecordingCompletedCb == null)
@@ -974,8 +974,8 @@ namespace VidGrab
             // Recording-paused is a plain EventHandler fed by one native wrapper.
             add
             {
-                // When iq is non-null the handler is dropped.
-                if (iq == null)
+                // When m_OnRecordingPausedHandlers is non-null the handler is dropped.
+                if (m_OnRecordingPausedHandlers == null)
                 {
                     OnRecordingPaused_ += value;
                     if (m_OnRecordingPausedCb == null)
@@ -1005,8 +1005,8 @@ namespace VidGrab
             // Ready-to-start follows the same plain EventHandler pattern.
             add
             {
-                // When ir is non-null the add is skipped.
-                if (ir == null)
+                // When m_OnRecordingReadyToStartHandlers is non-null the add is skipped.
+                if (m_OnRecordingReadyToStartHandlers == null)
                 {
                     OnRecordingReadyToStart_ += value;
                     if (m_OnRecordingReadyToStartCb == null)
@@ -1036,8 +1036,8 @@ namespace VidGrab
             // Recording-started uses one shared wrapper for all handlers.
             add
             {
-                // When it is non-null the subscription is ignored.
-                if (it == null)
+                // When m_OnRecordingStartedHandlers is non-null the subscription is ignored.
+                if (m_OnRecordingStartedHandlers == null)
                 {
                     OnRecordingStarted_ += value;
                     if (m_OnRecordingStartedCb == null)
