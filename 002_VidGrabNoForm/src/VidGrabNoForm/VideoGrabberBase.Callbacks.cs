@@ -9,76 +9,76 @@ namespace VidGrabNoForm
     public partial class VideoGrabberBase
     {
         // Backing fields of the private events (VideoGrabberBase.cs and below).
-        private EventHandler kb, kc, kd, kf, kk, kr, ks, kt, lj, ll, lm, ln, lq;
-        private OnDVCommandCompletedEventHandler kg;
-        private OnDVDiscontinuityEventHandler kh;
-        private OnDirectNetworkStreamingHostUrlEventHandler ke;
-        private OnEnumerateWindowsEventHandler ki;
-        private OnFilterSelectedEventHandler kj;
-        private OnFrameBitmapEventHandler kl;
-        private OnFrameCaptureCompletedEventHandler km;
-        private OnFrameOverlayUsingDCEventHandler kn;
-        private OnFrameOverlayUsingDIBEventHandler ko;
-        private OnFrameProgress2EventHandler kq;
-        private OnFrameProgressEventHandler kp;
-        private OnLogEventHandler ku;
-        private OnMotionDetectedEventHandler kv;
-        private OnMotionNotDetectedEventHandler kw;
-        private OnMouseDown_VideoEventHandler kx;
-        private OnMouseDown_WindowEventHandler ky;
-        private OnMouseEnterEventHandler kz;
-        private OnMouseLeaveEventHandler la;
-        private OnMouseMove_VideoEventHandler lb;
-        private OnMouseMove_WindowEventHandler lc;
-        private OnMouseUp_VideoEventHandler ld;
-        private OnMouseUp_WindowEventHandler le;
-        private OnMouseWheelEventHandler lf;
-        private OnMultipurposeEncoderCompletedEventHandler lg;
-        private OnMultipurposeEncoderErrorEventHandler lh;
-        private OnMultipurposeEncoderProgressEventHandler li;
-        private OnPlayerBufferingDataEventHandler lk;
-        private OnPlayerStateChangedEventHandler lo;
-        private OnPlayerUpdateTrackbarPositionEventHandler lp;
-        private OnRawAudioSampleEventHandler lr;
-        private OnRawVideoSampleEventHandler ls;
-        private OnRecordingCompletedEventHandler lt;
-        private OnRecordingStartedEventHandler lu;
+        private EventHandler m_OnDeviceLostHandlers, m_OnDeviceReconnectedHandlers, m_OnDeviceReconnectingHandlers, m_OnDiskFullHandlers, m_OnFirstFrameReceivedHandlers, m_OnGraphBuiltHandlers, m_OnInactiveHandlers, m_OnLastCommandCompletedHandlers, m_OnNoVideoDevicesHandlers, m_OnPlayerEndOfPlaylistHandlers, m_OnPlayerEndOfStreamHandlers, m_OnPlayerOpenedHandlers, m_OnPreviewStartedHandlers;
+        private OnDVCommandCompletedEventHandler m_OnDVCommandCompletedHandlers;
+        private OnDVDiscontinuityEventHandler m_OnDVDiscontinuityHandlers;
+        private OnDirectNetworkStreamingHostUrlEventHandler m_OnDirectNetworkStreamingHostUrlHandlers;
+        private OnEnumerateWindowsEventHandler m_OnEnumerateWindowsHandlers;
+        private OnFilterSelectedEventHandler m_OnFilterSelectedHandlers;
+        private OnFrameBitmapEventHandler m_OnFrameBitmapHandlers;
+        private OnFrameCaptureCompletedEventHandler m_OnFrameCaptureCompletedHandlers;
+        private OnFrameOverlayUsingDCEventHandler m_OnFrameOverlayUsingDCHandlers;
+        private OnFrameOverlayUsingDIBEventHandler m_OnFrameOverlayUsingDIBHandlers;
+        private OnFrameProgress2EventHandler m_OnFrameProgress2Handlers;
+        private OnFrameProgressEventHandler m_OnFrameProgressHandlers;
+        private OnLogEventHandler m_OnLogHandlers;
+        private OnMotionDetectedEventHandler m_OnMotionDetectedHandlers;
+        private OnMotionNotDetectedEventHandler m_OnMotionNotDetectedHandlers;
+        private OnMouseDown_VideoEventHandler m_OnMouseDown_VideoHandlers;
+        private OnMouseDown_WindowEventHandler m_OnMouseDown_WindowHandlers;
+        private OnMouseEnterEventHandler m_OnMouseEnterHandlers;
+        private OnMouseLeaveEventHandler m_OnMouseLeaveHandlers;
+        private OnMouseMove_VideoEventHandler m_OnMouseMove_VideoHandlers;
+        private OnMouseMove_WindowEventHandler m_OnMouseMove_WindowHandlers;
+        private OnMouseUp_VideoEventHandler m_OnMouseUp_VideoHandlers;
+        private OnMouseUp_WindowEventHandler m_OnMouseUp_WindowHandlers;
+        private OnMouseWheelEventHandler m_OnMouseWheelHandlers;
+        private OnMultipurposeEncoderCompletedEventHandler m_OnMultipurposeEncoderCompletedHandlers;
+        private OnMultipurposeEncoderErrorEventHandler m_OnMultipurposeEncoderErrorHandlers;
+        private OnMultipurposeEncoderProgressEventHandler m_OnMultipurposeEncoderProgressHandlers;
+        private OnPlayerBufferingDataEventHandler m_OnPlayerBufferingDataHandlers;
+        private OnPlayerStateChangedEventHandler m_OnPlayerStateChangedHandlers;
+        private OnPlayerUpdateTrackbarPositionEventHandler m_OnPlayerUpdateTrackbarPositionHandlers;
+        private OnRawAudioSampleEventHandler m_OnRawAudioSampleHandlers;
+        private OnRawVideoSampleEventHandler m_OnRawVideoSampleHandlers;
+        private OnRecordingCompletedEventHandler m_OnRecordingCompletedHandlers;
+        private OnRecordingStartedEventHandler m_OnRecordingStartedHandlers;
 
         // The handlers of each public event, read when the event is raised or subscribed.
-        private OnFrameOverlayUsingDIBEventHandler OnFrameOverlayUsingDIBEvent => ko;
-        private OnFrameProgressEventHandler OnFrameProgressEvent => kp;
-        private OnFrameProgress2EventHandler OnFrameProgress2Event => kq;
-        private EventHandler OnGraphBuiltEvent => kr;
-        private EventHandler OnInactiveEvent => ks;
-        private EventHandler OnLastCommandCompletedEvent => kt;
-        private OnLogEventHandler OnLogEvent => ku;
-        private OnMotionDetectedEventHandler OnMotionDetectedEvent => kv;
-        private OnMotionNotDetectedEventHandler OnMotionNotDetectedEvent => kw;
-        private OnMouseDown_VideoEventHandler OnMouseDown_VideoEvent => kx;
-        private OnMouseDown_WindowEventHandler OnMouseDown_WindowEvent => ky;
-        private OnMouseEnterEventHandler OnMouseEnterEvent => kz;
-        private OnMouseLeaveEventHandler OnMouseLeaveEvent => la;
-        private OnMouseMove_VideoEventHandler OnMouseMove_VideoEvent => lb;
-        private OnMouseMove_WindowEventHandler OnMouseMove_WindowEvent => lc;
-        private OnMouseUp_VideoEventHandler OnMouseUp_VideoEvent => ld;
-        private OnMouseUp_WindowEventHandler OnMouseUp_WindowEvent => le;
-        private OnMouseWheelEventHandler OnMouseWheelEvent => lf;
-        private OnMultipurposeEncoderCompletedEventHandler OnMultipurposeEncoderCompletedEvent => lg;
-        private OnMultipurposeEncoderErrorEventHandler OnMultipurposeEncoderErrorEvent => lh;
-        private OnMultipurposeEncoderProgressEventHandler OnMultipurposeEncoderProgressEvent => li;
-        private EventHandler OnNoVideoDevicesEvent => lj;
-        private OnPlayerBufferingDataEventHandler OnPlayerBufferingDataEvent => lk;
-        private EventHandler OnPlayerEndOfPlaylistEvent => ll;
-        private EventHandler OnPlayerEndOfStreamEvent => lm;
-        private EventHandler OnPlayerOpenedEvent => ln;
-        private OnPlayerStateChangedEventHandler OnPlayerStateChangedEvent => lo;
-        private OnPlayerUpdateTrackbarPositionEventHandler OnPlayerUpdateTrackbarPositionEvent => lp;
-        private EventHandler OnPreviewStartedEvent => lq;
-        private OnRawAudioSampleEventHandler OnRawAudioSampleEvent => lr;
-        private OnRawVideoSampleEventHandler OnRawVideoSampleEvent => ls;
-        private OnRecordingCompletedEventHandler OnRecordingCompletedEvent => lt;
-        private OnFrameBitmapEventHandler OnFrameBitmapEvent => kl;
-        private OnRecordingStartedEventHandler OnRecordingStartedEvent => lu;
+        private OnFrameOverlayUsingDIBEventHandler OnFrameOverlayUsingDIBEvent => m_OnFrameOverlayUsingDIBHandlers;
+        private OnFrameProgressEventHandler OnFrameProgressEvent => m_OnFrameProgressHandlers;
+        private OnFrameProgress2EventHandler OnFrameProgress2Event => m_OnFrameProgress2Handlers;
+        private EventHandler OnGraphBuiltEvent => m_OnGraphBuiltHandlers;
+        private EventHandler OnInactiveEvent => m_OnInactiveHandlers;
+        private EventHandler OnLastCommandCompletedEvent => m_OnLastCommandCompletedHandlers;
+        private OnLogEventHandler OnLogEvent => m_OnLogHandlers;
+        private OnMotionDetectedEventHandler OnMotionDetectedEvent => m_OnMotionDetectedHandlers;
+        private OnMotionNotDetectedEventHandler OnMotionNotDetectedEvent => m_OnMotionNotDetectedHandlers;
+        private OnMouseDown_VideoEventHandler OnMouseDown_VideoEvent => m_OnMouseDown_VideoHandlers;
+        private OnMouseDown_WindowEventHandler OnMouseDown_WindowEvent => m_OnMouseDown_WindowHandlers;
+        private OnMouseEnterEventHandler OnMouseEnterEvent => m_OnMouseEnterHandlers;
+        private OnMouseLeaveEventHandler OnMouseLeaveEvent => m_OnMouseLeaveHandlers;
+        private OnMouseMove_VideoEventHandler OnMouseMove_VideoEvent => m_OnMouseMove_VideoHandlers;
+        private OnMouseMove_WindowEventHandler OnMouseMove_WindowEvent => m_OnMouseMove_WindowHandlers;
+        private OnMouseUp_VideoEventHandler OnMouseUp_VideoEvent => m_OnMouseUp_VideoHandlers;
+        private OnMouseUp_WindowEventHandler OnMouseUp_WindowEvent => m_OnMouseUp_WindowHandlers;
+        private OnMouseWheelEventHandler OnMouseWheelEvent => m_OnMouseWheelHandlers;
+        private OnMultipurposeEncoderCompletedEventHandler OnMultipurposeEncoderCompletedEvent => m_OnMultipurposeEncoderCompletedHandlers;
+        private OnMultipurposeEncoderErrorEventHandler OnMultipurposeEncoderErrorEvent => m_OnMultipurposeEncoderErrorHandlers;
+        private OnMultipurposeEncoderProgressEventHandler OnMultipurposeEncoderProgressEvent => m_OnMultipurposeEncoderProgressHandlers;
+        private EventHandler OnNoVideoDevicesEvent => m_OnNoVideoDevicesHandlers;
+        private OnPlayerBufferingDataEventHandler OnPlayerBufferingDataEvent => m_OnPlayerBufferingDataHandlers;
+        private EventHandler OnPlayerEndOfPlaylistEvent => m_OnPlayerEndOfPlaylistHandlers;
+        private EventHandler OnPlayerEndOfStreamEvent => m_OnPlayerEndOfStreamHandlers;
+        private EventHandler OnPlayerOpenedEvent => m_OnPlayerOpenedHandlers;
+        private OnPlayerStateChangedEventHandler OnPlayerStateChangedEvent => m_OnPlayerStateChangedHandlers;
+        private OnPlayerUpdateTrackbarPositionEventHandler OnPlayerUpdateTrackbarPositionEvent => m_OnPlayerUpdateTrackbarPositionHandlers;
+        private EventHandler OnPreviewStartedEvent => m_OnPreviewStartedHandlers;
+        private OnRawAudioSampleEventHandler OnRawAudioSampleEvent => m_OnRawAudioSampleHandlers;
+        private OnRawVideoSampleEventHandler OnRawVideoSampleEvent => m_OnRawVideoSampleHandlers;
+        private OnRecordingCompletedEventHandler OnRecordingCompletedEvent => m_OnRecordingCompletedHandlers;
+        private OnFrameBitmapEventHandler OnFrameBitmapEvent => m_OnFrameBitmapHandlers;
+        private OnRecordingStartedEventHandler OnRecordingStartedEvent => m_OnRecordingStartedHandlers;
 
         // The callbacks handed to the engine and the handles that keep them alive while it holds them.
         private TOnFrameOverlayUsingDIBCb m_OnFrameOverlayUsingDIBCb;
@@ -118,20 +118,20 @@ namespace VidGrabNoForm
         private GCHandle m_OnFrameOverlayUsingDIBCbGC, m_OnFrameProgressCbGC, m_OnFrameProgress2CbGC, m_OnGraphBuiltCbGC, m_OnInactiveCbGC, m_OnLastCommandCompletedCbGC, m_OnLogCbGC, m_OnMotionDetectedCbGC, m_OnMotionNotDetectedCbGC, m_OnMouseDown_VideoCbGC, m_OnMouseDown_WindowCbGC, m_OnMouseEnterCbGC, m_OnMouseLeaveCbGC, m_OnMouseMove_VideoCbGC, m_OnMouseMove_WindowCbGC, m_OnMouseUp_VideoCbGC, m_OnMouseUp_WindowCbGC, m_OnMouseWheelCbGC, m_OnMultipurposeEncoderCompletedCbGC, m_OnMultipurposeEncoderErrorCbGC, m_OnMultipurposeEncoderProgressCbGC, m_OnNoVideoDevicesCbGC, m_OnPlayerBufferingDataCbGC, m_OnPlayerEndOfPlaylistCbGC, m_OnPlayerEndOfStreamCbGC, m_OnPlayerOpenedCbGC, m_OnPlayerStateChangedCbGC, m_OnPlayerUpdateTrackbarPositionCbGC, m_OnPreviewStartedCbGC, m_OnRawAudioSampleCbGC, m_OnRawVideoSampleCbGC, m_OnRecordingCompletedCbGC, m_OnFrameBitmapCbGC, m_OnRecordingStartedCbGC;
 
         // Private events that the public events store their handlers in.
-        private event OnMultipurposeEncoderErrorEventHandler OnMultipurposeEncoderError_ { add { CombineEventHandler(ref lh, value); } remove { RemoveEventHandler(ref lh, value); } }
-        private event OnMultipurposeEncoderProgressEventHandler OnMultipurposeEncoderProgress_ { add { CombineEventHandler(ref li, value); } remove { RemoveEventHandler(ref li, value); } }
-        private event EventHandler OnNoVideoDevices_ { add { CombineEventHandler(ref lj, value); } remove { RemoveEventHandler(ref lj, value); } }
-        private event OnPlayerBufferingDataEventHandler OnPlayerBufferingData_ { add { CombineEventHandler(ref lk, value); } remove { RemoveEventHandler(ref lk, value); } }
-        private event EventHandler OnPlayerEndOfPlaylist_ { add { CombineEventHandler(ref ll, value); } remove { RemoveEventHandler(ref ll, value); } }
-        private event EventHandler OnPlayerEndOfStream_ { add { CombineEventHandler(ref lm, value); } remove { RemoveEventHandler(ref lm, value); } }
-        private event EventHandler OnPlayerOpened_ { add { CombineEventHandler(ref ln, value); } remove { RemoveEventHandler(ref ln, value); } }
-        private event OnPlayerStateChangedEventHandler OnPlayerStateChanged_ { add { CombineEventHandler(ref lo, value); } remove { RemoveEventHandler(ref lo, value); } }
-        private event OnPlayerUpdateTrackbarPositionEventHandler OnPlayerUpdateTrackbarPosition_ { add { CombineEventHandler(ref lp, value); } remove { RemoveEventHandler(ref lp, value); } }
-        private event EventHandler OnPreviewStarted_ { add { CombineEventHandler(ref lq, value); } remove { RemoveEventHandler(ref lq, value); } }
-        private event OnRawAudioSampleEventHandler OnRawAudioSample_ { add { CombineEventHandler(ref lr, value); } remove { RemoveEventHandler(ref lr, value); } }
-        private event OnRawVideoSampleEventHandler OnRawVideoSample_ { add { CombineEventHandler(ref ls, value); } remove { RemoveEventHandler(ref ls, value); } }
-        private event OnRecordingCompletedEventHandler OnRecordingCompleted_ { add { CombineEventHandler(ref lt, value); } remove { RemoveEventHandler(ref lt, value); } }
-        private event OnRecordingStartedEventHandler OnRecordingStarted_ { add { CombineEventHandler(ref lu, value); } remove { RemoveEventHandler(ref lu, value); } }
+        private event OnMultipurposeEncoderErrorEventHandler OnMultipurposeEncoderError_ { add { CombineEventHandler(ref m_OnMultipurposeEncoderErrorHandlers, value); } remove { RemoveEventHandler(ref m_OnMultipurposeEncoderErrorHandlers, value); } }
+        private event OnMultipurposeEncoderProgressEventHandler OnMultipurposeEncoderProgress_ { add { CombineEventHandler(ref m_OnMultipurposeEncoderProgressHandlers, value); } remove { RemoveEventHandler(ref m_OnMultipurposeEncoderProgressHandlers, value); } }
+        private event EventHandler OnNoVideoDevices_ { add { CombineEventHandler(ref m_OnNoVideoDevicesHandlers, value); } remove { RemoveEventHandler(ref m_OnNoVideoDevicesHandlers, value); } }
+        private event OnPlayerBufferingDataEventHandler OnPlayerBufferingData_ { add { CombineEventHandler(ref m_OnPlayerBufferingDataHandlers, value); } remove { RemoveEventHandler(ref m_OnPlayerBufferingDataHandlers, value); } }
+        private event EventHandler OnPlayerEndOfPlaylist_ { add { CombineEventHandler(ref m_OnPlayerEndOfPlaylistHandlers, value); } remove { RemoveEventHandler(ref m_OnPlayerEndOfPlaylistHandlers, value); } }
+        private event EventHandler OnPlayerEndOfStream_ { add { CombineEventHandler(ref m_OnPlayerEndOfStreamHandlers, value); } remove { RemoveEventHandler(ref m_OnPlayerEndOfStreamHandlers, value); } }
+        private event EventHandler OnPlayerOpened_ { add { CombineEventHandler(ref m_OnPlayerOpenedHandlers, value); } remove { RemoveEventHandler(ref m_OnPlayerOpenedHandlers, value); } }
+        private event OnPlayerStateChangedEventHandler OnPlayerStateChanged_ { add { CombineEventHandler(ref m_OnPlayerStateChangedHandlers, value); } remove { RemoveEventHandler(ref m_OnPlayerStateChangedHandlers, value); } }
+        private event OnPlayerUpdateTrackbarPositionEventHandler OnPlayerUpdateTrackbarPosition_ { add { CombineEventHandler(ref m_OnPlayerUpdateTrackbarPositionHandlers, value); } remove { RemoveEventHandler(ref m_OnPlayerUpdateTrackbarPositionHandlers, value); } }
+        private event EventHandler OnPreviewStarted_ { add { CombineEventHandler(ref m_OnPreviewStartedHandlers, value); } remove { RemoveEventHandler(ref m_OnPreviewStartedHandlers, value); } }
+        private event OnRawAudioSampleEventHandler OnRawAudioSample_ { add { CombineEventHandler(ref m_OnRawAudioSampleHandlers, value); } remove { RemoveEventHandler(ref m_OnRawAudioSampleHandlers, value); } }
+        private event OnRawVideoSampleEventHandler OnRawVideoSample_ { add { CombineEventHandler(ref m_OnRawVideoSampleHandlers, value); } remove { RemoveEventHandler(ref m_OnRawVideoSampleHandlers, value); } }
+        private event OnRecordingCompletedEventHandler OnRecordingCompleted_ { add { CombineEventHandler(ref m_OnRecordingCompletedHandlers, value); } remove { RemoveEventHandler(ref m_OnRecordingCompletedHandlers, value); } }
+        private event OnRecordingStartedEventHandler OnRecordingStarted_ { add { CombineEventHandler(ref m_OnRecordingStartedHandlers, value); } remove { RemoveEventHandler(ref m_OnRecordingStartedHandlers, value); } }
 
         /// <summary>
         /// Occurs for every frame grabbed, with the frame's bits and device context (see TFrameBitmapInfo).

@@ -75,188 +75,188 @@ namespace VidGrabNoForm
         /// </summary>
         private event EventHandler OnDeviceLost_
         {
-            add { CombineEventHandler(ref kb, value); }
-            remove { RemoveEventHandler(ref kb, value); }
+            add { CombineEventHandler(ref m_OnDeviceLostHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnDeviceLostHandlers, value); }
         }
 
         private event EventHandler OnDeviceReconnected_
         {
-            add { CombineEventHandler(ref kc, value); }
-            remove { RemoveEventHandler(ref kc, value); }
+            add { CombineEventHandler(ref m_OnDeviceReconnectedHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnDeviceReconnectedHandlers, value); }
         }
 
         private event EventHandler OnDeviceReconnecting_
         {
-            add { CombineEventHandler(ref kd, value); }
-            remove { RemoveEventHandler(ref kd, value); }
+            add { CombineEventHandler(ref m_OnDeviceReconnectingHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnDeviceReconnectingHandlers, value); }
         }
 
         private event OnDirectNetworkStreamingHostUrlEventHandler OnDirectNetworkStreamingHostUrl_
         {
-            add { CombineEventHandler(ref ke, value); }
-            remove { RemoveEventHandler(ref ke, value); }
+            add { CombineEventHandler(ref m_OnDirectNetworkStreamingHostUrlHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnDirectNetworkStreamingHostUrlHandlers, value); }
         }
 
         private event EventHandler OnDiskFull_
         {
-            add { CombineEventHandler(ref kf, value); }
-            remove { RemoveEventHandler(ref kf, value); }
+            add { CombineEventHandler(ref m_OnDiskFullHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnDiskFullHandlers, value); }
         }
 
         private event OnDVCommandCompletedEventHandler OnDVCommandCompleted_
         {
-            add { CombineEventHandler(ref kg, value); }
-            remove { RemoveEventHandler(ref kg, value); }
+            add { CombineEventHandler(ref m_OnDVCommandCompletedHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnDVCommandCompletedHandlers, value); }
         }
 
         private event OnDVDiscontinuityEventHandler OnDVDiscontinuity_
         {
-            add { CombineEventHandler(ref kh, value); }
-            remove { RemoveEventHandler(ref kh, value); }
+            add { CombineEventHandler(ref m_OnDVDiscontinuityHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnDVDiscontinuityHandlers, value); }
         }
 
         private event OnEnumerateWindowsEventHandler OnEnumerateWindows_
         {
-            add { CombineEventHandler(ref ki, value); }
-            remove { RemoveEventHandler(ref ki, value); }
+            add { CombineEventHandler(ref m_OnEnumerateWindowsHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnEnumerateWindowsHandlers, value); }
         }
 
         private event OnFilterSelectedEventHandler OnFilterSelected_
         {
-            add { CombineEventHandler(ref kj, value); }
-            remove { RemoveEventHandler(ref kj, value); }
+            add { CombineEventHandler(ref m_OnFilterSelectedHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnFilterSelectedHandlers, value); }
         }
 
         private event EventHandler OnFirstFrameReceived_
         {
-            add { CombineEventHandler(ref kk, value); }
-            remove { RemoveEventHandler(ref kk, value); }
+            add { CombineEventHandler(ref m_OnFirstFrameReceivedHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnFirstFrameReceivedHandlers, value); }
         }
 
         private event OnFrameBitmapEventHandler OnFrameBitmap_
         {
-            add { CombineEventHandler(ref kl, value); }
-            remove { RemoveEventHandler(ref kl, value); }
+            add { CombineEventHandler(ref m_OnFrameBitmapHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnFrameBitmapHandlers, value); }
         }
 
         private event OnFrameCaptureCompletedEventHandler OnFrameCaptureCompleted_
         {
-            add { CombineEventHandler(ref km, value); }
-            remove { RemoveEventHandler(ref km, value); }
+            add { CombineEventHandler(ref m_OnFrameCaptureCompletedHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnFrameCaptureCompletedHandlers, value); }
         }
 
         private event OnFrameOverlayUsingDCEventHandler OnFrameOverlayUsingDC_
         {
-            add { CombineEventHandler(ref kn, value); }
-            remove { RemoveEventHandler(ref kn, value); }
+            add { CombineEventHandler(ref m_OnFrameOverlayUsingDCHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnFrameOverlayUsingDCHandlers, value); }
         }
 
         private event OnFrameOverlayUsingDIBEventHandler OnFrameOverlayUsingDIB_
         {
-            add { CombineEventHandler(ref ko, value); }
-            remove { RemoveEventHandler(ref ko, value); }
+            add { CombineEventHandler(ref m_OnFrameOverlayUsingDIBHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnFrameOverlayUsingDIBHandlers, value); }
         }
 
         private event OnFrameProgressEventHandler OnFrameProgress_
         {
-            add { CombineEventHandler(ref kp, value); }
-            remove { RemoveEventHandler(ref kp, value); }
+            add { CombineEventHandler(ref m_OnFrameProgressHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnFrameProgressHandlers, value); }
         }
 
         private event OnFrameProgress2EventHandler OnFrameProgress2_
         {
-            add { CombineEventHandler(ref kq, value); }
-            remove { RemoveEventHandler(ref kq, value); }
+            add { CombineEventHandler(ref m_OnFrameProgress2Handlers, value); }
+            remove { RemoveEventHandler(ref m_OnFrameProgress2Handlers, value); }
         }
 
         private event EventHandler OnGraphBuilt_
         {
-            add { CombineEventHandler(ref kr, value); }
-            remove { RemoveEventHandler(ref kr, value); }
+            add { CombineEventHandler(ref m_OnGraphBuiltHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnGraphBuiltHandlers, value); }
         }
 
         private event EventHandler OnInactive_
         {
-            add { CombineEventHandler(ref ks, value); }
-            remove { RemoveEventHandler(ref ks, value); }
+            add { CombineEventHandler(ref m_OnInactiveHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnInactiveHandlers, value); }
         }
 
         private event EventHandler OnLastCommandCompleted_
         {
-            add { CombineEventHandler(ref kt, value); }
-            remove { RemoveEventHandler(ref kt, value); }
+            add { CombineEventHandler(ref m_OnLastCommandCompletedHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnLastCommandCompletedHandlers, value); }
         }
 
         private event OnLogEventHandler OnLog_
         {
-            add { CombineEventHandler(ref ku, value); }
-            remove { RemoveEventHandler(ref ku, value); }
+            add { CombineEventHandler(ref m_OnLogHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnLogHandlers, value); }
         }
 
         private event OnMotionDetectedEventHandler OnMotionDetected_
         {
-            add { CombineEventHandler(ref kv, value); }
-            remove { RemoveEventHandler(ref kv, value); }
+            add { CombineEventHandler(ref m_OnMotionDetectedHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnMotionDetectedHandlers, value); }
         }
 
         private event OnMotionNotDetectedEventHandler OnMotionNotDetected_
         {
-            add { CombineEventHandler(ref kw, value); }
-            remove { RemoveEventHandler(ref kw, value); }
+            add { CombineEventHandler(ref m_OnMotionNotDetectedHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnMotionNotDetectedHandlers, value); }
         }
 
         private event OnMouseDown_VideoEventHandler OnMouseDown_Video_
         {
-            add { CombineEventHandler(ref kx, value); }
-            remove { RemoveEventHandler(ref kx, value); }
+            add { CombineEventHandler(ref m_OnMouseDown_VideoHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnMouseDown_VideoHandlers, value); }
         }
 
         private event OnMouseDown_WindowEventHandler OnMouseDown_Window_
         {
-            add { CombineEventHandler(ref ky, value); }
-            remove { RemoveEventHandler(ref ky, value); }
+            add { CombineEventHandler(ref m_OnMouseDown_WindowHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnMouseDown_WindowHandlers, value); }
         }
 
         private event OnMouseEnterEventHandler OnMouseEnter_
         {
-            add { CombineEventHandler(ref kz, value); }
-            remove { RemoveEventHandler(ref kz, value); }
+            add { CombineEventHandler(ref m_OnMouseEnterHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnMouseEnterHandlers, value); }
         }
         private event OnMouseLeaveEventHandler OnMouseLeave_
         {
-            add { CombineEventHandler(ref la, value); }
-            remove { RemoveEventHandler(ref la, value); }
+            add { CombineEventHandler(ref m_OnMouseLeaveHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnMouseLeaveHandlers, value); }
         }
         private event OnMouseMove_VideoEventHandler OnMouseMove_Video_
         {
-            add { CombineEventHandler(ref lb, value); }
-            remove { RemoveEventHandler(ref lb, value); }
+            add { CombineEventHandler(ref m_OnMouseMove_VideoHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnMouseMove_VideoHandlers, value); }
         }
         private event OnMouseMove_WindowEventHandler OnMouseMove_Window_
         {
-            add { CombineEventHandler(ref lc, value); }
-            remove { RemoveEventHandler(ref lc, value); }
+            add { CombineEventHandler(ref m_OnMouseMove_WindowHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnMouseMove_WindowHandlers, value); }
         }
         private event OnMouseUp_VideoEventHandler OnMouseUp_Video_
         {
-            add { CombineEventHandler(ref ld, value); }
-            remove { RemoveEventHandler(ref ld, value); }
+            add { CombineEventHandler(ref m_OnMouseUp_VideoHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnMouseUp_VideoHandlers, value); }
         }
         private event OnMouseUp_WindowEventHandler OnMouseUp_Window_
         {
-            add { CombineEventHandler(ref le, value); }
-            remove { RemoveEventHandler(ref le, value); }
+            add { CombineEventHandler(ref m_OnMouseUp_WindowHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnMouseUp_WindowHandlers, value); }
         }
         private event OnMouseWheelEventHandler OnMouseWheel_
         {
-            add { CombineEventHandler(ref lf, value); }
-            remove { RemoveEventHandler(ref lf, value); }
+            add { CombineEventHandler(ref m_OnMouseWheelHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnMouseWheelHandlers, value); }
         }
 
         private event OnMultipurposeEncoderCompletedEventHandler OnMultipurposeEncoderCompleted_
         {
-            add { CombineEventHandler(ref lg, value); }
-            remove { RemoveEventHandler(ref lg, value); }
+            add { CombineEventHandler(ref m_OnMultipurposeEncoderCompletedHandlers, value); }
+            remove { RemoveEventHandler(ref m_OnMultipurposeEncoderCompletedHandlers, value); }
         }
     }
 }
