@@ -42,14 +42,14 @@ namespace VidGrab
 		private OnRecordingCompletedEventHandler m_OnRecordingCompletedHandlers;
 		private OnRecordingStartedEventHandler m_OnRecordingStartedHandlers;
 		// Handlers of the engine's channel, TV and compression notifications (VideoGrabberNET.cs).
-		private OnThirdPartyFilterConnectedEventHandler jc;
-		private OnThirdPartyFilterConnected2EventHandler jd;
-		private OnThreadSyncEventHandler je;
-		private EventHandler jf, jj;
-		private OnTVChannelScanStartedEventHandler jg;
-		private OnTVChannelSelectedEventHandler jh;
-		private OnVideoCompressionSettingsEventHandler ji;
-		private OnVideoFromBitmapsNextFrameNeededEventHandler jk;
+		private OnThirdPartyFilterConnectedEventHandler m_OnThirdPartyFilterConnectedHandlers;
+		private OnThirdPartyFilterConnected2EventHandler m_OnThirdPartyFilterConnected2Handlers;
+		private OnThreadSyncEventHandler m_OnThreadSyncHandlers;
+		private EventHandler m_OnTVChannelScanCompletedHandlers, m_OnVideoDeviceSelectedHandlers;
+		private OnTVChannelScanStartedEventHandler m_OnTVChannelScanStartedHandlers;
+		private OnTVChannelSelectedEventHandler m_OnTVChannelSelectedHandlers;
+		private OnVideoCompressionSettingsEventHandler m_OnVideoCompressionSettingsHandlers;
+		private OnVideoFromBitmapsNextFrameNeededEventHandler m_OnVideoFromBitmapsNextFrameNeededHandlers;
 
 		// The callbacks handed to the engine and the handles that keep them alive while it holds them.
 		private TOnLogCb m_OnLogCb;

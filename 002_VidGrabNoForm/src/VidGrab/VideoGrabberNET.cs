@@ -11,7 +11,7 @@ namespace VidGrab
 		private void OnThirdPartyFilterConnectedCb(IntPtr Object, IntPtr Sender, TThirdPartyFilterList Location, IntPtr Intf)
 		{
 			// With no subscriber, the callback does nothing and builds no event args.
-			if (this.jc != null)
+			if (this.m_OnThirdPartyFilterConnectedHandlers != null)
 			{
 				TOnThirdPartyFilterConnectedEventArgs tOnThirdPartyFilterConnectedEventArg = new TOnThirdPartyFilterConnectedEventArgs()
 				{
@@ -23,14 +23,14 @@ namespace VidGrab
 				// for it to finish.
 				if (!base.InvokeRequired)
 				{
-					this.jc(this, tOnThirdPartyFilterConnectedEventArg);
+					this.m_OnThirdPartyFilterConnectedHandlers(this, tOnThirdPartyFilterConnectedEventArg);
 				}
 				else
 				{
 					// BeginInvoke queues the handler and returns, so the event args outlive this
 					// call and are read later on the UI thread; IntPtr fields such as Intf must
 					// still be valid when the handler runs.
-					DoAction doAction = () => this.jc(this, tOnThirdPartyFilterConnectedEventArg);
+					DoAction doAction = () => this.m_OnThirdPartyFilterConnectedHandlers(this, tOnThirdPartyFilterConnectedEventArg);
 					base.BeginInvoke(doAction);
 				}
 			}
@@ -38,7 +38,7 @@ namespace VidGrab
 
 		private void OnThirdPartyFilterConnected2Cb(IntPtr Object, IntPtr Sender, string FilterName, IntPtr Intf)
 		{
-			if (this.jd != null)
+			if (this.m_OnThirdPartyFilterConnected2Handlers != null)
 			{
 				TOnThirdPartyFilterConnected2EventArgs tOnThirdPartyFilterConnected2EventArg = new TOnThirdPartyFilterConnected2EventArgs()
 				{
@@ -48,11 +48,11 @@ namespace VidGrab
 				};
 				if (!base.InvokeRequired)
 				{
-					this.jd(this, tOnThirdPartyFilterConnected2EventArg);
+					this.m_OnThirdPartyFilterConnected2Handlers(this, tOnThirdPartyFilterConnected2EventArg);
 				}
 				else
 				{
-					DoAction doAction = () => this.jd(this, tOnThirdPartyFilterConnected2EventArg);
+					DoAction doAction = () => this.m_OnThirdPartyFilterConnected2Handlers(this, tOnThirdPartyFilterConnected2EventArg);
 					base.BeginInvoke(doAction);
 				}
 			}
@@ -60,7 +60,7 @@ namespace VidGrab
 
 		private void OnThreadSyncCb(IntPtr Object, IntPtr Sender, TThreadSyncPoint ThreadSyncPoint)
 		{
-			if (this.je != null)
+			if (this.m_OnThreadSyncHandlers != null)
 			{
 				TOnThreadSyncEventArgs tOnThreadSyncEventArg = new TOnThreadSyncEventArgs()
 				{
@@ -69,11 +69,11 @@ namespace VidGrab
 				};
 				if (!base.InvokeRequired)
 				{
-					this.je(this, tOnThreadSyncEventArg);
+					this.m_OnThreadSyncHandlers(this, tOnThreadSyncEventArg);
 				}
 				else
 				{
-					DoAction doAction = () => this.je(this, tOnThreadSyncEventArg);
+					DoAction doAction = () => this.m_OnThreadSyncHandlers(this, tOnThreadSyncEventArg);
 					base.BeginInvoke(doAction);
 				}
 			}
@@ -81,18 +81,18 @@ namespace VidGrab
 
 		private void OnTVChannelScanCompletedCb(IntPtr Object, IntPtr Sender)
 		{
-			if (this.jf != null)
+			if (this.m_OnTVChannelScanCompletedHandlers != null)
 			{
 				// EventArgs.Empty is used because this notification carries no data beyond the
 				// sender.
 				EventArgs empty = EventArgs.Empty;
 				if (!base.InvokeRequired)
 				{
-					this.jf(this, empty);
+					this.m_OnTVChannelScanCompletedHandlers(this, empty);
 				}
 				else
 				{
-					DoAction doAction = () => this.jf(this, empty);
+					DoAction doAction = () => this.m_OnTVChannelScanCompletedHandlers(this, empty);
 					// Invoke rather than BeginInvoke: the native thread blocks until the handler
 					// has run on the UI thread, so the scan-completed notification is handled
 					// before the engine goes on. A UI thread that is itself waiting on that native
@@ -104,7 +104,7 @@ namespace VidGrab
 
 		private void OnTVChannelScanStartedCb(IntPtr Object, IntPtr Sender, int MinChannel, int MaxChannel)
 		{
-			if (this.jg != null)
+			if (this.m_OnTVChannelScanStartedHandlers != null)
 			{
 				TOnTVChannelScanStartedEventArgs tOnTVChannelScanStartedEventArg = new TOnTVChannelScanStartedEventArgs()
 				{
@@ -114,11 +114,11 @@ namespace VidGrab
 				};
 				if (!base.InvokeRequired)
 				{
-					this.jg(this, tOnTVChannelScanStartedEventArg);
+					this.m_OnTVChannelScanStartedHandlers(this, tOnTVChannelScanStartedEventArg);
 				}
 				else
 				{
-					DoAction doAction = () => this.jg(this, tOnTVChannelScanStartedEventArg);
+					DoAction doAction = () => this.m_OnTVChannelScanStartedHandlers(this, tOnTVChannelScanStartedEventArg);
 					base.BeginInvoke(doAction);
 				}
 			}
@@ -126,7 +126,7 @@ namespace VidGrab
 
 		private void OnTVChannelSelectedCb(IntPtr Object, IntPtr Sender, int Channel, bool Locked, int DefaultVideoFrequency, int OverriddenVideoFrequency, int TunerVideoFrequency, int TunerAudioFrequency)
 		{
-			if (this.jh != null)
+			if (this.m_OnTVChannelSelectedHandlers != null)
 			{
 				TOnTVChannelSelectedEventArgs tOnTVChannelSelectedEventArg = new TOnTVChannelSelectedEventArgs()
 				{
@@ -140,11 +140,11 @@ namespace VidGrab
 				};
 				if (!base.InvokeRequired)
 				{
-					this.jh(this, tOnTVChannelSelectedEventArg);
+					this.m_OnTVChannelSelectedHandlers(this, tOnTVChannelSelectedEventArg);
 				}
 				else
 				{
-					DoAction doAction = () => this.jh(this, tOnTVChannelSelectedEventArg);
+					DoAction doAction = () => this.m_OnTVChannelSelectedHandlers(this, tOnTVChannelSelectedEventArg);
 					base.BeginInvoke(doAction);
 				}
 			}
@@ -152,7 +152,7 @@ namespace VidGrab
 
 		private void OnVideoCompressionSettingsCb(IntPtr Object, IntPtr Sender, bool CanKeyFrameRate, bool CanPFramesPerKeyFrame, bool CanQuality, bool CanWindowSize, bool CanSpecifyDataRate, int DefaultFrameRate, int DefaultPFramesPerKey, double DefaultQuality, int DefaultWindowSize, int DefaultDataRate)
 		{
-			if (this.ji != null)
+			if (this.m_OnVideoCompressionSettingsHandlers != null)
 			{
 				TOnVideoCompressionSettingsEventArgs tOnVideoCompressionSettingsEventArg = new TOnVideoCompressionSettingsEventArgs()
 				{
@@ -170,11 +170,11 @@ namespace VidGrab
 				};
 				if (!base.InvokeRequired)
 				{
-					this.ji(this, tOnVideoCompressionSettingsEventArg);
+					this.m_OnVideoCompressionSettingsHandlers(this, tOnVideoCompressionSettingsEventArg);
 				}
 				else
 				{
-					DoAction doAction = () => this.ji(this, tOnVideoCompressionSettingsEventArg);
+					DoAction doAction = () => this.m_OnVideoCompressionSettingsHandlers(this, tOnVideoCompressionSettingsEventArg);
 					base.BeginInvoke(doAction);
 				}
 			}
@@ -182,16 +182,16 @@ namespace VidGrab
 
 		private void OnVideoDeviceSelectedCb(IntPtr Object, IntPtr Sender)
 		{
-			if (this.jj != null)
+			if (this.m_OnVideoDeviceSelectedHandlers != null)
 			{
 				EventArgs empty = EventArgs.Empty;
 				if (!base.InvokeRequired)
 				{
-					this.jj(this, empty);
+					this.m_OnVideoDeviceSelectedHandlers(this, empty);
 				}
 				else
 				{
-					DoAction doAction = () => this.jj(this, empty);
+					DoAction doAction = () => this.m_OnVideoDeviceSelectedHandlers(this, empty);
 					// Synchronous like the scan-completed case, so the device-selected handler
 					// finishes before the native callback returns; the other callbacks queue their
 					// handler and return at once.
@@ -202,7 +202,7 @@ namespace VidGrab
 
 		private void OnVideoFromBitmapsNextFrameNeededCb(IntPtr Object, IntPtr Sender, bool FirstSample)
 		{
-			if (this.jk != null)
+			if (this.m_OnVideoFromBitmapsNextFrameNeededHandlers != null)
 			{
 				TOnVideoFromBitmapsNextFrameNeededEventArgs tOnVideoFromBitmapsNextFrameNeededEventArg = new TOnVideoFromBitmapsNextFrameNeededEventArgs()
 				{
@@ -211,11 +211,11 @@ namespace VidGrab
 				};
 				if (!base.InvokeRequired)
 				{
-					this.jk(this, tOnVideoFromBitmapsNextFrameNeededEventArg);
+					this.m_OnVideoFromBitmapsNextFrameNeededHandlers(this, tOnVideoFromBitmapsNextFrameNeededEventArg);
 				}
 				else
 				{
-					DoAction doAction = () => this.jk(this, tOnVideoFromBitmapsNextFrameNeededEventArg);
+					DoAction doAction = () => this.m_OnVideoFromBitmapsNextFrameNeededHandlers(this, tOnVideoFromBitmapsNextFrameNeededEventArg);
 					// The frame request is queued, so the native side does not wait for the
 					// handler to supply a bitmap before this callback returns.
 					base.BeginInvoke(doAction);
