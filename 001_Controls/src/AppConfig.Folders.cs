@@ -147,11 +147,11 @@ public static partial class AppConfig
         {
             if (CurrentLanguage != string.Empty)
             {
-                file = file + CurrentLanguage + StringTable.eau(-2080723137);
+                file = file + CurrentLanguage + StringTable.Get(-2080723137);
             }
             else
             {
-                file = file + Path.GetFileNameWithoutExtension(bib) + StringTable.eau(-2080723137);
+                file = file + Path.GetFileNameWithoutExtension(bib) + StringTable.Get(-2080723137);
             }
         }
         if (!File.Exists(file))
@@ -168,40 +168,40 @@ public static partial class AppConfig
 
     public static int CountMainFiles()
     {
-        return bmp(GetWorkingFilePath(), StringTable.eau(-2080722269), SearchOption.TopDirectoryOnly, 0).Length;
+        return bmp(GetWorkingFilePath(), StringTable.Get(-2080722269), SearchOption.TopDirectoryOnly, 0).Length;
     }
 
     public static int CountAltFiles()
     {
-        return bmp(GetWorkingFilePath(), StringTable.eau(-2080722303), SearchOption.TopDirectoryOnly, 0).Length;
+        return bmp(GetWorkingFilePath(), StringTable.Get(-2080722303), SearchOption.TopDirectoryOnly, 0).Length;
     }
 
     public static int CountTempFiles()
     {
-        return bmp(GetWorkingFilePath(), StringTable.eau(-2080723145) + LocalizationHelper.GetString(871) + StringTable.eau(-2080731777), SearchOption.TopDirectoryOnly, 0).Length;
+        return bmp(GetWorkingFilePath(), StringTable.Get(-2080723145) + LocalizationHelper.GetString(871) + StringTable.Get(-2080731777), SearchOption.TopDirectoryOnly, 0).Length;
     }
 
     public static string GetFolderSizeText()
     {
-        return (string.Format(StringTable.eau(-2080731797), fxu(azn)) + StringTable.eau(-2080731815));
+        return (string.Format(StringTable.Get(-2080731797), fxu(azn)) + StringTable.Get(-2080731815));
     }
 
     public static string GetTotalSizeText()
     {
         double num = 0.0;
-        foreach (string file in bmp(GetWorkingFilePath(), StringTable.eau(-2080722269), SearchOption.TopDirectoryOnly, 0))
+        foreach (string file in bmp(GetWorkingFilePath(), StringTable.Get(-2080722269), SearchOption.TopDirectoryOnly, 0))
         {
             FileInfo finfo = new FileInfo(file);
             num += finfo.Length;
         }
-        foreach (string file in bmp(GetWorkingFilePath(), StringTable.eau(-2080722303), SearchOption.TopDirectoryOnly, 0))
+        foreach (string file in bmp(GetWorkingFilePath(), StringTable.Get(-2080722303), SearchOption.TopDirectoryOnly, 0))
         {
             FileInfo finfo = new FileInfo(file);
             num += finfo.Length;
         }
         // The byte total is divided by 1,000,000,000, which is decimal gigabytes. For example,
         // 2,500,000,000 bytes shows as 2.5 before formatting.
-        return (string.Format(StringTable.eau(-2080731837), num / 1000000000.0) + StringTable.eau(-2080731815));
+        return (string.Format(StringTable.Get(-2080731837), num / 1000000000.0) + StringTable.Get(-2080731815));
     }
 
     /// <summary>
@@ -217,21 +217,21 @@ public static partial class AppConfig
         double num = 0.0;
         // The first pattern here differs from the one used in GetTotalSizeText, so the two totals
         // can differ.
-        foreach (string file in bmp(GetWorkingFilePath(), StringTable.eau(-2080731854), SearchOption.TopDirectoryOnly, 0))
+        foreach (string file in bmp(GetWorkingFilePath(), StringTable.Get(-2080731854), SearchOption.TopDirectoryOnly, 0))
         {
             FileInfo finfo = new FileInfo(file);
             num += finfo.Length;
         }
-        foreach (string file in bmp(GetWorkingFilePath(), StringTable.eau(-2080722303), SearchOption.TopDirectoryOnly, 0))
+        foreach (string file in bmp(GetWorkingFilePath(), StringTable.Get(-2080722303), SearchOption.TopDirectoryOnly, 0))
         {
             FileInfo finfo = new FileInfo(file);
             num += finfo.Length;
         }
-        return (LocalizationHelper.GetString(873) + StringTable.eau(-2080723596) + CountMainFiles() + StringTable.eau(-2080731868)
-            + LocalizationHelper.GetString(874) + StringTable.eau(-2080723596) + CountAltFiles() + StringTable.eau(-2080731868)
-            + LocalizationHelper.GetString(875) + StringTable.eau(-2080723596) + CountTempFiles() + StringTable.eau(-2080731868)
-            + LocalizationHelper.GetString(876) + StringTable.eau(-2080723596) + string.Format(StringTable.eau(-2080731837), num / 1000000000.0) + StringTable.eau(-2080731858)
-            + LocalizationHelper.GetString(877) + StringTable.eau(-2080723596) + GetFolderSizeText());
+        return (LocalizationHelper.GetString(873) + StringTable.Get(-2080723596) + CountMainFiles() + StringTable.Get(-2080731868)
+            + LocalizationHelper.GetString(874) + StringTable.Get(-2080723596) + CountAltFiles() + StringTable.Get(-2080731868)
+            + LocalizationHelper.GetString(875) + StringTable.Get(-2080723596) + CountTempFiles() + StringTable.Get(-2080731868)
+            + LocalizationHelper.GetString(876) + StringTable.Get(-2080723596) + string.Format(StringTable.Get(-2080731837), num / 1000000000.0) + StringTable.Get(-2080731858)
+            + LocalizationHelper.GetString(877) + StringTable.Get(-2080723596) + GetFolderSizeText());
     }
 
     /// <summary>
@@ -378,7 +378,7 @@ public static partial class AppConfig
                     // leading separator.
                     if (error != string.Empty)
                     {
-                        error = error + StringTable.eau(-2080723618);
+                        error = error + StringTable.Get(-2080723618);
                     }
                     error = error + GetDeviceLabel(3);
                 }
@@ -386,7 +386,7 @@ public static partial class AppConfig
         }
         // The prompt appears only when something was collected. If the user answers negatively, or
         // nothing was collected, the method returns 1.
-        if ((error != string.Empty) && MessageDialog.dsm(error + StringTable.eau(-2080723618) + LocalizationHelper.GetString(35)))
+        if ((error != string.Empty) && MessageDialog.dsm(error + StringTable.Get(-2080723618) + LocalizationHelper.GetString(35)))
         {
             return 2;
         }
@@ -487,8 +487,8 @@ public static partial class AppConfig
         bec = 0;
         bed = 0;
         bee = false;
-        bbm = new List<string> { bao + StringTable.eau(-2080731877) };
-        bbn = new List<string> { bap + StringTable.eau(-2080731893) };
+        bbm = new List<string> { bao + StringTable.Get(-2080731877) };
+        bbn = new List<string> { bap + StringTable.Get(-2080731893) };
         bky = false;
         bcu = false;
         bcv = true;
@@ -519,7 +519,7 @@ public static partial class AppConfig
         {
             azm[i] = i + 1;
         }
-        avw = StringTable.eau(-2080719184);
+        avw = StringTable.Get(-2080719184);
         DeleteTempFiles();
     }
 
@@ -531,7 +531,7 @@ public static partial class AppConfig
     {
         try
         {
-            foreach (string pdfPath in bmp(bab, StringTable.eau(-2080723145) + bmr(StringTable.eau(-2080719184), 1) + StringTable.eau(-2080725359), SearchOption.TopDirectoryOnly, 0))
+            foreach (string pdfPath in bmp(bab, StringTable.Get(-2080723145) + bmr(StringTable.Get(-2080719184), 1) + StringTable.Get(-2080725359), SearchOption.TopDirectoryOnly, 0))
             {
                 File.Delete(pdfPath);
             }
@@ -554,39 +554,39 @@ public static partial class AppConfig
         double difference = Math.Abs((double)(o - 1.0));
         if (difference < distance)
         {
-            aspectRatioName = StringTable.eau(-2080731649);
+            aspectRatioName = StringTable.Get(-2080731649);
             distance = difference;
         }
         difference = Math.Abs((double)(o - 1.3333333333333333));
         if (difference < distance)
         {
-            aspectRatioName = StringTable.eau(-2080731671);
+            aspectRatioName = StringTable.Get(-2080731671);
             distance = difference;
         }
         difference = Math.Abs((double)(o - 1.7777777777777777));
         if (difference < distance)
         {
-            aspectRatioName = StringTable.eau(-2080731693);
+            aspectRatioName = StringTable.Get(-2080731693);
             distance = difference;
         }
         difference = Math.Abs((double)(o - 1.2222222222222223));
         if (difference < distance)
         {
-            aspectRatioName = StringTable.eau(-2080731682);
+            aspectRatioName = StringTable.Get(-2080731682);
             distance = difference;
         }
         // The last candidate does not update distance, because nothing is compared after it.
         difference = Math.Abs((double)(o - 1.5));
         if (difference < distance)
         {
-            aspectRatioName = StringTable.eau(-2080731703);
+            aspectRatioName = StringTable.Get(-2080731703);
         }
         // When bgz is non-zero, the label gets a suffix and o is inverted, so the preview height
         // uses b / a instead. For example, 1.5 becomes 0.667, and 300 / 0.667 gives a height of
         // 450.
         if (bgz != 0)
         {
-            aspectRatioName = aspectRatioName + StringTable.eau(-2080720574);
+            aspectRatioName = aspectRatioName + StringTable.Get(-2080720574);
             o = 1.0 / o;
         }
         return aspectRatioName;
@@ -596,35 +596,35 @@ public static partial class AppConfig
     {
         // When bhs does not contain the expected separator, it is replaced with a default before
         // it is split. Without this, bhsFrameSize[1] could be out of range.
-        if (!bhs.Contains(StringTable.eau(-2080731725)))
+        if (!bhs.Contains(StringTable.Get(-2080731725)))
         {
-            bhs = StringTable.eau(-2080721024);
+            bhs = StringTable.Get(-2080721024);
         }
-        if (!bht.Contains(StringTable.eau(-2080731725)))
+        if (!bht.Contains(StringTable.Get(-2080731725)))
         {
-            bht = StringTable.eau(-2080721024);
+            bht = StringTable.Get(-2080721024);
         }
         // Index 1 exists only because the check above puts a value containing the separator into
         // bhs. If the text after the 'x' is not a whole number, Convert.ToInt32 throws.
         string[] bhsFrameSize = bhs.Split(new char[] { 'x' });
         blo = Convert.ToInt32(bhsFrameSize[0]);
         blp = Convert.ToInt32(bhsFrameSize[1]);
-        bcj = awr + StringTable.eau(-2080731717);
+        bcj = awr + StringTable.Get(-2080731717);
         double oRelation;
         // The preview is always 300 pixels wide, and its height follows the ratio from
         // GetAspectLabel. For example, a ratio of 1.5 gives Convert.ToInt32(300 / 1.5) = 200.
-        bmp(aws + StringTable.eau(-2080731732) + GetAspectLabel((double)fwi(), (double)fwm(), out oRelation) + StringTable.eau(-2080725328),
+        bmp(aws + StringTable.Get(-2080731732) + GetAspectLabel((double)fwi(), (double)fwm(), out oRelation) + StringTable.Get(-2080725328),
             bcj, 300, Convert.ToInt32((double)(300.0 / oRelation)), System.Drawing.Imaging.ImageFormat.Jpeg, false, 100L, false);
         DrawingHelpers.RenderImageWithBadge(bcj);
         string[] bhtFrameSize = bht.Split(new char[] { 'x' });
         blq = Convert.ToInt32(bhtFrameSize[0]);
         blr = Convert.ToInt32(bhtFrameSize[1]);
-        bch = awr + StringTable.eau(-2080731751);
-        bmp(aws + StringTable.eau(-2080731732) + GetAspectLabel((double)fws(), (double)fww(), out oRelation) + StringTable.eau(-2080725328),
+        bch = awr + StringTable.Get(-2080731751);
+        bmp(aws + StringTable.Get(-2080731732) + GetAspectLabel((double)fws(), (double)fww(), out oRelation) + StringTable.Get(-2080725328),
             bch, 300, Convert.ToInt32((double)(300.0 / oRelation)), System.Drawing.Imaging.ImageFormat.Jpeg, false, 100L, false);
         // The four dimensions go out in the order fwi, fwm, fws, fww, joined by one separator
         // string. Anything that reads azx back has to split them in this same order.
-        File.WriteAllText(azx, fwi() + StringTable.eau(-2080719018) + fwm() + StringTable.eau(-2080719018) + fws() + StringTable.eau(-2080719018) + fww());
+        File.WriteAllText(azx, fwi() + StringTable.Get(-2080719018) + fwm() + StringTable.Get(-2080719018) + fws() + StringTable.Get(-2080719018) + fww());
         // bls is true only when both stored frame sizes have the same width and the same height,
         // so later code can treat the two as one size.
         bls = fwi() == fws() && fwm() == fww();
@@ -735,7 +735,7 @@ public static partial class AppConfig
         System.Drawing.Imaging.ImageFormat format = System.Drawing.Imaging.ImageFormat.Jpeg;
         if (bfg)
         {
-            fileOut = fileOut + StringTable.eau(-2080725328);
+            fileOut = fileOut + StringTable.Get(-2080725328);
         }
         else
         {
@@ -782,12 +782,12 @@ public static partial class AppConfig
             {
                 if (CanWriteToFolder(Path.GetDirectoryName(fileInput)))
                 {
-                    choose = Path.GetDirectoryName(fileInput) + StringTable.eau(-2080723137) + Path.GetFileNameWithoutExtension(fileInput) + StringTable.eau(-2080731766) + Path.GetExtension(fileInput);
+                    choose = Path.GetDirectoryName(fileInput) + StringTable.Get(-2080723137) + Path.GetFileNameWithoutExtension(fileInput) + StringTable.Get(-2080731766) + Path.GetExtension(fileInput);
                     bmp(fileInput, choose, (int)bbc, (int)bbd, null, true, bfh, false);
                 }
                 else
                 {
-                    MessageDialog.dsm(LocalizationHelper.GetString(879) + StringTable.eau(-2080724216) + Path.GetDirectoryName(fileInput), false, false);
+                    MessageDialog.dsm(LocalizationHelper.GetString(879) + StringTable.Get(-2080724216) + Path.GetDirectoryName(fileInput), false, false);
                 }
             }
         }
@@ -796,9 +796,9 @@ public static partial class AppConfig
 
     public static void EnsureTrailingSeparator(ref string rutaConBarra)
     {
-        if (bmq(azq, 1) != StringTable.eau(-2080723137))
+        if (bmq(azq, 1) != StringTable.Get(-2080723137))
         {
-            rutaConBarra = rutaConBarra + StringTable.eau(-2080723137);
+            rutaConBarra = rutaConBarra + StringTable.Get(-2080723137);
         }
     }
 
@@ -810,11 +810,11 @@ public static partial class AppConfig
     public static void InitializePaths()
     {
         System.Reflection.Assembly _assembly = System.Reflection.Assembly.GetExecutingAssembly();
-        aws = Path.GetDirectoryName(_assembly.GetModules()[0].FullyQualifiedName) + StringTable.eau(-2080723137);
-        azq = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + StringTable.eau(-2080723137) + awq + StringTable.eau(-2080723137);
-        azp = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + StringTable.eau(-2080723137) + awq + StringTable.eau(-2080723137);
+        aws = Path.GetDirectoryName(_assembly.GetModules()[0].FullyQualifiedName) + StringTable.Get(-2080723137);
+        azq = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723137);
+        azp = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723137);
         bool checkLocationProject = true;
-        string configProjectPathFileName = StringTable.eau(-2080732045);
+        string configProjectPathFileName = StringTable.Get(-2080732045);
         if (File.Exists(azp + configProjectPathFileName))
         {
             azq = File.ReadAllText(azp + configProjectPathFileName);
@@ -827,32 +827,32 @@ public static partial class AppConfig
         }
         if (checkLocationProject)
         {
-            azq = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + StringTable.eau(-2080723137) + awq + StringTable.eau(-2080723137);
-            azp = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + StringTable.eau(-2080723137) + awq + StringTable.eau(-2080723137);
+            azq = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723137);
+            azp = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723137);
             bmt(azq);
         }
         // A folder that cannot be written to only produces a message. Startup carries on.
         if (!CanWriteToFolder(azq))
         {
-            MessageDialog.dsm(StringTable.eau(-2080732058) + azq + StringTable.eau(-2080732099), false, false);
+            MessageDialog.dsm(StringTable.Get(-2080732058) + azq + StringTable.Get(-2080732099), false, false);
         }
     }
 
     public static void InitializeFolders()
     {
-        bad = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + StringTable.eau(-2080723137) + awq + StringTable.eau(-2080731931);
-        bae = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + StringTable.eau(-2080723137) + awq + StringTable.eau(-2080723596) + LocalizationHelper.GetString(19999) + StringTable.eau(-2080723137);
+        bad = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080731931);
+        bae = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723596) + LocalizationHelper.GetString(19999) + StringTable.Get(-2080723137);
         bmt(bae);
         LocalizationHelper.StartBackgroundWorker();
         ass = LocalizationHelper.GetString(10000);
-        ast = LocalizationHelper.GetString(2006) + StringTable.eau(-2080731947);
+        ast = LocalizationHelper.GetString(2006) + StringTable.Get(-2080731947);
         asu = LocalizationHelper.GetString(2007);
         asv = LocalizationHelper.GetString(2008);
         asw = LocalizationHelper.GetString(10001);
-        asx = LocalizationHelper.GetString(10002) + StringTable.eau(-2080731966);
-        asy = LocalizationHelper.GetString(10003) + StringTable.eau(-2080731999);
-        asz = StringTable.eau(-2080731296);
-        ata = LocalizationHelper.GetString(10004) + StringTable.eau(-2080731330);
+        asx = LocalizationHelper.GetString(10002) + StringTable.Get(-2080731966);
+        asy = LocalizationHelper.GetString(10003) + StringTable.Get(-2080731999);
+        asz = StringTable.Get(-2080731296);
+        ata = LocalizationHelper.GetString(10004) + StringTable.Get(-2080731330);
         atb = LocalizationHelper.GetString(10005);
         for (int i = 5510; i < 5530; i++)
         {
@@ -897,134 +897,134 @@ public static partial class AppConfig
         arn = arm / 2.0;
         bbs = bbr * 2;
         bck.Clear();
-        bck.Add(StringTable.eau(-2080731389));
-        bck.Add(StringTable.eau(-2080731149));
-        bck.Add(StringTable.eau(-2080731165));
-        bck.Add(StringTable.eau(-2080731178));
-        bck.Add(StringTable.eau(-2080731193));
-        bck.Add(StringTable.eau(-2080731203));
-        bck.Add(StringTable.eau(-2080731247));
-        bck.Add(StringTable.eau(-2080731261));
-        bck.Add(StringTable.eau(-2080731531));
-        bck.Add(StringTable.eau(-2080731543));
-        bck.Add(StringTable.eau(-2080731555));
-        bck.Add(StringTable.eau(-2080731599));
-        bck.Add(StringTable.eau(-2080731604));
-        bck.Add(StringTable.eau(-2080731637));
-        bck.Add(StringTable.eau(-2080731418));
-        bck.Add(StringTable.eau(-2080731451));
-        bck.Add(StringTable.eau(-2080731486));
-        bck.Add(StringTable.eau(-2080731517));
-        bck.Add(StringTable.eau(-2080732802));
-        bck.Add(StringTable.eau(-2080732835));
-        bck.Add(StringTable.eau(-2080732880));
-        bck.Add(StringTable.eau(-2080732896));
-        bck.Add(StringTable.eau(-2080732907));
-        bck.Add(StringTable.eau(-2080732919));
-        bck.Add(StringTable.eau(-2080732674));
-        bck.Add(StringTable.eau(-2080732719));
-        bck.Add(StringTable.eau(-2080732731));
-        bck.Add(StringTable.eau(-2080732741));
-        bck.Add(StringTable.eau(-2080732782));
-        bck.Add(StringTable.eau(-2080732791));
-        bck.Add(StringTable.eau(-2080733086));
-        bck.Add(StringTable.eau(-2080733102));
-        bck.Add(StringTable.eau(-2080733119));
-        bck.Add(StringTable.eau(-2080733132));
-        bck.Add(StringTable.eau(-2080733146));
-        bck.Add(StringTable.eau(-2080733156));
-        bck.Add(StringTable.eau(-2080733170));
-        bck.Add(StringTable.eau(-2080732958));
-        bck.Add(StringTable.eau(-2080732970));
-        bck.Add(StringTable.eau(-2080732981));
-        bck.Add(StringTable.eau(-2080732996));
-        bck.Add(StringTable.eau(-2080733009));
-        bck.Add(StringTable.eau(-2080733055));
-        bck.Add(StringTable.eau(-2080732296));
-        bck.Add(StringTable.eau(-2080732305));
-        bck.Add(StringTable.eau(-2080732344));
-        bck.Add(StringTable.eau(-2080732384));
-        bck.Add(StringTable.eau(-2080732391));
-        bck.Add(StringTable.eau(-2080732405));
-        bck.Add(StringTable.eau(-2080732161));
-        bck.Add(StringTable.eau(-2080732197));
-        bck.Add(StringTable.eau(-2080732229));
-        bck.Add(StringTable.eau(-2080732264));
-        bck.Add(StringTable.eau(-2080732551));
-        bck.Add(StringTable.eau(-2080732585));
-        bck.Add(StringTable.eau(-2080732615));
-        bck.Add(StringTable.eau(-2080732649));
-        bck.Add(StringTable.eau(-2080732423));
-        bck.Add(StringTable.eau(-2080732457));
-        bck.Add(StringTable.eau(-2080732487));
-        bck.Add(StringTable.eau(-2080732519));
-        bck.Add(StringTable.eau(-2080733827));
-        bck.Add(StringTable.eau(-2080733870));
-        bck.Add(StringTable.eau(-2080733881));
-        bck.Add(StringTable.eau(-2080733892));
-        bck.Add(StringTable.eau(-2080733935));
-        bck.Add(StringTable.eau(-2080733946));
-        bck.Add(StringTable.eau(-2080733701));
-        bck.Add(StringTable.eau(-2080733744));
-        bck.Add(StringTable.eau(-2080733755));
-        bck.Add(StringTable.eau(-2080733766));
-        bck.Add(StringTable.eau(-2080733777));
+        bck.Add(StringTable.Get(-2080731389));
+        bck.Add(StringTable.Get(-2080731149));
+        bck.Add(StringTable.Get(-2080731165));
+        bck.Add(StringTable.Get(-2080731178));
+        bck.Add(StringTable.Get(-2080731193));
+        bck.Add(StringTable.Get(-2080731203));
+        bck.Add(StringTable.Get(-2080731247));
+        bck.Add(StringTable.Get(-2080731261));
+        bck.Add(StringTable.Get(-2080731531));
+        bck.Add(StringTable.Get(-2080731543));
+        bck.Add(StringTable.Get(-2080731555));
+        bck.Add(StringTable.Get(-2080731599));
+        bck.Add(StringTable.Get(-2080731604));
+        bck.Add(StringTable.Get(-2080731637));
+        bck.Add(StringTable.Get(-2080731418));
+        bck.Add(StringTable.Get(-2080731451));
+        bck.Add(StringTable.Get(-2080731486));
+        bck.Add(StringTable.Get(-2080731517));
+        bck.Add(StringTable.Get(-2080732802));
+        bck.Add(StringTable.Get(-2080732835));
+        bck.Add(StringTable.Get(-2080732880));
+        bck.Add(StringTable.Get(-2080732896));
+        bck.Add(StringTable.Get(-2080732907));
+        bck.Add(StringTable.Get(-2080732919));
+        bck.Add(StringTable.Get(-2080732674));
+        bck.Add(StringTable.Get(-2080732719));
+        bck.Add(StringTable.Get(-2080732731));
+        bck.Add(StringTable.Get(-2080732741));
+        bck.Add(StringTable.Get(-2080732782));
+        bck.Add(StringTable.Get(-2080732791));
+        bck.Add(StringTable.Get(-2080733086));
+        bck.Add(StringTable.Get(-2080733102));
+        bck.Add(StringTable.Get(-2080733119));
+        bck.Add(StringTable.Get(-2080733132));
+        bck.Add(StringTable.Get(-2080733146));
+        bck.Add(StringTable.Get(-2080733156));
+        bck.Add(StringTable.Get(-2080733170));
+        bck.Add(StringTable.Get(-2080732958));
+        bck.Add(StringTable.Get(-2080732970));
+        bck.Add(StringTable.Get(-2080732981));
+        bck.Add(StringTable.Get(-2080732996));
+        bck.Add(StringTable.Get(-2080733009));
+        bck.Add(StringTable.Get(-2080733055));
+        bck.Add(StringTable.Get(-2080732296));
+        bck.Add(StringTable.Get(-2080732305));
+        bck.Add(StringTable.Get(-2080732344));
+        bck.Add(StringTable.Get(-2080732384));
+        bck.Add(StringTable.Get(-2080732391));
+        bck.Add(StringTable.Get(-2080732405));
+        bck.Add(StringTable.Get(-2080732161));
+        bck.Add(StringTable.Get(-2080732197));
+        bck.Add(StringTable.Get(-2080732229));
+        bck.Add(StringTable.Get(-2080732264));
+        bck.Add(StringTable.Get(-2080732551));
+        bck.Add(StringTable.Get(-2080732585));
+        bck.Add(StringTable.Get(-2080732615));
+        bck.Add(StringTable.Get(-2080732649));
+        bck.Add(StringTable.Get(-2080732423));
+        bck.Add(StringTable.Get(-2080732457));
+        bck.Add(StringTable.Get(-2080732487));
+        bck.Add(StringTable.Get(-2080732519));
+        bck.Add(StringTable.Get(-2080733827));
+        bck.Add(StringTable.Get(-2080733870));
+        bck.Add(StringTable.Get(-2080733881));
+        bck.Add(StringTable.Get(-2080733892));
+        bck.Add(StringTable.Get(-2080733935));
+        bck.Add(StringTable.Get(-2080733946));
+        bck.Add(StringTable.Get(-2080733701));
+        bck.Add(StringTable.Get(-2080733744));
+        bck.Add(StringTable.Get(-2080733755));
+        bck.Add(StringTable.Get(-2080733766));
+        bck.Add(StringTable.Get(-2080733777));
         // When the requested font is not installed, Windows Forms substitutes another one. bll is
         // true only when the font name comes back unchanged.
-        System.Drawing.Font f = new System.Drawing.Font(StringTable.eau(-2080733819), 12f);
-        bll = (f.Name == StringTable.eau(-2080733819));
-        awt = aws + awq + StringTable.eau(-2080734091);
+        System.Drawing.Font f = new System.Drawing.Font(StringTable.Get(-2080733819), 12f);
+        bll = (f.Name == StringTable.Get(-2080733819));
+        awt = aws + awq + StringTable.Get(-2080734091);
         // The alternative file is used only for language code 1, and only when that file exists.
-        if ((LocalizationHelper.LanguageCode == 1) && File.Exists(aws + awq + StringTable.eau(-2080734112)))
+        if ((LocalizationHelper.LanguageCode == 1) && File.Exists(aws + awq + StringTable.Get(-2080734112)))
         {
-            awt = aws + awq + StringTable.eau(-2080734112);
+            awt = aws + awq + StringTable.Get(-2080734112);
         }
-        awr = Path.GetTempPath() + awq + StringTable.eau(-2080723137);
-        awz = awr + StringTable.eau(-2080734100);
-        axb = awr + StringTable.eau(-2080734118);
+        awr = Path.GetTempPath() + awq + StringTable.Get(-2080723137);
+        awz = awr + StringTable.Get(-2080734100);
+        axb = awr + StringTable.Get(-2080734118);
         // The camera's snapshot is taken into the temp folder under the capture files' name; the
         // session record is kept beside the settings, under the program's name.
         SnapshotPath = awr + LocalizationHelper.GetString(850);
-        SessionFile = azq + awq + StringTable.eau(-2080724179);
-        bab = awr + StringTable.eau(-2080734135);
-        StatusManager.SetWorkingFolder(awr + StringTable.eau(-2080734153));
+        SessionFile = azq + awq + StringTable.Get(-2080724179);
+        bab = awr + StringTable.Get(-2080734135);
+        StatusManager.SetWorkingFolder(awr + StringTable.Get(-2080734153));
         // Mail mode 3 leaves its report files for the helper in the folder it shares with it.
-        ReportFolder = awr + StringTable.eau(-2080734153) + StringTable.eau(-2080723137);
+        ReportFolder = awr + StringTable.Get(-2080734153) + StringTable.Get(-2080723137);
         bmt(bab);
-        bac = awr + StringTable.eau(-2080734174);
+        bac = awr + StringTable.Get(-2080734174);
         bmt(bac);
         // The picture of the print page (SaveDefaultImage) is kept with the pages, named after it.
-        DefaultImagePath = bac + StringTable.eau(-2080724720) + StringTable.eau(-2080720398);
-        bbb = azq + StringTable.eau(-2080734161);
-        awp = azq + awu + StringTable.eau(-2080724179);
-        bba = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + StringTable.eau(-2080723137) + awq + StringTable.eau(-2080723137) + LocalizationHelper.GetString(38) + StringTable.eau(-2080723137);
+        DefaultImagePath = bac + StringTable.Get(-2080724720) + StringTable.Get(-2080720398);
+        bbb = azq + StringTable.Get(-2080734161);
+        awp = azq + awu + StringTable.Get(-2080724179);
+        bba = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723137) + LocalizationHelper.GetString(38) + StringTable.Get(-2080723137);
         bmt(bba);
         // The project folder starts out as the default folder in the personal documents location.
         // That folder is created just above.
         azn = bba;
-        baf = bae + LocalizationHelper.GetString(20045) + StringTable.eau(-2080723137);
+        baf = bae + LocalizationHelper.GetString(20045) + StringTable.Get(-2080723137);
         bmt(baf);
-        bag = bae + LocalizationHelper.GetString(20031) + StringTable.eau(-2080723137);
+        bag = bae + LocalizationHelper.GetString(20031) + StringTable.Get(-2080723137);
         bmt(bag);
-        ban = bag + LocalizationHelper.GetString(20040) + StringTable.eau(-2080723137);
+        ban = bag + LocalizationHelper.GetString(20040) + StringTable.Get(-2080723137);
         baj = ban;
         bak = Environment.GetFolderPath(Environment.SpecialFolder.CommonPictures);
         bal = Environment.GetFolderPath(Environment.SpecialFolder.CommonVideos);
         bam = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments);
-        bah = bae + LocalizationHelper.GetString(20006) + StringTable.eau(-2080723137);
+        bah = bae + LocalizationHelper.GetString(20006) + StringTable.Get(-2080723137);
         bmt(bah);
-        bai = bah + LocalizationHelper.GetString(20019) + StringTable.eau(-2080723137);
-        bao = bah + LocalizationHelper.GetString(20016) + StringTable.eau(-2080723137);
+        bai = bah + LocalizationHelper.GetString(20019) + StringTable.Get(-2080723137);
+        bao = bah + LocalizationHelper.GetString(20016) + StringTable.Get(-2080723137);
         bmt(bao);
-        bap = bag + LocalizationHelper.GetString(20041) + StringTable.eau(-2080723137);
+        bap = bag + LocalizationHelper.GetString(20041) + StringTable.Get(-2080723137);
         bmt(bap);
-        baq = bag + LocalizationHelper.GetString(20043) + StringTable.eau(-2080723137);
+        baq = bag + LocalizationHelper.GetString(20043) + StringTable.Get(-2080723137);
         bmt(baq);
-        bar = bag + LocalizationHelper.GetString(20034) + StringTable.eau(-2080723137);
+        bar = bag + LocalizationHelper.GetString(20034) + StringTable.Get(-2080723137);
         bmt(bar);
-        bat = bag + LocalizationHelper.GetString(20033) + StringTable.eau(-2080723137);
+        bat = bag + LocalizationHelper.GetString(20033) + StringTable.Get(-2080723137);
         bmt(bat);
-        bas = bae + LocalizationHelper.GetString(20023) + StringTable.eau(-2080723137);
+        bas = bae + LocalizationHelper.GetString(20023) + StringTable.Get(-2080723137);
         bmt(bas);
         // Holds the file names in this folder in lower case, without their paths. FindMatchingFile
         // uses them for prefix lookups. Files added later are not picked up.
@@ -1033,51 +1033,51 @@ public static partial class AppConfig
         {
             bav[i] = Path.GetFileName(bav[i]).ToLower();
         }
-        bau = bas + LocalizationHelper.GetString(20025) + StringTable.eau(-2080723137);
+        bau = bas + LocalizationHelper.GetString(20025) + StringTable.Get(-2080723137);
         bmt(bau);
         // The event's languages are the folders of bau, named as the setup wizard lists them.
         foreach (string directory in Directory.GetDirectories(bau))
         {
             Languages.Add(new Language { Code = Path.GetFileNameWithoutExtension(directory).ToLower() });
         }
-        baw = bae + LocalizationHelper.GetString(20044) + StringTable.eau(-2080723137);
+        baw = bae + LocalizationHelper.GetString(20044) + StringTable.Get(-2080723137);
         bmt(baw);
-        bie = bae + LocalizationHelper.GetString(20000) + StringTable.eau(-2080723137);
+        bie = bae + LocalizationHelper.GetString(20000) + StringTable.Get(-2080723137);
         bmt(bie);
-        bax = bie + LocalizationHelper.GetString(20001) + StringTable.eau(-2080723137);
+        bax = bie + LocalizationHelper.GetString(20001) + StringTable.Get(-2080723137);
         bmt(bax);
-        bay = bae + LocalizationHelper.GetString(20047) + StringTable.eau(-2080723137);
+        bay = bae + LocalizationHelper.GetString(20047) + StringTable.Get(-2080723137);
         bmt(bay);
-        baz = bay + LocalizationHelper.GetString(20048) + StringTable.eau(-2080723137);
+        baz = bay + LocalizationHelper.GetString(20048) + StringTable.Get(-2080723137);
         bmt(baz);
-        bia = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + StringTable.eau(-2080723137) + awq + StringTable.eau(-2080723137);
+        bia = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723137);
         bmt(bia);
-        bib = bia + StringTable.eau(-2080734205);
-        bkx = azq + StringTable.eau(-2080733964);
+        bib = bia + StringTable.Get(-2080734205);
+        bkx = azq + StringTable.Get(-2080733964);
         // The licence file sits in the settings folder; bkx is the one file there that nothing
         // else reads.
         LicenseFilePath = bkx;
-        azr = awr + StringTable.eau(-2080733974);
-        azs = awr + StringTable.eau(-2080733991);
-        azt = awr + StringTable.eau(-2080734008);
-        azu = awr + StringTable.eau(-2080734025);
-        azv = azq + StringTable.eau(-2080734035);
-        azw = azq + StringTable.eau(-2080734049);
-        azx = awr + StringTable.eau(-2080733327);
-        avv = awr + StringTable.eau(-2080733336);
-        azy = azq + StringTable.eau(-2080733346);
-        DrawingHelpers.RenderTitledThumbnail(azy, StringTable.eau(-2080733384));
-        bci = azq + StringTable.eau(-2080733404);
-        DrawingHelpers.RenderTitledThumbnail(bci, StringTable.eau(-2080733410));
-        azz = aws + StringTable.eau(-2080733430);
+        azr = awr + StringTable.Get(-2080733974);
+        azs = awr + StringTable.Get(-2080733991);
+        azt = awr + StringTable.Get(-2080734008);
+        azu = awr + StringTable.Get(-2080734025);
+        azv = azq + StringTable.Get(-2080734035);
+        azw = azq + StringTable.Get(-2080734049);
+        azx = awr + StringTable.Get(-2080733327);
+        avv = awr + StringTable.Get(-2080733336);
+        azy = azq + StringTable.Get(-2080733346);
+        DrawingHelpers.RenderTitledThumbnail(azy, StringTable.Get(-2080733384));
+        bci = azq + StringTable.Get(-2080733404);
+        DrawingHelpers.RenderTitledThumbnail(bci, StringTable.Get(-2080733410));
+        azz = aws + StringTable.Get(-2080733430);
         // The camera view's picture while no camera shows: ImageViewer shows this file of the program
         // on the same image that ResetTargetImages fills with NoCameraImagePath.
-        NoCameraImagePath = aws + StringTable.eau(-2080750002);
+        NoCameraImagePath = aws + StringTable.Get(-2080750002);
         // The download and page base: no web address is named in the code, so packs and pages are
         // looked up beside the program's other files.
         atp = aws;
-        avc = aws + StringTable.eau(-2080733216) + LocalizationHelper.LanguageCode + StringTable.eau(-2080724179);
-        bmg = bas + StringTable.eau(-2080733241);
+        avc = aws + StringTable.Get(-2080733216) + LocalizationHelper.LanguageCode + StringTable.Get(-2080724179);
+        bmg = bas + StringTable.Get(-2080733241);
         ButtonItem.fvi();
     }
 
@@ -1111,7 +1111,7 @@ public static partial class AppConfig
 
     public static bool IsSetupComplete()
     {
-        return File.Exists(bad + StringTable.eau(-2080722977));
+        return File.Exists(bad + StringTable.Get(-2080722977));
     }
 
     /// <summary>
@@ -1166,10 +1166,10 @@ public static partial class AppConfig
     /// </summary>
     public static bool CanWriteToFolder(string pathCarpeta)
     {
-        string file = pathCarpeta + StringTable.eau(-2080733251);
+        string file = pathCarpeta + StringTable.Get(-2080733251);
         try
         {
-            File.WriteAllText(file, StringTable.eau(-2080723596));
+            File.WriteAllText(file, StringTable.Get(-2080723596));
             File.Delete(file);
             return true;
         }

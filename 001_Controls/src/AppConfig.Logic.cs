@@ -167,8 +167,8 @@ public static partial class AppConfig
     {
         try
         {
-            bmt(Path.GetDirectoryName(bad + StringTable.eau(-2080722977)));
-            File.WriteAllText(bad + StringTable.eau(-2080722977), string.Empty);
+            bmt(Path.GetDirectoryName(bad + StringTable.Get(-2080722977)));
+            File.WriteAllText(bad + StringTable.Get(-2080722977), string.Empty);
             return true;
         }
         catch

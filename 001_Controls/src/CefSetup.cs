@@ -19,7 +19,7 @@ public static class CefSetup
       return;
     CefSetup.isInitialized = true;
     CefSetup.BrowserSettings = new CefSettings();
-    string path = StringTable.eau(-2080724469);
+    string path = StringTable.Get(-2080724469);
     string path2 = AppConfig.azq + path;
     // A default copy is placed the first time so that later runs read the file kept under
     // AppConfig.azq.

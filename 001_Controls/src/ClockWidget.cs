@@ -50,7 +50,7 @@ public sealed class ClockWidget : TextEditorPanel
     {
         StringBuilder settings = new StringBuilder();
         settings.AppendLine(base.DescribeState());
-        settings.AppendLine(StringTable.eau(-2080737926) + Use12HourFormat);
+        settings.AppendLine(StringTable.Get(-2080737926) + Use12HourFormat);
         settings.AppendLine("ShowSeconds=" + ShowSeconds);
         settings.AppendLine("ShowDate=" + ShowDate);
         return settings.ToString();
@@ -58,11 +58,11 @@ public sealed class ClockWidget : TextEditorPanel
 
     public override void ApplyAttribute(string property, string value)
     {
-        if (property == StringTable.eau(-2080737981))
+        if (property == StringTable.Get(-2080737981))
         {
             Use12HourFormat = Convert.ToBoolean(value);
         }
-        else if (property == StringTable.eau(-2080738000))
+        else if (property == StringTable.Get(-2080738000))
         {
             ShowSeconds = Convert.ToBoolean(value);
         }
@@ -90,14 +90,14 @@ public sealed class ClockWidget : TextEditorPanel
 
         if (Use12HourFormat)
         {
-            format = StringTable.eau(-2080738007);
+            format = StringTable.Get(-2080738007);
         }
         else
         {
-            format = StringTable.eau(-2080738030);
+            format = StringTable.Get(-2080738030);
         }
 
-        format += StringTable.eau(-2080738021);
+        format += StringTable.Get(-2080738021);
 
         if (ShowSeconds)
         {
@@ -106,7 +106,7 @@ public sealed class ClockWidget : TextEditorPanel
 
         if (ShowDate)
         {
-            format += StringTable.eau(-2080738034);
+            format += StringTable.Get(-2080738034);
         }
 
         SetValue(DateTime.Now.ToString(format));

@@ -79,7 +79,7 @@ public static partial class FaceOverlay
         // A companion file next to the image, if present, supplies the width scale and the
         // vertical offset. Without it, both default to 0, which means the overlay has the face's
         // width and sits at the face's top.
-        filePath += StringTable.eau(-2080719252);
+        filePath += StringTable.Get(-2080719252);
         if (File.Exists(filePath))
         {
             parts = AppConfig.fxp(File.ReadAllText(filePath));
@@ -157,7 +157,7 @@ public static partial class FaceOverlay
         skipDetection = skip;
         FaceOverlay.CurrentFrame = new Mat(height, width, DepthType.Cv8U, AppConfig.atf);
         if (faceClassifier == null)
-            faceClassifier = new CascadeClassifier(AppConfig.aws + StringTable.eau(-2080719267));
+            faceClassifier = new CascadeClassifier(AppConfig.aws + StringTable.Get(-2080719267));
         FaceOverlay.frameWidth = width;
         FaceOverlay.frameHeight = height;
         // This is the byte count that CopyMemory copies from each raw frame. It must match the
@@ -265,7 +265,7 @@ public static partial class FaceOverlay
         // The photo is reloaded with System.Drawing for drawing. The Mat above is used only to
         // find the faces.
         FaceOverlay.DrawOverlays(System.Drawing.Graphics.FromImage(bitmap), false);
-        AppConfig.ayd = AppConfig.bab + StringTable.eau(-2080719320) + System.IO.Path.GetExtension(imagePath);
+        AppConfig.ayd = AppConfig.bab + StringTable.Get(-2080719320) + System.IO.Path.GetExtension(imagePath);
         bitmap.Save(AppConfig.ayd, bitmap.RawFormat);
         FaceOverlay.imageProcessed = true;
     }

@@ -12,27 +12,27 @@ public static class FtdiRelay
   private static int[] fourChannelMasks = new int[4]{ 2, 8, 32, 128 };
   private static int[] eightChannelMasks = new int[8]{ 1, 2, 4, 8, 16, 32, 64, 128 };
 
-  public static void ResetOutputs() => FtdiRelay.WriteBitPattern(StringTable.eau(-2080726165));
+  public static void ResetOutputs() => FtdiRelay.WriteBitPattern(StringTable.Get(-2080726165));
 
   public static bool OpenDevice()
   {
     FtdiRelay.status = FtdiRelay.device.OpenByIndex(0U);
     if (FtdiRelay.status != FTDI.FT_STATUS.FT_OK)
     {
-      AppConfig.bmp(8, 0, StringTable.eau(-2080726182) + FtdiRelay.status.ToString());
+      AppConfig.bmp(8, 0, StringTable.Get(-2080726182) + FtdiRelay.status.ToString());
       return false;
     }
     FtdiRelay.status = FtdiRelay.device.SetBaudRate(921600U);
     if (FtdiRelay.status != FTDI.FT_STATUS.FT_OK)
     {
-      AppConfig.bmp(8, 0, StringTable.eau(-2080726196) + FtdiRelay.status.ToString());
+      AppConfig.bmp(8, 0, StringTable.Get(-2080726196) + FtdiRelay.status.ToString());
       return false;
     }
     // Mask 0xFF makes all eight pins outputs; mode 4 is synchronous bit-bang.
     FtdiRelay.status = FtdiRelay.device.SetBitMode(byte.MaxValue, (byte) 4);
     if (FtdiRelay.status != FTDI.FT_STATUS.FT_OK)
     {
-      AppConfig.bmp(8, 0, StringTable.eau(-2080726238) + FtdiRelay.status.ToString());
+      AppConfig.bmp(8, 0, StringTable.Get(-2080726238) + FtdiRelay.status.ToString());
       return false;
     }
     // Clears the cached pin byte before the startup pattern, so 'T' entries toggle from all-off.

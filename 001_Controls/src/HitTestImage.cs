@@ -118,7 +118,7 @@ public sealed class HitTestImage : Image
 			array = new byte[1];
 			bitmap.CopyPixels(new Int32Rect(x, y, 1, 1), array, 1, 0);
 			// The palette colour of the pixel is compared as text against one fixed value.
-			if (bitmap.Palette.Colors[array[0]].ToString() == StringTable.eau(-2080741013))
+			if (bitmap.Palette.Colors[array[0]].ToString() == StringTable.Get(-2080741013))
 			{
 				return false;
 			}

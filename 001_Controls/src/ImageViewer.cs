@@ -56,7 +56,7 @@ public sealed class ImageViewer : BaseItem
     {
         if (AppConfig.bbi && !AppConfig.bbk)
         {
-            imgImageView.Source = DrawingHelpers.GetCachedThumbnail(AppConfig.aws + StringTable.eau(-2080750002), 0);
+            imgImageView.Source = DrawingHelpers.GetCachedThumbnail(AppConfig.aws + StringTable.Get(-2080750002), 0);
             imgImageView.Stretch = Stretch.Fill;
         }
 

@@ -45,7 +45,7 @@ public static partial class InputLockdown
   {
     AppBarData pdata = new AppBarData();
     pdata.CbSize = (uint) Marshal.SizeOf<AppBarData>(pdata);
-    pdata.WindowHandle = InputLockdown.FindWindow(StringTable.eau(-2080750018), (string) null);
+    pdata.WindowHandle = InputLockdown.FindWindow(StringTable.Get(-2080750018), (string) null);
     // Message 4 reads the taskbar's auto-hide and always-on-top state so ReleaseHooks can restore
     // it.
     InputLockdown.savedTaskbarState = (InputLockdown.TaskbarState) (int) InputLockdown.SHAppBarMessage(4U, ref pdata);
@@ -55,7 +55,7 @@ public static partial class InputLockdown
   {
     AppBarData pdata = new AppBarData();
     pdata.CbSize = (uint) Marshal.SizeOf<AppBarData>(pdata);
-    pdata.WindowHandle = InputLockdown.FindWindow(StringTable.eau(-2080750018), (string) null);
+    pdata.WindowHandle = InputLockdown.FindWindow(StringTable.Get(-2080750018), (string) null);
     pdata.LParam = (int) pvalue;
     // Message 10 applies the state held in LParam.
     InputLockdown.SHAppBarMessage(10U, ref pdata);
@@ -122,7 +122,7 @@ public static partial class InputLockdown
     }
     if (!AppConfig.bkq)
       return;
-    InputLockdown.helperProcess = Process.Start(new ProcessStartInfo(Path.Combine(Environment.SystemDirectory, StringTable.eau(-2080750061)))
+    InputLockdown.helperProcess = Process.Start(new ProcessStartInfo(Path.Combine(Environment.SystemDirectory, StringTable.Get(-2080750061)))
     {
       RedirectStandardOutput = false,
       WindowStyle = ProcessWindowStyle.Hidden,

@@ -207,11 +207,11 @@ public sealed class MainForm : Form
         // The pages of the designer's second list, whose names HandleKeyState takes in this mode,
         // that have their index file (name + Get(-2080720587)) in the pages folder; as that list
         // shows them (RebuildMenuItems), the separator after the first sends the cycle back to it.
-        string indexName = StringTable.eau(-2080720587);
+        string indexName = StringTable.Get(-2080720587);
         List<string> pages = AppConfig.DefaultItemsB.Union(AppConfig.ItemsB).Where(name => System.IO.File.Exists(AppConfig.bac + name.ToLower() + indexName)).ToList();
         if (pages.Count > 0)
         {
-            pages.Insert(1, StringTable.eau(-2080724601));
+            pages.Insert(1, StringTable.Get(-2080724601));
             projector.Configure(true, Screen.AllScreens.Length, 2, pages, false);
             projector.LoadFirstFile();
         }

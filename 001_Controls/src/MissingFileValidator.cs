@@ -9,11 +9,11 @@ using System.Text;
 /// </summary>
 public static class MissingFileValidator
 {
- public static string[] RequiredFilesPrimary = { StringTable.eau(-2080726248), StringTable.eau(-2080726263), StringTable.eau(-2080726022), StringTable.eau(-2080726063) };
- public static string[] RequiredFilesOptional = { StringTable.eau(-2080726071), StringTable.eau(-2080726106), StringTable.eau(-2080726124), StringTable.eau(-2080726131), StringTable.eau(-2080726425) };
- public static string[] RequiredFilesExtra = { StringTable.eau(-2080726463), StringTable.eau(-2080726478), StringTable.eau(-2080726490), StringTable.eau(-2080726497) };
- public static string[] RequiredFilesCommon = { StringTable.eau(-2080726284), StringTable.eau(-2080726292) };
- public static string[] RequiredFilesRoot = { StringTable.eau(-2080726305), StringTable.eau(-2080726284), StringTable.eau(-2080726292), StringTable.eau(-2080726263), StringTable.eau(-2080726248) };
+ public static string[] RequiredFilesPrimary = { StringTable.Get(-2080726248), StringTable.Get(-2080726263), StringTable.Get(-2080726022), StringTable.Get(-2080726063) };
+ public static string[] RequiredFilesOptional = { StringTable.Get(-2080726071), StringTable.Get(-2080726106), StringTable.Get(-2080726124), StringTable.Get(-2080726131), StringTable.Get(-2080726425) };
+ public static string[] RequiredFilesExtra = { StringTable.Get(-2080726463), StringTable.Get(-2080726478), StringTable.Get(-2080726490), StringTable.Get(-2080726497) };
+ public static string[] RequiredFilesCommon = { StringTable.Get(-2080726284), StringTable.Get(-2080726292) };
+ public static string[] RequiredFilesRoot = { StringTable.Get(-2080726305), StringTable.Get(-2080726284), StringTable.Get(-2080726292), StringTable.Get(-2080726263), StringTable.Get(-2080726248) };
  /// <summary>
  /// Returns full paths of missing files; an empty list means everything was found. Entries can
  /// repeat when the same name is checked in two folders.
@@ -76,21 +76,21 @@ public static class MissingFileValidator
   public static void EnsureFilesPresent(string mediaDevice, string mediaPath, string pluginPath, bool full, string effectPath)
   {
    var assemblyDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-   if (string.IsNullOrEmpty(mediaDevice)) mediaDevice = StringTable.eau(-2080726359);
-   if (string.IsNullOrEmpty(mediaPath)) mediaPath = StringTable.eau(-2080726379);
+   if (string.IsNullOrEmpty(mediaDevice)) mediaDevice = StringTable.Get(-2080726359);
+   if (string.IsNullOrEmpty(mediaPath)) mediaPath = StringTable.Get(-2080726379);
    if (string.IsNullOrEmpty(pluginPath)) pluginPath = assemblyDir;
    // The assembly folder is passed as the plugin folder and pluginPath as the media folder;
    // argument order here differs from the parameter names.
-   var missingFiles = CollectMissing(true, full, assemblyDir, pluginPath, effectPath, Path.Combine(mediaPath, mediaDevice + StringTable.eau(-2080726397)));
+   var missingFiles = CollectMissing(true, full, assemblyDir, pluginPath, effectPath, Path.Combine(mediaPath, mediaDevice + StringTable.Get(-2080726397)));
    if (missingFiles.Count > 0)
    {
-      StringBuilder builder = new StringBuilder(StringTable.eau(-2080726386));
+      StringBuilder builder = new StringBuilder(StringTable.Get(-2080726386));
       builder.AppendLine();
       foreach (string missingFile in missingFiles)
       {
-      builder.AppendLine(StringTable.eau(-2080719543) + missingFile);
+      builder.AppendLine(StringTable.Get(-2080719543) + missingFile);
       }
-      builder.AppendLine(StringTable.eau(-2080719560) + assemblyDir);
+      builder.AppendLine(StringTable.Get(-2080719560) + assemblyDir);
       throw new Exception(builder.ToString());
    }
  }

@@ -42,10 +42,10 @@ public sealed partial class OptionsForm
             generalTab.Controls.Add(label);
         }
         // The grid's check and type cells hold the texts the kiosk compares (MainWindow.StepRules.cs, .7.cs).
-        visibleColumn.TrueValue = StringTable.eau(-2080720497);
+        visibleColumn.TrueValue = StringTable.Get(-2080720497);
         visibleColumn.FalseValue = string.Empty;
-        typeColumn.Items.Add(StringTable.eau(-2080720740));
-        typeColumn.Items.Add(StringTable.eau(-2080724926));
+        typeColumn.Items.Add(StringTable.Get(-2080720740));
+        typeColumn.Items.Add(StringTable.Get(-2080724926));
         ti();
     }
 

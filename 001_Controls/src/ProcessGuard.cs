@@ -13,7 +13,7 @@ public static class ProcessGuard
 	{
 		foreach (Process process in Process.GetProcesses())
 		{
-			if (process.ProcessName == StringTable.eau(-2080645049))
+			if (process.ProcessName == StringTable.Get(-2080645049))
 			{
 				return true;
 			}
@@ -29,7 +29,7 @@ public static class ProcessGuard
 		}
 		// The second argument is a command-line string, so SilentMode reaches the helper as the
 		// text "True" or "False".
-		Process.Start(AppConfig.aws + StringTable.eau(-2080645066), AppConfig.awq + StringTable.eau(-2080723596) + SilentMode.ToString());
+		Process.Start(AppConfig.aws + StringTable.Get(-2080645066), AppConfig.awq + StringTable.Get(-2080723596) + SilentMode.ToString());
 		return true;
 	}
 
@@ -37,7 +37,7 @@ public static class ProcessGuard
 	{
 		foreach (Process process in Process.GetProcesses())
 		{
-			if (process.ProcessName == StringTable.eau(-2080645049))
+			if (process.ProcessName == StringTable.Get(-2080645049))
 			{
 				// Only the first matching process is killed; any further instances keep running.
 				process.Kill();

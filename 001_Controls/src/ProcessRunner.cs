@@ -19,7 +19,7 @@ public static class ProcessRunner
 			try
 			{
 				// Newest line is prepended, so the log reads latest first.
-				outputLog = e.Data + StringTable.eau(-2080724216) + outputLog;
+				outputLog = e.Data + StringTable.Get(-2080724216) + outputLog;
 				// Starts just before the percent sign and walks left to the delimiter to isolate
 				// the number preceding it.
 				int iDot = e.Data.IndexOf('%') - 1;
@@ -29,7 +29,7 @@ public static class ProcessRunner
 					do
 					{
 						iDot--;
-						if (AppConfig.fyj(s, iDot, 1) == StringTable.eau(-2080723596))
+						if (AppConfig.fyj(s, iDot, 1) == StringTable.Get(-2080723596))
 						{
 							Percent = Convert.ToInt32(AppConfig.fxw(AppConfig.bmr(s, iDot + 1)));
 							return;
@@ -72,18 +72,18 @@ public static class ProcessRunner
 		s2.UseShellExecute = false;
 		string s3 = String.Empty;
 		if (outputFrameRate > 0)
-			s3 = StringTable.eau(-2080763075) + outputFrameRate;
-		string s4 = StringTable.eau(-2080763096);
+			s3 = StringTable.Get(-2080763075) + outputFrameRate;
+		string s4 = StringTable.Get(-2080763096);
 		if (AppConfig.asr == 1)
-			s4 = StringTable.eau(-2080763117);
-		if (AppConfig.asq == StringTable.eau(-2080725951))
-			s2.Arguments = StringTable.eau(-2080763105) + inputFile + StringTable.eau(-2080763126) + (51 - AppConfig.bfx) +
-				StringTable.eau(-2080762890) + s4 + StringTable.eau(-2080762911) + outputWidth + StringTable.eau(-2080762900) + outputHeight + s3 + StringTable.eau(-2080762921) + outputFile + StringTable.eau(-2080720727);
+			s4 = StringTable.Get(-2080763117);
+		if (AppConfig.asq == StringTable.Get(-2080725951))
+			s2.Arguments = StringTable.Get(-2080763105) + inputFile + StringTable.Get(-2080763126) + (51 - AppConfig.bfx) +
+				StringTable.Get(-2080762890) + s4 + StringTable.Get(-2080762911) + outputWidth + StringTable.Get(-2080762900) + outputHeight + s3 + StringTable.Get(-2080762921) + outputFile + StringTable.Get(-2080720727);
 		else
-			s2.Arguments = StringTable.eau(-2080763105) + inputFile + StringTable.eau(-2080762941)
+			s2.Arguments = StringTable.Get(-2080763105) + inputFile + StringTable.Get(-2080762941)
 				+ AppConfig.asq +
-				StringTable.eau(-2080762960) + outputFile + StringTable.eau(-2080720727);
-		s2.FileName = AppConfig.azq + StringTable.eau(-2080762947);
+				StringTable.Get(-2080762960) + outputFile + StringTable.Get(-2080720727);
+		s2.FileName = AppConfig.azq + StringTable.Get(-2080762947);
 		p.StartInfo = s2;
 		p.Start();
 		// Output events fire only after this call; standard error is not redirected, so its

@@ -9,7 +9,6 @@ public static class StringTable
         return id.ToString();
     }
 
-    public static string eau(int id) => Get(id);
     public static string Lookup(int id) => Get(id);
     public static string GetString(int id) => Get(id);
     public static string GetText(int id) => Get(id);

@@ -275,27 +275,27 @@ public class TextEditorPanel : BaseItem
 	{
 		StringBuilder stringBuilder = new StringBuilder();
 		stringBuilder.AppendLine(base.DescribeState());
-		stringBuilder.AppendLine(StringTable.eau(-2080738417) + ResourceIndex);
-		stringBuilder.AppendLine(StringTable.eau(-2080738689) + UseOffset.ToString());
-		stringBuilder.AppendLine(StringTable.eau(-2080738822) + AppConfig.fya(GetValue()));
+		stringBuilder.AppendLine(StringTable.Get(-2080738417) + ResourceIndex);
+		stringBuilder.AppendLine(StringTable.Get(-2080738689) + UseOffset.ToString());
+		stringBuilder.AppendLine(StringTable.Get(-2080738822) + AppConfig.fya(GetValue()));
 		stringBuilder.AppendLine(chp());
 		return stringBuilder.ToString();
 	}
 
 	public override void ApplyAttribute(string name, string value)
 	{
-		if (name == StringTable.eau(-2080721110))
+		if (name == StringTable.Get(-2080721110))
 		{
 			// Convert throws on text that is not a number or a boolean.
 			ResourceIndex = Convert.ToInt32(value);
 			return;
 		}
-		if (name == StringTable.eau(-2080721127))
+		if (name == StringTable.Get(-2080721127))
 		{
 			UseOffset = Convert.ToBoolean(value);
 			return;
 		}
-		if (name == StringTable.eau(-2080720911))
+		if (name == StringTable.Get(-2080720911))
 		{
 			// The text attribute is applied at once, so the index and offset attributes must come
 			// first to take effect.

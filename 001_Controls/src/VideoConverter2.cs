@@ -69,27 +69,27 @@ public sealed class VideoConverter2
   string s3 = string.Empty;
   if (action == 0)
   {
-   s = StringTable.eau(-2080641561);
+   s = StringTable.Get(-2080641561);
    s2 = s;
    s3 = s;
   }
   else
   {
-   s = StringTable.eau(-2080641580);
+   s = StringTable.Get(-2080641580);
    s3 = s;
    // The downloaded package name depends on OS bitness, while the installed file name (s3) does
    // not.
    if (Environment.Is64BitOperatingSystem)
    {
-    s2 = s + StringTable.eau(-2080641593);
+    s2 = s + StringTable.Get(-2080641593);
    }
    else
    {
-    s2 = s + StringTable.eau(-2080641616);
+    s2 = s + StringTable.Get(-2080641616);
    }
   }
-  s2 = s2.ToLower() + StringTable.eau(-2080641607);
-  s3 = s3.ToLower() + StringTable.eau(-2080641607);
+  s2 = s2.ToLower() + StringTable.Get(-2080641607);
+  s3 = s3.ToLower() + StringTable.Get(-2080641607);
   if (File.Exists(AppConfig.azq + s3))
   {
    return true;
@@ -104,8 +104,8 @@ public sealed class VideoConverter2
      frm.ShowDialog();
      if (frm.Succeeded)
      {
-      File.Copy(PathHelper.ajb(PathLocation.Downloads) + StringTable.eau(-2080723137) + s3, AppConfig.azq + s3, true);
-      File.Delete(PathHelper.ajb(PathLocation.Downloads) + StringTable.eau(-2080723137) + s3);
+      File.Copy(PathHelper.ajb(PathLocation.Downloads) + StringTable.Get(-2080723137) + s3, AppConfig.azq + s3, true);
+      File.Delete(PathHelper.ajb(PathLocation.Downloads) + StringTable.Get(-2080723137) + s3);
       MessageDialog.dsm(LocalizationHelper.GetString(515), false, false);
       return true;
      }
@@ -135,14 +135,14 @@ public sealed class VideoConverter2
   {
    new FFMpegInput(mediaFilePath)
    {
-    CustomInputArgs = StringTable.eau(-2080641628) + extraInputPath + StringTable.eau(-2080723596)
+    CustomInputArgs = StringTable.Get(-2080641628) + extraInputPath + StringTable.Get(-2080723596)
    },
    new FFMpegInput(mediaFilePath)
   }, path, null, new OutputSettings
   {
-   AudioCodec = StringTable.eau(-2080641641),
-   VideoCodec = StringTable.eau(-2080641641),
-   CustomOutputArgs = StringTable.eau(-2080641662)
+   AudioCodec = StringTable.Get(-2080641641),
+   VideoCodec = StringTable.Get(-2080641641),
+   CustomOutputArgs = StringTable.Get(-2080641662)
   });
   // Writes to a temporary file first because the converter cannot write over its own input.
   File.Copy(path, mediaFilePath, true);
@@ -163,9 +163,9 @@ public sealed class VideoConverter2
   frameHeight = height;
   // Input argument is the seconds per frame, e.g. 25 fps gives 0.04; a framesPerSecond of zero
   // yields Infinity.
-  settings.CustomInputArgs = StringTable.eau(-2080641924) + (1.0 / framesPerSecond).ToString(CultureInfo.InvariantCulture);
+  settings.CustomInputArgs = StringTable.Get(-2080641924) + (1.0 / framesPerSecond).ToString(CultureInfo.InvariantCulture);
   // Quality value is inverted against 51, so a setting of 31 becomes 20.
-  settings.CustomOutputArgs = StringTable.eau(-2080641946) + (51 - AppConfig.bfx).ToString() + StringTable.eau(-2080641981);
+  settings.CustomOutputArgs = StringTable.Get(-2080641946) + (51 - AppConfig.bfx).ToString() + StringTable.Get(-2080641981);
   if (frameWidth > 0 && frameHeight > 0)
   {
    settings.SetVideoFrameSize(frameWidth, frameHeight);
@@ -190,7 +190,7 @@ public sealed class VideoConverter2
   {
    settings.VideoFrameRate = frameRate;
   }
-  settings.CustomOutputArgs = StringTable.eau(-2080641946) + (51 - AppConfig.bfx).ToString() + StringTable.eau(-2080641981);
+  settings.CustomOutputArgs = StringTable.Get(-2080641946) + (51 - AppConfig.bfx).ToString() + StringTable.Get(-2080641981);
   if (frameWidth > 0 && frameHeight > 0)
   {
    settings.SetVideoFrameSize(frameWidth, frameHeight);
@@ -208,8 +208,8 @@ public sealed class VideoConverter2
  {
   sourceFile = inputFile;
   destinationFile = avsFilePath;
-  settings.CustomInputArgs = StringTable.eau(-2080641986) + outputFile;
-  settings.CustomOutputArgs = StringTable.eau(-2080642008);
+  settings.CustomInputArgs = StringTable.Get(-2080641986) + outputFile;
+  settings.CustomOutputArgs = StringTable.Get(-2080642008);
   if (convertInBackground)
   {
    worker.RunWorkerAsync();

@@ -37,7 +37,7 @@ public sealed class VideoPlayerForm : Form
 	{
 		FileInfo fileInfo = new FileInfo(MediaFilePath);
 		// Size is in decimal megabytes: 2,500,000 bytes gives 2.5 before formatting.
-		base.Text = LocalizationHelper.GetString(7021) + StringTable.eau(-2080723596) + MediaFilePath + StringTable.eau(-2080766605) + LocalizationHelper.GetString(7022) + StringTable.eau(-2080723596) + (Convert.ToDouble(fileInfo.Length) / 1000000.0).ToString(StringTable.eau(-2080641473)) + StringTable.eau(-2080641494);
+		base.Text = LocalizationHelper.GetString(7021) + StringTable.Get(-2080723596) + MediaFilePath + StringTable.Get(-2080766605) + LocalizationHelper.GetString(7022) + StringTable.Get(-2080723596) + (Convert.ToDouble(fileInfo.Length) / 1000000.0).ToString(StringTable.Get(-2080641473)) + StringTable.Get(-2080641494);
 		if (AppConfig.bcl)
 		{
 			grabber.PlayerFileName = MediaFilePath;
@@ -76,7 +76,7 @@ public sealed class VideoPlayerForm : Form
 		{
 			grabber.Visible = false;
 			mediaPlayer.Visible = true;
-			mediaPlayer.settings.setMode(StringTable.eau(-2080641516), enableMode: true);
+			mediaPlayer.settings.setMode(StringTable.Get(-2080641516), enableMode: true);
 			mediaPlayer.stretchToFit = true;
 		}
 		Left = savedLeft;
@@ -157,8 +157,8 @@ public sealed class VideoPlayerForm : Form
 		positionTimer.Tick += positionTimer_Tick;
 		mediaPlayer.Enabled = true;
 		mediaPlayer.Location = new System.Drawing.Point(53, 46);
-		mediaPlayer.Name = StringTable.eau(-2080641505);
-		mediaPlayer.OcxState = (AxHost.State)componentResourceManager.GetObject(StringTable.eau(-2080641524));
+		mediaPlayer.Name = StringTable.Get(-2080641505);
+		mediaPlayer.OcxState = (AxHost.State)componentResourceManager.GetObject(StringTable.Get(-2080641524));
 		mediaPlayer.Size = new System.Drawing.Size(110, 80);
 		mediaPlayer.TabIndex = 35;
 		mediaPlayer.TabStop = false;
@@ -209,9 +209,9 @@ public sealed class VideoPlayerForm : Form
 		grabber.AudioVolume = 32767;
 		grabber.AutoConnectRelatedPins = true;
 		grabber.AutoFileName = TAutoFileName.fn_Sequential;
-		grabber.AutoFileNameDateTimeFormat = StringTable.eau(-2080763462);
+		grabber.AutoFileNameDateTimeFormat = StringTable.Get(-2080763462);
 		grabber.AutoFileNameMinDigits = 6;
-		grabber.AutoFilePrefix = StringTable.eau(-2080763502);
+		grabber.AutoFilePrefix = StringTable.Get(-2080763502);
 		grabber.AutoFileSuffix = string.Empty;
 		grabber.AutoRefreshPreview = false;
 		grabber.AutoStartPlayer = true;
@@ -325,7 +325,7 @@ public sealed class VideoPlayerForm : Form
 		grabber.JPEGPerformance = TJPEGPerformance.jpBestQuality;
 		grabber.JPEGProgressiveDisplay = false;
 		grabber.JPEGQuality = 100;
-		grabber.LicenseString = StringTable.eau(-2080763493);
+		grabber.LicenseString = StringTable.Get(-2080763493);
 		grabber.Location = new System.Drawing.Point(203, 46);
 		grabber.LogoDisplayed = false;
 		grabber.LogoLayout = TLogoLayout.lg_Stretched;
@@ -338,7 +338,7 @@ public sealed class VideoPlayerForm : Form
 		grabber.MotionDetector_CompareRed = true;
 		grabber.MotionDetector_Enabled = false;
 		grabber.MotionDetector_GreyScale = false;
-		grabber.MotionDetector_Grid = StringTable.eau(-2080763515);
+		grabber.MotionDetector_Grid = StringTable.Get(-2080763515);
 		grabber.MotionDetector_MaxDetectionsPerSecond = 0.0;
 		grabber.MotionDetector_ReduceCPULoad = 1;
 		grabber.MotionDetector_ReduceVideoNoise = false;
@@ -351,7 +351,7 @@ public sealed class VideoPlayerForm : Form
 		grabber.MultiplexedSwitchDelay = 0;
 		grabber.Multiplexer = -1;
 		grabber.MuteAudioRendering = false;
-		grabber.Name = StringTable.eau(-2080641310);
+		grabber.Name = StringTable.Get(-2080641310);
 		grabber.NetworkStreaming = TNetworkStreaming.ns_Disabled;
 		grabber.NetworkStreamingType = TNetworkStreamingType.nst_AudioVideoStreaming;
 		grabber.NormalCursor = TCursors.cr_Default;
@@ -448,7 +448,7 @@ public sealed class VideoPlayerForm : Form
 		grabber.TextOverlay_Shadow = true;
 		grabber.TextOverlay_ShadowColor = 0;
 		grabber.TextOverlay_ShadowDirection = TCardinalDirection.cd_Center;
-		grabber.TextOverlay_String = componentResourceManager.GetString(StringTable.eau(-2080641325));
+		grabber.TextOverlay_String = componentResourceManager.GetString(StringTable.Get(-2080641325));
 		grabber.TextOverlay_TargetDisplay = -1;
 		grabber.TextOverlay_Top = 0;
 		grabber.TextOverlay_Transparent = true;
@@ -463,7 +463,7 @@ public sealed class VideoPlayerForm : Form
 		grabber.TVUseFrequencyOverrides = false;
 		grabber.UseClock = true;
 		grabber.VCRHorizontalLocking = false;
-		grabber.Version = StringTable.eau(-2080763844);
+		grabber.Version = StringTable.Get(-2080763844);
 		grabber.VideoCompression_DataRate = -1;
 		grabber.VideoCompression_KeyFrameRate = 15;
 		grabber.VideoCompression_PFramesPerKeyFrame = 0;
@@ -477,8 +477,8 @@ public sealed class VideoPlayerForm : Form
 		grabber.VideoFormat = -1;
 		grabber.VideoFromImages_BitmapsSortedBy = TFileSort.fs_TimeAsc;
 		grabber.VideoFromImages_RepeatIndefinitely = false;
-		grabber.VideoFromImages_SourceDirectory = StringTable.eau(-2080763651);
-		grabber.VideoFromImages_TemporaryFile = StringTable.eau(-2080763705);
+		grabber.VideoFromImages_SourceDirectory = StringTable.Get(-2080763651);
+		grabber.VideoFromImages_TemporaryFile = StringTable.Get(-2080763705);
 		grabber.VideoInput = -1;
 		grabber.VideoProcessing_Brightness = 0;
 		grabber.VideoProcessing_Contrast = 0;
@@ -518,10 +518,10 @@ public sealed class VideoPlayerForm : Form
 		closeButton.FlatStyle = FlatStyle.Flat;
 		closeButton.ForeColor = System.Drawing.Color.White;
 		closeButton.Location = new System.Drawing.Point(130, 130);
-		closeButton.Name = StringTable.eau(-2080723476);
+		closeButton.Name = StringTable.Get(-2080723476);
 		closeButton.Size = new System.Drawing.Size(103, 36);
 		closeButton.TabIndex = 203;
-		closeButton.Tag = StringTable.eau(-2080739471);
+		closeButton.Tag = StringTable.Get(-2080739471);
 		closeButton.UseVisualStyleBackColor = false;
 		closeButton.Click += closeButton_Click;
 		base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
@@ -533,8 +533,8 @@ public sealed class VideoPlayerForm : Form
 		base.Controls.Add(mediaPlayer);
 		MaximizeBox = false;
 		MinimizeBox = false;
-		base.Name = StringTable.eau(-2080641353);
-		base.Tag = StringTable.eau(-2080641367);
+		base.Name = StringTable.Get(-2080641353);
+		base.Tag = StringTable.Get(-2080641367);
 		base.WindowState = FormWindowState.Maximized;
 		base.FormClosing += VideoPlayerForm_FormClosing;
 		base.Load += VideoPlayerForm_Load;

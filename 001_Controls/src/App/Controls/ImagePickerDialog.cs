@@ -18,7 +18,7 @@ namespace App.Controls
 
 		public List<string> SelectedFiles = new List<string>();
 
-		private string thumbnailSuffix = StringTable.eau(-2080719884);
+		private string thumbnailSuffix = StringTable.Get(-2080719884);
 
 		private string tempThumbnailPath;
 
@@ -77,7 +77,7 @@ namespace App.Controls
 			InitializeComponent();
 			LocalizationHelper.TranslateVisualTree(GridCanvas);
 			ReleaseOnClose = releaseOnClose;
-			thumbnailSuffix = StringTable.eau(-2080719884);
+			thumbnailSuffix = StringTable.Get(-2080719884);
 			VisibilityHelper.aiu(OkButton);
 			generateThumbnails = createThumbnails;
 			showMediaBadges = showMediaInfo;
@@ -317,7 +317,7 @@ namespace App.Controls
 				{
 					currentFolder = StartFolder;
 				}
-				files = AppConfig.bmp(currentFolder, StringTable.eau(-2080719873));
+				files = AppConfig.bmp(currentFolder, StringTable.Get(-2080719873));
 				for (int i = 0; i < files.Length; i++)
 				{
 					bool include = false;
@@ -357,7 +357,7 @@ namespace App.Controls
 						// Each matching entry is added as its path with the last four characters
 						// replaced by another suffix, so the list holds the companion file, not
 						// the data file that was read.
-						filtered[filtered.Length - 1] = AppConfig.fwh(files[i], files[i].Length - 4) + StringTable.eau(-2080725328);
+						filtered[filtered.Length - 1] = AppConfig.fwh(files[i], files[i].Length - 4) + StringTable.Get(-2080725328);
 					}
 				}
 				files = filtered;
@@ -513,7 +513,7 @@ namespace App.Controls
 		{
 			// The walk recurses depth-first, so list position matches FolderPaths order, and each
 			// item's Tag is its index in FolderPaths.
-			string[] directories = System.IO.Directory.GetDirectories(folder, StringTable.eau(-2080723145));
+			string[] directories = System.IO.Directory.GetDirectories(folder, StringTable.Get(-2080723145));
 			foreach (string path in directories)
 			{
 				FolderPaths.Add(path.ToLower());

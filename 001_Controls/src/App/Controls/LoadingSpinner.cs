@@ -43,7 +43,7 @@ namespace App.Controls
 				return;
 			}
 			this.contentLoaded = true;
-			Uri uriResource = new Uri(StringTable.eau(-2080741099), UriKind.Relative);
+			Uri uriResource = new Uri(StringTable.Get(-2080741099), UriKind.Relative);
 			Application.LoadComponent(this, uriResource);
 		}
 

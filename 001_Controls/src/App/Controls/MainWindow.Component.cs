@@ -20,27 +20,27 @@ namespace App.Controls
 			{
 				if (AppConfig.bdz == 2)
 				{
-					return StringTable.eau(-2080723352);
+					return StringTable.Get(-2080723352);
 				}
 				if (AppConfig.bec == 2)
 				{
-					return StringTable.eau(-2080723391);
+					return StringTable.Get(-2080723391);
 				}
 				if (this.IsVideoReady())
 				{
-					return StringTable.eau(-2080723413);
+					return StringTable.Get(-2080723413);
 				}
 				if (this.IsAudioReady())
 				{
 					if (AppConfig.axc > 0 && AppConfig.bky)
 					{
-						return StringTable.eau(-2080723249);
+						return StringTable.Get(-2080723249);
 					}
-					return StringTable.eau(-2080723429);
+					return StringTable.Get(-2080723429);
 				}
 				else
 				{
-					return StringTable.eau(-2080723249);
+					return StringTable.Get(-2080723249);
 				}
 			}
 			else
@@ -72,7 +72,7 @@ namespace App.Controls
 					this.RenderSceneToImage(this.PreviewImage);
 					VisibilityHelper.aiv(this.PreviewImage);
 					Canvas.SetLeft(this.PreviewScroller, 20000.0);
-					this.SavePage(StringTable.eau(-2080724720), AppConfig.avu, dpi, false);
+					this.SavePage(StringTable.Get(-2080724720), AppConfig.avu, dpi, false);
 					this.PreviewImage.Source = null;
 					Canvas.SetLeft(this.PreviewScroller, 0.0);
 					AppConfig.fwg(AppConfig.avu, 3);
@@ -83,42 +83,42 @@ namespace App.Controls
 					this.completionFlag = true;
 					if (AppConfig.bgj || AppConfig.ber)
 					{
-						this.fallbackState = StringTable.eau(-2080724502);
+						this.fallbackState = StringTable.Get(-2080724502);
 					}
 					if (!AppConfig.azc && ReportMailer.IncludeDefaultRecipient)
 					{
-						return StringTable.eau(-2080724556);
+						return StringTable.Get(-2080724556);
 					}
-					return StringTable.eau(-2080724568);
+					return StringTable.Get(-2080724568);
 				}
 				else
 				{
 					if (AppConfig.bgi == 1)
 					{
-						return StringTable.eau(-2080724703);
+						return StringTable.Get(-2080724703);
 					}
 					if (AppConfig.ber || AppConfig.bgj)
 					{
-						return StringTable.eau(-2080724502);
+						return StringTable.Get(-2080724502);
 					}
 					if (AppConfig.bgo)
 					{
-						return StringTable.eau(-2080724585);
+						return StringTable.Get(-2080724585);
 					}
-					return StringTable.eau(-2080720761);
+					return StringTable.Get(-2080720761);
 				}
 			}
 		}
 
 		private string AdvanceToNextFile()
 		{
-			if ((AppConfig.bbv[8] == StringTable.eau(-2080720740) && AppConfig.axf + 1 == AppConfig.ayq.Count) || AppConfig.bbv[8] == StringTable.eau(-2080724926))
+			if ((AppConfig.bbv[8] == StringTable.Get(-2080720740) && AppConfig.axf + 1 == AppConfig.ayq.Count) || AppConfig.bbv[8] == StringTable.Get(-2080724926))
 			{
 				if (AppConfig.bgo)
 				{
-					return StringTable.eau(-2080724585);
+					return StringTable.Get(-2080724585);
 				}
-				return StringTable.eau(-2080720761);
+				return StringTable.Get(-2080720761);
 			}
 			else
 			{
@@ -127,7 +127,7 @@ namespace App.Controls
 				AppConfig.aya = string.Empty;
 				AppConfig.axg++;
 				this.previousIndex = AppConfig.axf;
-				if (AppConfig.bbv[8] == StringTable.eau(-2080720740))
+				if (AppConfig.bbv[8] == StringTable.Get(-2080720740))
 				{
 					AppConfig.axf++;
 				}
@@ -136,7 +136,7 @@ namespace App.Controls
 					AppConfig.axf = AppConfig.fxt(AppConfig.bbv[8]);
 				}
 				AppConfig.bnj();
-				return StringTable.eau(-2080723445);
+				return StringTable.Get(-2080723445);
 			}
 		}
 
@@ -169,7 +169,7 @@ namespace App.Controls
 				return;
 			}
 			this.componentLoaded = true;
-			Uri uriResource = new Uri(StringTable.eau(-2080720025), UriKind.Relative);
+			Uri uriResource = new Uri(StringTable.Get(-2080720025), UriKind.Relative);
 			Application.LoadComponent(this, uriResource);
 		}
 
@@ -590,8 +590,8 @@ namespace App.Controls
 				string logFile = AppConfig.awr + Path.GetFileName(Path.GetTempFileName());
 				using (StreamWriter writer = File.AppendText(logFile))
 				{
-					writer.WriteLine(System.DateTime.Now.ToString(StringTable.eau(-2080718881)));
-					writer.WriteLine(System.DateTime.Now.ToString(StringTable.eau(-2080718905)));
+					writer.WriteLine(System.DateTime.Now.ToString(StringTable.Get(-2080718881)));
+					writer.WriteLine(System.DateTime.Now.ToString(StringTable.Get(-2080718905)));
 					writer.WriteLine(AppConfig.aww);
 					writer.WriteLine(AppConfig.awx);
 					writer.WriteLine(AppConfig.awy);
@@ -610,12 +610,12 @@ namespace App.Controls
 				if (VideoConverter2.EnsureFfmpegAvailable(0, true))
 				{
 					VideoConverter2 converter = new VideoConverter2();
-					string extension = StringTable.eau(-2080720075);
+					string extension = StringTable.Get(-2080720075);
 					if (AppConfig.bha == 2)
 					{
-						extension = StringTable.eau(-2080720065);
+						extension = StringTable.Get(-2080720065);
 					}
-					string convertedFile = Path.GetDirectoryName(outputFile) + StringTable.eau(-2080723137) + Path.GetFileNameWithoutExtension(outputFile) + StringTable.eau(-2080723626) + extension;
+					string convertedFile = Path.GetDirectoryName(outputFile) + StringTable.Get(-2080723137) + Path.GetFileNameWithoutExtension(outputFile) + StringTable.Get(-2080723626) + extension;
 					converter.ConvertAtFrameRate(outputFile, convertedFile, extension, false, AppConfig.bfu, AppConfig.bfv, AppConfig.bfw);
 					if (converter.Succeeded)
 					{
@@ -626,7 +626,7 @@ namespace App.Controls
 			}
 			else if (AppConfig.bha == 3 && VideoConverter2.EnsureFfmpegAvailable(1, true))
 			{
-				string resizedFile = Path.GetDirectoryName(outputFile) + StringTable.eau(-2080723137) + Path.GetFileNameWithoutExtension(outputFile) + StringTable.eau(-2080725317);
+				string resizedFile = Path.GetDirectoryName(outputFile) + StringTable.Get(-2080723137) + Path.GetFileNameWithoutExtension(outputFile) + StringTable.Get(-2080725317);
 				int width = AppConfig.bfu;
 				int height = AppConfig.bfv;
 				if (width == 0)

@@ -41,19 +41,19 @@ namespace App.Controls
 			// Next is offered by default in this mode. bbv[4] having either of two specific values
 			// removes it, and bbv is checked for null only here, while later code indexes it
 			// without a check.
-			if (CurrentMode == StringTable.eau(-2080723445))
+			if (CurrentMode == StringTable.Get(-2080723445))
 			{
 				PageProcessor.chg(ActionCode.Next);
 				if (AppConfig.bbv != null)
 				{
-					if (AppConfig.bbv[4] == StringTable.eau(-2080720478) || AppConfig.bbv[4] == StringTable.eau(-2080720468))
+					if (AppConfig.bbv[4] == StringTable.Get(-2080720478) || AppConfig.bbv[4] == StringTable.Get(-2080720468))
 					{
 						PageProcessor.chg(ActionCode.Nothing);
 					}
 				}
 			}
 
-			if (CurrentMode == StringTable.eau(-2080723021))
+			if (CurrentMode == StringTable.Get(-2080723021))
 			{
 				AppConfig.awd.RefreshRecordingMode();
 			}
@@ -66,7 +66,7 @@ namespace App.Controls
 				VisibilityHelper.aiw(OptionsCanvas);
 				if (AppConfig.ayq.Count > 0)
 				{
-					if (CurrentMode == StringTable.eau(-2080723445) || CurrentMode == StringTable.eau(-2080723206) || CurrentMode == StringTable.eau(-2080724644))
+					if (CurrentMode == StringTable.Get(-2080723445) || CurrentMode == StringTable.Get(-2080723206) || CurrentMode == StringTable.Get(-2080724644))
 					{
 						if (AppConfig.ayq.Count > 1)
 						{
@@ -78,18 +78,18 @@ namespace App.Controls
 							VisibilityHelper.aiv(ScaleUpDown);
 						}
 						AppConfig.bnj();
-						if (CurrentMode == StringTable.eau(-2080723206) || CurrentMode == StringTable.eau(-2080724644))
+						if (CurrentMode == StringTable.Get(-2080723206) || CurrentMode == StringTable.Get(-2080724644))
 						{
 							// The radio state is read into bbx only when the options canvas is
 							// shown; for the other kinds bnj has set bbx from the step's kind.
-							if (AppConfig.bbv[4] == StringTable.eau(-2080720478))
+							if (AppConfig.bbv[4] == StringTable.Get(-2080720478))
 							{
 								VisibilityHelper.aiv(OptionsCanvas);
 								AppConfig.bbx = ModeRadioE.IsChecked.Value;
 							}
 							if (AppConfig.bbx)
 							{
-								if (CurrentMode == StringTable.eau(-2080723206))
+								if (CurrentMode == StringTable.Get(-2080723206))
 									PageProcessor.bsk(Alignment.Deep_Return);
 								else
 									PageProcessor.bsk(Alignment.Deep_Reset);
@@ -99,7 +99,7 @@ namespace App.Controls
 						}
 					}
 				}
-				if (CurrentMode == StringTable.eau(-2080724720))
+				if (CurrentMode == StringTable.Get(-2080724720))
 				{
 					LastPageButton.Content = LocalizationHelper.GetString(714);
 					VisibilityHelper.aiv(BrowseButton);
@@ -114,17 +114,17 @@ namespace App.Controls
 					VisibilityHelper.aiw(OptionCheckE);
 				}
 			}
-			else if (CurrentMode == StringTable.eau(-2080723445))
+			else if (CurrentMode == StringTable.Get(-2080723445))
 				AppConfig.bnj();
 
-			if (CurrentMode == StringTable.eau(-2080723225))
+			if (CurrentMode == StringTable.Get(-2080723225))
 			{
 				if (AppConfig.bih)
 					PageProcessor.chg(ActionCode.Next);
 				else
 					PageProcessor.chg(ActionCode.Nothing);
 			}
-			else if (CurrentMode == StringTable.eau(-2080723238))
+			else if (CurrentMode == StringTable.Get(-2080723238))
 			{
 				if (AppConfig.bim)
 					PageProcessor.chg(ActionCode.Next);
@@ -132,7 +132,7 @@ namespace App.Controls
 					PageProcessor.chg(ActionCode.Nothing);
 			}
 			// reset
-			else if (CurrentMode == StringTable.eau(-2080723296))
+			else if (CurrentMode == StringTable.Get(-2080723296))
 			{
 				copyIndex = 0;
 			}
@@ -309,7 +309,7 @@ namespace App.Controls
 				// Items past the configured count are hidden. sizeCount and placedCount count in
 				// element order, so the first azl (or azg) matching items stay visible. A count of
 				// 0 hides all of them.
-				if (CurrentMode == StringTable.eau(-2080724733))
+				if (CurrentMode == StringTable.Get(-2080724733))
 				{
 					if (itemType == global::ElementKind.Picture_Size_Adjustment)
 					{
@@ -324,7 +324,7 @@ namespace App.Controls
 							VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080723072))
+				else if (CurrentMode == StringTable.Get(-2080723072))
 				{
 					if (itemType == global::ElementKind.Photoworks_Size_Adjustment)
 					{
@@ -339,7 +339,7 @@ namespace App.Controls
 							VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080723027))
+				else if (CurrentMode == StringTable.Get(-2080723027))
 				{
 					if (!AppConfig.aza)
 					{
@@ -357,7 +357,7 @@ namespace App.Controls
 							VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080723343))
+				else if (CurrentMode == StringTable.Get(-2080723343))
 				{
 					if (AppConfig.IsAnyModeActive())
 					{
@@ -457,7 +457,7 @@ namespace App.Controls
 							index = 6;
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080723352))
+				else if (CurrentMode == StringTable.Get(-2080723352))
 				{
 					if (itemType == global::ElementKind.Lasy_Eye_Check_Box)
 					{
@@ -482,7 +482,7 @@ namespace App.Controls
 							VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080723391))
+				else if (CurrentMode == StringTable.Get(-2080723391))
 				{
 					if (itemType == global::ElementKind.Lasy_Eye_Check_Box_Plus)
 					{
@@ -502,7 +502,7 @@ namespace App.Controls
 							VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080723402))
+				else if (CurrentMode == StringTable.Get(-2080723402))
 				{
 					if (itemType == global::ElementKind.Lasy_Eye_Grid)
 					{
@@ -521,18 +521,18 @@ namespace App.Controls
 							VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080723296))
+				else if (CurrentMode == StringTable.Get(-2080723296))
 				{
 					if (itemType == global::ElementKind.Lasy_Eye_Number)
 					{
 						currentPage = (ContentPanel)item;
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080723445))
+				else if (CurrentMode == StringTable.Get(-2080723445))
 				{
 					if (itemType == global::ElementKind.Intro_Image)
 					{
-						if (AppConfig.bbv[4] == StringTable.eau(-2080720478) || AppConfig.bbv[4] == StringTable.eau(-2080720468))
+						if (AppConfig.bbv[4] == StringTable.Get(-2080720478) || AppConfig.bbv[4] == StringTable.Get(-2080720468))
 							VisibilityHelper.aiw(item);
 						else if (AppConfig.bbx)
 							index = 42;
@@ -541,14 +541,14 @@ namespace App.Controls
 					}
 					else if (itemType == global::ElementKind.Frame)
 					{
-						if (AppConfig.bbv[3] == StringTable.eau(-2080720488))
+						if (AppConfig.bbv[3] == StringTable.Get(-2080720488))
 							VisibilityHelper.aiw(item);
 						else
 							item.__n2544fd63f028592c41b1fc6a(AppConfig.bbv[1]);
 					}
 					else if (itemType == global::ElementKind.Connect_Password)
 					{
-						if (AppConfig.bbv[3] == StringTable.eau(-2080720508))
+						if (AppConfig.bbv[3] == StringTable.Get(-2080720508))
 						{
 							item.__n0d262f0d019f69c249cb1843();
 							VisibilityHelper.aiw(item);
@@ -564,18 +564,18 @@ namespace App.Controls
 
 					if (itemButton == ActionCode.Skip)
 					{
-						if (AppConfig.bbv[7] == StringTable.eau(-2080720497))
+						if (AppConfig.bbv[7] == StringTable.Get(-2080720497))
 							VisibilityHelper.aiw(item);
 					}
 					else if (itemButton == ActionCode.Video_Answer || itemButton == ActionCode.Text_Answer)
 					{
-						if (AppConfig.bbv[4] != StringTable.eau(-2080720478))
+						if (AppConfig.bbv[4] != StringTable.Get(-2080720478))
 							VisibilityHelper.aiw(item);
 					}
 
 					if (itemType == global::ElementKind.Keyboard_Button || itemType == global::ElementKind.Keyboard_1_Button)
 					{
-						if (AppConfig.bbv[4] == StringTable.eau(-2080720468))
+						if (AppConfig.bbv[4] == StringTable.Get(-2080720468))
 						{
 							// Keyboard buttons use action codes from 40 upward, one per entry in
 							// auh. For example, with 5 entries, codes 40 to 44 are labelled from
@@ -583,13 +583,13 @@ namespace App.Controls
 							if ((int)itemButton > 40 + Enumerable.Count(AppConfig.auh) - 1)
 								VisibilityHelper.aiw(item);
 							else if (itemType == global::ElementKind.Keyboard_Button)
-								item.__n2544fd63f028592c41b1fc6a(StringTable.eau(-2080720773) + AppConfig.auh[(int)itemButton - 40]);
+								item.__n2544fd63f028592c41b1fc6a(StringTable.Get(-2080720773) + AppConfig.auh[(int)itemButton - 40]);
 						}
 						else
 							VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080723225))
+				else if (CurrentMode == StringTable.Get(-2080723225))
 				{
 					if (item is LockedItem)
 					{
@@ -610,7 +610,7 @@ namespace App.Controls
 							VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080723238))
+				else if (CurrentMode == StringTable.Get(-2080723238))
 				{
 					if (itemType == global::ElementKind.Keyboard_Button_1 && karaokeTitle != string.Empty)
 					{
@@ -625,11 +625,11 @@ namespace App.Controls
 							VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080723206))
+				else if (CurrentMode == StringTable.Get(-2080723206))
 				{
 					if (itemType == global::ElementKind.Frame)
 					{
-						if (AppConfig.bbv[3] == StringTable.eau(-2080720488))
+						if (AppConfig.bbv[3] == StringTable.Get(-2080720488))
 							VisibilityHelper.aiw(item);
 						else
 							item.__n2544fd63f028592c41b1fc6a(AppConfig.bbv[1]);
@@ -657,7 +657,7 @@ namespace App.Controls
 						VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080723308))
+				else if (CurrentMode == StringTable.Get(-2080723308))
 				{
 					if (!AppConfig.bkm)
 					{
@@ -674,7 +674,7 @@ namespace App.Controls
 							VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080723321))
+				else if (CurrentMode == StringTable.Get(-2080723321))
 				{
 					// When the repeat option is on and axe has not yet reached the configured
 					// count + 1, the step advances by itself and none of the Redo, Keep or
@@ -697,7 +697,7 @@ namespace App.Controls
 						VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080724658))
+				else if (CurrentMode == StringTable.Get(-2080724658))
 				{
 					if (AppConfig.blf && AppConfig.axe != (AppConfig.blk + 1))
 					{
@@ -716,7 +716,7 @@ namespace App.Controls
 						VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080724616))
+				else if (CurrentMode == StringTable.Get(-2080724616))
 				{
 					if (AppConfig.blc && AppConfig.axe != (AppConfig.blh + 1))
 					{
@@ -735,7 +735,7 @@ namespace App.Controls
 						VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080724631))
+				else if (CurrentMode == StringTable.Get(-2080724631))
 				{
 					if (itemType == global::ElementKind.Effect_Image)
 					{
@@ -770,7 +770,7 @@ namespace App.Controls
 						VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080724644))
+				else if (CurrentMode == StringTable.Get(-2080724644))
 				{
 					if (AppConfig.bbx)
 					{
@@ -803,7 +803,7 @@ namespace App.Controls
 						VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080724490))
+				else if (CurrentMode == StringTable.Get(-2080724490))
 				{
 					if (itemButton == ActionCode.Mail)
 					{
@@ -818,7 +818,7 @@ namespace App.Controls
 					else if (itemButton == ActionCode.Facebook)
 						VisibilityHelper.aiw(item);
 				}
-				else if (CurrentMode == StringTable.eau(-2080724502))
+				else if (CurrentMode == StringTable.Get(-2080724502))
 				{
 					if (itemButton == ActionCode.Print)
 					{
@@ -839,7 +839,7 @@ namespace App.Controls
 					else if (itemButton == ActionCode.Facebook)
 						VisibilityHelper.aiw(item);
 				}
-				else if (CurrentMode == StringTable.eau(-2080724514))
+				else if (CurrentMode == StringTable.Get(-2080724514))
 				{
 					if (itemType == global::ElementKind.Effect_Image)
 					{
@@ -867,7 +867,7 @@ namespace App.Controls
 					else if (itemButton == ActionCode.Facebook)
 						VisibilityHelper.aiw(item);
 				}
-				else if (CurrentMode == StringTable.eau(-2080724568))
+				else if (CurrentMode == StringTable.Get(-2080724568))
 				{
 					// The alternate resource 178 is used only outside bbh mode, when any active
 					// repeat group has its setting equal to 3.
@@ -877,7 +877,7 @@ namespace App.Controls
 							index = 178;
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080724585))
+				else if (CurrentMode == StringTable.Get(-2080724585))
 				{
 					if (!(AppConfig.fxl() && AppConfig.bgp))
 					{
@@ -891,7 +891,7 @@ namespace App.Controls
 							VisibilityHelper.aiw(item);
 					}
 				}
-				else if (CurrentMode == StringTable.eau(-2080724906))
+				else if (CurrentMode == StringTable.Get(-2080724906))
 				{
 					// The panel shows the resource chosen earlier and stored in pendingReturnCode.
 					if (!AppConfig.bbh && item is TextEditorPanel && ((TextEditorPanel)item).ResourceIndex == 85)
@@ -1010,13 +1010,13 @@ namespace App.Controls
 					if (buffer != string.Empty)
 					{
 						item = buffer.Split(AppConfig.auu, 2);
-						if (item[0].ToLower() == StringTable.eau(-2080720816))
+						if (item[0].ToLower() == StringTable.Get(-2080720816))
 						{
 							// The key comparison here is case-insensitive, unlike the type-key
 							// check below.
 							AppConfig.ayz = Convert.ToInt32(item[1]);
 						}
-						else if (item[0] == StringTable.eau(-2080720802))
+						else if (item[0] == StringTable.Get(-2080720802))
 						{
 							Card type = (Card)Convert.ToInt32(item[1]);
 							if (type == Card.Photo_Background)
@@ -1055,7 +1055,7 @@ namespace App.Controls
 
 			if (!AppConfig.bbf)
 			{
-				if (CurrentMode == StringTable.eau(-2080724556) || CurrentMode == StringTable.eau(-2080723308))
+				if (CurrentMode == StringTable.Get(-2080724556) || CurrentMode == StringTable.Get(-2080723308))
 				{
 					bool _isCanvas = true;
 					for (int item3 = 0; item3 < elementCount; item3++)
@@ -1074,7 +1074,7 @@ namespace App.Controls
 					}
 				}
 
-				if (CurrentMode == StringTable.eau(-2080723352) || CurrentMode == StringTable.eau(-2080723402) || CurrentMode == StringTable.eau(-2080723391))
+				if (CurrentMode == StringTable.Get(-2080723352) || CurrentMode == StringTable.Get(-2080723402) || CurrentMode == StringTable.Get(-2080723391))
 				{
 					PageProcessor.brg = true;
 					for (int item3 = 0; item3 < elementCount; item3++)
@@ -1091,7 +1091,7 @@ namespace App.Controls
 					OpenEntry(1);
 				}
 
-				if (CurrentMode == StringTable.eau(-2080723027) || CurrentMode == StringTable.eau(-2080723308) || CurrentMode == StringTable.eau(-2080723206) || CurrentMode == StringTable.eau(-2080724556) || CurrentMode == StringTable.eau(-2080724490) || CurrentMode == StringTable.eau(-2080724502) || CurrentMode == StringTable.eau(-2080724514))
+				if (CurrentMode == StringTable.Get(-2080723027) || CurrentMode == StringTable.Get(-2080723308) || CurrentMode == StringTable.Get(-2080723206) || CurrentMode == StringTable.Get(-2080724556) || CurrentMode == StringTable.Get(-2080724490) || CurrentMode == StringTable.Get(-2080724502) || CurrentMode == StringTable.Get(-2080724514))
 				{
 					PageProcessor.brg = true;
 					PageProcessor.brk = true;

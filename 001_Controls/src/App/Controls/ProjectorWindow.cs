@@ -146,8 +146,8 @@ namespace App.Controls
                 // The layout folder holds a small text file whose content is a number. That number
                 // picks which layout file in the folder is shown. Convert.ToInt32 throws if the
                 // content is not an integer.
-                int index = System.Convert.ToInt32(System.IO.File.ReadAllText(AppConfig.bac + this.ScreenFiles[0] + StringTable.eau(-2080720587)));
-                this.DisplayFile(AppConfig.bac + this.ScreenFiles[0] + StringTable.eau(-2080720605) + index.ToString() + StringTable.eau(-2080724179));
+                int index = System.Convert.ToInt32(System.IO.File.ReadAllText(AppConfig.bac + this.ScreenFiles[0] + StringTable.Get(-2080720587)));
+                this.DisplayFile(AppConfig.bac + this.ScreenFiles[0] + StringTable.Get(-2080720605) + index.ToString() + StringTable.Get(-2080724179));
 
                 this.Show();
 
@@ -165,10 +165,10 @@ namespace App.Controls
                 // Only modes 2 and 3 can match a key. In any other mode, events are ignored.
                 switch (this.sceneMode) {
                     case 2: // Overall
-                        matched = (key == StringTable.eau(-2080724929) && AppConfig.bcv) || (key == StringTable.eau(-2080724969) && AppConfig.bcw) || (key == StringTable.eau(-2080724977) && AppConfig.bcx);
+                        matched = (key == StringTable.Get(-2080724929) && AppConfig.bcv) || (key == StringTable.Get(-2080724969) && AppConfig.bcw) || (key == StringTable.Get(-2080724977) && AppConfig.bcx);
                         break;
                     case 3: // Action
-                        matched = (key == StringTable.eau(-2080724779) && AppConfig.bcz) || (key == StringTable.eau(-2080724785) && AppConfig.bda) || (key == StringTable.eau(-2080724823) && AppConfig.bdb);
+                        matched = (key == StringTable.Get(-2080724779) && AppConfig.bcz) || (key == StringTable.Get(-2080724785) && AppConfig.bda) || (key == StringTable.Get(-2080724823) && AppConfig.bdb);
                         break;
                 }
                 if (matched) {
@@ -216,8 +216,8 @@ namespace App.Controls
         /// <param name="name">布局文件夹名</param>
         private void ShowScene(string name)
         {
-            int index = System.Convert.ToInt32(System.IO.File.ReadAllText(AppConfig.bac + name + StringTable.eau(-2080720587)));
-            this.DisplayFile(AppConfig.bac + name + StringTable.eau(-2080720605) + index.ToString() + StringTable.eau(-2080724179));
+            int index = System.Convert.ToInt32(System.IO.File.ReadAllText(AppConfig.bac + name + StringTable.Get(-2080720587)));
+            this.DisplayFile(AppConfig.bac + name + StringTable.Get(-2080720605) + index.ToString() + StringTable.Get(-2080724179));
         }
 
         /// <summary>
@@ -234,7 +234,7 @@ namespace App.Controls
                 if (this.CurrentFile == this.ScreenFiles[i]) {
                     // A fixed marker entry after the last real layout sends the cycle back to
                     // index 0.
-                    if (this.ScreenFiles[i + 1] == StringTable.eau(-2080724601)) {
+                    if (this.ScreenFiles[i + 1] == StringTable.Get(-2080724601)) {
                         next = 0;
                         break;
                     } else {
@@ -505,9 +505,9 @@ namespace App.Controls
                         // Keys are compared in lower case, so key casing in the file does not
                         // matter.
                         parts[0] = parts[0].ToLower(); // Headlist
-                        if (parts[0].ToLower() == StringTable.eau(-2080720816)) {
+                        if (parts[0].ToLower() == StringTable.Get(-2080720816)) {
                             AppConfig.ayz = System.Convert.ToInt32(parts[1]);
-                        } else if (parts[0] == StringTable.eau(-2080720802)) {
+                        } else if (parts[0] == StringTable.Get(-2080720802)) {
                             // Type Value
                             Card kind = (Card)System.Convert.ToInt32(parts[1]);
 
