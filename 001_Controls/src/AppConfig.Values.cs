@@ -636,7 +636,7 @@ public sealed class ImagePreview : BaseItem
 		if (this.overlayName == string.Empty)
 		{
 			this.overlayImage.Source = null;
-			VisibilityHelper.aiw(this.overlayImage);
+			VisibilityHelper.Hide(this.overlayImage);
 		}
 		else
 		{
@@ -646,7 +646,7 @@ public sealed class ImagePreview : BaseItem
 
 			this.overlayWidth = AppConfig.awg;
 			this.overlayHeight = AppConfig.awh;
-			VisibilityHelper.aiv(this.overlayImage);
+			VisibilityHelper.Show(this.overlayImage);
 			PositionOverlay(false);
 		}
 	}

@@ -75,8 +75,8 @@ public sealed class ImageViewer : BaseItem
 
     public void BeginZoom()
     {
-        VisibilityHelper.aiw(imgImageView);
-        // Timer_Tick stops the timer and calls aiv once, half a second after this call.
+        VisibilityHelper.Hide(imgImageView);
+        // Timer_Tick stops the timer and calls Show once, half a second after this call.
         Timer.Start();
     }
     /////////////////////////////////////////////////////////////////////////////////////////
@@ -273,7 +273,7 @@ public sealed class ImageViewer : BaseItem
     {
         // Stopping first makes this a one-shot action.
         Timer.Stop();
-        VisibilityHelper.aiv(imgImageView);
+        VisibilityHelper.Show(imgImageView);
     }
 
 }

@@ -430,8 +430,8 @@ public sealed class PreviewAnimator
     public void Play(int selection, bool fadeCurrent, bool fadeNext, double nextFactor, double currentFactor, double seconds, double delay)
     {
         SetDuration(seconds, delay);
-        VisibilityHelper.aiv(first);
-        VisibilityHelper.aiv(second);
+        VisibilityHelper.Show(first);
+        VisibilityHelper.Show(second);
         // Current is drawn above next by default. Effects that must show the incoming item on top
         // raise next to 3.
         Panel.SetZIndex(current, 2);
@@ -440,7 +440,7 @@ public sealed class PreviewAnimator
         if (fadeCurrent) FadeCurrent(0);
         if (fadeNext) FadeNext(0);
         switch (selection) {
-            case 0: VisibilityHelper.aiw(current);
+            case 0: VisibilityHelper.Hide(current);
                 break;
 
             case 1:

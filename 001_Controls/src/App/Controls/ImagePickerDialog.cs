@@ -83,7 +83,7 @@ namespace App.Controls
 			showMediaBadges = showMediaInfo;
 			if (!showHome)
 			{
-				VisibilityHelper.aiw(HomeButton);
+				VisibilityHelper.Hide(HomeButton);
 			}
 			useLargeThumbnails = largeThumbnails;
 			if (largeThumbnails)
@@ -113,16 +113,16 @@ namespace App.Controls
 			}
 			else if (showMediaInfo)
 			{
-				VisibilityHelper.aiw(BrowseButton);
+				VisibilityHelper.Hide(BrowseButton);
 			}
 			if (hideBrowse)
 			{
-				VisibilityHelper.aiw(BrowseButton);
+				VisibilityHelper.Hide(BrowseButton);
 			}
 			if (hideFolders)
 			{
-				VisibilityHelper.aiw(FolderLabel);
-				VisibilityHelper.aiw(FolderList);
+				VisibilityHelper.Hide(FolderLabel);
+				VisibilityHelper.Hide(FolderList);
 			}
 			SelectedFiles.Clear();
 			singleSelection = singleSelect;
@@ -197,7 +197,7 @@ namespace App.Controls
 			LoadFiles();
 			if (!largeThumbnails)
 			{
-				VisibilityHelper.aiw(FolderList);
+				VisibilityHelper.Hide(FolderList);
 			}
 			VisibilityHelper.ais(CancelButton, showCancel);
 			// The constructor blocks here until the window closes, so callers read SelectedFiles
@@ -285,12 +285,12 @@ namespace App.Controls
 			ResetSelection();
 			ClearThumbnails();
 			string[] filtered = new string[0];
-			VisibilityHelper.aiw(MediaFilterCheckBox);
+			VisibilityHelper.Hide(MediaFilterCheckBox);
 			string[] files;
 			if (fileFilterMode == 0)
 			{
-				VisibilityHelper.aiw(AspectFilterCheckBox);
-				VisibilityHelper.aiw(MediaFilterCheckBox);
+				VisibilityHelper.Hide(AspectFilterCheckBox);
+				VisibilityHelper.Hide(MediaFilterCheckBox);
 				if (!System.IO.Directory.Exists(currentFolder))
 				{
 					currentFolder = StartFolder;
@@ -304,13 +304,13 @@ namespace App.Controls
 				{
 					targetRatio = AppConfig.avy.fhk.fzm() / AppConfig.avy.fhk.bsl();
 					AspectFilterCheckBox.Content = LocalizationHelper.GetString(1006);
-					VisibilityHelper.aiw(AspectFilterCheckBox);
+					VisibilityHelper.Hide(AspectFilterCheckBox);
 					AspectFilterCheckBox.IsChecked = false;
 				}
 				else
 				{
 					targetRatio = AppConfig.avy.fhk.__n22be929143aaa79fba8d1973() / AppConfig.avy.fhk.__nb434cee65a34e22ec55370e5();
-					VisibilityHelper.aiv(AspectFilterCheckBox);
+					VisibilityHelper.Show(AspectFilterCheckBox);
 					AspectFilterCheckBox.Content = LocalizationHelper.GetString(1007);
 				}
 				if (!System.IO.Directory.Exists(currentFolder))
@@ -370,14 +370,14 @@ namespace App.Controls
 			}
 			if (FilePaths.Count > pageSize)
 			{
-				VisibilityHelper.aiv(PageScrollBar);
+				VisibilityHelper.Show(PageScrollBar);
 				// Maximum is rounded down to a whole number of pages. For example, 30 files with a
 				// page size of 25 gives 30 / 25 * 25 = 25, so the last page starts at item 25.
 				PageScrollBar.Maximum = FilePaths.Count / pageSize * pageSize;
 			}
 			else
 			{
-				VisibilityHelper.aiw(PageScrollBar);
+				VisibilityHelper.Hide(PageScrollBar);
 			}
 			// Setting Value back to 0 raises ValueChanged, which starts loading by itself;
 			// returning here keeps the timer from being restarted twice.
@@ -428,13 +428,13 @@ namespace App.Controls
 					badge.chg(ActionCode.Video);
 					badge.SetOverlay(parts[3]);
 					textBlock.Foreground = (SolidColorBrush)new BrushConverter().ConvertFromString(parts[1]);
-					VisibilityHelper.aiv(badge);
-					VisibilityHelper.aiv(textBlock);
+					VisibilityHelper.Show(badge);
+					VisibilityHelper.Show(textBlock);
 				}
 				else
 				{
-					VisibilityHelper.aiw(badge);
-					VisibilityHelper.aiw(textBlock);
+					VisibilityHelper.Hide(badge);
+					VisibilityHelper.Hide(textBlock);
 				}
 			}
 		}
@@ -461,7 +461,7 @@ namespace App.Controls
 				{
 					ShowItem(ThumbnailImages[loadIndex], null, null, FilePaths[itemIndex]);
 				}
-				VisibilityHelper.aiv(ThumbnailImages[loadIndex]);
+				VisibilityHelper.Show(ThumbnailImages[loadIndex]);
 				if (ItemChecked[itemIndex])
 				{
 					SelectionBorders[loadIndex].StrokeThickness = 2.0;
@@ -478,16 +478,16 @@ namespace App.Controls
 			loadTimer.Stop();
 			for (int i = loadIndex; i < pageSize; i++)
 			{
-				VisibilityHelper.aiw(ThumbnailImages[i]);
+				VisibilityHelper.Hide(ThumbnailImages[i]);
 				// The badge and text lists are filled only when media info is shown; otherwise
 				// they are empty and must not be indexed.
 				if (MediaBadges.Count > 0)
 				{
-					VisibilityHelper.aiw(MediaBadges[i]);
+					VisibilityHelper.Hide(MediaBadges[i]);
 				}
 				if (MediaTextBlocks.Count > 0)
 				{
-					VisibilityHelper.aiw(MediaTextBlocks[i]);
+					VisibilityHelper.Hide(MediaTextBlocks[i]);
 				}
 				SelectionBorders[i].StrokeThickness = 0.0;
 				ThumbnailImages[i].Reset();
@@ -500,7 +500,7 @@ namespace App.Controls
 			{
 				ThumbnailImages[i].Reset();
 			}
-			VisibilityHelper.aiw(PageScrollBar);
+			VisibilityHelper.Hide(PageScrollBar);
 		}
 
 		private void StartLoading()

@@ -70,7 +70,7 @@ namespace App.Controls
 						dpi = 300;
 					}
 					this.RenderSceneToImage(this.PreviewImage);
-					VisibilityHelper.aiv(this.PreviewImage);
+					VisibilityHelper.Show(this.PreviewImage);
 					Canvas.SetLeft(this.PreviewScroller, 20000.0);
 					this.SavePage(StringTable.Get(-2080724720), AppConfig.avu, dpi, false);
 					this.PreviewImage.Source = null;

@@ -61,9 +61,9 @@ namespace App.Controls
 
 			if (AppConfig.bbh)
 			{
-				VisibilityHelper.aiw(ScaleLabel);
-				VisibilityHelper.aiw(ScaleUpDown);
-				VisibilityHelper.aiw(OptionsCanvas);
+				VisibilityHelper.Hide(ScaleLabel);
+				VisibilityHelper.Hide(ScaleUpDown);
+				VisibilityHelper.Hide(OptionsCanvas);
 				if (AppConfig.ayq.Count > 0)
 				{
 					if (CurrentMode == StringTable.Get(-2080723445) || CurrentMode == StringTable.Get(-2080723206) || CurrentMode == StringTable.Get(-2080724644))
@@ -74,8 +74,8 @@ namespace App.Controls
 							// and Maximum equals the number of entries.
 							ScaleUpDown.Maximum = AppConfig.ayq.Count;
 							ScaleUpDown.Text = (AppConfig.axf + 1).ToString();
-							VisibilityHelper.aiv(ScaleLabel);
-							VisibilityHelper.aiv(ScaleUpDown);
+							VisibilityHelper.Show(ScaleLabel);
+							VisibilityHelper.Show(ScaleUpDown);
 						}
 						AppConfig.bnj();
 						if (CurrentMode == StringTable.Get(-2080723206) || CurrentMode == StringTable.Get(-2080724644))
@@ -84,7 +84,7 @@ namespace App.Controls
 							// shown; for the other kinds bnj has set bbx from the step's kind.
 							if (AppConfig.bbv[4] == StringTable.Get(-2080720478))
 							{
-								VisibilityHelper.aiv(OptionsCanvas);
+								VisibilityHelper.Show(OptionsCanvas);
 								AppConfig.bbx = ModeRadioE.IsChecked.Value;
 							}
 							if (AppConfig.bbx)
@@ -102,16 +102,16 @@ namespace App.Controls
 				if (CurrentMode == StringTable.Get(-2080724720))
 				{
 					LastPageButton.Content = LocalizationHelper.GetString(714);
-					VisibilityHelper.aiv(BrowseButton);
-					VisibilityHelper.aiv(OptionCheckD);
-					VisibilityHelper.aiv(OptionCheckE);
+					VisibilityHelper.Show(BrowseButton);
+					VisibilityHelper.Show(OptionCheckD);
+					VisibilityHelper.Show(OptionCheckE);
 				}
 				else
 				{
 					LastPageButton.Content = LocalizationHelper.GetString(702);
-					VisibilityHelper.aiw(BrowseButton);
-					VisibilityHelper.aiw(OptionCheckD);
-					VisibilityHelper.aiw(OptionCheckE);
+					VisibilityHelper.Hide(BrowseButton);
+					VisibilityHelper.Hide(OptionCheckD);
+					VisibilityHelper.Hide(OptionCheckE);
 				}
 			}
 			else if (CurrentMode == StringTable.Get(-2080723445))
@@ -147,7 +147,7 @@ namespace App.Controls
 			{
 				index = -1;
 				item = elements[i];
-				VisibilityHelper.aiv(item);
+				VisibilityHelper.Show(item);
 				itemType = item.cff;
 				itemButton = item.fzx();
 
@@ -156,7 +156,7 @@ namespace App.Controls
 					CaptureSession.bitmapHookEnabled = true;
 					if (!AppConfig.bbh && StatusManager.EnableLogging)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 						CaptureSession.bitmapHookEnabled = false;
 					}
 				}
@@ -168,12 +168,12 @@ namespace App.Controls
 					// example, with bio = 2, slots 4 to 11 are hidden and slots 1 to 3 stay shown.
 					// Slot numbers 1 and 12 or higher are never hidden by this rule.
 					if (item.chh() > 1 && item.chh() < 12 && item.chh() > AppConfig.bio + 1)
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 				}
 				else if (item is ImagePreview)
 				{
 					if (!AppConfig.bjg)
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 				}
 				else if (item is EditorItem)
 				{
@@ -275,11 +275,11 @@ namespace App.Controls
 				{
 					if (itemButton == ActionCode.Previous_Item)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Next_Item)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 				}
 
@@ -288,22 +288,22 @@ namespace App.Controls
 				if (itemButton == ActionCode.Cancel)
 				{
 					if (!PageProcessor.brh && item.cff != global::ElementKind.Clip_Image)
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 				}
 				else if (itemButton == ActionCode.Back)
 				{
 					if (!PageProcessor.bri && item.cff != global::ElementKind.Clip_Image)
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 				}
 				else if (itemButton == ActionCode.Next)
 				{
 					if (!PageProcessor.brj && item.cff != global::ElementKind.Clip_Image)
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 				}
 				else if (itemButton == ActionCode.OK)
 				{
 					if (!PageProcessor.brk && item.cff != global::ElementKind.Clip_Image)
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 				}
 
 				// Items past the configured count are hidden. sizeCount and placedCount count in
@@ -315,13 +315,13 @@ namespace App.Controls
 					{
 						sizeCount++;
 						if (sizeCount > AppConfig.azl)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 					else if (itemType == global::ElementKind.Placed_Picture)
 					{
 						placedCount++;
 						if (placedCount > AppConfig.azl)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080723072))
@@ -330,13 +330,13 @@ namespace App.Controls
 					{
 						sizeCount++;
 						if (sizeCount > AppConfig.azg)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 					else if (itemType == global::ElementKind.Canvas)
 					{
 						placedCount++;
 						if (placedCount > AppConfig.azg)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080723027))
@@ -344,17 +344,17 @@ namespace App.Controls
 					if (!AppConfig.aza)
 					{
 						if (itemType == global::ElementKind.Game_Button || itemType == global::ElementKind.One_Line_Text)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 					if (!AppConfig.azb)
 					{
 						if (itemType == global::ElementKind.Game_Banner || itemType == global::ElementKind.One_Line_Timer_Text)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 					if (!AppConfig.azc)
 					{
 						if (itemType == global::ElementKind.Music_List || itemType == global::ElementKind.Multy_Line_Text)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080723343))
@@ -362,25 +362,25 @@ namespace App.Controls
 					if (AppConfig.IsAnyModeActive())
 					{
 						if (itemType == global::ElementKind.Print_Layout)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.Print_Number_Button)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.Balloon)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.Picture)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.Balloon_Text)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.Decoration)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.Decoration_Number)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.Frame)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.Default)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.Select_All)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 
 						if (AppConfig.IsModeOne() || AppConfig.IsModeFive())
 						{
@@ -420,37 +420,37 @@ namespace App.Controls
 						if (!AppConfig.big)
 						{
 							if (itemType == global::ElementKind.Print_Layout)
-								VisibilityHelper.aiw(item);
+								VisibilityHelper.Hide(item);
 							else if (itemType == global::ElementKind.Print_Number_Button)
-								VisibilityHelper.aiw(item);
+								VisibilityHelper.Hide(item);
 						}
 						if (!AppConfig.bii)
 						{
 							if (itemType == global::ElementKind.Balloon)
-								VisibilityHelper.aiw(item);
+								VisibilityHelper.Hide(item);
 							else if (itemType == global::ElementKind.Picture)
-								VisibilityHelper.aiw(item);
+								VisibilityHelper.Hide(item);
 						}
 						if (!AppConfig.bij)
 						{
 							if (itemType == global::ElementKind.Balloon_Text)
-								VisibilityHelper.aiw(item);
+								VisibilityHelper.Hide(item);
 							else if (itemType == global::ElementKind.Decoration)
-								VisibilityHelper.aiw(item);
+								VisibilityHelper.Hide(item);
 						}
 						if (!AppConfig.bik)
 						{
 							if (itemType == global::ElementKind.Decoration_Number)
-								VisibilityHelper.aiw(item);
+								VisibilityHelper.Hide(item);
 							else if (itemType == global::ElementKind.Frame)
-								VisibilityHelper.aiw(item);
+								VisibilityHelper.Hide(item);
 						}
 						if (!AppConfig.bil)
 						{
 							if (itemType == global::ElementKind.Default)
-								VisibilityHelper.aiw(item);
+								VisibilityHelper.Hide(item);
 							else if (itemType == global::ElementKind.Select_All)
-								VisibilityHelper.aiw(item);
+								VisibilityHelper.Hide(item);
 						}
 
 						if (itemType == global::ElementKind.Frame_Button)
@@ -468,7 +468,7 @@ namespace App.Controls
 					if (AppConfig.ayy > 3)
 					{
 						if ((itemButton == ActionCode.Previous_Item) || (itemButton == ActionCode.Next_Item))
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 
 					if (itemButton == ActionCode.More || itemButton == ActionCode.Previous)
@@ -479,7 +479,7 @@ namespace App.Controls
 						// in the list, or this line dereferences the page left from a previous
 						// call.
 						if (currentPage.gat() * currentPage.gau() >= currentPage.cnq.Count)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080723391))
@@ -493,13 +493,13 @@ namespace App.Controls
 					if (AppConfig.ayy > 3)
 					{
 						if ((itemButton == ActionCode.Previous_Item) || (itemButton == ActionCode.Next_Item))
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 
 					if (itemButton == ActionCode.More || itemButton == ActionCode.Previous)
 					{
 						if (currentPage.gat() * currentPage.gau() >= currentPage.cnq.Count)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080723402))
@@ -512,13 +512,13 @@ namespace App.Controls
 					if (AppConfig.ayy > 3)
 					{
 						if ((itemButton == ActionCode.Previous_Item) || (itemButton == ActionCode.Next_Item))
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 
 					if (itemButton == ActionCode.More || itemButton == ActionCode.Previous)
 					{
 						if (currentPage.gat() * currentPage.gau() >= currentPage.cnq.Count)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080723296))
@@ -533,7 +533,7 @@ namespace App.Controls
 					if (itemType == global::ElementKind.Intro_Image)
 					{
 						if (AppConfig.bbv[4] == StringTable.Get(-2080720478) || AppConfig.bbv[4] == StringTable.Get(-2080720468))
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (AppConfig.bbx)
 							index = 42;
 						else
@@ -542,7 +542,7 @@ namespace App.Controls
 					else if (itemType == global::ElementKind.Frame)
 					{
 						if (AppConfig.bbv[3] == StringTable.Get(-2080720488))
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else
 							item.__n2544fd63f028592c41b1fc6a(AppConfig.bbv[1]);
 					}
@@ -551,7 +551,7 @@ namespace App.Controls
 						if (AppConfig.bbv[3] == StringTable.Get(-2080720508))
 						{
 							item.__n0d262f0d019f69c249cb1843();
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						}
 						else
 						{
@@ -565,12 +565,12 @@ namespace App.Controls
 					if (itemButton == ActionCode.Skip)
 					{
 						if (AppConfig.bbv[7] == StringTable.Get(-2080720497))
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Video_Answer || itemButton == ActionCode.Text_Answer)
 					{
 						if (AppConfig.bbv[4] != StringTable.Get(-2080720478))
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 
 					if (itemType == global::ElementKind.Keyboard_Button || itemType == global::ElementKind.Keyboard_1_Button)
@@ -581,12 +581,12 @@ namespace App.Controls
 							// auh. For example, with 5 entries, codes 40 to 44 are labelled from
 							// auh[0] to auh[4], and any code above 44 is hidden.
 							if ((int)itemButton > 40 + Enumerable.Count(AppConfig.auh) - 1)
-								VisibilityHelper.aiw(item);
+								VisibilityHelper.Hide(item);
 							else if (itemType == global::ElementKind.Keyboard_Button)
 								item.__n2544fd63f028592c41b1fc6a(StringTable.Get(-2080720773) + AppConfig.auh[(int)itemButton - 40]);
 						}
 						else
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080723225))
@@ -607,7 +607,7 @@ namespace App.Controls
 						// negative. The tile and the required flag are kept so that later handling
 						// can use them.
 						if (!(AppConfig.bih && AppConfig.bhw <= 0))
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080723238))
@@ -622,7 +622,7 @@ namespace App.Controls
 						actionTile = item;
 						deferredRequired = AppConfig.bim;
 						if (!(AppConfig.bim && AppConfig.bhw <= 0))
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080723206))
@@ -630,7 +630,7 @@ namespace App.Controls
 					if (itemType == global::ElementKind.Frame)
 					{
 						if (AppConfig.bbv[3] == StringTable.Get(-2080720488))
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else
 							item.__n2544fd63f028592c41b1fc6a(AppConfig.bbv[1]);
 					}
@@ -642,19 +642,19 @@ namespace App.Controls
 					if (AppConfig.bbx)
 					{
 						if (itemType == global::ElementKind.Mini_Game_Share_Button)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.Choice_Multi_Text)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.None)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.Changer_Warter_Mark)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.Static_Gift_Image)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 					else if (itemType == global::ElementKind.Share_URL)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080723308))
@@ -662,16 +662,16 @@ namespace App.Controls
 					if (!AppConfig.bkm)
 					{
 						if (itemType == global::ElementKind.Game_Button)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.One_Line_Text)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 					if (!AppConfig.bkn)
 					{
 						if (itemType == global::ElementKind.Game_Banner)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.One_Line_Timer_Text)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080723321))
@@ -686,15 +686,15 @@ namespace App.Controls
 					}
 					else if (itemButton == ActionCode.Redo)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Keep)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 					else if (itemType == global::ElementKind.Changer_Warter_Mark)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080724658))
@@ -705,15 +705,15 @@ namespace App.Controls
 					}
 					else if (itemButton == ActionCode.Redo)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Keep)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 					else if (itemType == global::ElementKind.Changer_Warter_Mark)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080724616))
@@ -724,15 +724,15 @@ namespace App.Controls
 					}
 					else if (itemButton == ActionCode.Redo)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Keep)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 					else if (itemType == global::ElementKind.Changer_Warter_Mark)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080724631))
@@ -759,15 +759,15 @@ namespace App.Controls
 					}
 					else if (itemButton == ActionCode.Redo)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Keep)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 					else if (itemType == global::ElementKind.Changer_Warter_Mark)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080724644))
@@ -775,14 +775,14 @@ namespace App.Controls
 					if (AppConfig.bbx)
 					{
 						if (itemType == global::ElementKind.Viewer_Text)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 					else
 					{
 						if (itemType == global::ElementKind.E_Mail_Address)
 						{
 							item.__nbb90f9c3010e172d07af3abd(string.Empty);
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						}
 					}
 
@@ -792,15 +792,15 @@ namespace App.Controls
 					}
 					else if (itemButton == ActionCode.Redo)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Keep)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 					else if (itemType == global::ElementKind.Changer_Warter_Mark)
 					{
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080724490))
@@ -811,33 +811,33 @@ namespace App.Controls
 						// used count avl has reached a nonzero limit bir. A limit of 0 never hides
 						// the button.
 						if (!AppConfig.beq)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (!AppConfig.bbh && AppConfig.beq && AppConfig.avl == AppConfig.bir && AppConfig.bir != 0)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Facebook)
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 				}
 				else if (CurrentMode == StringTable.Get(-2080724502))
 				{
 					if (itemButton == ActionCode.Print)
 					{
 						if (!AppConfig.bgj)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else
 							if (!AppConfig.bbh && AppConfig.bgj && AppConfig.avm == AppConfig.bit && AppConfig.bit != 0)
-								VisibilityHelper.aiw(item);
+								VisibilityHelper.Hide(item);
 					}
 
 					if (itemButton == ActionCode.Mail)
 					{
 						if (!AppConfig.ber)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (!AppConfig.bbh && AppConfig.ber && AppConfig.avj == AppConfig.bip && AppConfig.bip != 0)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Facebook)
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 				}
 				else if (CurrentMode == StringTable.Get(-2080724514))
 				{
@@ -860,12 +860,12 @@ namespace App.Controls
 					if (itemButton == ActionCode.Mail)
 					{
 						if (!AppConfig.bes)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (!AppConfig.bbh && AppConfig.bes && AppConfig.avk == AppConfig.biq && AppConfig.biq != 0)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Facebook)
-						VisibilityHelper.aiw(item);
+						VisibilityHelper.Hide(item);
 				}
 				else if (CurrentMode == StringTable.Get(-2080724568))
 				{
@@ -882,13 +882,13 @@ namespace App.Controls
 					if (!(AppConfig.fxl() && AppConfig.bgp))
 					{
 						if (itemType == global::ElementKind.Go_Change_Background)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemButton == ActionCode.No)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemButton == ActionCode.Yes)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 						else if (itemType == global::ElementKind.Changer_Warter_Mark)
-							VisibilityHelper.aiw(item);
+							VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080724906))

@@ -99,7 +99,7 @@ namespace App.Controls
             if (this.CanDisplay()) {
                 if (AppConfig.bbh) {
                     this.ScreenRect.Fill = null;
-                    VisibilityHelper.aiw(this.ScreenRect);
+                    VisibilityHelper.Hide(this.ScreenRect);
                     return;
                 }
                 // Showing the mirror sets isKeepDisplay, so hiding it later restarts the cycle
@@ -116,11 +116,11 @@ namespace App.Controls
                         DrawingHelpers.ConfigureSpinner(this.overlayPanel, this.Scene.__n22be929143aaa79fba8d1973(), this.Scene.__nb434cee65a34e22ec55370e5());
                     }
 
-                    VisibilityHelper.aiv(this.ScreenRect);
+                    VisibilityHelper.Show(this.ScreenRect);
                     this.isKeepDisplay = true;
                 } else {
                     this.ScreenRect.Fill = null;
-                    VisibilityHelper.aiw(this.ScreenRect);
+                    VisibilityHelper.Hide(this.ScreenRect);
                     if (this.isKeepDisplay) {
                         this.ResumeIfSuspended();
                     }
@@ -605,7 +605,7 @@ namespace App.Controls
                 if (AppConfig.aym) {
                     DrawingHelpers.ConfigureSpinner(this.overlayPanel, this.Scene.__n22be929143aaa79fba8d1973(), this.Scene.__nb434cee65a34e22ec55370e5());
                 } else {
-                    VisibilityHelper.aiw(this.overlayPanel);
+                    VisibilityHelper.Hide(this.overlayPanel);
                 }
             }
 
