@@ -300,7 +300,7 @@ public static partial class AppConfig
                 Error = LocalizationHelper.GetString(34);
                 break;
         }
-        MessageDialog.dsm(Error, false, false);
+        MessageDialog.Show(Error, false, false);
     }
 
     /// <summary>
@@ -386,7 +386,7 @@ public static partial class AppConfig
         }
         // The prompt appears only when something was collected. If the user answers negatively, or
         // nothing was collected, the method returns 1.
-        if ((error != string.Empty) && MessageDialog.dsm(error + StringTable.Get(-2080723618) + LocalizationHelper.GetString(35)))
+        if ((error != string.Empty) && MessageDialog.Show(error + StringTable.Get(-2080723618) + LocalizationHelper.GetString(35)))
         {
             return 2;
         }
@@ -778,7 +778,7 @@ public static partial class AppConfig
         string choose = fileInput;
         if ((atu > bbc) || (atv > bbd))
         {
-            if (MessageDialog.dsm(LocalizationHelper.GetString(878)))
+            if (MessageDialog.Show(LocalizationHelper.GetString(878)))
             {
                 if (CanWriteToFolder(Path.GetDirectoryName(fileInput)))
                 {
@@ -787,7 +787,7 @@ public static partial class AppConfig
                 }
                 else
                 {
-                    MessageDialog.dsm(LocalizationHelper.GetString(879) + StringTable.Get(-2080724216) + Path.GetDirectoryName(fileInput), false, false);
+                    MessageDialog.Show(LocalizationHelper.GetString(879) + StringTable.Get(-2080724216) + Path.GetDirectoryName(fileInput), false, false);
                 }
             }
         }
@@ -834,7 +834,7 @@ public static partial class AppConfig
         // A folder that cannot be written to only produces a message. Startup carries on.
         if (!CanWriteToFolder(azq))
         {
-            MessageDialog.dsm(StringTable.Get(-2080732058) + azq + StringTable.Get(-2080732099), false, false);
+            MessageDialog.Show(StringTable.Get(-2080732058) + azq + StringTable.Get(-2080732099), false, false);
         }
     }
 
@@ -1092,7 +1092,7 @@ public static partial class AppConfig
             DirectoryInfo _dirUpdatestemp = new DirectoryInfo(bac);
             if (_dirUpdatestemp.GetFiles().Count() > 0)
             {
-                if (MessageDialog.dsm(LocalizationHelper.GetString(39)))
+                if (MessageDialog.Show(LocalizationHelper.GetString(39)))
                 {
                     blt = true;
                     bdg = true;

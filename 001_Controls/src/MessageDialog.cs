@@ -28,5 +28,4 @@ public static class MessageDialog
     public static bool Confirm(string text, bool yesNo = true, bool question = true) => Show(text, yesNo, question);
     public static bool Display(string text, bool yesNo = true, bool question = true) => Show(text, yesNo, question);
     public static bool ShowMessage(string text, bool yesNo = true, bool question = true) => Show(text, yesNo, question);
-    public static bool dsm(string text, bool yesNo = true, bool question = true) => Show(text, yesNo, question);
 }

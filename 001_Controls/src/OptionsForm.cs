@@ -133,7 +133,7 @@ public sealed partial class OptionsForm : Form
 
     private void ShowInvalidValue()
     {
-        MessageDialog.dsm(LocalizationHelper.GetString(5660), false, false);
+        MessageDialog.Show(LocalizationHelper.GetString(5660), false, false);
     }
 
     private void EditListItem(object sender, EventArgs e)
@@ -383,7 +383,7 @@ public sealed partial class OptionsForm : Form
             // is shown and the box is set back to checked. So the box can only stay cleared while
             // a mode is active.
             var message = "Please read this carefully and make sure you fully agree with it.\r\n" + "\r\n" + "DOWNGRADE GUARD!\r\n" + "\r\n" + "When enabled, Downgrade Guard will disable existing RightBooth content " + "whenever RightBooth starts and then your configuration is saved if it has a different RightBooth version number stamped inside.\r\n" + "\r\n" + "This disables your existing templates and slideshow when RightBooth is " + "downgraded between major versions to make you aware of what there is to re-enable " + "because each major revision introduces changes to existing configuration items.\r\n" + "\r\n" + "This means that if you open a configuration saved using RightBooth 5, with Downgrade Guard " + "enabled, it will disable orphaned content in the configuration for features that were " + "introduced in RightBooth 6 and vice versa.\r\n" + "\r\n" + "IMPORTANT: It is strongly recommended that you BACK UP your RightBooth.42 file before " + "leaving Downgrade Guard enabled. This is because any changed settings will not be " + "recognized by previous versions of RightBooth.\r\n" + "\r\n" + "To be safe, enable BAcKup Configuration under the General area before making any changes.\r\n" + "\r\n" + "Are you sure you want to enable Downgrade Guard?";
-            MessageDialog.dsm(message, false, false);
+            MessageDialog.Show(message, false, false);
             // Setting Checked raises the box's change event again. Because it is now checked, this
             // condition fails on that second pass, so the message is not shown twice.
             miscCheck.Checked = true;

@@ -417,7 +417,7 @@ public sealed class SetupWizard: Form
     {
       // The dialog returns true when the operator chooses to stay, so the form closes only on the
       // other answer.
-      if (MessageDialog.dsm(LocalizationHelper.GetString(371) + StringTable.Get(-2080723618) + LocalizationHelper.GetString(372)))
+      if (MessageDialog.Show(LocalizationHelper.GetString(371) + StringTable.Get(-2080723618) + LocalizationHelper.GetString(372)))
         return;
       this.Close();
     }
@@ -436,7 +436,7 @@ public sealed class SetupWizard: Form
     {
       if (s == string.Empty)
         s = LocalizationHelper.GetString(373);
-      MessageDialog.dsm(s, false, false);
+      MessageDialog.Show(s, false, false);
     }
 
     /// <summary>
@@ -468,7 +468,7 @@ public sealed class SetupWizard: Form
             text = LocalizationHelper.GetString(375);
           }
           string str1 = text + StringTable.Get(-2080723618) + LocalizationHelper.GetString(376);
-          MessageDialog.dsm(str1, false, false);
+          MessageDialog.Show(str1, false, false);
           break;
         case 3:
           if (!this.videoCheck.Checked && !this.photoCheck.Checked && !this.extraOutputCheck.Checked)
@@ -854,7 +854,7 @@ public sealed class SetupWizard: Form
           str1 += AppConfig.GetDeviceLabel(3);
         }
         if (str1 != string.Empty)
-          MessageDialog.dsm(str1, false, false);
+          MessageDialog.Show(str1, false, false);
         Cursor.Current = Cursors.WaitCursor;
         this.Hide();
         AppConfig.ResetDefaults();
@@ -905,7 +905,7 @@ public sealed class SetupWizard: Form
         AppConfig.fxf();
         string str2 = LocalizationHelper.GetString(383) + StringTable.Get(-2080723618);
         string str3 = !AppConfig.bku ? str2 + LocalizationHelper.GetString(385) : str2 + LocalizationHelper.GetString(384);
-        MessageDialog.dsm(str3, false, false);
+        MessageDialog.Show(str3, false, false);
         this.LaunchRequested = true;
         this.LaunchCompleted = true;
         this.Close();
@@ -1072,7 +1072,7 @@ public sealed class SetupWizard: Form
     {
       if (this.printerCombo.SelectedIndex == -1)
       {
-        MessageDialog.dsm(LocalizationHelper.GetString(321), false, false);
+        MessageDialog.Show(LocalizationHelper.GetString(321), false, false);
       }
       else
       {

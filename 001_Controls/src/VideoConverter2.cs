@@ -96,7 +96,7 @@ public sealed class VideoConverter2
   }
   if (showfrm)
   {
-   if (MessageDialog.dsm(LocalizationHelper.GetString(514)))
+   if (MessageDialog.Show(LocalizationHelper.GetString(514)))
    {
     if (AppConfig.fwn())
     {
@@ -106,7 +106,7 @@ public sealed class VideoConverter2
      {
       File.Copy(PathHelper.ajb(PathLocation.Downloads) + StringTable.Get(-2080723137) + s3, AppConfig.azq + s3, true);
       File.Delete(PathHelper.ajb(PathLocation.Downloads) + StringTable.Get(-2080723137) + s3);
-      MessageDialog.dsm(LocalizationHelper.GetString(515), false, false);
+      MessageDialog.Show(LocalizationHelper.GetString(515), false, false);
       return true;
      }
     }

@@ -575,7 +575,7 @@ namespace App.Controls
 				// the dialog stays open.
 				if (parts.Count() < 5)
 				{
-					MessageDialog.dsm(LocalizationHelper.GetString(1009), false, false);
+					MessageDialog.Show(LocalizationHelper.GetString(1009), false, false);
 					IsConfirmed = false;
 					return;
 				}
