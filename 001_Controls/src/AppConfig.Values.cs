@@ -557,8 +557,8 @@ internal sealed class ImageResources
 public sealed class ImagePreview : BaseItem
 {
     private Canvas canvas = new Canvas();
-    private s mainImage = new s();
-    private s overlayImage = new s();
+    private HitTestImage mainImage = new HitTestImage();
+    private HitTestImage overlayImage = new HitTestImage();
     private string overlayName = string.Empty;
     private double overlayWidth;
     private double overlayHeight;
@@ -585,7 +585,7 @@ public sealed class ImagePreview : BaseItem
             var path = AppConfig.bas + "\\" + Path.GetFileName(ImagePath);
             if (File.Exists(path))
             {
-                mainImage.abi(path, __nbb90f9c3010e172d07af3abd());
+                mainImage.LoadImage(path, __nbb90f9c3010e172d07af3abd());
             }
             PositionOverlay(true);
         }
@@ -594,14 +594,14 @@ public sealed class ImagePreview : BaseItem
             var backPath = Path.GetDirectoryName(ImagePath) + "\\" + Path.GetFileNameWithoutExtension(ImagePath) + "_back" + Path.GetExtension(ImagePath);
             if (File.Exists(backPath))
             {
-                mainImage.abi(backPath, __nbb90f9c3010e172d07af3abd());
+                mainImage.LoadImage(backPath, __nbb90f9c3010e172d07af3abd());
             }
         }
     }
 
     public void ShowCurrentImage()
     {
-        mainImage.abi(ImagePath, __nbb90f9c3010e172d07af3abd());
+        mainImage.LoadImage(ImagePath, __nbb90f9c3010e172d07af3abd());
         PositionOverlay(false);
     }
 
@@ -664,7 +664,7 @@ public sealed class ImagePreview : BaseItem
 		double height = __nb434cee65a34e22ec55370e5();
 		if (this.mainImage.Stretch == System.Windows.Media.Stretch.Uniform)
 		{
-			AppConfig.bmp((double)this.mainImage.abf.PixelWidth, (double)this.mainImage.abf.PixelHeight, ViewWidth, __nb434cee65a34e22ec55370e5(), out width, out height);
+			AppConfig.bmp((double)this.mainImage.bitmap.PixelWidth, (double)this.mainImage.bitmap.PixelHeight, ViewWidth, __nb434cee65a34e22ec55370e5(), out width, out height);
 		}
 		else if (ViewWidth < __nb434cee65a34e22ec55370e5())
 		{

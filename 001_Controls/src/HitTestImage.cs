@@ -44,6 +44,9 @@ public sealed class HitTestImage : Image
 		return pixelHeight;
 	}
 
+	/// <summary>
+	/// A thumbnail panel calls this after drawing a new bitmap into Source.
+	/// </summary>
 	public void CacheBitmapSize()
 	{
 		// Source must be a BitmapSource, or the cast throws.
@@ -160,16 +163,4 @@ public sealed class HitTestImage : Image
 		// Returning null lets the click fall through.
 		return null;
 	}
-
-	/// <summary>
-	/// The names ImagePreview uses (as class s): abf for bitmap, abi for LoadImage.
-	/// </summary>
-	public BitmapSource abf => bitmap;
-
-	public bool abi(string file, int fileType) => LoadImage(file, fileType);
-
-	/// <summary>
-	/// A thumbnail panel calls this after drawing a new bitmap into Source.
-	/// </summary>
-	public void fvb() => CacheBitmapSize();
 }

@@ -224,6 +224,6 @@ public class ThumbnailGenerator : ContentPanel
         RenderTargetBitmap bitmap = new RenderTargetBitmap(cof * 2 + gau() * ((int)ItemWidth() + com()) - com(), cof * 2 + gat() * ((int)ItemHeight() + com()) - com(), 96, 96, PixelFormats.Pbgra32);
         bitmap.Render(visual);
         drb.Source = bitmap;
-        drb.fvb();
+        drb.CacheBitmapSize();
     }
 }

@@ -150,7 +150,7 @@ public class ContentPanel : BaseItem
         System.Windows.Media.Imaging.RenderTargetBitmap bitmap = new System.Windows.Media.Imaging.RenderTargetBitmap(Math.Max(1, (int)InUsedWidth), Math.Max(1, (int)InUsedHeight), 96, 96, PixelFormats.Pbgra32);
         bitmap.Render(visual);
         drb.Source = bitmap;
-        drb.fvb();
+        drb.CacheBitmapSize();
     }
 
     /// <summary>
