@@ -4,7 +4,7 @@ using System.Windows.Media.Animation;
 
 /// <summary>
 /// Shows, hides, enables and disables elements of the WPF windows. A hidden element keeps its place
-/// in the layout. Some files call the same members by other names (ais, aiu, fvd, Reveal,
+/// in the layout. Some files call the same members by other names (Reveal,
 /// Register, Refresh); those forward here.
 /// </summary>
 public static class VisibilityHelper
@@ -48,9 +48,6 @@ public static class VisibilityHelper
         element.BeginAnimation(UIElement.OpacityProperty, new DoubleAnimation(0.2, 1.0, TimeSpan.FromSeconds(0.5)) { FillBehavior = FillBehavior.Stop });
     }
 
-    public static void ais(UIElement element, bool visible) => SetVisible(element, visible);
-    public static void fvd(UIElement element) => Enable(element);
-    public static void aiu(UIElement element) => Disable(element);
     public static void Reveal(UIElement element) => Enable(element);
     public static void Register(UIElement element) => Hide(element);
     public static void Refresh(UIElement element) => Show(element);

@@ -78,7 +78,7 @@ namespace App.Controls
 			LocalizationHelper.TranslateVisualTree(GridCanvas);
 			ReleaseOnClose = releaseOnClose;
 			thumbnailSuffix = StringTable.Get(-2080719884);
-			VisibilityHelper.aiu(OkButton);
+			VisibilityHelper.Disable(OkButton);
 			generateThumbnails = createThumbnails;
 			showMediaBadges = showMediaInfo;
 			if (!showHome)
@@ -199,7 +199,7 @@ namespace App.Controls
 			{
 				VisibilityHelper.Hide(FolderList);
 			}
-			VisibilityHelper.ais(CancelButton, showCancel);
+			VisibilityHelper.SetVisible(CancelButton, showCancel);
 			// The constructor blocks here until the window closes, so callers read SelectedFiles
 			// and IsConfirmed once it returns.
 			ShowDialog();
@@ -220,14 +220,14 @@ namespace App.Controls
 			{
 				ItemChecked[i] = false;
 			}
-			VisibilityHelper.aiu(OkButton);
+			VisibilityHelper.Disable(OkButton);
 		}
 
 		private void ResetSelection()
 		{
 			ItemChecked.Clear();
 			ClearHighlights();
-			VisibilityHelper.aiu(OkButton);
+			VisibilityHelper.Disable(OkButton);
 		}
 
 		private void UpdateOkButton()
@@ -236,11 +236,11 @@ namespace App.Controls
 			{
 				if (ItemChecked[i])
 				{
-					VisibilityHelper.fvd(OkButton);
+					VisibilityHelper.Enable(OkButton);
 					return;
 				}
 			}
-			VisibilityHelper.aiu(OkButton);
+			VisibilityHelper.Disable(OkButton);
 		}
 
 		private void Item_MouseDown(object sender, RoutedEventArgs e)
