@@ -564,8 +564,8 @@ public sealed class ImagePreview : BaseItem
     private double overlayHeight;
     public ImagePreview()
     {
-        cfj = default(Card);
-        dtc(canvas);
+        CardType = default(Card);
+        SetContent(canvas);
         canvas.Children.Add(mainImage);
         canvas.Children.Add(overlayImage);
         overlayImage.IsHitTestVisible = false;
@@ -585,7 +585,7 @@ public sealed class ImagePreview : BaseItem
             var path = AppConfig.bas + "\\" + Path.GetFileName(ImagePath);
             if (File.Exists(path))
             {
-                mainImage.LoadImage(path, __nbb90f9c3010e172d07af3abd());
+                mainImage.LoadImage(path, ImageSize);
             }
             PositionOverlay(true);
         }
@@ -594,14 +594,14 @@ public sealed class ImagePreview : BaseItem
             var backPath = Path.GetDirectoryName(ImagePath) + "\\" + Path.GetFileNameWithoutExtension(ImagePath) + "_back" + Path.GetExtension(ImagePath);
             if (File.Exists(backPath))
             {
-                mainImage.LoadImage(backPath, __nbb90f9c3010e172d07af3abd());
+                mainImage.LoadImage(backPath, ImageSize);
             }
         }
     }
 
     public void ShowCurrentImage()
     {
-        mainImage.LoadImage(ImagePath, __nbb90f9c3010e172d07af3abd());
+        mainImage.LoadImage(ImagePath, ImageSize);
         PositionOverlay(false);
     }
 
@@ -640,7 +640,7 @@ public sealed class ImagePreview : BaseItem
 		}
 		else
 		{
-			string text = AppConfig.GetStatusText(fzx());
+			string text = AppConfig.GetStatusText(GetAction());
 
 			this.overlayImage.Source = DrawingHelpers.LoadImage(AppConfig.bau + this.overlayName + "\\" + text + ".png");
 
@@ -661,27 +661,27 @@ public sealed class ImagePreview : BaseItem
 		var array = ImagePath.Split('#');
 
 		double width = ViewWidth;
-		double height = __nb434cee65a34e22ec55370e5();
+		double height = Height;
 		if (this.mainImage.Stretch == System.Windows.Media.Stretch.Uniform)
 		{
-			AppConfig.bmp((double)this.mainImage.bitmap.PixelWidth, (double)this.mainImage.bitmap.PixelHeight, ViewWidth, __nb434cee65a34e22ec55370e5(), out width, out height);
+			AppConfig.bmp((double)this.mainImage.bitmap.PixelWidth, (double)this.mainImage.bitmap.PixelHeight, ViewWidth, Height, out width, out height);
 		}
-		else if (ViewWidth < __nb434cee65a34e22ec55370e5())
+		else if (ViewWidth < Height)
 		{
 			width = ViewWidth;
-			height = __nb434cee65a34e22ec55370e5();
+			height = Height;
 		}
 		else
 		{
-			width = __nb434cee65a34e22ec55370e5();
-			height = __nb434cee65a34e22ec55370e5();
+			width = Height;
+			height = Height;
 		}
 		double left;
 		double top;
 		if (array.Length < 4)
 		{
 			left = (ViewWidth - 0.75 * width) / 2.0;
-			top = (__nb434cee65a34e22ec55370e5() - 0.75 * height) / 2.0;
+			top = (Height - 0.75 * height) / 2.0;
 			this.overlayImage.Width = 0.75 * width;
 			this.overlayImage.Height = 0.75 * height;
 			DrawingHelpers.SetCanvasPosition(this.overlayImage, left, top);
@@ -695,11 +695,11 @@ public sealed class ImagePreview : BaseItem
 				offset += Convert.ToInt32(array[3]) * width / 100.0;
 			}
 
-			AppConfig.bmp(this.overlayWidth, this.overlayHeight, ViewWidth, __nb434cee65a34e22ec55370e5(), out width, out height);
+			AppConfig.bmp(this.overlayWidth, this.overlayHeight, ViewWidth, Height, out width, out height);
 			this.overlayImage.Width = size;
 			this.overlayImage.Height = size;
 			left = (ViewWidth - size) / 2.0;
-			top = (__nb434cee65a34e22ec55370e5() - height) / 2.0 + offset;
+			top = (Height - height) / 2.0 + offset;
 			DrawingHelpers.SetCanvasPosition(this.overlayImage, left, top);
 		}
 	}
@@ -723,7 +723,7 @@ public sealed class ImagePreview : BaseItem
 		set
 		{
 			base.ViewHeight = value;
-			this.chg(this.mainImage);
+			this.UpdateElementSize(this.mainImage);
 			this.PositionOverlay(false);
 		}
 	}
@@ -733,7 +733,7 @@ public sealed class ImagePreview : BaseItem
 		set
 		{
 			base.ViewWidth = value;
-			this.chg(this.mainImage);
+			this.UpdateElementSize(this.mainImage);
 			this.PositionOverlay(false);
 		}
 	}
@@ -775,8 +775,8 @@ public sealed class ImagePreview : BaseItem
 	public override void SetCursor(System.Windows.Input.Cursor cursor)
 	{
 		base.SetCursor(cursor);
-		this.chg(this.mainImage, cursor);
-		this.chg(this.overlayImage, cursor);
+		this.ApplyCursor(this.mainImage, cursor);
+		this.ApplyCursor(this.overlayImage, cursor);
 	}
 
 	public override void Reset()
@@ -785,7 +785,7 @@ public sealed class ImagePreview : BaseItem
 		this.SetOverlay(string.Empty);
 		this.ImagePath = "((WebLink))";
 
-		this.cfi = false;
+		this.IsScalable = false;
 
 		this.UseUniformStretch = true;
 	}

@@ -17,7 +17,7 @@ public sealed class ClockWidget : TextEditorPanel
 
     public ClockWidget()
     {
-        cfj = Card.Clock;
+        CardType = Card.Clock;
         Timer.Interval = TimeSpan.FromSeconds(1);
         Timer.Tick += new EventHandler(this.Timer_Tick);
         // One manual tick fills the text at once instead of leaving it blank until the first

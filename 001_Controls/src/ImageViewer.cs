@@ -29,7 +29,7 @@ public sealed class ImageViewer : BaseItem
 
     public ImageViewer()
     {
-        cfj = Card.ImageView;
+        CardType = Card.ImageView;
 
         imgImageView = new Image();
         imgImageView.MouseDown += new MouseButtonEventHandler(this.imgImageView_MouseDown);
@@ -39,8 +39,8 @@ public sealed class ImageViewer : BaseItem
         imgImageView.RenderTransform = scaleMosaic;
         AppConfig.awd.AddTargetImage(imgImageView);
 
-        this.cdl.Children.Add(imgImageView);
-        dtc(this.cdl);
+        this.ContentCanvas.Children.Add(imgImageView);
+        SetContent(this.ContentCanvas);
 
         // ApplyDefaults calls SetOrientation, which needs imgImageView, so the image must be
         // created first.
@@ -98,7 +98,7 @@ public sealed class ImageViewer : BaseItem
             imgImageView.Stretch = Stretch.Fill;
         }
 
-        chk();
+        displayResize();
     }
 
 
@@ -131,7 +131,7 @@ public sealed class ImageViewer : BaseItem
     public override void OnWidthChanged(double value)
     {
         base.OnWidthChanged(value);
-        this.chg(imgImageView);
+        this.UpdateElementSize(imgImageView);
     }
 
     /////////////////////////////////////////////////////////////////////////////////////////
@@ -139,7 +139,7 @@ public sealed class ImageViewer : BaseItem
     public override void OnHeightChanged(double value)
     {
         base.OnHeightChanged(value);
-        this.chg(imgImageView);
+        this.UpdateElementSize(imgImageView);
     }
 
     /////////////////////////////////////////////////////////////////////////////////////////
@@ -172,7 +172,7 @@ public sealed class ImageViewer : BaseItem
         base.SetCursor(value);
         if (this.imgImageView != null)
         {
-            this.chg(imgImageView, value);
+            this.ApplyCursor(imgImageView, value);
         }
     }
 

@@ -24,9 +24,9 @@ public class TextEditorPanel : BaseItem
 
 	public TextEditorPanel()
 	{
-		cfj = Card.Text;
-		dtc(cdl);
-		cdl.Children.Add(textArea);
+		CardType = Card.Text;
+		SetContent(ContentCanvas);
+		ContentCanvas.Children.Add(textArea);
 	}
 
 	public override void ApplyLayout()
@@ -64,30 +64,30 @@ public class TextEditorPanel : BaseItem
 		// While AppConfig.bbg is set, width and offsets are not updated.
 		if (!AppConfig.bbg)
 		{
-			if (__n2544fd63f028592c41b1fc6a())
+			if (GetShowBorder())
 			{
-				// If the item is narrower than chl(), the text area takes chl() as its width
+				// If the item is narrower than GetMinSize(), the text area takes GetMinSize() as its width
 				// rather than shrinking further.
-				if (base.Width < chl())
+				if (base.Width < GetMinSize())
 				{
-					textArea.Width = chl();
+					textArea.Width = GetMinSize();
 				}
 				else
 				{
 					// Both offsets are taken off each side; a 300 width with values 10 and 5 gives
 					// 300 - 30 = 270.
-					textArea.Width = base.Width - (__n0d262f0d019f69c249cb1843() + __n33879b508325fb57095d560a()) * 2.0;
+					textArea.Width = base.Width - (GetBorderThickness() + GetPadding()) * 2.0;
 				}
-				textArea.ajt = __n0d262f0d019f69c249cb1843();
+				textArea.ajt = GetBorderThickness();
 			}
 			else
 			{
 				// Otherwise only the second value is removed from each side and the first offset
 				// is zero.
-				textArea.Width = base.Width - __n33879b508325fb57095d560a() * 2.0;
+				textArea.Width = base.Width - GetPadding() * 2.0;
 				textArea.ajt = 0.0;
 			}
-			textArea.aju = __n33879b508325fb57095d560a();
+			textArea.aju = GetPadding();
 			textArea.ajz();
 		}
 	}
@@ -154,7 +154,7 @@ public class TextEditorPanel : BaseItem
 
 	private void RefreshForeground()
 	{
-		textArea.Foreground = fzy();
+		textArea.Foreground = GetForegroundBrush();
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
@@ -218,9 +218,9 @@ public class TextEditorPanel : BaseItem
 	[System.Runtime.CompilerServices.SpecialName]
 	public override void SetValue(string value)
 	{
-		// When cfh is set and AppConfig.bmp(1, false) is false, the item is moved far off screen
+		// When IsLocked is set and AppConfig.bmp(1, false) is false, the item is moved far off screen
 		// instead of being filled.
-		if (cfh && !AppConfig.bmp(1, false))
+		if (IsLocked && !AppConfig.bmp(1, false))
 		{
 			Left = 100000.0;
 			return;
@@ -229,17 +229,17 @@ public class TextEditorPanel : BaseItem
 		{
 			if (UseOffset)
 			{
-				textArea.Text = AppConfig.bmp(AppConfig.bmt(ResourceIndex + AppConfig.ayy), fzx());
+				textArea.Text = AppConfig.bmp(AppConfig.bmt(ResourceIndex + AppConfig.ayy), GetAction());
 			}
 			else
 			{
-				textArea.Text = AppConfig.bmp(AppConfig.bmt(ResourceIndex), fzx());
+				textArea.Text = AppConfig.bmp(AppConfig.bmt(ResourceIndex), GetAction());
 			}
 		}
 		else if (ResourceIndex == -5)
 		{
-			// Index -5 indexes AppConfig.azm by fzx() minus 80, so fzx() below 80 throws.
-			textArea.Text = AppConfig.azm[(int)fzx() - 80].ToString();
+			// Index -5 indexes AppConfig.azm by GetAction() minus 80, so GetAction() below 80 throws.
+			textArea.Text = AppConfig.azm[(int)GetAction() - 80].ToString();
 		}
 		else if (ResourceIndex == -99)
 		{
@@ -258,14 +258,14 @@ public class TextEditorPanel : BaseItem
 		}
 		else
 		{
-			string text = AppConfig.bmz(cdn);
-			// A non-empty AppConfig.bmz(cdn) overrides the passed value, and only this branch
+			string text = AppConfig.bmz(TextKey);
+			// A non-empty AppConfig.bmz(TextKey) overrides the passed value, and only this branch
 			// updates storedText.
 			if (text == string.Empty)
 			{
 				text = value;
 			}
-			textArea.Text = AppConfig.bmp(text, fzx());
+			textArea.Text = AppConfig.bmp(text, GetAction());
 			storedText = text;
 		}
 		RefreshTextLayout();
@@ -278,7 +278,7 @@ public class TextEditorPanel : BaseItem
 		stringBuilder.AppendLine(StringTable.Get(-2080738417) + ResourceIndex);
 		stringBuilder.AppendLine(StringTable.Get(-2080738689) + UseOffset.ToString());
 		stringBuilder.AppendLine(StringTable.Get(-2080738822) + AppConfig.fya(GetValue()));
-		stringBuilder.AppendLine(chp());
+		stringBuilder.AppendLine(DescribeText());
 		return stringBuilder.ToString();
 	}
 
@@ -302,8 +302,8 @@ public class TextEditorPanel : BaseItem
 			SetValue(AppConfig.fye(value));
 			return;
 		}
-		// chh gets the name before the base class and stops the chain when it returns true.
-		if (chh(name, value))
+		// TryTextAttribute gets the name before the base class and stops the chain when it returns true.
+		if (TryTextAttribute(name, value))
 		{
 			return;
 		}
@@ -313,7 +313,7 @@ public class TextEditorPanel : BaseItem
 	public override void ApplyCursor(Cursor cursor)
 	{
 		base.ApplyCursor(cursor);
-		chg(textArea, cursor);
+		ApplyCursor(textArea, cursor);
 	}
 
 	public override void ResetDefaults()
@@ -324,16 +324,16 @@ public class TextEditorPanel : BaseItem
 		textArea.Height = double.NaN;
 		textArea.ajs = 4;
 		OnBoldChanged(true);
-		cfi = true;
-		__n2df58ca4778618567b886695(false);
-		__n2df58ca4778618567b886695(0);
+		IsScalable = true;
+		OnItalicChanged(false);
+		OnColorIndexChanged(0);
 		RefreshTextLayout();
 	}
 
 	public void CreateEditor()
 	{
 		editBox = new TextBox();
-		dtc(editBox);
+		SetContent(editBox);
 		editBox.Text = textArea.Text;
 		// The editor is sized to the item as it is now and does not follow later resizes.
 		editBox.Width = base.Width;

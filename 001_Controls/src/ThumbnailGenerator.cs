@@ -15,7 +15,7 @@ public class ThumbnailGenerator : ContentPanel
 {
     public ThumbnailGenerator()
     {
-        cfj = Card.MoviePlayer;
+        CardType = Card.MoviePlayer;
     }
 
     /// <summary>

@@ -164,7 +164,7 @@ namespace App.Controls
 					preview.IsHitTestVisible = false;
 					GridCanvas.Children.Add(preview);
 					MediaBadges.Add(preview);
-					preview.chg(gridLeft + (double)(i % columns * (thumbWidth + 5)) + 5.0, 20 + i / columns * (thumbHeight + 5) + thumbHeight - thumbWidth / 3 - 5, thumbWidth / 3, thumbWidth / 3, 1.0, 0.0);
+					preview.SetBounds(gridLeft + (double)(i % columns * (thumbWidth + 5)) + 5.0, 20 + i / columns * (thumbHeight + 5) + thumbHeight - thumbWidth / 3 - 5, thumbWidth / 3, thumbWidth / 3, 1.0, 0.0);
 					TextBlock textBlock = new TextBlock();
 					textBlock.Text = LocalizationHelper.GetString(1008);
 					textBlock.FontFamily = new FontFamily(AppConfig.bkd);
@@ -309,7 +309,7 @@ namespace App.Controls
 				}
 				else
 				{
-					targetRatio = AppConfig.avy.fhk.__n22be929143aaa79fba8d1973() / AppConfig.avy.fhk.__nb434cee65a34e22ec55370e5();
+					targetRatio = AppConfig.avy.fhk.Width / AppConfig.avy.fhk.Height;
 					VisibilityHelper.Show(AspectFilterCheckBox);
 					AspectFilterCheckBox.Content = LocalizationHelper.GetString(1007);
 				}
@@ -425,7 +425,7 @@ namespace App.Controls
 				if (parts.Count() > 4)
 				{
 					badge.ImagePath = AppConfig.FindMatchingFile(parts[2]);
-					badge.chg(ActionCode.Video);
+					badge.SetAction(ActionCode.Video);
 					badge.SetOverlay(parts[3]);
 					textBlock.Foreground = (SolidColorBrush)new BrushConverter().ConvertFromString(parts[1]);
 					VisibilityHelper.Show(badge);

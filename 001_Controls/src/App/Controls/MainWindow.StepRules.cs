@@ -43,12 +43,12 @@ namespace App.Controls
 			// without a check.
 			if (CurrentMode == StringTable.Get(-2080723445))
 			{
-				PageProcessor.chg(ActionCode.Next);
+				PageProcessor.SetAction(ActionCode.Next);
 				if (AppConfig.bbv != null)
 				{
 					if (AppConfig.bbv[4] == StringTable.Get(-2080720478) || AppConfig.bbv[4] == StringTable.Get(-2080720468))
 					{
-						PageProcessor.chg(ActionCode.Nothing);
+						PageProcessor.SetAction(ActionCode.Nothing);
 					}
 				}
 			}
@@ -120,16 +120,16 @@ namespace App.Controls
 			if (CurrentMode == StringTable.Get(-2080723225))
 			{
 				if (AppConfig.bih)
-					PageProcessor.chg(ActionCode.Next);
+					PageProcessor.SetAction(ActionCode.Next);
 				else
-					PageProcessor.chg(ActionCode.Nothing);
+					PageProcessor.SetAction(ActionCode.Nothing);
 			}
 			else if (CurrentMode == StringTable.Get(-2080723238))
 			{
 				if (AppConfig.bim)
-					PageProcessor.chg(ActionCode.Next);
+					PageProcessor.SetAction(ActionCode.Next);
 				else
-					PageProcessor.chg(ActionCode.Nothing);
+					PageProcessor.SetAction(ActionCode.Nothing);
 			}
 			// reset
 			else if (CurrentMode == StringTable.Get(-2080723296))
@@ -148,8 +148,8 @@ namespace App.Controls
 				index = -1;
 				item = elements[i];
 				VisibilityHelper.Show(item);
-				itemType = item.cff;
-				itemButton = item.fzx();
+				itemType = item.Kind;
+				itemButton = item.GetAction();
 
 				if (item is ImageViewer)
 				{
@@ -167,7 +167,7 @@ namespace App.Controls
 					// Slots 2 to 11 are hidden when their number is greater than bio + 1. For
 					// example, with bio = 2, slots 4 to 11 are hidden and slots 1 to 3 stay shown.
 					// Slot numbers 1 and 12 or higher are never hidden by this rule.
-					if (item.chh() > 1 && item.chh() < 12 && item.chh() > AppConfig.bio + 1)
+					if (item.GetFrameIndex() > 1 && item.GetFrameIndex() < 12 && item.GetFrameIndex() > AppConfig.bio + 1)
 						VisibilityHelper.Hide(item);
 				}
 				else if (item is ImagePreview)
@@ -181,24 +181,24 @@ namespace App.Controls
 
 					if (AppConfig.bbh)
 					{
-						item.__n2544fd63f028592c41b1fc6a(AppConfig.asv);
+						item.SetValue(AppConfig.asv);
 					}
 					else if (itemType == global::ElementKind.One_Line_Text)
 					{
-						item.__n2544fd63f028592c41b1fc6a(AppConfig.aww);
+						item.SetValue(AppConfig.aww);
 					}
 					else if (itemType == global::ElementKind.One_Line_Timer_Text)
 					{
-						item.__n2544fd63f028592c41b1fc6a(AppConfig.awx);
+						item.SetValue(AppConfig.awx);
 					}
 					else if (itemType == global::ElementKind.Multy_Line_Text)
 					{
-						item.__n2544fd63f028592c41b1fc6a(AppConfig.awy);
+						item.SetValue(AppConfig.awy);
 					}
 					else if (itemType == global::ElementKind.Choice_Single_Text)
 					{
 						answerBox = ((EditorItem)item).dsq;
-						backgroundColor = item.__nb9f1fb4b47dd13e108590ba9();
+						backgroundColor = item.GetBackgroundColor();
 						((EditorItem)item).dsv(AppConfig.awz);
 					}
 					else if (itemType == global::ElementKind.Choice_Multi_Text)
@@ -211,14 +211,14 @@ namespace App.Controls
 					// Resource 72 is switched to Keep at most once, because the check skips panels
 					// that already have Keep. Then the first OK-button ImagePreview is also
 					// switched to Keep, and the break makes sure only one of them changes.
-					if (((TextEditorPanel)item).ResourceIndex == 72 && item.fzx() != ActionCode.Keep)
+					if (((TextEditorPanel)item).ResourceIndex == 72 && item.GetAction() != ActionCode.Keep)
 					{
-						item.chg(ActionCode.Keep);
+						item.SetAction(ActionCode.Keep);
 						for (int i_idx = 0; i_idx < elementCount; i_idx++)
 						{
-							if ((elements[i_idx] is ImagePreview) && elements[i_idx].fzx() == ActionCode.OK)
+							if ((elements[i_idx] is ImagePreview) && elements[i_idx].GetAction() == ActionCode.OK)
 							{
-								elements[i_idx].chg(ActionCode.Keep);
+								elements[i_idx].SetAction(ActionCode.Keep);
 								break;
 							}
 						}
@@ -261,7 +261,7 @@ namespace App.Controls
 
 					if (AppConfig.bbh)
 					{
-						item.__n2544fd63f028592c41b1fc6a(AppConfig.asv);
+						item.SetValue(AppConfig.asv);
 					}
 					else if (item is EditorItem)
 					{
@@ -287,22 +287,22 @@ namespace App.Controls
 				// kind was turned into Clip_Image by CloneItemToCanvas are left alone here.
 				if (itemButton == ActionCode.Cancel)
 				{
-					if (!PageProcessor.brh && item.cff != global::ElementKind.Clip_Image)
+					if (!PageProcessor.brh && item.Kind != global::ElementKind.Clip_Image)
 						VisibilityHelper.Hide(item);
 				}
 				else if (itemButton == ActionCode.Back)
 				{
-					if (!PageProcessor.bri && item.cff != global::ElementKind.Clip_Image)
+					if (!PageProcessor.bri && item.Kind != global::ElementKind.Clip_Image)
 						VisibilityHelper.Hide(item);
 				}
 				else if (itemButton == ActionCode.Next)
 				{
-					if (!PageProcessor.brj && item.cff != global::ElementKind.Clip_Image)
+					if (!PageProcessor.brj && item.Kind != global::ElementKind.Clip_Image)
 						VisibilityHelper.Hide(item);
 				}
 				else if (itemButton == ActionCode.OK)
 				{
-					if (!PageProcessor.brk && item.cff != global::ElementKind.Clip_Image)
+					if (!PageProcessor.brk && item.Kind != global::ElementKind.Clip_Image)
 						VisibilityHelper.Hide(item);
 				}
 
@@ -544,13 +544,13 @@ namespace App.Controls
 						if (AppConfig.bbv[3] == StringTable.Get(-2080720488))
 							VisibilityHelper.Hide(item);
 						else
-							item.__n2544fd63f028592c41b1fc6a(AppConfig.bbv[1]);
+							item.SetValue(AppConfig.bbv[1]);
 					}
 					else if (itemType == global::ElementKind.Connect_Password)
 					{
 						if (AppConfig.bbv[3] == StringTable.Get(-2080720508))
 						{
-							item.__n0d262f0d019f69c249cb1843();
+							item.GetBorderThickness();
 							VisibilityHelper.Hide(item);
 						}
 						else
@@ -558,7 +558,7 @@ namespace App.Controls
 							String sPath = AppConfig.bbv[2];
 							if (!File.Exists(sPath))
 								sPath = AppConfig.bci;
-							((FileItem)item).__nbb90f9c3010e172d07af3abd(sPath);
+							((FileItem)item).SetSourcePath(sPath);
 						}
 					}
 
@@ -583,7 +583,7 @@ namespace App.Controls
 							if ((int)itemButton > 40 + Enumerable.Count(AppConfig.auh) - 1)
 								VisibilityHelper.Hide(item);
 							else if (itemType == global::ElementKind.Keyboard_Button)
-								item.__n2544fd63f028592c41b1fc6a(StringTable.Get(-2080720773) + AppConfig.auh[(int)itemButton - 40]);
+								item.SetValue(StringTable.Get(-2080720773) + AppConfig.auh[(int)itemButton - 40]);
 						}
 						else
 							VisibilityHelper.Hide(item);
@@ -593,7 +593,7 @@ namespace App.Controls
 				{
 					if (item is LockedItem)
 					{
-						item.__n986fd50371833af54c45b3d5(AppConfig.bhv);
+						item.SetRemaining(AppConfig.bhv);
 					}
 					else if (item is BannerItem)
 					{
@@ -614,7 +614,7 @@ namespace App.Controls
 				{
 					if (itemType == global::ElementKind.Keyboard_Button_1 && karaokeTitle != string.Empty)
 					{
-						item.__nbb90f9c3010e172d07af3abd(karaokeTitle);
+						item.SetSourcePath(karaokeTitle);
 					}
 
 					if (item is TextEditorPanel && ((TextEditorPanel)item).ResourceIndex == 54)
@@ -632,12 +632,12 @@ namespace App.Controls
 						if (AppConfig.bbv[3] == StringTable.Get(-2080720488))
 							VisibilityHelper.Hide(item);
 						else
-							item.__n2544fd63f028592c41b1fc6a(AppConfig.bbv[1]);
+							item.SetValue(AppConfig.bbv[1]);
 					}
 					// A video answer records for the video length, as the video screen's counter (above);
 					// a text answer has no recording, and a count of 0 never ends the page.
 					if (item is LockedItem)
-						item.__n986fd50371833af54c45b3d5(AppConfig.bbx ? AppConfig.bhv : 0);
+						item.SetRemaining(AppConfig.bbx ? AppConfig.bhv : 0);
 
 					if (AppConfig.bbx)
 					{
@@ -744,7 +744,7 @@ namespace App.Controls
 
 						if (AppConfig.bbh)
 						{
-							item.__n2544fd63f028592c41b1fc6a(AppConfig.asv);
+							item.SetValue(AppConfig.asv);
 						}
 						else if (item is EditorItem)
 						{
@@ -781,7 +781,7 @@ namespace App.Controls
 					{
 						if (itemType == global::ElementKind.E_Mail_Address)
 						{
-							item.__nbb90f9c3010e172d07af3abd(string.Empty);
+							item.SetSourcePath(string.Empty);
 							VisibilityHelper.Hide(item);
 						}
 					}
@@ -848,7 +848,7 @@ namespace App.Controls
 
 						if (AppConfig.bbh)
 						{
-							item.__n2544fd63f028592c41b1fc6a(AppConfig.asv);
+							item.SetValue(AppConfig.asv);
 						}
 						else if (item is EditorItem)
 						{
@@ -906,7 +906,7 @@ namespace App.Controls
 				if (index > -1)
 				{
 					((TextEditorPanel)item).ResourceIndex = index;
-					item.__n2544fd63f028592c41b1fc6a(string.Empty);
+					item.SetValue(string.Empty);
 				}
 			}
 
@@ -928,7 +928,7 @@ namespace App.Controls
 				VideoItemObject.items.Clear();
 				for (int i = 0; i < elementCount; i++)
 				{
-					if (elements[i].cfj == Card.Bubble_Effect && elements[i].fzx() != 0 && elements[i].IsVisible)
+					if (elements[i].CardType == Card.Bubble_Effect && elements[i].GetAction() != 0 && elements[i].IsVisible)
 					{
 						VideoItemObject.items.Add(elements[i]);
 					}
@@ -960,17 +960,17 @@ namespace App.Controls
 		/// </summary>
 		private void CloneItemToCanvas(BaseItem item)
 		{
-			EditorItem copy = AddNumberField(item.cff, item.Left, item.Top, item.__n22be929143aaa79fba8d1973(), item.__nb434cee65a34e22ec55370e5(), item.__ndb0ecc7833244d04c4af614a(), (int)item.__na77b368f61c8c8e51e2b36e6(), item.__nd064176c5b7307d8b2e294ba(), 1);
-			copy.__n2544fd63f028592c41b1fc6a(item.__n2544fd63f028592c41b1fc6a());
-			copy.__ndb0ecc7833244d04c4af614a(item.__ndb0ecc7833244d04c4af614a());
-			copy.__n2544fd63f028592c41b1fc6a(item.__n2544fd63f028592c41b1fc6a());
-			copy.__ndb0ecc7833244d04c4af614a(item.__ndb0ecc7833244d04c4af614a());
-			copy.__n2544fd63f028592c41b1fc6a(item.__n2544fd63f028592c41b1fc6a());
-			copy.__n6b6d794dc5f2a491bea9b8e3(item.__n6b6d794dc5f2a491bea9b8e3());
-			copy.__nbb90f9c3010e172d07af3abd(item.__nbb90f9c3010e172d07af3abd());
-			copy.__ne653bf3ddfff9f788321c374(item.__ne653bf3ddfff9f788321c374());
-			item.cff = global::ElementKind.Clip_Image;
-			item.cfg = true;
+			EditorItem copy = AddNumberField(item.Kind, item.Left, item.Top, item.Width, item.Height, item.GetFontFamily(), (int)item.GetFontSize(), item.GetAlignment(), 1);
+			copy.SetShowBorder(item.GetShowBorder());
+			copy.SetFontFamily(item.GetFontFamily());
+			copy.SetShowBorder(item.GetShowBorder());
+			copy.SetFontFamily(item.GetFontFamily());
+			copy.SetShowBorder(item.GetShowBorder());
+			copy.SetForegroundColor(item.GetForegroundColor());
+			copy.ImageSize = item.ImageSize;
+			copy.SetBackgroundColor(item.GetBackgroundColor());
+			item.Kind = global::ElementKind.Clip_Image;
+			item.IsFixed = true;
 			SavePages();
 			OpenEntry(currentIndex);
 		}
@@ -983,7 +983,7 @@ namespace App.Controls
 		private void SaveSnapshot(string path, double scale)
 		{
 			double _scale = scale / 96.0;
-			RenderTargetBitmap rtb = new RenderTargetBitmap((Int32)(_scale * (((BaseItem)PageProcessor).__n22be929143aaa79fba8d1973() + 1.0)), (Int32)(_scale * (((BaseItem)PageProcessor).__nb434cee65a34e22ec55370e5() + 1.0)), _scale * 96.0, _scale * 96.0, PixelFormats.Default);
+			RenderTargetBitmap rtb = new RenderTargetBitmap((Int32)(_scale * (((BaseItem)PageProcessor).Width + 1.0)), (Int32)(_scale * (((BaseItem)PageProcessor).Height + 1.0)), _scale * 96.0, _scale * 96.0, PixelFormats.Default);
 			rtb.Render((Visual)PageProcessor);
 			SaveBitmap(path, rtb);
 		}
@@ -1081,7 +1081,7 @@ namespace App.Controls
 					{
 						// If a More button is found, the method returns early and skips the index
 						// advance and the later flag setting below.
-						if (elements[item3].fzx() == ActionCode.More)
+						if (elements[item3].GetAction() == ActionCode.More)
 							return;
 					}
 

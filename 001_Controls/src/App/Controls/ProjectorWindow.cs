@@ -107,13 +107,13 @@ namespace App.Controls
                 if (show) {
                     this.ResetElements();
 
-                    DrawingHelpers.SetPositionAndSize(this.ScreenRect, 0, 0, this.Scene.__n22be929143aaa79fba8d1973(), this.Scene.__nb434cee65a34e22ec55370e5());
+                    DrawingHelpers.SetPositionAndSize(this.ScreenRect, 0, 0, this.Scene.Width, this.Scene.Height);
                     // A VisualBrush over AppConfig.avy.fhk paints a live copy of that visual into
                     // ScreenRect.
                     this.ScreenRect.Fill = new VisualBrush(AppConfig.avy.fhk);
                     this.BringToFront(this.ScreenRect);
                     if (AppConfig.aym) {
-                        DrawingHelpers.ConfigureSpinner(this.overlayPanel, this.Scene.__n22be929143aaa79fba8d1973(), this.Scene.__nb434cee65a34e22ec55370e5());
+                        DrawingHelpers.ConfigureSpinner(this.overlayPanel, this.Scene.Width, this.Scene.Height);
                     }
 
                     VisibilityHelper.Show(this.ScreenRect);
@@ -273,13 +273,13 @@ namespace App.Controls
                 this.Width = area.Width;
                 this.Height = area.Height;
 
-                this.Scene.__n87fe8d3dacdc009179a2972a(area.Width);
-                this.Scene.__n22be929143aaa79fba8d1973(area.Height);
+                this.Scene.SetWidth(area.Width);
+                this.Scene.SetHeight(area.Height);
                 this.RootCanvas.Width = area.Width;
                 this.RootCanvas.Height = area.Height;
 
-                this.Scene.__n87fe8d3dacdc009179a2972a(area.Width);
-                this.Scene.__n22be929143aaa79fba8d1973(area.Height);
+                this.Scene.SetWidth(area.Width);
+                this.Scene.SetHeight(area.Height);
                 this.IsReady = true;
 
                 // Without loadFirst, the window stays configured but empty until LoadFirstFile or
@@ -528,14 +528,14 @@ namespace App.Controls
         }
         public void ResetAndStart()
         {
-            this.Scene.__nbb90f9c3010e172d07af3abd(0d);
-            this.Scene.__n3c54d97759d3c8db4d085318(0d);
+            this.Scene.SetStartDelay(0d);
+            this.Scene.SetFadeInDuration(0d);
 
             for (int i = 0; i < this.itemCount; i++) {
                 this.items[i].Refresh();
                 this.items[i].ApplyLayout();
-                this.items[i].__nbb90f9c3010e172d07af3abd(0d);
-                this.items[i].__n3c54d97759d3c8db4d085318(0d);
+                this.items[i].SetStartDelay(0d);
+                this.items[i].SetFadeInDuration(0d);
             }
             // The cycle interval comes from the loaded scene, in seconds.
             this.cycleTimer.Interval = TimeSpan.FromSeconds(this.Scene.fzs());
@@ -567,8 +567,8 @@ namespace App.Controls
                 // The larger ratio is used as the scale factor, so the whole scene fits inside the
                 // window. Example: a 1920x1080 scene in a 1280x1024 window gives 1.5 and about
                 // 1.05. The factor is 1.5, so the scene is drawn at 1/1.5 of its size.
-                double tz1 = this.Scene.__n22be929143aaa79fba8d1973() / this.Width;
-                double tz2 = this.Scene.__nb434cee65a34e22ec55370e5() / this.Height;
+                double tz1 = this.Scene.Width / this.Width;
+                double tz2 = this.Scene.Height / this.Height;
                 if (tz1 > tz2) {
                     tzx = tz1;
                 } else {
@@ -581,7 +581,7 @@ namespace App.Controls
 
                 } else {
                     double tz1x, tz2x;
-                    AppConfig.bmp(this.Scene.__n22be929143aaa79fba8d1973(), this.Scene.__nb434cee65a34e22ec55370e5(), this.Width, this.Height, out tz1x, out tz2x);
+                    AppConfig.bmp(this.Scene.Width, this.Scene.Height, this.Width, this.Height, out tz1x, out tz2x);
                     // AppConfig.bmp's outputs are subtracted from the window size and halved,
                     // which centres the scaled scene.
                     tz1x = (this.Width - tz1x) / 2;
@@ -603,7 +603,7 @@ namespace App.Controls
                 // The overlay is laid out again for each new scene size, or hidden when
                 // AppConfig.aym is off.
                 if (AppConfig.aym) {
-                    DrawingHelpers.ConfigureSpinner(this.overlayPanel, this.Scene.__n22be929143aaa79fba8d1973(), this.Scene.__nb434cee65a34e22ec55370e5());
+                    DrawingHelpers.ConfigureSpinner(this.overlayPanel, this.Scene.Width, this.Scene.Height);
                 } else {
                     VisibilityHelper.Hide(this.overlayPanel);
                 }
