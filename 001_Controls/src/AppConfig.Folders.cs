@@ -349,12 +349,12 @@ public static partial class AppConfig
             return 0;
         }
         string error = string.Empty;
-        awd.SelectVideoDevice();
+        Capture.SelectVideoDevice();
         // A missing video device is not blocking. It only adds text to the prompt shown at the
         // end.
         if ((CaptureSession.showLiveView) && (axs == 0))
         {
-            if (awd.VideoDevicesCount == 0)
+            if (Capture.VideoDevicesCount == 0)
             {
                 error = GetDeviceLabel(1);
             }
@@ -363,14 +363,14 @@ public static partial class AppConfig
                 GetDeviceLabel(2);
             }
         }
-        // The temporary combo box is filled from the device list and its Text is set to bjf. The
-        // missing-audio warning depends only on bjf being empty, and only when big or bil is set.
+        // The temporary combo box is filled from the device list and its Text is set to AudioDeviceName. The
+        // missing-audio warning depends only on AudioDeviceName being empty, and only when big or bil is set.
         if (checkAudio)
         {
             ComboBox audioDevicesCombo = new ComboBox();
-            bmp(audioDevicesCombo, awd.AudioDevices, awd.AudioDevice);
-            audioDevicesCombo.Text = bjf;
-            if (bjf == string.Empty)
+            bmp(audioDevicesCombo, Capture.AudioDevices, Capture.AudioDevice);
+            audioDevicesCombo.Text = AudioDeviceName;
+            if (AudioDeviceName == string.Empty)
             {
                 if ((big) || (bil))
                 {
@@ -416,7 +416,7 @@ public static partial class AppConfig
     {
         asp = 0.0;
         avd = false;
-        bio = 3;
+        PhotoCount = 3;
         bip = 1;
         biq = 1;
         bir = 1;
@@ -471,7 +471,7 @@ public static partial class AppConfig
         bin = false;
         bjg = true;
         bkc = string.Empty;
-        bkb = System.Windows.Media.Colors.Black;
+        ThemeColor = System.Windows.Media.Colors.Black;
         bkh = true;
         bki = true;
         bkj = false;
@@ -514,10 +514,10 @@ public static partial class AppConfig
         blk = 1;
         azk = false;
         azl = 4;
-        // azm ends up holding 1 to 10. azm must already have at least ten slots.
+        // RepeatCounts ends up holding 1 to 10. RepeatCounts must already have at least ten slots.
         for (int i = 0; i < 10; i++)
         {
-            azm[i] = i + 1;
+            RepeatCounts[i] = i + 1;
         }
         avw = StringTable.Get(-2080719184);
         DeleteTempFiles();
@@ -594,19 +594,19 @@ public static partial class AppConfig
 
     public static void SaveResolutionSettings()
     {
-        // When bhs does not contain the expected separator, it is replaced with a default before
+        // When CaptureSize does not contain the expected separator, it is replaced with a default before
         // it is split. Without this, bhsFrameSize[1] could be out of range.
-        if (!bhs.Contains(StringTable.Get(-2080731725)))
+        if (!CaptureSize.Contains(StringTable.Get(-2080731725)))
         {
-            bhs = StringTable.Get(-2080721024);
+            CaptureSize = StringTable.Get(-2080721024);
         }
-        if (!bht.Contains(StringTable.Get(-2080731725)))
+        if (!PreviewSize.Contains(StringTable.Get(-2080731725)))
         {
-            bht = StringTable.Get(-2080721024);
+            PreviewSize = StringTable.Get(-2080721024);
         }
         // Index 1 exists only because the check above puts a value containing the separator into
-        // bhs. If the text after the 'x' is not a whole number, Convert.ToInt32 throws.
-        string[] bhsFrameSize = bhs.Split(new char[] { 'x' });
+        // CaptureSize. If the text after the 'x' is not a whole number, Convert.ToInt32 throws.
+        string[] bhsFrameSize = CaptureSize.Split(new char[] { 'x' });
         blo = Convert.ToInt32(bhsFrameSize[0]);
         blp = Convert.ToInt32(bhsFrameSize[1]);
         bcj = awr + StringTable.Get(-2080731717);
@@ -616,7 +616,7 @@ public static partial class AppConfig
         bmp(aws + StringTable.Get(-2080731732) + GetAspectLabel((double)fwi(), (double)fwm(), out oRelation) + StringTable.Get(-2080725328),
             bcj, 300, Convert.ToInt32((double)(300.0 / oRelation)), System.Drawing.Imaging.ImageFormat.Jpeg, false, 100L, false);
         DrawingHelpers.RenderImageWithBadge(bcj);
-        string[] bhtFrameSize = bht.Split(new char[] { 'x' });
+        string[] bhtFrameSize = PreviewSize.Split(new char[] { 'x' });
         blq = Convert.ToInt32(bhtFrameSize[0]);
         blr = Convert.ToInt32(bhtFrameSize[1]);
         bch = awr + StringTable.Get(-2080731751);
@@ -1004,25 +1004,25 @@ public static partial class AppConfig
         azn = bba;
         baf = bae + LocalizationHelper.GetString(20045) + StringTable.Get(-2080723137);
         bmt(baf);
-        bag = bae + LocalizationHelper.GetString(20031) + StringTable.Get(-2080723137);
-        bmt(bag);
-        ban = bag + LocalizationHelper.GetString(20040) + StringTable.Get(-2080723137);
+        ImageLibraryFolder = bae + LocalizationHelper.GetString(20031) + StringTable.Get(-2080723137);
+        bmt(ImageLibraryFolder);
+        ban = ImageLibraryFolder + LocalizationHelper.GetString(20040) + StringTable.Get(-2080723137);
         baj = ban;
         bak = Environment.GetFolderPath(Environment.SpecialFolder.CommonPictures);
         bal = Environment.GetFolderPath(Environment.SpecialFolder.CommonVideos);
         bam = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments);
-        bah = bae + LocalizationHelper.GetString(20006) + StringTable.Get(-2080723137);
-        bmt(bah);
-        bai = bah + LocalizationHelper.GetString(20019) + StringTable.Get(-2080723137);
-        bao = bah + LocalizationHelper.GetString(20016) + StringTable.Get(-2080723137);
+        BackgroundsFolder = bae + LocalizationHelper.GetString(20006) + StringTable.Get(-2080723137);
+        bmt(BackgroundsFolder);
+        bai = BackgroundsFolder + LocalizationHelper.GetString(20019) + StringTable.Get(-2080723137);
+        bao = BackgroundsFolder + LocalizationHelper.GetString(20016) + StringTable.Get(-2080723137);
         bmt(bao);
-        bap = bag + LocalizationHelper.GetString(20041) + StringTable.Get(-2080723137);
+        bap = ImageLibraryFolder + LocalizationHelper.GetString(20041) + StringTable.Get(-2080723137);
         bmt(bap);
-        baq = bag + LocalizationHelper.GetString(20043) + StringTable.Get(-2080723137);
+        baq = ImageLibraryFolder + LocalizationHelper.GetString(20043) + StringTable.Get(-2080723137);
         bmt(baq);
-        bar = bag + LocalizationHelper.GetString(20034) + StringTable.Get(-2080723137);
+        bar = ImageLibraryFolder + LocalizationHelper.GetString(20034) + StringTable.Get(-2080723137);
         bmt(bar);
-        bat = bag + LocalizationHelper.GetString(20033) + StringTable.Get(-2080723137);
+        bat = ImageLibraryFolder + LocalizationHelper.GetString(20033) + StringTable.Get(-2080723137);
         bmt(bat);
         bas = bae + LocalizationHelper.GetString(20023) + StringTable.Get(-2080723137);
         bmt(bas);

@@ -1257,8 +1257,8 @@ public static partial class AppConfig
 
     #region Frame sizes
 
-    // The stored frame sizes: the primary (video) one from bhs, the secondary (photo) one from
-    // bht, both split into blo/blp and blq/blr by SaveResolutionSettings.
+    // The stored frame sizes: the primary (video) one from CaptureSize, the secondary (photo) one from
+    // PreviewSize, both split into blo/blp and blq/blr by SaveResolutionSettings.
     public static int fwi() => blo;
     public static int fwm() => blp;
     public static int fws() => blq;
@@ -1618,7 +1618,7 @@ public static partial class AppConfig
     /// <summary>
     /// The step screen, which LoadStep fills with the current step and ApplyStepRules shows by the
     /// step's type: the label (111, or 42), the question beside the step's clip, the ten number
-    /// buttons (Multi_Choice_1 to 10, labelled from auh), the video and text answer buttons, Next
+    /// buttons (Multi_Choice_1 to 10, labelled from AnswerTexts), the video and text answer buttons, Next
     /// and Skip.
     /// </summary>
     private static void BuildReviewScreens()
@@ -1788,7 +1788,7 @@ public static partial class AppConfig
         // -2080720488, a text otherwise.
         if (bbv[4] != StringTable.Get(-2080720478))
         {
-            bbx = bbv[4] == StringTable.Get(-2080720488);
+            VideoAnswer = bbv[4] == StringTable.Get(-2080720488);
         }
     }
 

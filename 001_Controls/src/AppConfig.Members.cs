@@ -282,15 +282,10 @@ public static partial class AppConfig
 	public static bool ShowThirdPage { get => ModeCEnabled; set => ModeCEnabled = value; }
 	public static string LicenceFilePath { get => LicenseFilePath; set => LicenseFilePath = value; }
 	public static bool IsAlternateLicence { get => IsAlternateLicense; set => IsAlternateLicense = value; }
-	public static string bag { get => ImageLibraryFolder; set => ImageLibraryFolder = value; }
-	public static string bah { get => BackgroundsFolder; set => BackgroundsFolder = value; }
-	public static int[] azm { get => RepeatCounts; set => RepeatCounts = value; }
 	public static System.Windows.Point FooterCanvasPosition { get => FooterPosition; set => FooterPosition = value; }
 	public static System.Windows.Point BottomCanvasPosition { get => BottomPosition; set => BottomPosition = value; }
 	public static App.Controls.MainWindow Main { get => MainWindow; set => MainWindow = value; }
 	public static CaptureSession Session { get => Capture; set => Capture = value; }
-	public static CaptureSession awd { get => Capture; set => Capture = value; }
-	public static char[] auu { get => KeyValueSeparator; set => KeyValueSeparator = value; }
 
 	// Values that nothing else sets: the separator the item state writers use ("ShowSeconds=",
 	// ClockWidget.cs:54), with the full-width colon of the corner buttons' lines ("QrZone：",
@@ -402,8 +397,8 @@ public static partial class AppConfig
 	public static string TempFolder { get => awr; set => awr = value; }
 	// Files named Get(-2080719184) + n are copied there and DeleteTempFiles clears them from bab.
 	public static string WorkFolder { get => bab; set => bab = value; }
-	// Start folders of the picture pickers under their library roots (bah/BackgroundsFolder with
-	// bai: SetupWizard.cs:938 and MainWindow.Pages.cs:1098; bag/ImageLibraryFolder with baj).
+	// Start folders of the picture pickers under their library roots (BackgroundsFolder with
+	// bai: SetupWizard.cs:938 and MainWindow.Pages.cs:1098; ImageLibraryFolder with baj).
 	public static string LastBackgroundFolder { get => bai; set => bai = value; }
 	public static string LastImageFolder { get => baj; set => baj = value; }
 	// The same photo: copied to the display file altFallbackName (MainWindow.cs:579, .6.cs:1091).
@@ -501,8 +496,7 @@ public static partial class AppConfig
 	// Mode 1 ends at -2080723072: the options' 3-way axs, loaded and reset with that screen's count azg.
 	public static int IdentityMode { get => axs; set => axs = value; }
 	public static int Edition { get => axs; set => axs = value; }
-	// Photos taken: GetStatusText takes more while axc < bio; SaveOutput counts them in CaptureIndex.
-	public static int axc { get => CaptureIndex; set => CaptureIndex = value; }
+	// Photos taken: GetStatusText takes more while CaptureIndex < PhotoCount; SaveOutput counts them in CaptureIndex.
 	// The same count: a redo takes PhotoIndex one back for the retake and the photo filter saves
 	// thumbnail PhotoIndex - 1 (MainWindow.States.cs:1094, 1313), as SaveOutput saves CaptureIndex
 	// and then counts it; RecordHistory keeps CurrentStep - 1 as the PhotoIndex that Back puts
@@ -528,11 +522,11 @@ public static partial class AppConfig
 	public static int IdleSeconds { get => bhw; set => bhw = value; }
 	// The print copies: the wizard's and the options' bis; ResetState takes the print job's copies from it.
 	public static int InitialCount { get => (int)bis; set => bis = value; }
-	// The picture slots' picker opens as MainWindow2's does, on ImageLibraryFolder (bag) and LastImageFolder.
-	public static string ImageFolder { get => bag; set => bag = value; }
+	// The picture slots' picker opens as MainWindow2's does, on ImageLibraryFolder and LastImageFolder.
+	public static string ImageFolder { get => ImageLibraryFolder; set => ImageLibraryFolder = value; }
 	// The animated picture (OrbitAnimator, a picture slot) is picked in the same library
 	// (MainWindow.PageView.cs:765-767); the code builds no folder of its own for it.
-	public static string AnimationFolder { get => bag; set => bag = value; }
+	public static string AnimationFolder { get => ImageLibraryFolder; set => ImageLibraryFolder = value; }
 	// Named working folder + BuildFileName + bhr (GetStatusText), written as JPEG: extension -2080725328 (SaveImageCopy).
 	public static string ImageExtension { get => bhr; set => bhr = value; }
 	public static string bhr = StringTable.Get(-2080725328);
@@ -540,15 +534,13 @@ public static partial class AppConfig
 	public static int RunMode { get => ayy; set => ayy = value; }
 	// The closing screen -2080724585, opened by bgo (ShowEndCredit, GetStatusText).
 	public static bool GalleryEnabled { get => bgo; set => bgo = value; }
-	// After the first photo the photo screen replaces the props screen: axc > 0 && bky (GetStatusText).
+	// After the first photo the photo screen replaces the props screen: CaptureIndex > 0 && bky (GetStatusText).
 	public static bool TemplateAfterSticker { get => bky; set => bky = value; }
 	// Deleted before a question and a message (GetInitialState, AdvanceToNextFile); the editors load axb, awz.
 	public static string AnswerFile { get => axb; set => axb = value; }
 	public static string QuestionTemplateFile { get => awz; set => awz = value; }
 	// Each session starts on the attract screen that BuildScreen always builds (GetSelectedLabel takes the first).
 	public static bool IntroEnabled = true;
-	// The design mode: in bbh ApplyStepRules shows the designer's controls and placeholders and no share limits.
-	public static bool bbh { get => IsEditing; set => IsEditing = value; }
 	// Items built at size 0 get DefaultFontSize, and WPF takes no size 0; MeasureText measures them at 12.
 	public static double DefaultFontSize = 12;
 	// The text id offset: LiveIndexUI.cs:629 and TextEditorPanel.cs:211 on the same panel.
@@ -589,17 +581,11 @@ public static partial class AppConfig
 	// DisplayFolder (MainWindow.cs:565-568), as the face overlay copies it into WorkFolder
 	// (MainWindow.Session.cs:420).
 	public static string DisplayFolder { get => bab; set => bab = value; }
-	// The labels of the answer keys of codes 40 and up (MainWindow.StepRules.cs:586) are the answer texts
-	// logged for the answer picked (MainWindow.States.cs:483).
-	public static string[] auh => AnswerTexts;
 	// Where a capture ends (MainWindow.States.cs:350, MainWindow.Component.cs:49) the displays show the file
 	// given when it began; a video playing on a page is shown on the first (FileItem.cs:296).
 	public static SecondScreenDisplay TriggerA => Display1;
 	public static SecondScreenDisplay TriggerB => Display2;
 	public static SecondScreenDisplay TriggerC => Display3;
-	public static SecondScreenDisplay awa => Display1;
-	public static SecondScreenDisplay awb => Display2;
-	public static SecondScreenDisplay awc => Display3;
 	public static SecondScreenDisplay DispSS => Display1;
 	// The mail server and the sign-in that ReportMailer.Send uses (LoadSettings2 sets them) are the
 	// ones the report file hands to the helper in mail mode 3 (MainWindow.cs:705).
@@ -623,30 +609,13 @@ public static partial class AppConfig
 	// The browser's redirect list (Redirects.cs), refreshed by RequestHandler (WebBrowser.cs:42).
 	public static Redirects WB = new Redirects();
 
-	// The setup wizard's choices, under the names their readers use: the layout and photo count
-	// (SetupWizard.cs:1024, :895) that BuildScreen and LayoutDialog read (AppConfig.cs:95, 324).
-	public static int bjz { get => LayoutMode; set => LayoutMode = value; }
-	public static int bio { get => PhotoCount; set => PhotoCount = value; }
 	// The chosen camera (SetupWizard.cs:377, 428), as CaptureForm, CaptureSession and the settings
 	// form select it by name.
-	public static string bje { get => VideoDeviceName; set => VideoDeviceName = value; }
 	public static string CameraName { get => VideoDeviceName; set => VideoDeviceName = value; }
-	// The chosen microphone (SetupWizard.cs:396, 430), as the recording and the settings form select it by name.
-	public static string bjf { get => AudioDeviceName; set => AudioDeviceName = value; }
-	// The event's name and language as the wizard sets them and the settings form shows them.
-	public static string ayj { get => EventName; set => EventName = value; }
-	public static string ayl { get => CurrentLanguage; set => CurrentLanguage = value; }
-	// The wizard's text colour is field 1 of the background's '#' name (SetupWizard.cs:929), as the
-	// kiosk's BackgroundColor is (MainWindow.Pages.cs:1106), which InitializeColors takes from ThemeColor.
-	public static Color bkb { get => ThemeColor; set => ThemeColor = value; }
 	// The colour lines are followed by two file lines, as the wizard keeps its background file and
 	// its button frame after the colour (SetupWizard.cs:890-892).
 	public static string Theme2FileName { get => bkc; set => bkc = value; }
 	public static string Theme3FileName { get => bid; set => bid = value; }
-	// The wizard's shadow and (licence 1) border switches: the kiosk's text shadow
-	// (MainWindow.Editing.cs:614) and the frame BuildScreen draws round the camera view (AppConfig.cs:93).
-	public static bool bkf { get => UseShadow; set => UseShadow = value; }
-	public static bool bke { get => FrameStyle; set => FrameStyle = value; }
 	// The event's date and time are the one date line LoadSettings2 reads and SaveSettings writes.
 	public static int EventYear { get => ReferenceDate.Year; set => ReferenceDate = ReferenceDate.AddYears(value - ReferenceDate.Year); }
 	public static int EventMonth { get => ReferenceDate.Month; set => ReferenceDate = ReferenceDate.AddMonths(value - ReferenceDate.Month); }
@@ -731,7 +700,6 @@ public static partial class AppConfig
 	public static bool UseAlphaChannel = true;
 	public static int BytesPerPixel = 4;
 	// The grabbers take 32-bit frames exactly when the pixel size is 4 bytes (LoadSettings2).
-	public static bool ate { get => UseAlphaChannel; set => UseAlphaChannel = value; }
 	public static bool Use32BitFrames { get => UseAlphaChannel; set => UseAlphaChannel = value; }
 	public static bool UseRgb32 { get => UseAlphaChannel; set => UseAlphaChannel = value; }
 	public static bool UseRgb32Frames { get => UseAlphaChannel; set => UseAlphaChannel = value; }
@@ -747,9 +715,6 @@ public static partial class AppConfig
 	// (TryCaptureSnapshot), and formats and codecs come from the same device lists.
 	public static string VideoSizeName { get => CaptureSize; set => CaptureSize = value; }
 	public static string PhotoSizeName { get => PreviewSize; set => PreviewSize = value; }
-	// The stored frame sizes are these: ConfigurePreview opens VideoSizeName at GetVideoWidth/Height (bhs) and PhotoSizeName at GetPhotoWidth/Height (bht), CaptureSession.cs:361-438.
-	public static string bhs { get => CaptureSize; set => CaptureSize = value; }
-	public static string bht { get => PreviewSize; set => PreviewSize = value; }
 	// No size until the settings form picks one: SaveResolutionSettings then puts its default in.
 	public static string CaptureSize = string.Empty, PreviewSize = string.Empty;
 	public static double VideoFrameRate { get => FrameRate; set => FrameRate = value; }
@@ -792,8 +757,6 @@ public static partial class AppConfig
 	public static bool EditorMode { get => IsEditing; set => IsEditing = value; }
 	// A recording is named in the project folder (GetWorkingFilePath, MainWindow.Gaps.cs:450).
 	public static string RecordingFolder { get => azn; set => azn = value; }
-	// The face overlay's frame buffer has one byte per channel of the grabbed frame: the pixel size.
-	public static int atf { get => BytesPerPixel; set => BytesPerPixel = value; }
 	// ReadImageSize stores the size in atu/atv for the caller to read next (PrintJob).
 	public static int ImageWidth { get => atu; set => atu = value; }
 	public static int ImageHeight { get => atv; set => atv = value; }
@@ -805,7 +768,7 @@ public static partial class AppConfig
 	public static string VideoPath { get => avu; set => avu = value; }
 	// The calibration's screens: of the folders InitializeFolders makes in bae (+ a translated
 	// name), the one that nothing else reads and that holds no folder of its own; the picker opens
-	// on it as its own root, as OptionsForm.cs:55 opens bag.
+	// on it as its own root, as OptionsForm.cs:55 opens ImageLibraryFolder.
 	public static string ScreensFolder { get => baw; set => baw = value; }
 	public static string DialogOwner { get => ScreensFolder; set => ScreensFolder = value; }
 	// Values that nothing sets: OpenDevice writes an empty start pattern (all channels as cleared),
@@ -814,23 +777,18 @@ public static partial class AppConfig
 	public static string bmi = string.Empty;
 	public static bool bkr = true;
 	public static bool bcl = true;
-	// The session's video: the recording (AddVideoAnswer) that the converter steps convert, as
-	// VideoFile after the recording (MainWindow.States.cs:340) and ayb on the save thread (ProcessFileConversion).
-	public static string ayb { get => VideoFile; set => VideoFile = value; }
-	// The question's video answer: the step's Video_Answer/Text_Answer press sets VideoAnswer (MainWindow.States.cs:1161-1165), or bnj from a kind the guest does not choose, which the routing reads; the step rules read bbx for the same choice (MainWindow.StepRules.cs:537, 638, 771).
-	public static bool bbx { get => VideoAnswer; set => VideoAnswer = value; }
 
 	// The theme texts BuildScreen keeps on the wizard's build (reloading) are what Finish sets just
 	// before it (SetupWizard.cs:889-892): the event name, prefilled with text 134 (SetupWizard.cs:1271)
 	// as the title is (AppConfig.cs:39); the background picture, empty at the start as ThemeName is
 	// (AppConfig.Folders.cs:473, AppConfig.cs:41); the button frame, whose default is key -2080721010 in
 	// both (SetupWizard.cs:184, AppConfig.cs:43).
-	public static string PlaceholderText { get => ayj; set => ayj = value; }
+	public static string PlaceholderText { get => EventName; set => EventName = value; }
 	public static string ThemeName { get => bkc; set => bkc = value; }
 	public static string MenuImageStyle { get => bid; set => bid = value; }
 	// The text colour, white in the wizard and on the first build (SetupWizard.cs:183, AppConfig.cs:40),
-	// is the wizard's bkb (ThemeColor, kept in the settings), and the colour the builder's texts take.
-	public static Color TextColor { get => bkb; set => bkb = value; }
+	// is the wizard's ThemeColor (kept in the settings), and the colour the builder's texts take.
+	public static Color TextColor { get => ThemeColor; set => ThemeColor = value; }
 	public static Color DefaultColor { get => TextColor; set => TextColor = value; }
 	// SaveResolutionSettings writes azx as the primary then the secondary frame's width and height, the four sizes TryRestoreState splits (AppConfig.Folders.cs:627, PixelMatcher.cs:126-141).
 	public static string ReferenceSizeFile { get => azx; set => azx = value; }

@@ -155,7 +155,7 @@ public static partial class FaceOverlay
         if (IsConfigured && width == FaceOverlay.frameWidth && height == FaceOverlay.frameHeight)
             return;
         skipDetection = skip;
-        FaceOverlay.CurrentFrame = new Mat(height, width, DepthType.Cv8U, AppConfig.atf);
+        FaceOverlay.CurrentFrame = new Mat(height, width, DepthType.Cv8U, AppConfig.BytesPerPixel);
         if (faceClassifier == null)
             faceClassifier = new CascadeClassifier(AppConfig.aws + StringTable.Get(-2080719267));
         FaceOverlay.frameWidth = width;
@@ -163,7 +163,7 @@ public static partial class FaceOverlay
         // This is the byte count that CopyMemory copies from each raw frame. It must match the
         // caller's buffer size, or the copy reads past the buffer or falls short of filling the
         // frame.
-        FaceOverlay.frameByteCount = (uint)(FaceOverlay.frameWidth * FaceOverlay.frameHeight * AppConfig.atf);
+        FaceOverlay.frameByteCount = (uint)(FaceOverlay.frameWidth * FaceOverlay.frameHeight * AppConfig.BytesPerPixel);
         FaceOverlay.detectWidth = width;
         FaceOverlay.detectHeight = height;
         FaceOverlay.scaleFactor = 1;

@@ -23,7 +23,7 @@ public sealed class FrameGrabber : VideoGrabberWPF
   {
     // The grabber's output format must match the bitmap format chosen in AllocateFrame, because
     // frames are copied raw.
-    if (AppConfig.ate)
+    if (AppConfig.UseAlphaChannel)
       this.FrameGrabberRGBFormat = TFrameGrabberRGBFormat.fgf_RGB32;
     else
       this.FrameGrabberRGBFormat = TFrameGrabberRGBFormat.fgf_RGB24;
@@ -45,7 +45,7 @@ public sealed class FrameGrabber : VideoGrabberWPF
     this.width = frameWidth;
     this.height = frameHeight;
     this.ReleaseFrame();
-    this.useRgb32 = AppConfig.ate;
+    this.useRgb32 = AppConfig.UseAlphaChannel;
     if (this.useRgb32)
     {
       this.bitmap = new Bitmap(frameWidth, frameHeight, PixelFormat.Format32bppRgb);

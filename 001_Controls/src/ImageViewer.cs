@@ -37,7 +37,7 @@ public sealed class ImageViewer : BaseItem
         // A centered origin makes SetZoom scale from the middle of the image.
         imgImageView.RenderTransformOrigin = new Point(0.5d, 0.5d);
         imgImageView.RenderTransform = scaleMosaic;
-        AppConfig.awd.AddTargetImage(imgImageView);
+        AppConfig.Capture.AddTargetImage(imgImageView);
 
         this.ContentCanvas.Children.Add(imgImageView);
         SetContent(this.ContentCanvas);
@@ -231,7 +231,7 @@ public sealed class ImageViewer : BaseItem
 
     private void imgImageView_MouseDown(object sender, MouseButtonEventArgs e)
     {
-        if (!AppConfig.bbh && InkOverlay.Recording && (e.LeftButton == MouseButtonState.Pressed))
+        if (!AppConfig.IsEditing && InkOverlay.Recording && (e.LeftButton == MouseButtonState.Pressed))
         {
             // The stroke bitmap is created lazily on the first press, at capture-frame size.
             if (InkOverlay.StrokeBitmap == null)

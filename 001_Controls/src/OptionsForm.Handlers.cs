@@ -73,13 +73,13 @@ public sealed partial class OptionsForm
         return box.Checked;
     }
 
-    /// <summary>Lists the first azl values of azm.</summary>
+    /// <summary>Lists the first azl values of RepeatCounts.</summary>
     private void tn()
     {
         itemList.Items.Clear();
         for (int i = 0; i < AppConfig.azl; i++)
         {
-            itemList.Items.Add(AppConfig.azm[i]);
+            itemList.Items.Add(AppConfig.RepeatCounts[i]);
         }
     }
 
@@ -95,7 +95,7 @@ public sealed partial class OptionsForm
         autoStartCheck.Checked = AppConfig.bih;
         bimCheck.Checked = AppConfig.bim;
         binCheck.Checked = AppConfig.bin;
-        intervalTextBox.Text = AppConfig.bio.ToString();
+        intervalTextBox.Text = AppConfig.PhotoCount.ToString();
         timeoutTextBox.Text = AppConfig.bhv.ToString();
         bhwBox.Text = AppConfig.bhw.ToString();
         arxCheck.Checked = AppConfig.arx;
@@ -393,7 +393,7 @@ public sealed partial class OptionsForm
 
     private void IntervalTextBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.bio = AppConfig.bmp(intervalTextBox, 1, 10);
+        AppConfig.PhotoCount = AppConfig.bmp(intervalTextBox, 1, 10);
     }
 
     private void TimeoutTextBoxLeave(object sender, EventArgs e)
@@ -914,7 +914,7 @@ public sealed partial class OptionsForm
         }
         if (e.RowIndex < 0 || e.ColumnIndex != widthColumn.Index)
             return;
-        List<string> files = PickImages(AppConfig.bag, true);
+        List<string> files = PickImages(AppConfig.ImageLibraryFolder, true);
         if (files != null && files.Count > 0)
         {
             entryGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = files[0];
@@ -1086,7 +1086,7 @@ public sealed partial class OptionsForm
     /// <summary>Picks the background image kept in bkc, as the setup wizard picks bjs.</summary>
     private void PluginConfigButtonClick(object sender, EventArgs e)
     {
-        List<string> files = PickImages(AppConfig.bah, true);
+        List<string> files = PickImages(AppConfig.BackgroundsFolder, true);
         if (files != null && files.Count > 0)
         {
             AppConfig.bkc = files[0];

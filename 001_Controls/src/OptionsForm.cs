@@ -52,7 +52,7 @@ public sealed partial class OptionsForm : Form
 
     private void BrowseImage(object sender, EventArgs e)
     {
-        ImagePickerDialog dialog = new ImagePickerDialog(AppConfig.bag, true, AppConfig.bag, true, false, false, true, false, false, false, true, false, 0);
+        ImagePickerDialog dialog = new ImagePickerDialog(AppConfig.ImageLibraryFolder, true, AppConfig.ImageLibraryFolder, true, false, false, true, false, false, false, true, false, 0);
         if (dialog.IsConfirmed)
         {
             // Only the first selected file is used, after it goes through ResizeImageIfNeeded. The
@@ -139,14 +139,14 @@ public sealed partial class OptionsForm : Form
     private void EditListItem(object sender, EventArgs e)
     {
 
-        // SelectedIndex is -1 when nothing is selected. In that case there is no azm entry to
+        // SelectedIndex is -1 when nothing is selected. In that case there is no RepeatCounts entry to
         // edit.
         if (itemList.SelectedIndex > -1)
         {
             string str;
-            // This relies on itemList and AppConfig.azm being in the same order and having the
+            // This relies on itemList and AppConfig.RepeatCounts being in the same order and having the
             // same length.
-            var tmp = AppConfig.azm[itemList.SelectedIndex];
+            var tmp = AppConfig.RepeatCounts[itemList.SelectedIndex];
             str = tmp.ToString();
             if (AppConfig.ShowInputDialog(LocalizationHelper.GetString(5661), LocalizationHelper.GetString(5662), 2, ref str) == DialogResult.OK)
             {
@@ -166,7 +166,7 @@ public sealed partial class OptionsForm : Form
                 }
                 if (valid)
                 {
-                    AppConfig.azm[itemList.SelectedIndex] = value;
+                    AppConfig.RepeatCounts[itemList.SelectedIndex] = value;
                     tn();
                 }
                 else

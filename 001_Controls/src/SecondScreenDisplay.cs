@@ -5,7 +5,7 @@ using System.Windows.Media;
 
 /// <summary>
 /// One of the kiosk's three second-screen displays (AppConfig.Display1 to Display3; where a capture
-/// ends the kiosk calls the same three as TriggerA to TriggerC and awa to awc, and a playing video
+/// ends the kiosk calls the same three as TriggerA to TriggerC, and a playing video
 /// reaches Display1 as DispSS). Display n shows the last picture the kiosk gave it, full screen on
 /// the n-th monitor other than the kiosk's own; it is in use while n is at most
 /// AppConfig.SecondScreenCount and that monitor is connected. Its window is made on first use.

@@ -202,10 +202,10 @@ public sealed class SetupWizard: Form
       // If the remembered background file is missing, a default path is built from the localized
       // folder name.
       if (!File.Exists(AppConfig.bjs))
-        AppConfig.bjs = AppConfig.bah + LocalizationHelper.GetString(20019) + StringTable.Get(-2080645079);
+        AppConfig.bjs = AppConfig.BackgroundsFolder + LocalizationHelper.GetString(20019) + StringTable.Get(-2080645079);
       AppConfig.bjy = string.Empty;
       // Default photo count, set both in AppConfig and in the text box so they start out matching.
-      AppConfig.bio = 3;
+      AppConfig.PhotoCount = 3;
       this.photoCountTextBox.Text = StringTable.Get(-2080718879);
       // Default video length, also mirrored into the text box.
       AppConfig.bhv = 20;
@@ -247,7 +247,7 @@ public sealed class SetupWizard: Form
       // overrides the text colour, button frame and language.
       this.ApplyBackgroundSettings();
       // Layout 1 is the default until the operator picks another.
-      AppConfig.bjz = 1;
+      AppConfig.LayoutMode = 1;
       // Cleared last, so handlers fired while the controls are filled above see the form as still
       // initializing.
       this.initializing = false;
@@ -353,14 +353,14 @@ public sealed class SetupWizard: Form
       {
         // Restores the saved camera by its text. If that name is no longer listed, or setting it
         // throws, the saved name is cleared.
-        this.videoDeviceCombo.Text = AppConfig.bje;
+        this.videoDeviceCombo.Text = AppConfig.VideoDeviceName;
         this.videoGrabber.VideoDevice = this.videoDeviceCombo.SelectedIndex;
         if (this.videoDeviceCombo.SelectedIndex == -1)
-          AppConfig.bje = string.Empty;
+          AppConfig.VideoDeviceName = string.Empty;
       }
       catch
       {
-        AppConfig.bje = string.Empty;
+        AppConfig.VideoDeviceName = string.Empty;
       }
       this.devicesLabel.Text = LocalizationHelper.GetString(357) + StringTable.Get(-2080723618);
       // With no cameras the combo is hidden, so the check on step 17 never fires.
@@ -374,12 +374,12 @@ public sealed class SetupWizard: Form
       {
         this.videoDeviceLabel.Text = LocalizationHelper.GetString(360);
         this.videoDeviceCombo.SelectedIndex = 0;
-        AppConfig.bje = this.videoDeviceCombo.Items[0].ToString();
+        AppConfig.VideoDeviceName = this.videoDeviceCombo.Items[0].ToString();
       }
       AppConfig.bmp(this.audioDeviceCombo, this.videoGrabber.AudioDevices, this.videoGrabber.AudioDevice);
-      this.audioDeviceCombo.Text = AppConfig.bjf;
+      this.audioDeviceCombo.Text = AppConfig.AudioDeviceName;
       if (this.audioDeviceCombo.SelectedIndex == -1)
-        AppConfig.bjf = string.Empty;
+        AppConfig.AudioDeviceName = string.Empty;
       if (this.audioDeviceCombo.Items.Count == 0)
       {
         this.audioDeviceLabel.Text = LocalizationHelper.GetString(361);
@@ -393,7 +393,7 @@ public sealed class SetupWizard: Form
           return;
         this.audioDeviceCombo.SelectedIndex = 0;
         this.audioDeviceLabel.Text = LocalizationHelper.GetString(362);
-        AppConfig.bjf = this.audioDeviceCombo.Items[0].ToString();
+        AppConfig.AudioDeviceName = this.audioDeviceCombo.Items[0].ToString();
       }
     }
 
@@ -425,9 +425,9 @@ public sealed class SetupWizard: Form
     /// <summary>
     /// Keeps the chosen camera name in AppConfig as soon as it changes, not only at finish.
     /// </summary>
-    private void VideoDeviceCombo_SelectedIndexChanged(object sender, EventArgs e) => AppConfig.bje = this.videoDeviceCombo.SelectedItem.ToString();
+    private void VideoDeviceCombo_SelectedIndexChanged(object sender, EventArgs e) => AppConfig.VideoDeviceName = this.videoDeviceCombo.SelectedItem.ToString();
 
-    private void AudioDeviceCombo_SelectedIndexChanged(object sender, EventArgs e) => AppConfig.bjf = this.audioDeviceCombo.SelectedItem.ToString();
+    private void AudioDeviceCombo_SelectedIndexChanged(object sender, EventArgs e) => AppConfig.AudioDeviceName = this.audioDeviceCombo.SelectedItem.ToString();
 
     /// <summary>
     /// An empty message means a required choice is missing, and a generic warning is shown instead.
@@ -843,11 +843,11 @@ public sealed class SetupWizard: Form
       else
       {
         string str1 = string.Empty;
-        AppConfig.awd.SelectVideoDevice();
+        AppConfig.Capture.SelectVideoDevice();
         // Warns about a missing camera or microphone, but does not stop the finish.
         if (CaptureSession.showLiveView)
           str1 = this.videoDeviceCombo.Items.Count != 0 ? AppConfig.GetDeviceLabel(2) : AppConfig.GetDeviceLabel(1);
-        if (AppConfig.bjf == string.Empty && AppConfig.big)
+        if (AppConfig.AudioDeviceName == string.Empty && AppConfig.big)
         {
           if (str1 != string.Empty)
             str1 += StringTable.Get(-2080723618);
@@ -886,13 +886,13 @@ public sealed class SetupWizard: Form
         AppConfig.bik = false;
         AppConfig.bil = false;
         AppConfig.bim = false;
-        AppConfig.ayj = this.eventNameTextBox.Text;
+        AppConfig.EventName = this.eventNameTextBox.Text;
         AppConfig.bkc = AppConfig.bjs;
-        AppConfig.bkb = AppConfig.bmp(this.textColor);
+        AppConfig.ThemeColor = AppConfig.bmp(this.textColor);
         AppConfig.bid = this.buttonFrameFile;
-        AppConfig.ayl = this.languageFolder;
+        AppConfig.CurrentLanguage = this.languageFolder;
         // Convert.ToInt32 throws on text that is not a number, such as an empty box.
-        AppConfig.bio = Convert.ToInt32(this.photoCountTextBox.Text);
+        AppConfig.PhotoCount = Convert.ToInt32(this.photoCountTextBox.Text);
         AppConfig.bhv = Convert.ToInt32(this.videoLengthTextBox.Text);
         AppConfig.bjg = !this.hideButtonsCheck.Checked;
         AppConfig.bgi = this.printYesRadio.Checked ? 1 : 0;
@@ -935,7 +935,7 @@ public sealed class SetupWizard: Form
 
     private void BackgroundButton_Click(object sender, EventArgs e)
     {
-      ImagePickerDialog picker = new ImagePickerDialog(AppConfig.bah, true, AppConfig.bai, true, true, false, true, true, false, false, false, true, 0);
+      ImagePickerDialog picker = new ImagePickerDialog(AppConfig.BackgroundsFolder, true, AppConfig.bai, true, true, false, true, true, false, false, false, true, 0);
       if (!picker.IsConfirmed)
         return;
       AppConfig.bai = picker.currentFolder;
@@ -956,8 +956,8 @@ public sealed class SetupWizard: Form
 
     private void ShadowCheck_CheckedChanged(object sender, EventArgs e)
     {
-      AppConfig.bkf = this.shadowCheck.Checked;
-      AppConfig.bjv = AppConfig.bkf;
+      AppConfig.UseShadow = this.shadowCheck.Checked;
+      AppConfig.bjv = AppConfig.UseShadow;
       this.DrawTextPreview();
     }
 
@@ -966,8 +966,8 @@ public sealed class SetupWizard: Form
       // Clears the tick when the feature is not licensed. The preview below then redraws without
       // the border.
       this.CheckLicensed(this.borderCheck);
-      AppConfig.bke = this.borderCheck.Checked;
-      AppConfig.bju = AppConfig.bke;
+      AppConfig.FrameStyle = this.borderCheck.Checked;
+      AppConfig.bju = AppConfig.FrameStyle;
       this.DrawLayoutPreviews();
     }
 
@@ -990,8 +990,8 @@ public sealed class SetupWizard: Form
       if (c == 0)
       {
         this.textColor = colorDialog.Color;
-        AppConfig.bkb = AppConfig.bmp(this.textColor);
-        AppConfig.bjq = AppConfig.bkb;
+        AppConfig.ThemeColor = AppConfig.bmp(this.textColor);
+        AppConfig.bjq = AppConfig.ThemeColor;
         this.textColorPanel.BackColor = this.textColor;
         this.DrawTextPreview();
       }
@@ -1013,7 +1013,7 @@ public sealed class SetupWizard: Form
 
     /// <summary>
     /// Shows the chosen layout with a 3D border on its picture and a checked radio, and stores its
-    /// number in AppConfig.bjz.
+    /// number in AppConfig.LayoutMode.
     /// </summary>
     private void SelectLayout(int s)
     {
@@ -1021,7 +1021,7 @@ public sealed class SetupWizard: Form
       this.layoutPicture2.BorderStyle = BorderStyle.None;
       this.layoutPicture3.BorderStyle = BorderStyle.None;
       this.layoutPicture4.BorderStyle = BorderStyle.None;
-      AppConfig.bjz = s;
+      AppConfig.LayoutMode = s;
       switch (s)
       {
         case 1:
@@ -1132,7 +1132,7 @@ public sealed class SetupWizard: Form
     /// </summary>
     private void VideoLengthTextBox_Leave(object sender, EventArgs e) => AppConfig.bhv = AppConfig.bmp(this.videoLengthTextBox, 5, 9999);
 
-    private void PhotoCountTextBox_Leave(object sender, EventArgs e) => AppConfig.bio = AppConfig.bmp(this.photoCountTextBox, 1, 10);
+    private void PhotoCountTextBox_Leave(object sender, EventArgs e) => AppConfig.PhotoCount = AppConfig.bmp(this.photoCountTextBox, 1, 10);
 
     private void ShowPrintOptions(bool v)
     {
@@ -1166,7 +1166,7 @@ public sealed class SetupWizard: Form
 
     private void ButtonFrameButton_Click(object sender, EventArgs e)
     {
-      ImagePickerDialog picker = new ImagePickerDialog(AppConfig.bag, true, AppConfig.bas, true, false, false, true, true, true, false, true, false, 0);
+      ImagePickerDialog picker = new ImagePickerDialog(AppConfig.ImageLibraryFolder, true, AppConfig.bas, true, false, false, true, true, true, false, true, false, 0);
       if (!picker.IsConfirmed)
         return;
       this.buttonFrameFile = System.IO.Path.GetFileName(picker.SelectedFiles[0]);

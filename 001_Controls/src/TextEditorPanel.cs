@@ -238,8 +238,8 @@ public class TextEditorPanel : BaseItem
 		}
 		else if (ResourceIndex == -5)
 		{
-			// Index -5 indexes AppConfig.azm by GetAction() minus 80, so GetAction() below 80 throws.
-			textArea.Text = AppConfig.azm[(int)GetAction() - 80].ToString();
+			// Index -5 indexes AppConfig.RepeatCounts by GetAction() minus 80, so GetAction() below 80 throws.
+			textArea.Text = AppConfig.RepeatCounts[(int)GetAction() - 80].ToString();
 		}
 		else if (ResourceIndex == -99)
 		{

@@ -1025,7 +1025,7 @@ public partial class BaseItem : Border
     {
         foreach (string line in SettingsText().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
         {
-            string key = line.Split(AppConfig.auu, 2)[0];
+            string key = line.Split(AppConfig.KeyValueSeparator, 2)[0];
             if (string.Equals(key, name, StringComparison.OrdinalIgnoreCase))
             {
                 return key;

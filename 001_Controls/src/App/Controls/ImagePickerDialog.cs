@@ -330,7 +330,7 @@ namespace App.Controls
 						include = true;
 						if (MediaFilterCheckBox.IsChecked.Value)
 						{
-							include = (Convert.ToInt32(info[2]) == AppConfig.bio);
+							include = (Convert.ToInt32(info[2]) == AppConfig.PhotoCount);
 						}
 						if (include && AspectFilterCheckBox.IsChecked.Value)
 						{

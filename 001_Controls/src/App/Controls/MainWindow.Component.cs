@@ -16,7 +16,7 @@ namespace App.Controls
 		{
 			InkOverlay.ClearCanvas();
 			FaceOverlay.ClearOverlays(false);
-			if (AppConfig.axc < AppConfig.bio)
+			if (AppConfig.CaptureIndex < AppConfig.PhotoCount)
 			{
 				if (AppConfig.bdz == 2)
 				{
@@ -32,7 +32,7 @@ namespace App.Controls
 				}
 				if (this.IsAudioReady())
 				{
-					if (AppConfig.axc > 0 && AppConfig.bky)
+					if (AppConfig.CaptureIndex > 0 && AppConfig.bky)
 					{
 						return StringTable.Get(-2080723249);
 					}
@@ -46,9 +46,9 @@ namespace App.Controls
 			else
 			{
 				this.ActionPending = false;
-				AppConfig.awa.exe();
-				AppConfig.awb.exe();
-				AppConfig.awc.exe();
+				AppConfig.Display1.exe();
+				AppConfig.Display2.exe();
+				AppConfig.Display3.exe();
 				if (AppConfig.bgi == 1 || AppConfig.bgq || AppConfig.bgl || AppConfig.bet || AppConfig.bgj)
 				{
 					if (AppConfig.bgq || AppConfig.bet || AppConfig.bgl)
@@ -123,7 +123,7 @@ namespace App.Controls
 			else
 			{
 				File.Delete(AppConfig.axb);
-				AppConfig.ayb = string.Empty;
+				AppConfig.VideoFile = string.Empty;
 				AppConfig.aya = string.Empty;
 				AppConfig.axg++;
 				this.previousIndex = AppConfig.axf;
@@ -579,7 +579,7 @@ namespace App.Controls
 
 		private void CopyFileWithLog()
 		{
-			string sourceFile = AppConfig.ayb;
+			string sourceFile = AppConfig.VideoFile;
 			if (AppConfig.bfl != AppConfig.GetWorkingFilePath())
 			{
 				AppConfig.TryCopyFile(sourceFile, AppConfig.bfl + Path.GetFileName(sourceFile), true);
@@ -604,7 +604,7 @@ namespace App.Controls
 
 		private void ProcessFileConversion()
 		{
-			string outputFile = AppConfig.ayb;
+			string outputFile = AppConfig.VideoFile;
 			if (AppConfig.bha == 1 || AppConfig.bha == 2)
 			{
 				if (VideoConverter2.EnsureFfmpegAvailable(0, true))
@@ -653,7 +653,7 @@ namespace App.Controls
 			this.forceTick = false;
 			if (!this.CanAutoSave())
 			{
-				AppConfig.ayb = outputFile;
+				AppConfig.VideoFile = outputFile;
 			}
 		}
 	}

@@ -55,11 +55,11 @@ namespace App.Controls
 
 			if (CurrentMode == StringTable.Get(-2080723021))
 			{
-				AppConfig.awd.RefreshRecordingMode();
+				AppConfig.Capture.RefreshRecordingMode();
 			}
 			#endregion
 
-			if (AppConfig.bbh)
+			if (AppConfig.IsEditing)
 			{
 				VisibilityHelper.Hide(ScaleLabel);
 				VisibilityHelper.Hide(ScaleUpDown);
@@ -80,14 +80,14 @@ namespace App.Controls
 						AppConfig.bnj();
 						if (CurrentMode == StringTable.Get(-2080723206) || CurrentMode == StringTable.Get(-2080724644))
 						{
-							// The radio state is read into bbx only when the options canvas is
-							// shown; for the other kinds bnj has set bbx from the step's kind.
+							// The radio state is read into VideoAnswer only when the options canvas is
+							// shown; for the other kinds bnj has set VideoAnswer from the step's kind.
 							if (AppConfig.bbv[4] == StringTable.Get(-2080720478))
 							{
 								VisibilityHelper.Show(OptionsCanvas);
-								AppConfig.bbx = ModeRadioE.IsChecked.Value;
+								AppConfig.VideoAnswer = ModeRadioE.IsChecked.Value;
 							}
-							if (AppConfig.bbx)
+							if (AppConfig.VideoAnswer)
 							{
 								if (CurrentMode == StringTable.Get(-2080723206))
 									PageProcessor.bsk(Alignment.Deep_Return);
@@ -154,7 +154,7 @@ namespace App.Controls
 				if (item is ImageViewer)
 				{
 					CaptureSession.bitmapHookEnabled = true;
-					if (!AppConfig.bbh && StatusManager.EnableLogging)
+					if (!AppConfig.IsEditing && StatusManager.EnableLogging)
 					{
 						VisibilityHelper.Hide(item);
 						CaptureSession.bitmapHookEnabled = false;
@@ -164,10 +164,10 @@ namespace App.Controls
 					currentPage = (ContentPanel)item;
 				else if (item is ImageSlot)
 				{
-					// Slots 2 to 11 are hidden when their number is greater than bio + 1. For
-					// example, with bio = 2, slots 4 to 11 are hidden and slots 1 to 3 stay shown.
+					// Slots 2 to 11 are hidden when their number is greater than PhotoCount + 1. For
+					// example, with PhotoCount = 2, slots 4 to 11 are hidden and slots 1 to 3 stay shown.
 					// Slot numbers 1 and 12 or higher are never hidden by this rule.
-					if (item.GetFrameIndex() > 1 && item.GetFrameIndex() < 12 && item.GetFrameIndex() > AppConfig.bio + 1)
+					if (item.GetFrameIndex() > 1 && item.GetFrameIndex() < 12 && item.GetFrameIndex() > AppConfig.PhotoCount + 1)
 						VisibilityHelper.Hide(item);
 				}
 				else if (item is ImagePreview)
@@ -179,7 +179,7 @@ namespace App.Controls
 				{
 					((EditorItem)item).dsq.IsReadOnly = false;
 
-					if (AppConfig.bbh)
+					if (AppConfig.IsEditing)
 					{
 						item.SetValue(AppConfig.asv);
 					}
@@ -240,14 +240,14 @@ namespace App.Controls
 				#region Background image
 				if (itemType == global::ElementKind.Picture)
 				{
-					if (AppConfig.bio == 1)
+					if (AppConfig.PhotoCount == 1)
 						index = 61;
 					else
 						index = 62;
 				}
 				else if (itemType == global::ElementKind.Guide_Image)
 				{
-					if (AppConfig.bio == 1)
+					if (AppConfig.PhotoCount == 1)
 						index = 82;
 					else
 						index = 136;
@@ -259,7 +259,7 @@ namespace App.Controls
 					if (item is TextEditorPanel)
 						effectItem = item;
 
-					if (AppConfig.bbh)
+					if (AppConfig.IsEditing)
 					{
 						item.SetValue(AppConfig.asv);
 					}
@@ -391,14 +391,14 @@ namespace App.Controls
 						{
 							if (itemType == global::ElementKind.Frame_Button)
 							{
-								if (AppConfig.bio == 1)
+								if (AppConfig.PhotoCount == 1)
 									index = 18;
 								else
 									index = 24;
 							}
 							else if (itemType == global::ElementKind.Picture)
 							{
-								if (AppConfig.bio == 1)
+								if (AppConfig.PhotoCount == 1)
 									index = 33;
 								else
 									index = 34;
@@ -534,7 +534,7 @@ namespace App.Controls
 					{
 						if (AppConfig.bbv[4] == StringTable.Get(-2080720478) || AppConfig.bbv[4] == StringTable.Get(-2080720468))
 							VisibilityHelper.Hide(item);
-						else if (AppConfig.bbx)
+						else if (AppConfig.VideoAnswer)
 							index = 42;
 						else
 							index = 111;
@@ -578,12 +578,12 @@ namespace App.Controls
 						if (AppConfig.bbv[4] == StringTable.Get(-2080720468))
 						{
 							// Keyboard buttons use action codes from 40 upward, one per entry in
-							// auh. For example, with 5 entries, codes 40 to 44 are labelled from
-							// auh[0] to auh[4], and any code above 44 is hidden.
-							if ((int)itemButton > 40 + Enumerable.Count(AppConfig.auh) - 1)
+							// AnswerTexts. For example, with 5 entries, codes 40 to 44 are labelled from
+							// AnswerTexts[0] to AnswerTexts[4], and any code above 44 is hidden.
+							if ((int)itemButton > 40 + Enumerable.Count(AppConfig.AnswerTexts) - 1)
 								VisibilityHelper.Hide(item);
 							else if (itemType == global::ElementKind.Keyboard_Button)
-								item.SetValue(StringTable.Get(-2080720773) + AppConfig.auh[(int)itemButton - 40]);
+								item.SetValue(StringTable.Get(-2080720773) + AppConfig.AnswerTexts[(int)itemButton - 40]);
 						}
 						else
 							VisibilityHelper.Hide(item);
@@ -599,7 +599,7 @@ namespace App.Controls
 					{
 						CaptureSession.pendingCropReset = true;
 					}
-					else if (item is TextEditorPanel && ((TextEditorPanel)item).ResourceIndex == 54 && !AppConfig.bbh)
+					else if (item is TextEditorPanel && ((TextEditorPanel)item).ResourceIndex == 54 && !AppConfig.IsEditing)
 					{
 						actionTile = item;
 						deferredRequired = AppConfig.bih;
@@ -637,9 +637,9 @@ namespace App.Controls
 					// A video answer records for the video length, as the video screen's counter (above);
 					// a text answer has no recording, and a count of 0 never ends the page.
 					if (item is LockedItem)
-						item.SetRemaining(AppConfig.bbx ? AppConfig.bhv : 0);
+						item.SetRemaining(AppConfig.VideoAnswer ? AppConfig.bhv : 0);
 
-					if (AppConfig.bbx)
+					if (AppConfig.VideoAnswer)
 					{
 						if (itemType == global::ElementKind.Mini_Game_Share_Button)
 							VisibilityHelper.Hide(item);
@@ -742,7 +742,7 @@ namespace App.Controls
 						if (item is TextEditorPanel)
 							effectItem = item;
 
-						if (AppConfig.bbh)
+						if (AppConfig.IsEditing)
 						{
 							item.SetValue(AppConfig.asv);
 						}
@@ -772,7 +772,7 @@ namespace App.Controls
 				}
 				else if (CurrentMode == StringTable.Get(-2080724644))
 				{
-					if (AppConfig.bbx)
+					if (AppConfig.VideoAnswer)
 					{
 						if (itemType == global::ElementKind.Viewer_Text)
 							VisibilityHelper.Hide(item);
@@ -807,12 +807,12 @@ namespace App.Controls
 				{
 					if (itemButton == ActionCode.Mail)
 					{
-						// Mail is hidden when it is switched off, or outside bbh mode when the
+						// Mail is hidden when it is switched off, or outside IsEditing mode when the
 						// used count avl has reached a nonzero limit bir. A limit of 0 never hides
 						// the button.
 						if (!AppConfig.beq)
 							VisibilityHelper.Hide(item);
-						else if (!AppConfig.bbh && AppConfig.beq && AppConfig.avl == AppConfig.bir && AppConfig.bir != 0)
+						else if (!AppConfig.IsEditing && AppConfig.beq && AppConfig.avl == AppConfig.bir && AppConfig.bir != 0)
 							VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Facebook)
@@ -825,7 +825,7 @@ namespace App.Controls
 						if (!AppConfig.bgj)
 							VisibilityHelper.Hide(item);
 						else
-							if (!AppConfig.bbh && AppConfig.bgj && AppConfig.avm == AppConfig.bit && AppConfig.bit != 0)
+							if (!AppConfig.IsEditing && AppConfig.bgj && AppConfig.avm == AppConfig.bit && AppConfig.bit != 0)
 								VisibilityHelper.Hide(item);
 					}
 
@@ -833,7 +833,7 @@ namespace App.Controls
 					{
 						if (!AppConfig.ber)
 							VisibilityHelper.Hide(item);
-						else if (!AppConfig.bbh && AppConfig.ber && AppConfig.avj == AppConfig.bip && AppConfig.bip != 0)
+						else if (!AppConfig.IsEditing && AppConfig.ber && AppConfig.avj == AppConfig.bip && AppConfig.bip != 0)
 							VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Facebook)
@@ -846,7 +846,7 @@ namespace App.Controls
 						if (item is TextEditorPanel)
 							effectItem = item;
 
-						if (AppConfig.bbh)
+						if (AppConfig.IsEditing)
 						{
 							item.SetValue(AppConfig.asv);
 						}
@@ -861,7 +861,7 @@ namespace App.Controls
 					{
 						if (!AppConfig.bes)
 							VisibilityHelper.Hide(item);
-						else if (!AppConfig.bbh && AppConfig.bes && AppConfig.avk == AppConfig.biq && AppConfig.biq != 0)
+						else if (!AppConfig.IsEditing && AppConfig.bes && AppConfig.avk == AppConfig.biq && AppConfig.biq != 0)
 							VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Facebook)
@@ -869,9 +869,9 @@ namespace App.Controls
 				}
 				else if (CurrentMode == StringTable.Get(-2080724568))
 				{
-					// The alternate resource 178 is used only outside bbh mode, when any active
+					// The alternate resource 178 is used only outside IsEditing mode, when any active
 					// repeat group has its setting equal to 3.
-					if (!AppConfig.bbh && (hasRepeatGroupA && AppConfig.ben == 3 || completionFlag && AppConfig.beo == 3 || hasRepeatGroupC && AppConfig.bep == 3))
+					if (!AppConfig.IsEditing && (hasRepeatGroupA && AppConfig.ben == 3 || completionFlag && AppConfig.beo == 3 || hasRepeatGroupC && AppConfig.bep == 3))
 					{
 						if (item is TextEditorPanel && ((TextEditorPanel)item).ResourceIndex == 152)
 							index = 178;
@@ -894,7 +894,7 @@ namespace App.Controls
 				else if (CurrentMode == StringTable.Get(-2080724906))
 				{
 					// The panel shows the resource chosen earlier and stored in pendingReturnCode.
-					if (!AppConfig.bbh && item is TextEditorPanel && ((TextEditorPanel)item).ResourceIndex == 85)
+					if (!AppConfig.IsEditing && item is TextEditorPanel && ((TextEditorPanel)item).ResourceIndex == 85)
 						index = pendingReturnCode;
 				}
 
@@ -940,9 +940,9 @@ namespace App.Controls
 				}
 			}
 
-			// In this non-bbh branch, focus goes to the window only when FocusTopVisible returns
+			// In this non-IsEditing branch, focus goes to the window only when FocusTopVisible returns
 			// false; when it returns true, focusPending is left unchanged.
-			if (!AppConfig.bbh)
+			if (!AppConfig.IsEditing)
 			{
 				if (FocusTopVisible())
 					return;
@@ -1009,7 +1009,7 @@ namespace App.Controls
 				{
 					if (buffer != string.Empty)
 					{
-						item = buffer.Split(AppConfig.auu, 2);
+						item = buffer.Split(AppConfig.KeyValueSeparator, 2);
 						if (item[0].ToLower() == StringTable.Get(-2080720816))
 						{
 							// The key comparison here is case-insensitive, unlike the type-key

@@ -97,7 +97,7 @@ namespace App.Controls
         public void RefreshFrame(bool show)
         {
             if (this.CanDisplay()) {
-                if (AppConfig.bbh) {
+                if (AppConfig.IsEditing) {
                     this.ScreenRect.Fill = null;
                     VisibilityHelper.Hide(this.ScreenRect);
                     return;
@@ -501,7 +501,7 @@ namespace App.Controls
                     if (line != string.Empty) {
                         // The line is split into at most 2 parts, so a value may itself contain
                         // the separator.
-                        parts = line.Split(AppConfig.auu, 2);
+                        parts = line.Split(AppConfig.KeyValueSeparator, 2);
                         // Keys are compared in lower case, so key casing in the file does not
                         // matter.
                         parts[0] = parts[0].ToLower(); // Headlist
