@@ -168,17 +168,17 @@ public static partial class AppConfig
 
     public static int CountMainFiles()
     {
-        return bmp(GetWorkingFilePath(), StringTable.Get(-2080722269), SearchOption.TopDirectoryOnly, 0).Length;
+        return GetFiles(GetWorkingFilePath(), StringTable.Get(-2080722269), SearchOption.TopDirectoryOnly, 0).Length;
     }
 
     public static int CountAltFiles()
     {
-        return bmp(GetWorkingFilePath(), StringTable.Get(-2080722303), SearchOption.TopDirectoryOnly, 0).Length;
+        return GetFiles(GetWorkingFilePath(), StringTable.Get(-2080722303), SearchOption.TopDirectoryOnly, 0).Length;
     }
 
     public static int CountTempFiles()
     {
-        return bmp(GetWorkingFilePath(), StringTable.Get(-2080723145) + LocalizationHelper.GetString(871) + StringTable.Get(-2080731777), SearchOption.TopDirectoryOnly, 0).Length;
+        return GetFiles(GetWorkingFilePath(), StringTable.Get(-2080723145) + LocalizationHelper.GetString(871) + StringTable.Get(-2080731777), SearchOption.TopDirectoryOnly, 0).Length;
     }
 
     public static string GetFolderSizeText()
@@ -189,12 +189,12 @@ public static partial class AppConfig
     public static string GetTotalSizeText()
     {
         double num = 0.0;
-        foreach (string file in bmp(GetWorkingFilePath(), StringTable.Get(-2080722269), SearchOption.TopDirectoryOnly, 0))
+        foreach (string file in GetFiles(GetWorkingFilePath(), StringTable.Get(-2080722269), SearchOption.TopDirectoryOnly, 0))
         {
             FileInfo finfo = new FileInfo(file);
             num += finfo.Length;
         }
-        foreach (string file in bmp(GetWorkingFilePath(), StringTable.Get(-2080722303), SearchOption.TopDirectoryOnly, 0))
+        foreach (string file in GetFiles(GetWorkingFilePath(), StringTable.Get(-2080722303), SearchOption.TopDirectoryOnly, 0))
         {
             FileInfo finfo = new FileInfo(file);
             num += finfo.Length;
@@ -217,12 +217,12 @@ public static partial class AppConfig
         double num = 0.0;
         // The first pattern here differs from the one used in GetTotalSizeText, so the two totals
         // can differ.
-        foreach (string file in bmp(GetWorkingFilePath(), StringTable.Get(-2080731854), SearchOption.TopDirectoryOnly, 0))
+        foreach (string file in GetFiles(GetWorkingFilePath(), StringTable.Get(-2080731854), SearchOption.TopDirectoryOnly, 0))
         {
             FileInfo finfo = new FileInfo(file);
             num += finfo.Length;
         }
-        foreach (string file in bmp(GetWorkingFilePath(), StringTable.Get(-2080722303), SearchOption.TopDirectoryOnly, 0))
+        foreach (string file in GetFiles(GetWorkingFilePath(), StringTable.Get(-2080722303), SearchOption.TopDirectoryOnly, 0))
         {
             FileInfo finfo = new FileInfo(file);
             num += finfo.Length;
@@ -368,7 +368,7 @@ public static partial class AppConfig
         if (checkAudio)
         {
             ComboBox audioDevicesCombo = new ComboBox();
-            bmp(audioDevicesCombo, Capture.AudioDevices, Capture.AudioDevice);
+            FillDeviceComboBox(audioDevicesCombo, Capture.AudioDevices, Capture.AudioDevice);
             audioDevicesCombo.Text = AudioDeviceName;
             if (AudioDeviceName == string.Empty)
             {
@@ -531,7 +531,7 @@ public static partial class AppConfig
     {
         try
         {
-            foreach (string pdfPath in bmp(bab, StringTable.Get(-2080723145) + bmr(StringTable.Get(-2080719184), 1) + StringTable.Get(-2080725359), SearchOption.TopDirectoryOnly, 0))
+            foreach (string pdfPath in GetFiles(bab, StringTable.Get(-2080723145) + Right(StringTable.Get(-2080719184), 1) + StringTable.Get(-2080725359), SearchOption.TopDirectoryOnly, 0))
             {
                 File.Delete(pdfPath);
             }
@@ -613,14 +613,14 @@ public static partial class AppConfig
         double oRelation;
         // The preview is always 300 pixels wide, and its height follows the ratio from
         // GetAspectLabel. For example, a ratio of 1.5 gives Convert.ToInt32(300 / 1.5) = 200.
-        bmp(aws + StringTable.Get(-2080731732) + GetAspectLabel((double)fwi(), (double)fwm(), out oRelation) + StringTable.Get(-2080725328),
+        ResizeImage(aws + StringTable.Get(-2080731732) + GetAspectLabel((double)fwi(), (double)fwm(), out oRelation) + StringTable.Get(-2080725328),
             bcj, 300, Convert.ToInt32((double)(300.0 / oRelation)), System.Drawing.Imaging.ImageFormat.Jpeg, false, 100L, false);
         DrawingHelpers.RenderImageWithBadge(bcj);
         string[] bhtFrameSize = PreviewSize.Split(new char[] { 'x' });
         blq = Convert.ToInt32(bhtFrameSize[0]);
         blr = Convert.ToInt32(bhtFrameSize[1]);
         bch = awr + StringTable.Get(-2080731751);
-        bmp(aws + StringTable.Get(-2080731732) + GetAspectLabel((double)fws(), (double)fww(), out oRelation) + StringTable.Get(-2080725328),
+        ResizeImage(aws + StringTable.Get(-2080731732) + GetAspectLabel((double)fws(), (double)fww(), out oRelation) + StringTable.Get(-2080725328),
             bch, 300, Convert.ToInt32((double)(300.0 / oRelation)), System.Drawing.Imaging.ImageFormat.Jpeg, false, 100L, false);
         // The four dimensions go out in the order fwi, fwm, fws, fww, joined by one separator
         // string. Anything that reads azx back has to split them in this same order.
@@ -758,7 +758,7 @@ public static partial class AppConfig
         ReadImageSize(sourceFileName);
         if ((atu > bfi) || (atv > bfj))
         {
-            bmp(sourceFileName, fileOut, bfi, bfj, format, true, bfh, false);
+            ResizeImage(sourceFileName, fileOut, bfi, bfj, format, true, bfh, false);
         }
         else
         {
@@ -783,7 +783,7 @@ public static partial class AppConfig
                 if (CanWriteToFolder(Path.GetDirectoryName(fileInput)))
                 {
                     choose = Path.GetDirectoryName(fileInput) + StringTable.Get(-2080723137) + Path.GetFileNameWithoutExtension(fileInput) + StringTable.Get(-2080731766) + Path.GetExtension(fileInput);
-                    bmp(fileInput, choose, (int)bbc, (int)bbd, null, true, bfh, false);
+                    ResizeImage(fileInput, choose, (int)bbc, (int)bbd, null, true, bfh, false);
                 }
                 else
                 {
@@ -875,7 +875,7 @@ public static partial class AppConfig
                 PrintJob.DefaultMarginY = 11.0;
             }
         }
-        bmz();
+        LoadSettings3();
         for (int i = 0; i < 10; i++)
         {
             azh[i] = string.Empty;

@@ -135,14 +135,6 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// Saves the booth in use before another one is picked.
-    /// </summary>
-    public static void bnt()
-    {
-        SaveSettings();
-    }
-
-    /// <summary>
     /// A new event file beside the default one (bib), named after the current time so every
     /// finished setup gets its own working subfolder.
     /// </summary>
@@ -540,8 +532,6 @@ public static partial class AppConfig
         return value;
     }
 
-    public static double fxw(string text) => ParseDouble(text);
-
     /// <summary>
     /// The value stored for key (case-insensitive) by LoadSettings3 or LoadLanguage, or empty.
     /// </summary>
@@ -550,8 +540,6 @@ public static partial class AppConfig
         string value;
         return Values.TryGetValue((key ?? string.Empty).ToLower(), out value) ? value : string.Empty;
     }
-
-    public static void bmz() => LoadSettings3();
 
     /// <summary>
     /// Saves what the designer changed (settings, lists or pages) before the window closes.
@@ -719,13 +707,10 @@ public static partial class AppConfig
         return text.Length <= length ? text : text.Substring(text.Length - length);
     }
 
-    public static string fwh(string text, int length) => Left(text, length);
     public static string GetPrefix(string text, int length) => Left(text, length);
-    public static string bmr(string text, int start) => Right(text, start);
     public static string RemovePrefix(string text, int start) => Right(text, start);
     public static string FormatName(string text, int start) => Right(text, start);
     public static string MakeTransPicName(string text, int start) => Right(text, start);
-    public static string fyj(string text, int start, int length) => Mid(text, start, length);
 
     /// <summary>
     /// Field number field of entry index, the fields being separated by FieldSeparator; empty when
@@ -904,8 +889,6 @@ public static partial class AppConfig
         }
     }
 
-    public static void fxq(string path) => DeleteFile(path);
-
     /// <summary>
     /// Copies a file, creating the target folder; a failure is logged and gives false.
     /// </summary>
@@ -944,8 +927,6 @@ public static partial class AppConfig
     }
 
     public static string[] FindFiles(string folder, string pattern, SearchOption option, int order) => GetFiles(folder, pattern, option, order);
-    public static string[] bmp(string folder, string pattern, SearchOption option, int order) => GetFiles(folder, pattern, option, order);
-    public static string[] bmp(string folder, string pattern) => GetFiles(folder, pattern, SearchOption.TopDirectoryOnly, 0);
 
     /// <summary>
     /// Lets the user pick files starting in folder, which then becomes the folder of the first
@@ -966,8 +947,6 @@ public static partial class AppConfig
             return dialog.FileNames;
         }
     }
-
-    public static string[] bmp(ref string folder, string filter, bool multiple) => PickFiles(ref folder, filter, multiple);
 
     /// <summary>
     /// A new unique path in the temporary folder (awr), without extension.
@@ -1019,7 +998,6 @@ public static partial class AppConfig
 
     public static bool IsImageFile(string path) => imageExtensions.Contains(Path.GetExtension(path).ToLower());
     public static bool IsVideoFile(string path) => videoExtensions.Contains(Path.GetExtension(path).ToLower());
-    public static bool bmq(string path) => IsImageFile(path);
 
     /// <summary>
     /// A random file from folder, or empty when the folder is missing or empty.
@@ -1052,7 +1030,6 @@ public static partial class AppConfig
     }
 
     public static void FinalizeFile(string path, int kind) => RegisterFile(path, kind);
-    public static void fwg(string path, int kind) => RegisterFile(path, kind);
 
     public static void ClearList()
     {
@@ -1083,8 +1060,6 @@ public static partial class AppConfig
             return new System.Drawing.Bitmap(image);
         }
     }
-
-    public static System.Drawing.Image bmp(string path, bool copy) => LoadImage(path, copy);
 
     /// <summary>
     /// Saves an image in format; JPEG files get the given quality (0 to 100).
@@ -1139,7 +1114,6 @@ public static partial class AppConfig
         }
     }
 
-    public static void bmp(string source, string target, int width, int height, ImageFormat format = null, bool keepAspect = true, long quality = 100L, bool enlarge = false) => ResizeImage(source, target, width, height, format, keepAspect, quality, enlarge);
     public static void MakeRszFile(string source, string target, int width, int height, ImageFormat format, bool keepAspect, long quality, bool enlarge) => ResizeImage(source, target, width, height, format, keepAspect, quality, enlarge);
     public static void SaveResizedImage(string source, string target, int width, int height, ImageFormat format = null, bool keepAspect = true, long quality = 100L, bool enlarge = false) => ResizeImage(source, target, width, height, format, keepAspect, quality, enlarge);
 
@@ -1214,8 +1188,6 @@ public static partial class AppConfig
         fitHeight = (int)h;
     }
 
-    public static void bmp(double width, double height, double maxWidth, double maxHeight, out double fitWidth, out double fitHeight) => FitSize(width, height, maxWidth, maxHeight, out fitWidth, out fitHeight);
-    public static void bmp(double width, double height, double maxWidth, double maxHeight, out int fitWidth, out int fitHeight) => FitSize(width, height, maxWidth, maxHeight, out fitWidth, out fitHeight);
     public static void FitToAspectRatio(double width, double height, double maxWidth, double maxHeight, out double fitWidth, out double fitHeight) => FitSize(width, height, maxWidth, maxHeight, out fitWidth, out fitHeight);
     public static void GetResizedImageSize(double width, double height, double maxWidth, double maxHeight, out double fitWidth, out double fitHeight) => FitSize(width, height, maxWidth, maxHeight, out fitWidth, out fitHeight);
 
@@ -1297,7 +1269,6 @@ public static partial class AppConfig
 
     public static void AddLogEntry(int category, int severity, string text) => WriteLog(category, severity, text);
     public static void LogEvent(int category, int severity, string text) => WriteLog(category, severity, text);
-    public static void bmp(int category, int severity, string text) => WriteLog(category, severity, text);
 
     #endregion
 
@@ -1312,7 +1283,6 @@ public static partial class AppConfig
     }
 
     public static void ShowHelpTopic(int topic) => ShowHelp(topic);
-    public static void bmq(int topic) => ShowHelp(topic);
 
     /// <summary>
     /// Opens page under the download base (atp) through the shell.
@@ -1321,8 +1291,6 @@ public static partial class AppConfig
     {
         Process.Start(atp + page);
     }
-
-    public static void fxz(string page) => OpenWebsite(page);
 
     /// <summary>
     /// No update source is known to the program, so the website is opened for the user to check;
@@ -1385,8 +1353,6 @@ public static partial class AppConfig
             combo.SelectedIndex = selected;
         }
     }
-
-    public static void bmp(ComboBox combo, string items, int selected) => FillDeviceComboBox(combo, items, selected);
 
     /// <summary>
     /// True when display number index (0 = the first) is connected.
@@ -1911,8 +1877,8 @@ public static partial class AppConfig
             int index = line.IndexOf('=');
             if (index > -1)
             {
-                string key = fwh(line, index).ToLower();
-                Values[key] = bmr(line, index + 1);
+                string key = Left(line, index).ToLower();
+                Values[key] = Right(line, index + 1);
                 Translations.Add(new Translation { Key = key, Value = fye(Values[key]), DefaultValue = Values[key] });
             }
         }

@@ -568,7 +568,7 @@ public static partial class AppConfig
 	public static CaptureSession BackgroundPlayer { get => Capture; set => Capture = value; }
 	public static CaptureSession Player { get => Capture; set => Capture = value; }
 	// The pictures of a folder are listed with the same pattern: GetFiles(folder, ImageFilePattern)
-	// in the keyboard's picture list as bmp(folder, asz) in the picture picker (ImagePickerDialog.cs:297).
+	// in the keyboard's picture list as AppConfig.GetFiles(folder, asz, ...) in the picture picker (ImagePickerDialog.cs:297).
 	public static string ImageFilePattern { get => asz; set => asz = value; }
 	// The running kiosk window (fhk is its page surface, which the wizard sizes to the paper); made
 	// when first needed, as for the screen builder.

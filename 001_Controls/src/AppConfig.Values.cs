@@ -41,7 +41,7 @@ public static partial class AppConfig
 
 								if (num > -1)
 								{
-									Values.Add(fwh(line, num).ToLower(), bmr(line, num + 1));
+									Values.Add(Left(line, num).ToLower(), Right(line, num + 1));
 								}
 							}
 						}
@@ -272,7 +272,7 @@ public sealed class SelectionForm : System.Windows.Forms.Form
 
 	private void ExportClick(object sender, EventArgs e)
 	{
-		AppConfig.bmq(9002);
+		AppConfig.ShowHelp(9002);
 	}
 
 	protected override void Dispose(bool disposing)
@@ -664,7 +664,7 @@ public sealed class ImagePreview : BaseItem
 		double height = Height;
 		if (this.mainImage.Stretch == System.Windows.Media.Stretch.Uniform)
 		{
-			AppConfig.bmp((double)this.mainImage.bitmap.PixelWidth, (double)this.mainImage.bitmap.PixelHeight, ViewWidth, Height, out width, out height);
+			AppConfig.FitSize((double)this.mainImage.bitmap.PixelWidth, (double)this.mainImage.bitmap.PixelHeight, ViewWidth, Height, out width, out height);
 		}
 		else if (ViewWidth < Height)
 		{
@@ -695,7 +695,7 @@ public sealed class ImagePreview : BaseItem
 				offset += Convert.ToInt32(array[3]) * width / 100.0;
 			}
 
-			AppConfig.bmp(this.overlayWidth, this.overlayHeight, ViewWidth, Height, out width, out height);
+			AppConfig.FitSize(this.overlayWidth, this.overlayHeight, ViewWidth, Height, out width, out height);
 			this.overlayImage.Width = size;
 			this.overlayImage.Height = size;
 			left = (ViewWidth - size) / 2.0;

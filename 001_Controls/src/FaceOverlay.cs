@@ -83,8 +83,8 @@ public static partial class FaceOverlay
         if (File.Exists(filePath))
         {
             parts = AppConfig.fxp(File.ReadAllText(filePath));
-            item.WidthScale = AppConfig.fxw(parts[0]);
-            item.YOffset = AppConfig.fxw(parts[1]);
+            item.WidthScale = AppConfig.ParseDouble(parts[0]);
+            item.YOffset = AppConfig.ParseDouble(parts[1]);
         }
         else
         {
@@ -173,7 +173,7 @@ public static partial class FaceOverlay
         {
             if (height > 200)
             {
-                AppConfig.bmp(width, height, 360, 200, out detectWidth, out detectHeight);
+                AppConfig.FitSize(width, height, 360, 200, out detectWidth, out detectHeight);
                 FaceOverlay.scaleFactor = (double)(FaceOverlay.frameHeight) / FaceOverlay.detectHeight;
             }
         }
@@ -181,7 +181,7 @@ public static partial class FaceOverlay
         {
             if (width > 200)
             {
-                AppConfig.bmp(width, height, 200, 360, out detectWidth, out detectHeight);
+                AppConfig.FitSize(width, height, 200, 360, out detectWidth, out detectHeight);
                 FaceOverlay.scaleFactor = (double)(FaceOverlay.frameHeight) / FaceOverlay.detectHeight;
             }
         }

@@ -19,20 +19,20 @@ public static class FtdiRelay
     FtdiRelay.status = FtdiRelay.device.OpenByIndex(0U);
     if (FtdiRelay.status != FTDI.FT_STATUS.FT_OK)
     {
-      AppConfig.bmp(8, 0, StringTable.Get(-2080726182) + FtdiRelay.status.ToString());
+      AppConfig.WriteLog(8, 0, StringTable.Get(-2080726182) + FtdiRelay.status.ToString());
       return false;
     }
     FtdiRelay.status = FtdiRelay.device.SetBaudRate(921600U);
     if (FtdiRelay.status != FTDI.FT_STATUS.FT_OK)
     {
-      AppConfig.bmp(8, 0, StringTable.Get(-2080726196) + FtdiRelay.status.ToString());
+      AppConfig.WriteLog(8, 0, StringTable.Get(-2080726196) + FtdiRelay.status.ToString());
       return false;
     }
     // Mask 0xFF makes all eight pins outputs; mode 4 is synchronous bit-bang.
     FtdiRelay.status = FtdiRelay.device.SetBitMode(byte.MaxValue, (byte) 4);
     if (FtdiRelay.status != FTDI.FT_STATUS.FT_OK)
     {
-      AppConfig.bmp(8, 0, StringTable.Get(-2080726238) + FtdiRelay.status.ToString());
+      AppConfig.WriteLog(8, 0, StringTable.Get(-2080726238) + FtdiRelay.status.ToString());
       return false;
     }
     // Clears the cached pin byte before the startup pattern, so 'T' entries toggle from all-off.

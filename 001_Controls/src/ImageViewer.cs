@@ -119,7 +119,7 @@ public sealed class ImageViewer : BaseItem
 
             if (this.GetOrientation())
             {
-                AppConfig.bmp(imgImageView.Source.Width, imgImageView.Source.Height, this.InUsedWidth, this.InUsedHeight, out imageWidth, out imageHeight);
+                AppConfig.FitSize(imgImageView.Source.Width, imgImageView.Source.Height, this.InUsedWidth, this.InUsedHeight, out imageWidth, out imageHeight);
                 mWidth = this.InUsedWidth / imageWidth;
                 mHeight = this.InUsedHeight / imageHeight;
             }

@@ -29,7 +29,7 @@ public sealed class NoticeForm : Form
 	{
 		InitializeComponent();
 		LocalizationHelper.TranslateControlTree(this);
-		pictureBox.Image = AppConfig.bmp(AppConfig.aws + StringTable.Get(-2080740137), true);
+		pictureBox.Image = AppConfig.LoadImage(AppConfig.aws + StringTable.Get(-2080740137), true);
 		// The box shows the inverse of AppConfig.aup, and its handler writes the inverse back, so
 		// the two stay in step.
 		showAgainCheckBox.Checked = !AppConfig.aup;
@@ -54,7 +54,7 @@ public sealed class NoticeForm : Form
 
 	private void actionButton_Click(object sender, EventArgs e)
 	{
-		AppConfig.fxz(StringTable.Get(-2080740146));
+		AppConfig.OpenWebsite(StringTable.Get(-2080740146));
 		Close();
 	}
 

@@ -40,7 +40,7 @@ public sealed partial class OptionsForm : Form
         // empty box is still visible on the form.
         if (System.IO.File.Exists(AppConfig.bmd))
         {
-            logoBox.Image = AppConfig.bmp(AppConfig.bmd, true);
+            logoBox.Image = AppConfig.LoadImage(AppConfig.bmd, true);
             logoBox.BorderStyle = BorderStyle.None;
         }
         else
@@ -297,7 +297,7 @@ public sealed partial class OptionsForm : Form
         // events from changing AppConfig.ayu before the form is fully set up.
         if (loaded)
         {
-            AppConfig.bnt();
+            AppConfig.SaveSettings();
             // Entry 0 is not a ChoiceItem, so it is stored as -1. Every other entry stores its own
             // Index, which can differ from its position in the list.
             if (choiceCombo.SelectedIndex == 0)
@@ -309,7 +309,7 @@ public sealed partial class OptionsForm : Form
                 AppConfig.ayu = ((AppConfig.ChoiceItem)choiceCombo.SelectedItem).Index;
             }
 
-            // AppConfig.bnt() runs before ayu changes. fzi then receives the new value.
+            // AppConfig.SaveSettings() runs before ayu changes. fzi then receives the new value.
             AppConfig.fzi(AppConfig.ayu);
             ti();
             AppConfig.bdg = true;

@@ -25,13 +25,13 @@ public static class ProcessRunner
 				int iDot = e.Data.IndexOf('%') - 1;
 				if (iDot > 0)
 				{
-					string s = AppConfig.fwh(e.Data, iDot);
+					string s = AppConfig.Left(e.Data, iDot);
 					do
 					{
 						iDot--;
-						if (AppConfig.fyj(s, iDot, 1) == StringTable.Get(-2080723596))
+						if (AppConfig.Mid(s, iDot, 1) == StringTable.Get(-2080723596))
 						{
-							Percent = Convert.ToInt32(AppConfig.fxw(AppConfig.bmr(s, iDot + 1)));
+							Percent = Convert.ToInt32(AppConfig.ParseDouble(AppConfig.Right(s, iDot + 1)));
 							return;
 						}
 					}

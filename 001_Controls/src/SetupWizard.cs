@@ -348,7 +348,7 @@ public sealed class SetupWizard: Form
     {
       foreach (string installedPrinter in PrinterSettings.InstalledPrinters)
         this.printerCombo.Items.Add((object) installedPrinter);
-      AppConfig.bmp(this.videoDeviceCombo, this.videoGrabber.VideoDevices, this.videoGrabber.VideoDevice);
+      AppConfig.FillDeviceComboBox(this.videoDeviceCombo, this.videoGrabber.VideoDevices, this.videoGrabber.VideoDevice);
       try
       {
         // Restores the saved camera by its text. If that name is no longer listed, or setting it
@@ -376,7 +376,7 @@ public sealed class SetupWizard: Form
         this.videoDeviceCombo.SelectedIndex = 0;
         AppConfig.VideoDeviceName = this.videoDeviceCombo.Items[0].ToString();
       }
-      AppConfig.bmp(this.audioDeviceCombo, this.videoGrabber.AudioDevices, this.videoGrabber.AudioDevice);
+      AppConfig.FillDeviceComboBox(this.audioDeviceCombo, this.videoGrabber.AudioDevices, this.videoGrabber.AudioDevice);
       this.audioDeviceCombo.Text = AppConfig.AudioDeviceName;
       if (this.audioDeviceCombo.SelectedIndex == -1)
         AppConfig.AudioDeviceName = string.Empty;
@@ -659,7 +659,7 @@ public sealed class SetupWizard: Form
       Font font = new Font(AppConfig.bjt, (float) num, FontStyle.Bold);
       Size size1 = TextRenderer.MeasureText(str1, font);
       Size size2 = TextRenderer.MeasureText(str2, font);
-      this.layoutPicture1.Image = AppConfig.bmp(AppConfig.azt, true);
+      this.layoutPicture1.Image = AppConfig.LoadImage(AppConfig.azt, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture1.Image))
       {
         // With the flag off, the loaded background is replaced by the plain background colour.
@@ -675,7 +675,7 @@ public sealed class SetupWizard: Form
           graphics.DrawString(str1 + str2, font, (Brush) new SolidBrush(Color.FromArgb(200, 0, 0, 0)), (float) (x2 + 20), 460f);
         graphics.DrawString(str1 + str2, font, (Brush) new SolidBrush(this.textColor), (float) x2, 450f);
       }
-      this.layoutPicture4.Image = AppConfig.bmp(AppConfig.azt, true);
+      this.layoutPicture4.Image = AppConfig.LoadImage(AppConfig.azt, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture4.Image))
       {
         if (!AppConfig.bjx)
@@ -686,7 +686,7 @@ public sealed class SetupWizard: Form
           graphics.DrawString(str1 + str2, font, (Brush) new SolidBrush(Color.FromArgb(200, 0, 0, 0)), (float) (x3 + 20), 460f);
         graphics.DrawString(str1 + str2, font, (Brush) new SolidBrush(this.textColor), (float) x3, 450f);
       }
-      this.layoutPicture2.Image = AppConfig.bmp(AppConfig.azt, true);
+      this.layoutPicture2.Image = AppConfig.LoadImage(AppConfig.azt, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture2.Image))
       {
         if (!AppConfig.bjx)
@@ -702,7 +702,7 @@ public sealed class SetupWizard: Form
         graphics.DrawString(str1, font, (Brush) new SolidBrush(this.textColor), 520f, 200f);
         graphics.DrawString(str2, font, (Brush) new SolidBrush(this.textColor), 520f, 300f);
       }
-      this.layoutPicture3.Image = AppConfig.bmp(AppConfig.azt, true);
+      this.layoutPicture3.Image = AppConfig.LoadImage(AppConfig.azt, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture3.Image))
       {
         if (!AppConfig.bjx)
@@ -809,8 +809,8 @@ public sealed class SetupWizard: Form
     {
       if (!System.IO.File.Exists(AppConfig.bjs))
         return;
-      AppConfig.bmp(AppConfig.bjs, AppConfig.azt, 1000, 666, ImageFormat.Jpeg, true, 100L, false);
-      pb.Image = AppConfig.bmp(AppConfig.azt, true);
+      AppConfig.ResizeImage(AppConfig.bjs, AppConfig.azt, 1000, 666, ImageFormat.Jpeg, true, 100L, false);
+      pb.Image = AppConfig.LoadImage(AppConfig.azt, true);
       this.backgroundButton.Text = LocalizationHelper.GetString(333);
     }
 
@@ -912,7 +912,7 @@ public sealed class SetupWizard: Form
       }
     }
 
-    private void HelpButton_Click(object sender, EventArgs e) => AppConfig.bmq(this.helpTopicIds[this.currentStep - 1]);
+    private void HelpButton_Click(object sender, EventArgs e) => AppConfig.ShowHelp(this.helpTopicIds[this.currentStep - 1]);
 
     /// <summary>
     /// Acts only on a background file name with exactly five '#' fields. Field 1 is a colour name,
@@ -1081,15 +1081,15 @@ public sealed class SetupWizard: Form
         if (!picker.IsConfirmed)
           return;
         AppConfig.bjy = picker.SelectedFiles[0];
-        this.printLayoutPicture.Image = AppConfig.bmp(AppConfig.bjy, false);
-        string[] strArray = AppConfig.fxp(System.IO.File.ReadAllText(AppConfig.fwh(AppConfig.bjy, AppConfig.bjy.Length - 4) + StringTable.Get(-2080720688)));
+        this.printLayoutPicture.Image = AppConfig.LoadImage(AppConfig.bjy, false);
+        string[] strArray = AppConfig.fxp(System.IO.File.ReadAllText(AppConfig.Left(AppConfig.bjy, AppConfig.bjy.Length - 4) + StringTable.Get(-2080720688)));
         // Field 0 divided by field 1 gives the aspect. When field 3 parses as true the layout is
         // rotated and the ratio is inverted. A field that fails to parse keeps the first ratio.
-        double aspect = AppConfig.fxw(strArray[0]) / AppConfig.fxw(strArray[1]);
+        double aspect = AppConfig.ParseDouble(strArray[0]) / AppConfig.ParseDouble(strArray[1]);
         try
         {
           if (Convert.ToBoolean(strArray[3]))
-            aspect = AppConfig.fxw(strArray[1]) / AppConfig.fxw(strArray[0]);
+            aspect = AppConfig.ParseDouble(strArray[1]) / AppConfig.ParseDouble(strArray[0]);
         }
         catch
         {

@@ -119,7 +119,7 @@ public class ThumbnailGenerator : ContentPanel
             else
             {
                 double fitWidth, fitHeight;
-                AppConfig.bmp((double)AppConfig.awg, (double)AppConfig.awh, ItemWidth(), ItemHeight(), out fitWidth, out fitHeight);
+                AppConfig.FitSize((double)AppConfig.awg, (double)AppConfig.awh, ItemWidth(), ItemHeight(), out fitWidth, out fitHeight);
                 dc.DrawImage(placeholder, new Rect(cof + (ItemWidth() - fitWidth) / 2, cof + (ItemHeight() - fitHeight) / 2, fitWidth, fitHeight));
             }
         }
@@ -160,7 +160,7 @@ public class ThumbnailGenerator : ContentPanel
                         dc.PushClip(new RectangleGeometry(cellRect, CornerRadius(), CornerRadius()));
 
                         ImageSource thumbnail;
-                        if (AppConfig.bmq(path))
+                        if (AppConfig.IsImageFile(path))
                         {
                             thumbnail = DrawingHelpers.LoadImage(path);
                         }
@@ -185,7 +185,7 @@ public class ThumbnailGenerator : ContentPanel
                         else
                         {
                             double fitWidth, fitHeight;
-                            AppConfig.bmp((double)AppConfig.awg, (double)AppConfig.awh, ItemWidth(), ItemHeight(), out fitWidth, out fitHeight);
+                            AppConfig.FitSize((double)AppConfig.awg, (double)AppConfig.awh, ItemWidth(), ItemHeight(), out fitWidth, out fitHeight);
                             Rect fitRect = new Rect(cellLeft + (ItemWidth() - fitWidth) / 2, cellTop + (ItemHeight() - fitHeight) / 2, fitWidth, fitHeight);
                             dc.PushOpacity(0.01);
                             dc.DrawRectangle(new SolidColorBrush(Colors.White), null, fitRect);

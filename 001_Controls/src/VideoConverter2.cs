@@ -113,7 +113,7 @@ public sealed class VideoConverter2
    }
    else
    {
-    AppConfig.fxz(s);
+    AppConfig.OpenWebsite(s);
    }
   }
   return false;
@@ -233,7 +233,7 @@ public sealed class VideoConverter2
   }
   catch (Exception ex)
   {
-   AppConfig.bmp(5, 0, ex.Message);
+   AppConfig.WriteLog(5, 0, ex.Message);
   }
  }
  private void OnWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

@@ -210,7 +210,7 @@ public class DesignSurface : BaseItem
     private bool IsVideoBackground()
     {
         string file = BackgroundFile();
-        return file != string.Empty && !AppConfig.bmq(file);
+        return file != string.Empty && !AppConfig.IsImageFile(file);
     }
 
     /// <summary>

@@ -295,7 +295,7 @@ namespace App.Controls
 				{
 					currentFolder = StartFolder;
 				}
-				files = AppConfig.bmp(currentFolder, AppConfig.asz);
+				files = AppConfig.GetFiles(currentFolder, AppConfig.asz, System.IO.SearchOption.TopDirectoryOnly, 0);
 			}
 			else
 			{
@@ -317,7 +317,7 @@ namespace App.Controls
 				{
 					currentFolder = StartFolder;
 				}
-				files = AppConfig.bmp(currentFolder, StringTable.Get(-2080719873));
+				files = AppConfig.GetFiles(currentFolder, StringTable.Get(-2080719873), System.IO.SearchOption.TopDirectoryOnly, 0);
 				for (int i = 0; i < files.Length; i++)
 				{
 					bool include = false;
@@ -334,7 +334,7 @@ namespace App.Controls
 						}
 						if (include && AspectFilterCheckBox.IsChecked.Value)
 						{
-							double ratio = AppConfig.fxw(info[0]) / AppConfig.fxw(info[1]);
+							double ratio = AppConfig.ParseDouble(info[0]) / AppConfig.ParseDouble(info[1]);
 							// In mode 1 a layout passes when either its ratio or the inverse ratio
 							// is within 0.2 of the target, so portrait and landscape versions both
 							// match. For example, 1200/1800 = 0.667 and its inverse 1.5 matches a
@@ -347,7 +347,7 @@ namespace App.Controls
 						include = true;
 						if (AspectFilterCheckBox.IsChecked.Value)
 						{
-							double ratio = AppConfig.fxw(info[0]) / AppConfig.fxw(info[1]);
+							double ratio = AppConfig.ParseDouble(info[0]) / AppConfig.ParseDouble(info[1]);
 							include = (Math.Abs(ratio - targetRatio) < 0.2);
 						}
 					}
@@ -357,7 +357,7 @@ namespace App.Controls
 						// Each matching entry is added as its path with the last four characters
 						// replaced by another suffix, so the list holds the companion file, not
 						// the data file that was read.
-						filtered[filtered.Length - 1] = AppConfig.fwh(files[i], files[i].Length - 4) + StringTable.Get(-2080725328);
+						filtered[filtered.Length - 1] = AppConfig.Left(files[i], files[i].Length - 4) + StringTable.Get(-2080725328);
 					}
 				}
 				files = filtered;
@@ -407,7 +407,7 @@ namespace App.Controls
 				if (!System.IO.File.Exists(thumbnailFile))
 				{
 					string extension = System.IO.Path.GetExtension(path);
-					AppConfig.bmp(path, tempThumbnailPath + extension, thumbWidth, thumbHeight, null, true);
+					AppConfig.ResizeImage(path, tempThumbnailPath + extension, thumbWidth, thumbHeight, null, true);
 					System.IO.File.Move(tempThumbnailPath + extension, thumbnailFile);
 				}
 				slot.drg(thumbnailFile);
@@ -615,7 +615,7 @@ namespace App.Controls
 		{
 			// Selecting through the file browser bypasses the grid and closes at once with the
 			// chosen paths; a null result means the browser was cancelled.
-			string[] files = AppConfig.bmp(ref AppConfig.bak, AppConfig.asy, !singleSelection);
+			string[] files = AppConfig.PickFiles(ref AppConfig.bak, AppConfig.asy, !singleSelection);
 			if (files != null)
 			{
 				if (singleSelection)

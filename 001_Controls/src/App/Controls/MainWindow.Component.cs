@@ -75,7 +75,7 @@ namespace App.Controls
 					this.SavePage(StringTable.Get(-2080724720), AppConfig.avu, dpi, false);
 					this.PreviewImage.Source = null;
 					Canvas.SetLeft(this.PreviewScroller, 0.0);
-					AppConfig.fwg(AppConfig.avu, 3);
+					AppConfig.RegisterFile(AppConfig.avu, 3);
 				}
 				if (AppConfig.beo == 1 || AppConfig.beo == 3)
 				{
@@ -152,12 +152,12 @@ namespace App.Controls
 
 		private void OnFirstCommandClick(object sender, RoutedEventArgs e)
 		{
-			AppConfig.bmq(9005);
+			AppConfig.ShowHelp(9005);
 		}
 
 		private void OnSecondCommandClick(object sender, RoutedEventArgs e)
 		{
-			AppConfig.bmq(9006);
+			AppConfig.ShowHelp(9006);
 		}
 
 		[DebuggerNonUserCode]
@@ -585,7 +585,7 @@ namespace App.Controls
 				AppConfig.TryCopyFile(sourceFile, AppConfig.bfl + Path.GetFileName(sourceFile), true);
 				if (AppConfig.bfn)
 				{
-					AppConfig.fxq(sourceFile);
+					AppConfig.DeleteFile(sourceFile);
 				}
 				string logFile = AppConfig.awr + Path.GetFileName(Path.GetTempFileName());
 				using (StreamWriter writer = File.AppendText(logFile))
@@ -644,7 +644,7 @@ namespace App.Controls
 					outputFile = resizedFile;
 				}
 			}
-			AppConfig.fwg(outputFile, 4);
+			AppConfig.RegisterFile(outputFile, 4);
 			if (AppConfig.bjh)
 			{
 				AppConfig.TryCopyFile(outputFile, AppConfig.GetWorkingFilePath() + Path.GetFileName(outputFile), true);

@@ -581,8 +581,8 @@ namespace App.Controls
 
                 } else {
                     double tz1x, tz2x;
-                    AppConfig.bmp(this.Scene.Width, this.Scene.Height, this.Width, this.Height, out tz1x, out tz2x);
-                    // AppConfig.bmp's outputs are subtracted from the window size and halved,
+                    AppConfig.FitSize(this.Scene.Width, this.Scene.Height, this.Width, this.Height, out tz1x, out tz2x);
+                    // AppConfig.FitSize's outputs are subtracted from the window size and halved,
                     // which centres the scaled scene.
                     tz1x = (this.Width - tz1x) / 2;
                     tz2x = (this.Height - tz2x) / 2;
