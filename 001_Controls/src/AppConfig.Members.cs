@@ -570,7 +570,7 @@ public static partial class AppConfig
 	// The pictures of a folder are listed with the same pattern: GetFiles(folder, ImageFilePattern)
 	// in the keyboard's picture list as AppConfig.GetFiles(folder, asz, ...) in the picture picker (ImagePickerDialog.cs:297).
 	public static string ImageFilePattern { get => asz; set => asz = value; }
-	// The running kiosk window (fhk is its page surface, which the wizard sizes to the paper); made
+	// The running kiosk window (PageProcessor is its page surface, which the wizard sizes to the paper); made
 	// when first needed, as for the screen builder.
 	public static App.Controls.MainWindow avy { get => Screens; set => MainWindow = value; }
 	// The session's shot counter: SaveOutput saves thumbnail CaptureIndex and then counts the shot

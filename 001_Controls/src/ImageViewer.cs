@@ -248,7 +248,7 @@ public sealed class ImageViewer : BaseItem
 
             // Pen width is scaled from control units to frame pixels by the same factor as the x
             // coordinate.
-            InkOverlay.StartStroke(xImg, yImg, (int)((InkOverlay.Host.edm * CaptureSession.frameWidth) / imgImageView.Width), InkOverlay.Host.edj, InkOverlay.Host.edk);
+            InkOverlay.StartStroke(xImg, yImg, (int)((InkOverlay.Host.ThicknessValue * CaptureSession.frameWidth) / imgImageView.Width), InkOverlay.Host.CurrentColor, InkOverlay.Host.SelectedIndex);
             // A second point one pixel away gives the stroke a segment even if the mouse never
             // moves.
             InkOverlay.AddPoint(xImg + 1, yImg + 1);

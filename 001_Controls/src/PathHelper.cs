@@ -19,6 +19,4 @@ public static class PathHelper
     {
         return Path.GetTempPath().TrimEnd(Path.DirectorySeparatorChar);
     }
-
-    public static string ajb(PathLocation location) => GetFolder(location);
 }

@@ -44,8 +44,6 @@ public sealed class SecondScreenDisplay
         }
     }
 
-    public void exe() => Execute();
-
     /// <summary>
     /// Clears the screen and forgets the file given, so a later Execute shows nothing.
     /// </summary>

@@ -1097,8 +1097,8 @@ public sealed class SetupWizard: Form
         // Paper size is stored in hundredths, so dividing by 100 gives whole units.
         double paperWidth = Convert.ToDouble(PrintJob.PaperWidth) / 100.0;
         double paperHeight = Convert.ToDouble(PrintJob.PaperHeight) / 100.0;
-        AppConfig.avy.fhk.bsk(paperWidth);
-        AppConfig.avy.fhk.bsl(paperHeight);
+        AppConfig.avy.PageProcessor.SetWidth(paperWidth);
+        AppConfig.avy.PageProcessor.SetHeight(paperHeight);
         // Landscape paper 6 x 4 gives bbo = 2000 and bbp = 2000 * 6 / 4 = 3000.
         if (aspect > 1.0)
         {
@@ -1123,8 +1123,8 @@ public sealed class SetupWizard: Form
       PrintJob.CachePrinterInfo(this.printerCombo.SelectedItem.ToString(), 0);
       double paperWidth = Convert.ToDouble(PrintJob.PaperWidth) / 100.0;
       double paperHeight = Convert.ToDouble(PrintJob.PaperHeight) / 100.0;
-      AppConfig.avy.fhk.bsk(paperWidth);
-      AppConfig.avy.fhk.bsl(paperHeight);
+      AppConfig.avy.PageProcessor.SetWidth(paperWidth);
+      AppConfig.avy.PageProcessor.SetHeight(paperHeight);
     }
 
     /// <summary>

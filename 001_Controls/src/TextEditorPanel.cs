@@ -46,8 +46,8 @@ public class TextEditorPanel : BaseItem
 	public override void OnHeightChanged(double value)
 	{
 		base.OnHeightChanged(value);
-		// textArea.ajr follows the item height on each height change.
-		textArea.ajr = base.Height;
+		// textArea.ReferenceHeight follows the item height on each height change.
+		textArea.ReferenceHeight = base.Height;
 		RefreshTextLayout();
 	}
 
@@ -55,7 +55,7 @@ public class TextEditorPanel : BaseItem
 	public override void OnSlotChanged(int value)
 	{
 		base.OnSlotChanged(value);
-		textArea.ajs = value;
+		textArea.Alignment = value;
 		RefreshTextLayout();
 	}
 
@@ -78,17 +78,17 @@ public class TextEditorPanel : BaseItem
 					// 300 - 30 = 270.
 					textArea.Width = base.Width - (GetBorderThickness() + GetPadding()) * 2.0;
 				}
-				textArea.ajt = GetBorderThickness();
+				textArea.BorderOffset = GetBorderThickness();
 			}
 			else
 			{
 				// Otherwise only the second value is removed from each side and the first offset
 				// is zero.
 				textArea.Width = base.Width - GetPadding() * 2.0;
-				textArea.ajt = 0.0;
+				textArea.BorderOffset = 0.0;
 			}
-			textArea.aju = GetPadding();
-			textArea.ajz();
+			textArea.InnerPadding = GetPadding();
+			textArea.RefreshLayout();
 		}
 	}
 
@@ -322,7 +322,7 @@ public class TextEditorPanel : BaseItem
 		OnFontSizeChanged(24.0);
 		// NaN lets the text area size its height to its content.
 		textArea.Height = double.NaN;
-		textArea.ajs = 4;
+		textArea.Alignment = 4;
 		OnBoldChanged(true);
 		IsScalable = true;
 		OnItalicChanged(false);

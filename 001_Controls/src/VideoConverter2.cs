@@ -104,8 +104,8 @@ public sealed class VideoConverter2
      frm.ShowDialog();
      if (frm.Succeeded)
      {
-      File.Copy(PathHelper.ajb(PathLocation.Downloads) + StringTable.Get(-2080723137) + s3, AppConfig.azq + s3, true);
-      File.Delete(PathHelper.ajb(PathLocation.Downloads) + StringTable.Get(-2080723137) + s3);
+      File.Copy(PathHelper.GetFolder(PathLocation.Downloads) + StringTable.Get(-2080723137) + s3, AppConfig.azq + s3, true);
+      File.Delete(PathHelper.GetFolder(PathLocation.Downloads) + StringTable.Get(-2080723137) + s3);
       MessageDialog.Show(LocalizationHelper.GetString(515), false, false);
       return true;
      }

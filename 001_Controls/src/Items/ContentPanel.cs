@@ -33,7 +33,7 @@ public class ContentPanel : BaseItem
     private double cellRadius;
 
     /// <summary>
-    /// The entries, in order (cnq in MainWindow.5).
+    /// The entries, in order.
     /// </summary>
     public List<string> ThumbnailPaths = new List<string>();
 
@@ -65,7 +65,6 @@ public class ContentPanel : BaseItem
     }
 
     public List<string> Entries => ThumbnailPaths;
-    public List<string> cnq => ThumbnailPaths;
     public void SetCommandHandler(CommandHandler handler) => commandHandler = handler;
 
     public void SetEntries(List<string> entries, bool draw)
@@ -79,7 +78,6 @@ public class ContentPanel : BaseItem
         }
     }
 
-    public void coi(List<string> entries, bool draw) => SetEntries(entries, draw);
     public int gat() => rows;
     public int gau() => columns;
     public int com() => spacing;

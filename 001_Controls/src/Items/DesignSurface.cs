@@ -76,7 +76,6 @@ public class DesignSurface : BaseItem
     }
 
     public Canvas ItemCanvas => Surface;
-    public Canvas bru => Surface;
 
     /// <summary>
     /// The page's own action, run by a press anywhere on it.
@@ -140,13 +139,7 @@ public class DesignSurface : BaseItem
     public bool IsFinalScreen { get => IsLastPage; set => IsLastPage = value; }
     public void SetBorderWidth(double width) => SetBorderThickness(width);
     public void UseBackgroundImage(bool value) => SetBackgroundMode(value ? 0 : 1);
-    public void bsk(Alignment mode) => SetAlignment(mode);
 
-    // The page size under the names SetupWizard and ImagePickerDialog use (paper width, height).
-    public double fzm() => Width;
-    public double bsl() => Height;
-    public void bsk(double width) => SetWidth(width);
-    public void bsl(double height) => SetHeight(height);
     public Alignment fzp() => backgroundAlignment;
     public double GetX() => Left;
     public double GetY() => Top;

@@ -15,7 +15,7 @@ using System.Windows.Media;
 public class EditorItem : BaseItem
 {
     /// <summary>
-    /// The box itself (dsq in MainWindow.5).
+    /// The box itself.
     /// </summary>
     public readonly RichTextBox Input = new RichTextBox();
     private EventHandler enterPressed;
@@ -34,7 +34,6 @@ public class EditorItem : BaseItem
         SetContent(Input);
     }
 
-    public RichTextBox dsq => Input;
     public void SetEnterHandler(EventHandler handler) => enterPressed += handler;
 
     private void OnInputKeyDown(object sender, KeyEventArgs e)

@@ -77,10 +77,6 @@ public class ImageSlot : BaseItem
         animation.SetStretch(stretch);
     }
 
-    public void drg(Stretch stretch) => SetStretch(stretch);
-    public void drg(string file) => ShowFile(file);
-    public void drg(int value) => SetMode(value);
-
     public override void OnStretchToFillChanged(bool keepAspect)
     {
         base.OnStretchToFillChanged(keepAspect);

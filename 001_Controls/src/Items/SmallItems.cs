@@ -7,7 +7,6 @@ using System.Windows.Media;
 public class ScaleItem : BaseItem
 {
     public ScaleItem() => CardType = ElementKind.CheckBox;
-    public void bqu(int value) => SetMode(value);
 }
 
 /// <summary>

@@ -19,12 +19,6 @@ public class TextArea : TextBlock
     public double ReferenceHeight;
     public TextArea() => TextWrapping = TextWrapping.Wrap;
 
-    public double ajr { get => ReferenceHeight; set => ReferenceHeight = value; }
-    public int ajs { get => Alignment; set => Alignment = value; }
-    public double ajt { get => BorderOffset; set => BorderOffset = value; }
-    public double aju { get => InnerPadding; set => InnerPadding = value; }
-    public void ajz() => RefreshLayout();
-
     public void RefreshLayout()
     {
         int column = Alignment % 3;

@@ -148,7 +148,7 @@ namespace App.Controls
 				SelectionBorders.Add(rectangle);
 				ImageSlot imageSlot = new ImageSlot();
 				imageSlot.IsHitTestVisible = false;
-				imageSlot.drg(Stretch.Uniform);
+				imageSlot.SetStretch(Stretch.Uniform);
 				GridCanvas.Children.Add(imageSlot);
 				ThumbnailImages.Add(imageSlot);
 				// Slot i is placed in column i % columns and row i / columns, with a 5-pixel gap.
@@ -302,14 +302,14 @@ namespace App.Controls
 				double targetRatio;
 				if (fileFilterMode == 1)
 				{
-					targetRatio = AppConfig.avy.fhk.fzm() / AppConfig.avy.fhk.bsl();
+					targetRatio = AppConfig.avy.PageProcessor.Width / AppConfig.avy.PageProcessor.Height;
 					AspectFilterCheckBox.Content = LocalizationHelper.GetString(1006);
 					VisibilityHelper.Hide(AspectFilterCheckBox);
 					AspectFilterCheckBox.IsChecked = false;
 				}
 				else
 				{
-					targetRatio = AppConfig.avy.fhk.Width / AppConfig.avy.fhk.Height;
+					targetRatio = AppConfig.avy.PageProcessor.Width / AppConfig.avy.PageProcessor.Height;
 					VisibilityHelper.Show(AspectFilterCheckBox);
 					AspectFilterCheckBox.Content = LocalizationHelper.GetString(1007);
 				}
@@ -397,7 +397,7 @@ namespace App.Controls
 			slot.Reset();
 			if (ImageFileCheck.IsAnimatedGif(path))
 			{
-				slot.drg(path);
+				slot.ShowFile(path);
 			}
 			else if (generateThumbnails)
 			{
@@ -410,11 +410,11 @@ namespace App.Controls
 					AppConfig.ResizeImage(path, tempThumbnailPath + extension, thumbWidth, thumbHeight, null, true);
 					System.IO.File.Move(tempThumbnailPath + extension, thumbnailFile);
 				}
-				slot.drg(thumbnailFile);
+				slot.ShowFile(thumbnailFile);
 			}
 			else
 			{
-				slot.drg(path);
+				slot.ShowFile(path);
 			}
 			if (showMediaBadges)
 			{

@@ -472,16 +472,6 @@ namespace App.Controls
         {
             e.Handled = true;
         }
-
-        /// <summary>
-        /// The names ImageViewer reads for a new stroke: pen width, pen colour and the colour slot
-        /// in use.
-        /// </summary>
-        public int edm => this.ThicknessValue;
-
-        public Color edj => this.CurrentColor;
-
-        public int edk => this.SelectedIndex;
     }
 
     public sealed partial class InlineEditorPanel : UserControl

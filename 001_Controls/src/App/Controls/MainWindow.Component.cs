@@ -46,9 +46,9 @@ namespace App.Controls
 			else
 			{
 				this.ActionPending = false;
-				AppConfig.Display1.exe();
-				AppConfig.Display2.exe();
-				AppConfig.Display3.exe();
+				AppConfig.Display1.Execute();
+				AppConfig.Display2.Execute();
+				AppConfig.Display3.Execute();
 				if (AppConfig.bgi == 1 || AppConfig.bgq || AppConfig.bgl || AppConfig.bet || AppConfig.bgj)
 				{
 					if (AppConfig.bgq || AppConfig.bet || AppConfig.bgl)

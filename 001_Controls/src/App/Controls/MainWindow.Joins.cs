@@ -97,12 +97,6 @@ namespace App.Controls
         public Canvas DisplayCanvas => mainCanvas;
 
         /// <summary>
-        /// The page surface under its name in the files that reach the window as AppConfig.avy
-        /// (ProjectorWindow, ImagePickerDialog, SetupWizard).
-        /// </summary>
-        public DesignSurface fhk => PageProcessor;
-
-        /// <summary>
         /// The camera keeps its preview while an action is pending (UpdateCursorsAndTimers).
         /// </summary>
         public bool PreviewLocked => ActionPending;

@@ -90,12 +90,12 @@ namespace App.Controls
 							if (AppConfig.VideoAnswer)
 							{
 								if (CurrentMode == StringTable.Get(-2080723206))
-									PageProcessor.bsk(Alignment.Deep_Return);
+									PageProcessor.SetAlignment(Alignment.Deep_Return);
 								else
-									PageProcessor.bsk(Alignment.Deep_Reset);
+									PageProcessor.SetAlignment(Alignment.Deep_Reset);
 							}
 							else
-								PageProcessor.bsk(Alignment.Reset);
+								PageProcessor.SetAlignment(Alignment.Reset);
 						}
 					}
 				}
@@ -177,7 +177,7 @@ namespace App.Controls
 				}
 				else if (item is EditorItem)
 				{
-					((EditorItem)item).dsq.IsReadOnly = false;
+					((EditorItem)item).Input.IsReadOnly = false;
 
 					if (AppConfig.IsEditing)
 					{
@@ -197,7 +197,7 @@ namespace App.Controls
 					}
 					else if (itemType == global::ElementKind.Choice_Single_Text)
 					{
-						answerBox = ((EditorItem)item).dsq;
+						answerBox = ((EditorItem)item).Input;
 						backgroundColor = item.GetBackgroundColor();
 						((EditorItem)item).dsv(AppConfig.awz);
 					}
@@ -266,7 +266,7 @@ namespace App.Controls
 					else if (item is EditorItem)
 					{
 						((EditorItem)item).dsv(AppConfig.axb);
-						((EditorItem)item).dsq.IsReadOnly = true;
+						((EditorItem)item).Input.IsReadOnly = true;
 					}
 				}
 				#endregion
@@ -462,7 +462,7 @@ namespace App.Controls
 					if (itemType == global::ElementKind.Lasy_Eye_Check_Box)
 					{
 						currentPage = (ContentPanel)item;
-						currentPage.coi(AppConfig.bbm, false);
+						currentPage.SetEntries(AppConfig.bbm, false);
 					}
 
 					if (AppConfig.ayy > 3)
@@ -478,7 +478,7 @@ namespace App.Controls
 						// Previous. currentPage must already have been set by an earlier element
 						// in the list, or this line dereferences the page left from a previous
 						// call.
-						if (currentPage.gat() * currentPage.gau() >= currentPage.cnq.Count)
+						if (currentPage.gat() * currentPage.gau() >= currentPage.ThumbnailPaths.Count)
 							VisibilityHelper.Hide(item);
 					}
 				}
@@ -487,7 +487,7 @@ namespace App.Controls
 					if (itemType == global::ElementKind.Lasy_Eye_Check_Box_Plus)
 					{
 						currentPage = (ContentPanel)item;
-						currentPage.coi(AppConfig.bbn, false);
+						currentPage.SetEntries(AppConfig.bbn, false);
 					}
 
 					if (AppConfig.ayy > 3)
@@ -498,7 +498,7 @@ namespace App.Controls
 
 					if (itemButton == ActionCode.More || itemButton == ActionCode.Previous)
 					{
-						if (currentPage.gat() * currentPage.gau() >= currentPage.cnq.Count)
+						if (currentPage.gat() * currentPage.gau() >= currentPage.ThumbnailPaths.Count)
 							VisibilityHelper.Hide(item);
 					}
 				}
@@ -517,7 +517,7 @@ namespace App.Controls
 
 					if (itemButton == ActionCode.More || itemButton == ActionCode.Previous)
 					{
-						if (currentPage.gat() * currentPage.gau() >= currentPage.cnq.Count)
+						if (currentPage.gat() * currentPage.gau() >= currentPage.ThumbnailPaths.Count)
 							VisibilityHelper.Hide(item);
 					}
 				}
@@ -749,7 +749,7 @@ namespace App.Controls
 						else if (item is EditorItem)
 						{
 							((EditorItem)item).dsv(AppConfig.awz);
-							((EditorItem)item).dsq.IsReadOnly = true;
+							((EditorItem)item).Input.IsReadOnly = true;
 						}
 					}
 
@@ -853,7 +853,7 @@ namespace App.Controls
 						else if (item is EditorItem)
 						{
 							((EditorItem)item).dsv(AppConfig.awz);
-							((EditorItem)item).dsq.IsReadOnly = true;
+							((EditorItem)item).Input.IsReadOnly = true;
 						}
 					}
 
@@ -1045,11 +1045,11 @@ namespace App.Controls
 			{
 				if (elements[i] is ImageSlot)
 				{
-					((ImageSlot)elements[i]).drg(0);
+					((ImageSlot)elements[i]).SetMode(0);
 				}
 				else if (elements[i] is ScaleItem)
 				{
-					((ScaleItem)elements[i]).bqu(0);
+					((ScaleItem)elements[i]).SetMode(0);
 				}
 			}
 
@@ -1107,11 +1107,11 @@ namespace App.Controls
 			{
 				if (elements[i] is ImageSlot)
 				{
-					((ImageSlot)elements[i]).drg(no);
+					((ImageSlot)elements[i]).SetMode(no);
 				}
 				else if (elements[i] is ScaleItem)
 				{
-					((ScaleItem)elements[i]).bqu(no);
+					((ScaleItem)elements[i]).SetMode(no);
 				}
 			}
 		}

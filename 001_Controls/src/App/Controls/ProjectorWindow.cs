@@ -108,9 +108,9 @@ namespace App.Controls
                     this.ResetElements();
 
                     DrawingHelpers.SetPositionAndSize(this.ScreenRect, 0, 0, this.Scene.Width, this.Scene.Height);
-                    // A VisualBrush over AppConfig.avy.fhk paints a live copy of that visual into
+                    // A VisualBrush over AppConfig.avy.PageProcessor paints a live copy of that visual into
                     // ScreenRect.
-                    this.ScreenRect.Fill = new VisualBrush(AppConfig.avy.fhk);
+                    this.ScreenRect.Fill = new VisualBrush(AppConfig.avy.PageProcessor);
                     this.BringToFront(this.ScreenRect);
                     if (AppConfig.aym) {
                         DrawingHelpers.ConfigureSpinner(this.overlayPanel, this.Scene.Width, this.Scene.Height);
@@ -326,7 +326,7 @@ namespace App.Controls
                 // Elements are reset while they are still children of the scene. Only then are the
                 // children removed.
                 this.ResetElements();
-                this.Scene.bru.Children.Clear();
+                this.Scene.Surface.Children.Clear();
                 this.Scene.SetChildCount(0);
 
                 // Zeroing the counts lets the next load refill each pool from slot 0, reusing the
@@ -453,7 +453,7 @@ namespace App.Controls
                 return null;
             }
 
-            this.Scene.bru.Children.Add(item);
+            this.Scene.Surface.Children.Add(item);
             this.items[this.itemCount] = item;
             // Freshly created instances always get the setup call. Reused ones get it only when
             // AppConfig.bbe is set.
@@ -475,7 +475,7 @@ namespace App.Controls
         {
             int maxZ = -10000;
             int z;
-            foreach (System.Windows.FrameworkElement child in this.Scene.bru.Children) {
+            foreach (System.Windows.FrameworkElement child in this.Scene.Surface.Children) {
                 z = System.Windows.Controls.Panel.GetZIndex(child);
                 if (z > maxZ) {
                     maxZ = z;
