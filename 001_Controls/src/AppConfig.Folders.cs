@@ -758,17 +758,17 @@ public static partial class AppConfig
         ReadImageSize(sourceFileName);
         if ((atu > bfi) || (atv > bfj))
         {
-            ResizeImage(sourceFileName, fileOut, bfi, bfj, format, true, bfh, false);
+            ResizeImage(sourceFileName, fileOut, bfi, bfj, format, true, JpegQuality, false);
         }
         else
         {
-            bmp(System.Drawing.Image.FromFile(sourceFileName), fileOut, format, bfh);
+            bmp(System.Drawing.Image.FromFile(sourceFileName), fileOut, format, JpegQuality);
         }
         return fileOut;
     }
 
     /// <summary>
-    /// Returns the original path unless the image is larger than bbc by bbd, the user agrees to
+    /// Returns the original path unless the image is larger than ScreenWidth by ScreenHeight, the user agrees to
     /// resize it, and its folder can be written to. In that case, a resized copy is saved next to
     /// the original under a new name, and that path is returned.
     /// </summary>
@@ -776,14 +776,14 @@ public static partial class AppConfig
     {
         ReadImageSize(fileInput);
         string choose = fileInput;
-        if ((atu > bbc) || (atv > bbd))
+        if ((atu > ScreenWidth) || (atv > ScreenHeight))
         {
             if (MessageDialog.Show(LocalizationHelper.GetString(878)))
             {
                 if (CanWriteToFolder(Path.GetDirectoryName(fileInput)))
                 {
                     choose = Path.GetDirectoryName(fileInput) + StringTable.Get(-2080723137) + Path.GetFileNameWithoutExtension(fileInput) + StringTable.Get(-2080731766) + Path.GetExtension(fileInput);
-                    ResizeImage(fileInput, choose, (int)bbc, (int)bbd, null, true, bfh, false);
+                    ResizeImage(fileInput, choose, (int)ScreenWidth, (int)ScreenHeight, null, true, JpegQuality, false);
                 }
                 else
                 {
@@ -881,18 +881,18 @@ public static partial class AppConfig
             azh[i] = string.Empty;
             azi[i] = string.Empty;
         }
-        // Sizes are based on the shorter side. A landscape layout divides bbd by 20, and a
-        // portrait one divides bbc by 28. For example, with bbd = 1080, bbr is 54, arm is 90 and
+        // Sizes are based on the shorter side. A landscape layout divides ScreenHeight by 20, and a
+        // portrait one divides ScreenWidth by 28. For example, with ScreenHeight = 1080, bbr is 54, arm is 90 and
         // arn is 45.
-        if (bbc > bbd)
+        if (ScreenWidth > ScreenHeight)
         {
-            bbr = (int)Math.Floor((double)(bbd / 20.0));
-            arm = bbd / 12.0;
+            bbr = (int)Math.Floor((double)(ScreenHeight / 20.0));
+            arm = ScreenHeight / 12.0;
         }
         else
         {
-            bbr = (int)Math.Floor((double)(bbc / 28.0));
-            arm = bbc / 12.0;
+            bbr = (int)Math.Floor((double)(ScreenWidth / 28.0));
+            arm = ScreenWidth / 12.0;
         }
         arn = arm / 2.0;
         bbs = bbr * 2;
@@ -1078,7 +1078,7 @@ public static partial class AppConfig
         atp = aws;
         avc = aws + StringTable.Get(-2080733216) + LocalizationHelper.LanguageCode + StringTable.Get(-2080724179);
         bmg = bas + StringTable.Get(-2080733241);
-        ButtonItem.fvi();
+        CefSetup.Initialize();
     }
 
     /// <summary>

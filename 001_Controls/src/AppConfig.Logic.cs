@@ -169,14 +169,6 @@ public static partial class AppConfig
         }
     }
 
-    /// <summary>
-    /// True when a network connection is available for a download.
-    /// </summary>
-    public static bool fwn()
-    {
-        return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable();
-    }
-
     #endregion
 
     #region Settings file
@@ -1194,8 +1186,7 @@ public static partial class AppConfig
     /// <summary>
     /// The program's logo for its forms.
     /// </summary>
-    public static System.Drawing.Image fwk() => ImageResources.GetBitmapOne();
-    public static System.Drawing.Image GetLogoImage() => fwk();
+    public static System.Drawing.Image GetLogoImage() => ImageResources.GetBitmapOne();
 
     public static System.Drawing.Image GetAppIcon()
     {

@@ -301,8 +301,6 @@ public static partial class AppConfig
 	// The JPEG pictures of the pages (SaveBitmap) are written at full quality, as the program's
 	// other JPEGs (RotateImage, the setup wizard's previews).
 	public static int JpegQuality = 100;
-	// The pictures that ResizeImageIfNeeded and the image copy save again (AppConfig.Folders.cs:761-786) are such JPEGs.
-	public static long bfh { get => JpegQuality; set => JpegQuality = (int)value; }
 	// The program's field separator: the records that RegisterFile writes with Separator are split
 	// at '\u00FF' (CaptureSettingsForm.cs:598), as the stored choices are (AppConfig.LoadSettings.cs:947); the
 	// steps (bbu), tags and price lines (FieldSeparator) are written and split by the program too.
@@ -403,9 +401,6 @@ public static partial class AppConfig
 	public static string LastImageFolder { get => baj; set => baj = value; }
 	// The same photo: copied to the display file altFallbackName (MainWindow.cs:579, .6.cs:1091).
 	public static string PhotoFile { get => LastPhotoPath; set => LastPhotoPath = value; }
-	// Same keyboard bar placement: MainWindow.StepRules.cs:1069 and MainWindow.Pages.cs:1118.
-	public static double bbc { get => ScreenWidth; set => ScreenWidth = (int)value; }
-	public static double bbd { get => ScreenHeight; set => ScreenHeight = (int)value; }
 	// The step list: MainWindow.States.cs:489-521 and MainWindow.Component.cs:115-136 do the same steps;
 	// LoadStep and BuildArgumentString work on ayq, axf and bbv.
 	public static List<string> Steps { get => ayq; set => ayq = value; }

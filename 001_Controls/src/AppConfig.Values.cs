@@ -123,7 +123,7 @@ public sealed class LoadingForm : System.Windows.Forms.Form
             message += '\n';
         }
         this.labelDisplay.Text = message + LocalizationHelper.GetString(19998);
-        this.pictureLogo.Image = AppConfig.fwk();
+        this.pictureLogo.Image = ImageResources.GetBitmapOne();
         AppConfig.art = true;
         ShowDialog();
     }
@@ -388,7 +388,7 @@ public sealed class ChoiceDialog : System.Windows.Forms.Form
     {
         this.InitializeComponent();
         LocalizationHelper.TranslateControlTree(this);
-        this.pictureLogo.Image = AppConfig.fwk();
+        this.pictureLogo.Image = ImageResources.GetBitmapOne();
     }
 
 	private void DefaultClick(object sender, EventArgs e)

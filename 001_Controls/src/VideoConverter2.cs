@@ -98,7 +98,7 @@ public sealed class VideoConverter2
   {
    if (MessageDialog.Show(LocalizationHelper.GetString(514)))
    {
-    if (AppConfig.fwn())
+    if (System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable())
     {
      DownloadForm frm = new DownloadForm(string.Empty, AppConfig.atp + s2, s3, true, false, false, false);
      frm.ShowDialog();

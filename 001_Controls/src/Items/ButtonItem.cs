@@ -43,10 +43,6 @@ public class ButtonItem : BaseItem
         SetContent(browser);
     }
 
-    /// <summary>
-    /// Starts the browser engine once, when the program's folders are known.
-    /// </summary>
-    public static void fvi() => CefSetup.Initialize();
     public bool IsActive() => interactive;
 
     /// <summary>

@@ -62,18 +62,18 @@ namespace App.Controls
             if (left < 0d) {
                 left = 0d;
             }
-            // The position is clamped so the whole panel stays within AppConfig.bbc by
-            // AppConfig.bbd. Example: a 300-wide panel saved at 1800 with a limit of 1920 opens at
+            // The position is clamped so the whole panel stays within AppConfig.ScreenWidth by
+            // AppConfig.ScreenHeight. Example: a 300-wide panel saved at 1800 with a limit of 1920 opens at
             // 1620.
-            if (left + this.Width > AppConfig.bbc) {
-                left = AppConfig.bbc - this.Width;
+            if (left + this.Width > AppConfig.ScreenWidth) {
+                left = AppConfig.ScreenWidth - this.Width;
             }
             double top = this.SavedTop;
             if (top < 0d) {
                 top = 0d;
             }
-            if (top + this.Height > AppConfig.bbd) {
-                top = AppConfig.bbd - this.Height;
+            if (top + this.Height > AppConfig.ScreenHeight) {
+                top = AppConfig.ScreenHeight - this.Height;
             }
             DrawingHelpers.SetCanvasPosition(this, left, top);
             // The clamped position is saved back, so the next ShowAt starts from where the panel

@@ -133,8 +133,8 @@ namespace App.Controls
 			currentFolder = selectedFolder.ToLower();
 			GridCanvas.Width = gridWidth;
 			GridCanvas.Height = 600.0;
-			base.Left = (AppConfig.bbc - gridWidth) / 2.0;
-			base.Top = (AppConfig.bbd - 700.0) / 2.0;
+			base.Left = (AppConfig.ScreenWidth - gridWidth) / 2.0;
+			base.Top = (AppConfig.ScreenHeight - 700.0) / 2.0;
 			FillFolderList(startFolder, 0);
 			for (int i = 0; i < pageSize; i++)
 			{

@@ -1070,7 +1070,7 @@ namespace App.Controls
 					// 150 units above the bottom, measured from the compact height.
 					if (_isCanvas)
 					{
-						AddBar((AppConfig.bbc - OnScreenKeyboard.GetExpandedWidth()) / 2.0, AppConfig.bbd - OnScreenKeyboard.GetCompactWidth() - 150.0, 1.0, global::ElementKind.Static_Gift_Image);
+						AddBar((AppConfig.ScreenWidth - OnScreenKeyboard.GetExpandedWidth()) / 2.0, AppConfig.ScreenHeight - OnScreenKeyboard.GetCompactWidth() - 150.0, 1.0, global::ElementKind.Static_Gift_Image);
 					}
 				}
 
