@@ -1186,7 +1186,7 @@ public static partial class AppConfig
     /// <summary>
     /// The program's logo for its forms.
     /// </summary>
-    public static System.Drawing.Image GetLogoImage() => ImageResources.GetBitmapOne();
+    public static System.Drawing.Image GetLogoImage() => ImageResources.GetLogo();
 
     public static System.Drawing.Image GetAppIcon()
     {

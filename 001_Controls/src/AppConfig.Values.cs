@@ -123,7 +123,7 @@ public sealed class LoadingForm : System.Windows.Forms.Form
             message += '\n';
         }
         this.labelDisplay.Text = message + LocalizationHelper.GetString(19998);
-        this.pictureLogo.Image = ImageResources.GetBitmapOne();
+        this.pictureLogo.Image = ImageResources.GetLogo();
         AppConfig.art = true;
         ShowDialog();
     }
@@ -388,7 +388,7 @@ public sealed class ChoiceDialog : System.Windows.Forms.Form
     {
         this.InitializeComponent();
         LocalizationHelper.TranslateControlTree(this);
-        this.pictureLogo.Image = ImageResources.GetBitmapOne();
+        this.pictureLogo.Image = ImageResources.GetLogo();
     }
 
 	private void DefaultClick(object sender, EventArgs e)
@@ -538,17 +538,17 @@ internal sealed class ImageResources
         resourceCulture = cultureInfo;
     }
 
-    internal static Bitmap GetBitmapOne()
+    internal static Bitmap GetLogo()
     {
         return (Bitmap)ImageResources.GetResourceManager().GetObject("com.mileren.right", resourceCulture);
     }
 
-    internal static Bitmap GetBitmapTwo()
+    internal static Bitmap GetCollectionsIcon()
     {
         return (Bitmap)ImageResources.GetResourceManager().GetObject("ic_collections_white", resourceCulture);
     }
 
-    internal static Bitmap GetBitmapThree()
+    internal static Bitmap GetDropletsIcon()
     {
         return (Bitmap)ImageResources.GetResourceManager().GetObject("ic_droplets", resourceCulture);
     }

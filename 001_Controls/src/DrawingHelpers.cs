@@ -203,7 +203,7 @@ public static class DrawingHelpers
     /// </summary>
     public static void RenderImageWithBadge(string path)
     {
-        System.Drawing.Image logo = ImageResources.GetBitmapOne();
+        System.Drawing.Image logo = ImageResources.GetLogo();
         using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(new MemoryStream(File.ReadAllBytes(path))))
         {
             using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bitmap))

@@ -21,7 +21,7 @@ public sealed class ModeSelectionForm : Form
 
     private void ModeSelectionForm_Load(object sender, EventArgs e)
     {
-        pb_Logo.Image = ImageResources.GetBitmapOne();
+        pb_Logo.Image = ImageResources.GetLogo();
     }
 
     private void btn_ok_Click(object sender, EventArgs e)

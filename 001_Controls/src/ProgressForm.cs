@@ -31,7 +31,7 @@ public sealed class ProgressForm : Form
 
     private void SplashFrm_Load(object sender, EventArgs e)
     {
-        pb_Logo.Image = ImageResources.GetBitmapOne();
+        pb_Logo.Image = ImageResources.GetLogo();
     }
 
     private void Timershutdown_Tick(object sender, EventArgs e)

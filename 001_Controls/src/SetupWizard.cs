@@ -242,7 +242,7 @@ public sealed class SetupWizard: Form
       this.wizardTabs.Appearance = TabAppearance.FlatButtons;
       this.wizardTabs.ItemSize = new Size(0, 1);
       this.wizardTabs.SizeMode = TabSizeMode.Fixed;
-      this.logoPicture.Image = ImageResources.GetBitmapOne();
+      this.logoPicture.Image = ImageResources.GetLogo();
       // Runs after the font and colour defaults, so a background file name with five '#' fields
       // overrides the text colour, button frame and language.
       this.ApplyBackgroundSettings();
