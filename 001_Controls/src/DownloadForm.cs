@@ -291,8 +291,7 @@ public sealed class DownloadForm : Form
     {
         try
         {
-            ZipFile zipFile = new ZipFile();
-            zipFile = ZipFile.Read(this.ArchivePath);
+            ZipFile zipFile = ZipFile.Read(this.ArchivePath);
             this.totalEntries = zipFile.Count;
             foreach (ZipEntry zipEntry in zipFile)
             {
