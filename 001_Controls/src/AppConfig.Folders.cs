@@ -609,7 +609,7 @@ public static partial class AppConfig
         string[] bhsFrameSize = CaptureSize.Split(new char[] { 'x' });
         blo = Convert.ToInt32(bhsFrameSize[0]);
         blp = Convert.ToInt32(bhsFrameSize[1]);
-        bcj = awr + StringTable.Get(-2080731717);
+        bcj = TempFolder + StringTable.Get(-2080731717);
         double oRelation;
         // The preview is always 300 pixels wide, and its height follows the ratio from
         // GetAspectLabel. For example, a ratio of 1.5 gives Convert.ToInt32(300 / 1.5) = 200.
@@ -619,12 +619,12 @@ public static partial class AppConfig
         string[] bhtFrameSize = PreviewSize.Split(new char[] { 'x' });
         blq = Convert.ToInt32(bhtFrameSize[0]);
         blr = Convert.ToInt32(bhtFrameSize[1]);
-        bch = awr + StringTable.Get(-2080731751);
+        PhotoImagePath = TempFolder + StringTable.Get(-2080731751);
         ResizeImage(aws + StringTable.Get(-2080731732) + GetAspectLabel((double)fws(), (double)fww(), out oRelation) + StringTable.Get(-2080725328),
-            bch, 300, Convert.ToInt32((double)(300.0 / oRelation)), System.Drawing.Imaging.ImageFormat.Jpeg, false, 100L, false);
+            PhotoImagePath, 300, Convert.ToInt32((double)(300.0 / oRelation)), System.Drawing.Imaging.ImageFormat.Jpeg, false, 100L, false);
         // The four dimensions go out in the order fwi, fwm, fws, fww, joined by one separator
-        // string. Anything that reads azx back has to split them in this same order.
-        File.WriteAllText(azx, fwi() + StringTable.Get(-2080719018) + fwm() + StringTable.Get(-2080719018) + fws() + StringTable.Get(-2080719018) + fww());
+        // string. Anything that reads ReferenceSizeFile back has to split them in this same order.
+        File.WriteAllText(ReferenceSizeFile, fwi() + StringTable.Get(-2080719018) + fwm() + StringTable.Get(-2080719018) + fws() + StringTable.Get(-2080719018) + fww());
         // bls is true only when both stored frame sizes have the same width and the same height,
         // so later code can treat the two as one size.
         bls = fwi() == fws() && fwm() == fww();
@@ -841,8 +841,8 @@ public static partial class AppConfig
     public static void InitializeFolders()
     {
         bad = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080731931);
-        bae = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723596) + LocalizationHelper.GetString(19999) + StringTable.Get(-2080723137);
-        bmt(bae);
+        ExtractFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723596) + LocalizationHelper.GetString(19999) + StringTable.Get(-2080723137);
+        bmt(ExtractFolder);
         LocalizationHelper.StartBackgroundWorker();
         ass = LocalizationHelper.GetString(10000);
         ast = LocalizationHelper.GetString(2006) + StringTable.Get(-2080731947);
@@ -851,7 +851,7 @@ public static partial class AppConfig
         asw = LocalizationHelper.GetString(10001);
         asx = LocalizationHelper.GetString(10002) + StringTable.Get(-2080731966);
         asy = LocalizationHelper.GetString(10003) + StringTable.Get(-2080731999);
-        asz = StringTable.Get(-2080731296);
+        ImageFilePattern = StringTable.Get(-2080731296);
         ata = LocalizationHelper.GetString(10004) + StringTable.Get(-2080731330);
         atb = LocalizationHelper.GetString(10005);
         for (int i = 5510; i < 5530; i++)
@@ -979,19 +979,19 @@ public static partial class AppConfig
         {
             awt = aws + awq + StringTable.Get(-2080734112);
         }
-        awr = Path.GetTempPath() + awq + StringTable.Get(-2080723137);
-        awz = awr + StringTable.Get(-2080734100);
-        axb = awr + StringTable.Get(-2080734118);
+        TempFolder = Path.GetTempPath() + awq + StringTable.Get(-2080723137);
+        QuestionTemplateFile = TempFolder + StringTable.Get(-2080734100);
+        AnswerFile = TempFolder + StringTable.Get(-2080734118);
         // The camera's snapshot is taken into the temp folder under the capture files' name; the
         // session record is kept beside the settings, under the program's name.
-        SnapshotPath = awr + LocalizationHelper.GetString(850);
+        SnapshotPath = TempFolder + LocalizationHelper.GetString(850);
         SessionFile = azq + awq + StringTable.Get(-2080724179);
-        bab = awr + StringTable.Get(-2080734135);
-        StatusManager.SetWorkingFolder(awr + StringTable.Get(-2080734153));
+        bab = TempFolder + StringTable.Get(-2080734135);
+        StatusManager.SetWorkingFolder(TempFolder + StringTable.Get(-2080734153));
         // Mail mode 3 leaves its report files for the helper in the folder it shares with it.
-        ReportFolder = awr + StringTable.Get(-2080734153) + StringTable.Get(-2080723137);
+        ReportFolder = TempFolder + StringTable.Get(-2080734153) + StringTable.Get(-2080723137);
         bmt(bab);
-        bac = awr + StringTable.Get(-2080734174);
+        bac = TempFolder + StringTable.Get(-2080734174);
         bmt(bac);
         // The picture of the print page (SaveDefaultImage) is kept with the pages, named after it.
         DefaultImagePath = bac + StringTable.Get(-2080724720) + StringTable.Get(-2080720398);
@@ -1002,18 +1002,18 @@ public static partial class AppConfig
         // The project folder starts out as the default folder in the personal documents location.
         // That folder is created just above.
         azn = bba;
-        baf = bae + LocalizationHelper.GetString(20045) + StringTable.Get(-2080723137);
+        baf = ExtractFolder + LocalizationHelper.GetString(20045) + StringTable.Get(-2080723137);
         bmt(baf);
-        ImageLibraryFolder = bae + LocalizationHelper.GetString(20031) + StringTable.Get(-2080723137);
+        ImageLibraryFolder = ExtractFolder + LocalizationHelper.GetString(20031) + StringTable.Get(-2080723137);
         bmt(ImageLibraryFolder);
         ban = ImageLibraryFolder + LocalizationHelper.GetString(20040) + StringTable.Get(-2080723137);
-        baj = ban;
+        LastImageFolder = ban;
         bak = Environment.GetFolderPath(Environment.SpecialFolder.CommonPictures);
         bal = Environment.GetFolderPath(Environment.SpecialFolder.CommonVideos);
         bam = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments);
-        BackgroundsFolder = bae + LocalizationHelper.GetString(20006) + StringTable.Get(-2080723137);
+        BackgroundsFolder = ExtractFolder + LocalizationHelper.GetString(20006) + StringTable.Get(-2080723137);
         bmt(BackgroundsFolder);
-        bai = BackgroundsFolder + LocalizationHelper.GetString(20019) + StringTable.Get(-2080723137);
+        LastBackgroundFolder = BackgroundsFolder + LocalizationHelper.GetString(20019) + StringTable.Get(-2080723137);
         bao = BackgroundsFolder + LocalizationHelper.GetString(20016) + StringTable.Get(-2080723137);
         bmt(bao);
         bap = ImageLibraryFolder + LocalizationHelper.GetString(20041) + StringTable.Get(-2080723137);
@@ -1024,7 +1024,7 @@ public static partial class AppConfig
         bmt(bar);
         bat = ImageLibraryFolder + LocalizationHelper.GetString(20033) + StringTable.Get(-2080723137);
         bmt(bat);
-        bas = bae + LocalizationHelper.GetString(20023) + StringTable.Get(-2080723137);
+        bas = ExtractFolder + LocalizationHelper.GetString(20023) + StringTable.Get(-2080723137);
         bmt(bas);
         // Holds the file names in this folder in lower case, without their paths. FindMatchingFile
         // uses them for prefix lookups. Files added later are not picked up.
@@ -1040,13 +1040,13 @@ public static partial class AppConfig
         {
             Languages.Add(new Language { Code = Path.GetFileNameWithoutExtension(directory).ToLower() });
         }
-        baw = bae + LocalizationHelper.GetString(20044) + StringTable.Get(-2080723137);
-        bmt(baw);
-        bie = bae + LocalizationHelper.GetString(20000) + StringTable.Get(-2080723137);
+        ScreensFolder = ExtractFolder + LocalizationHelper.GetString(20044) + StringTable.Get(-2080723137);
+        bmt(ScreensFolder);
+        bie = ExtractFolder + LocalizationHelper.GetString(20000) + StringTable.Get(-2080723137);
         bmt(bie);
         bax = bie + LocalizationHelper.GetString(20001) + StringTable.Get(-2080723137);
         bmt(bax);
-        bay = bae + LocalizationHelper.GetString(20047) + StringTable.Get(-2080723137);
+        bay = ExtractFolder + LocalizationHelper.GetString(20047) + StringTable.Get(-2080723137);
         bmt(bay);
         baz = bay + LocalizationHelper.GetString(20048) + StringTable.Get(-2080723137);
         bmt(baz);
@@ -1057,14 +1057,14 @@ public static partial class AppConfig
         // The licence file sits in the settings folder; bkx is the one file there that nothing
         // else reads.
         LicenseFilePath = bkx;
-        azr = awr + StringTable.Get(-2080733974);
-        azs = awr + StringTable.Get(-2080733991);
-        azt = awr + StringTable.Get(-2080734008);
-        azu = awr + StringTable.Get(-2080734025);
-        azv = azq + StringTable.Get(-2080734035);
-        azw = azq + StringTable.Get(-2080734049);
-        azx = awr + StringTable.Get(-2080733327);
-        avv = awr + StringTable.Get(-2080733336);
+        StoredImageFile1 = TempFolder + StringTable.Get(-2080733974);
+        StoredImageFile2 = TempFolder + StringTable.Get(-2080733991);
+        azt = TempFolder + StringTable.Get(-2080734008);
+        azu = TempFolder + StringTable.Get(-2080734025);
+        PrimaryReferenceFile = azq + StringTable.Get(-2080734035);
+        SecondaryReferenceFile = azq + StringTable.Get(-2080734049);
+        ReferenceSizeFile = TempFolder + StringTable.Get(-2080733327);
+        PrintFilePath = TempFolder + StringTable.Get(-2080733336);
         azy = azq + StringTable.Get(-2080733346);
         DrawingHelpers.RenderTitledThumbnail(azy, StringTable.Get(-2080733384));
         bci = azq + StringTable.Get(-2080733404);
@@ -1076,7 +1076,7 @@ public static partial class AppConfig
         // The download and page base: no web address is named in the code, so packs and pages are
         // looked up beside the program's other files.
         atp = aws;
-        avc = aws + StringTable.Get(-2080733216) + LocalizationHelper.LanguageCode + StringTable.Get(-2080724179);
+        DefaultTermsFile = aws + StringTable.Get(-2080733216) + LocalizationHelper.LanguageCode + StringTable.Get(-2080724179);
         bmg = bas + StringTable.Get(-2080733241);
         CefSetup.Initialize();
     }

@@ -941,12 +941,12 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// A new unique path in the temporary folder (awr), without extension.
+    /// A new unique path in the temporary folder (TempFolder), without extension.
     /// </summary>
     public static string fxe()
     {
-        Directory.CreateDirectory(awr);
-        return awr + Guid.NewGuid().ToString("N");
+        Directory.CreateDirectory(TempFolder);
+        return TempFolder + Guid.NewGuid().ToString("N");
     }
 
     public static string CreateTempFile() => fxe() + ".tmp";

@@ -44,11 +44,10 @@ public static partial class AppConfig
 	// A new camera panel stands upright when the camera's frame is turned (CaptureSession.cs:427).
 	public static int Orientation { get => CameraRotation; set => CameraRotation = value; }
 	// BuildScreen's terms text is item -99, which TextEditorPanel fills from bgn when that file
-	// exists and from avc otherwise (TextEditorPanel.cs:244-256).
+	// exists and from DefaultTermsFile otherwise (TextEditorPanel.cs:244-256).
 	public static string CustomTermsFile { get => bgn; set => bgn = value; }
 	// No custom terms file until the options pick one (OptionsForm.Handlers.cs:921).
 	public static string bgn = string.Empty;
-	public static string DefaultTermsFile { get => avc; set => avc = value; }
 	// The settings form shows the terms file when it exists (CaptureSettingsForm.cs:421), as item -99 reads bgn first.
 	public static string TermsFilePath { get => bgn; set => bgn = value; }
 	// The screens of the four design lists, in RebuildMenuItems' order (MainWindow.xaml.cs:377).
@@ -96,9 +95,9 @@ public static partial class AppConfig
 		Value50;
 	public static float bgu;
 	public static double arm, arn, ImageResolution, Number1, Number2, Number3, Number4;
-	public static string ass, ast, asu, asw, asx, ata, atb, avw, awp, awq, awr, aws, awt, awu, azn, azp, azq, azr,
-		azs, azu, azv, azw, azx, azy, azz, bab, bac, bad, bae, baf, baj, bal, bam, ban, bao, bap, baq, bar, bas,
-		bat, baw, bax, bay, baz, bba, bbb, bch, bci, bcj, bia, bib, bie, bkx, bmg, ConfigDirectory,
+	public static string ass, ast, asu, asw, asx, ata, atb, avw, awp, awq, TempFolder, aws, awt, awu, azn, azp, azq, StoredImageFile1,
+		StoredImageFile2, azu, PrimaryReferenceFile, SecondaryReferenceFile, ReferenceSizeFile, azy, azz, bab, bac, bad, ExtractFolder, baf, LastImageFolder, bal, bam, ban, bao, bap, baq, bar, bas,
+		bat, ScreensFolder, bax, bay, baz, bba, bbb, PhotoImagePath, bci, bcj, bia, bib, bie, bkx, bmg, ConfigDirectory,
 		LicenseFilePath, ModeLabel, Text1, Text2, Text3, Text4, Text5,
 		Text6, Text7, Text8, Text9, Text10, Text11, Text12, Text13, Text14, Text15, Text16, Text17, Text18,
 		Text19, Text20;
@@ -150,7 +149,7 @@ public static partial class AppConfig
 		ShutdownMonth, ShutdownYear, TotalPhotos, UniqueFrameMode,
 		VersionIndex, VideoSongMode, VideoVideoMode;
 	public static double ConvertFrameRate, CountdownDelay, DefaultScale;
-	public static string asv, AudioFile, avu, avv, aww, awx, awy, awz, axb, aya,
+	public static string asv, AudioFile, VideoPath, PrintFilePath, aww, awx, awy, QuestionTemplateFile, AnswerFile, aya,
 		BackgroundsFolder, BackgroundSpec, bfl, ButtonImagePath, ButtonOverlay, CurrentEventFile,
 		CurrentPhoto, DefaultFont, DefaultImagePath,
 		LanguageSuffix,
@@ -211,7 +210,7 @@ public static partial class AppConfig
 		ViewIndex, ZoomIndex;
 	public static long bis;
 	public static double asp, bbo, bbp, blz;
-	public static string azt, bai, bau, bid, bjs, bjy, bkc, bmd;
+	public static string azt, LastBackgroundFolder, bau, bid, bjs, bjy, bkc, bmd;
 	public static Color bjq, bjr;
 	// The program's own version, as the about box shows it.
 	public static System.Version Version = typeof(AppConfig).Assembly.GetName().Version;
@@ -262,7 +261,7 @@ public static partial class AppConfig
 		UseBackgroundThreads, UseCustomMediaFolder, UseModernLayout;
 	public static int PhotoCount;
 	public static double awg, awh, SecondsPerImage;
-	public static string asy, asz, avc, bak, CurrDir, CustomMediaFolder,
+	public static string asy, ImageFilePattern, DefaultTermsFile, bak, CurrDir, CustomMediaFolder,
 		EmptyText, EventFilePath, FontName, ImageLibraryFolder, imgFile, imgName, imgPath,
 		PlaceholderImagePath, ReportFolder, SoundFolder, SoundPath,
 		SoundsFolder;
@@ -378,9 +377,6 @@ public static partial class AppConfig
 	public static string IconFolder { get => aws; set => aws = value; }
 	public static string ResourceFolder { get => aws; set => aws = value; }
 	public static string MediaFolder { get => aws; set => aws = value; }
-	// The chosen language's content folder, made just before StartBackgroundWorker unpacks the
-	// language's archive into ExtractFolder (InitializeFolders); its picture folders live in it.
-	public static string ExtractFolder { get => bae; set => bae = value; }
 	// The shared data folder that the installer fills: InitializePaths reads the project path from
 	// it too, and LoadSettings2 copies its settings when the user has none yet.
 	public static string InstallSettingsFolder { get => azp; set => azp = value; }
@@ -391,14 +387,8 @@ public static partial class AppConfig
 	// The gallery export copies the viewer and its picture from the program's files (as
 	// ProcessGuard.cs:32 starts its helper program and ImageViewer.cs:59 reads its picture from aws).
 	public static string ProgramDataFolder { get => aws; set => aws = value; }
-	// The program's temp folder: capture files are built there and moved away.
-	public static string TempFolder { get => awr; set => awr = value; }
 	// Files named Get(-2080719184) + n are copied there and DeleteTempFiles clears them from bab.
 	public static string WorkFolder { get => bab; set => bab = value; }
-	// Start folders of the picture pickers under their library roots (BackgroundsFolder with
-	// bai: SetupWizard.cs:938 and MainWindow.Pages.cs:1098; ImageLibraryFolder with baj).
-	public static string LastBackgroundFolder { get => bai; set => bai = value; }
-	public static string LastImageFolder { get => baj; set => baj = value; }
 	// The same photo: copied to the display file altFallbackName (MainWindow.cs:579, .6.cs:1091).
 	public static string PhotoFile { get => LastPhotoPath; set => LastPhotoPath = value; }
 	// The step list: MainWindow.States.cs:489-521 and MainWindow.Component.cs:115-136 do the same steps;
@@ -522,18 +512,14 @@ public static partial class AppConfig
 	// The animated picture (OrbitAnimator, a picture slot) is picked in the same library
 	// (MainWindow.PageView.cs:765-767); the code builds no folder of its own for it.
 	public static string AnimationFolder { get => ImageLibraryFolder; set => ImageLibraryFolder = value; }
-	// Named working folder + BuildFileName + bhr (GetStatusText), written as JPEG: extension -2080725328 (SaveImageCopy).
-	public static string ImageExtension { get => bhr; set => bhr = value; }
-	public static string bhr = StringTable.Get(-2080725328);
+	// Named working folder + BuildFileName + ImageExtension (GetStatusText), written as JPEG: extension -2080725328 (SaveImageCopy).
+	public static string ImageExtension = StringTable.Get(-2080725328);
 	// Modes above 3 hide the item arrows (ApplyStepRules) and take a press anywhere: the wizard's screen mode ayy.
 	public static int RunMode { get => ayy; set => ayy = value; }
 	// The closing screen -2080724585, opened by bgo (ShowEndCredit, GetStatusText).
 	public static bool GalleryEnabled { get => bgo; set => bgo = value; }
 	// After the first photo the photo screen replaces the props screen: CaptureIndex > 0 && bky (GetStatusText).
 	public static bool TemplateAfterSticker { get => bky; set => bky = value; }
-	// Deleted before a question and a message (GetInitialState, AdvanceToNextFile); the editors load axb, awz.
-	public static string AnswerFile { get => axb; set => axb = value; }
-	public static string QuestionTemplateFile { get => awz; set => awz = value; }
 	// Each session starts on the attract screen that BuildScreen always builds (GetSelectedLabel takes the first).
 	public static bool IntroEnabled = true;
 	// Items built at size 0 get DefaultFontSize, and WPF takes no size 0; MeasureText measures them at 12.
@@ -562,9 +548,6 @@ public static partial class AppConfig
 	public static CaptureSession CameraController { get => Capture; set => Capture = value; }
 	public static CaptureSession BackgroundPlayer { get => Capture; set => Capture = value; }
 	public static CaptureSession Player { get => Capture; set => Capture = value; }
-	// The pictures of a folder are listed with the same pattern: GetFiles(folder, ImageFilePattern)
-	// in the keyboard's picture list as AppConfig.GetFiles(folder, asz, ...) in the picture picker (ImagePickerDialog.cs:297).
-	public static string ImageFilePattern { get => asz; set => asz = value; }
 	// The running kiosk window (PageProcessor is its page surface, which the wizard sizes to the paper); made
 	// when first needed, as for the screen builder.
 	public static App.Controls.MainWindow avy { get => Screens; set => MainWindow = value; }
@@ -590,11 +573,6 @@ public static partial class AppConfig
 	// With no camera (showLiveView, which ResetTargetImages sets while showing NoCameraImagePath)
 	// the capture saves the fallback picture in place of a snapshot (MainWindow.cs:466-470).
 	public static string FallbackImagePath { get => NoCameraImagePath; set => NoCameraImagePath = value; }
-	// The two stored pictures that a session in the unique frame mode deletes at its end
-	// (MainWindow.Session.cs:746) are the two temp files that InitializeFolders names just before the
-	// wizard's temp picture azt, and that nothing else reads.
-	public static string StoredImageFile1 { get => azr; set => azr = value; }
-	public static string StoredImageFile2 { get => azs; set => azs = value; }
 	// The face overlay saves the photo it drew on as ayd (FaceOverlay.ProcessImageFile), the file
 	// that the kiosk copies to the output right after that call (MainWindow.cs:517, .4.cs:416).
 	public static string ProcessedImagePath { get => ayd; set => ayd = value; }
@@ -649,9 +627,9 @@ public static partial class AppConfig
 	// The video length the wizard and the options set (5 to 9999 seconds) and the kiosk reads.
 	public static int RecordingSeconds { get => bhv; set => bhv = value; }
 
-	// With no terms file the kiosk's terms item shows the file avc (TextEditorPanel.cs:249-256) and the
+	// With no terms file the kiosk's terms item shows the file DefaultTermsFile (TextEditorPanel.cs:249-256) and the
 	// settings form the terms text (CaptureSettingsForm.cs:425-428), which it writes back (Code.cs:262).
-	public static string TermsText { get => System.IO.File.Exists(avc) ? System.IO.File.ReadAllText(avc) : string.Empty; set { if (value != TermsText) System.IO.File.WriteAllText(avc, value); } }
+	public static string TermsText { get => System.IO.File.Exists(DefaultTermsFile) ? System.IO.File.ReadAllText(DefaultTermsFile) : string.Empty; set { if (value != TermsText) System.IO.File.WriteAllText(DefaultTermsFile, value); } }
 	// The layout previews keep the picture azt when LoadBackground made it from the chosen background
 	// bjs (SetupWizard.cs:810-813), as the text and buttons previews show it; else the colour bjr.
 	public static bool bjx => System.IO.File.Exists(bjs);
@@ -755,16 +733,9 @@ public static partial class AppConfig
 	// ReadImageSize stores the size in atu/atv for the caller to read next (PrintJob).
 	public static int ImageWidth { get => atu; set => atu = value; }
 	public static int ImageHeight { get => atv; set => atv = value; }
-	// The print page (the page of key -2080724720) is saved at the print dpi to the print image
-	// avv before it is printed, as the kiosk does (MainWindow.Component.cs:61-75 against MainWindow.Pages.cs:843).
-	public static string PrintFilePath { get => avv; set => avv = value; }
-	// The print step prints the print page that the step before saved as avu (MainWindow.Component.cs:56-78,
-	// MainWindow.cs:772).
-	public static string VideoPath { get => avu; set => avu = value; }
-	// The calibration's screens: of the folders InitializeFolders makes in bae (+ a translated
+	// The calibration's screens: of the folders InitializeFolders makes in ExtractFolder (+ a translated
 	// name), the one that nothing else reads and that holds no folder of its own; the picker opens
 	// on it as its own root, as OptionsForm.cs:55 opens ImageLibraryFolder.
-	public static string ScreensFolder { get => baw; set => baw = value; }
 	public static string DialogOwner { get => ScreensFolder; set => ScreensFolder = value; }
 	// Values that nothing sets: OpenDevice writes an empty start pattern (all channels as cleared),
 	// the kiosk run locks the Windows keys (InstallHooks, MainForm.StartKiosk), and the clip player
@@ -785,11 +756,6 @@ public static partial class AppConfig
 	// is the wizard's ThemeColor (kept in the settings), and the colour the builder's texts take.
 	public static Color TextColor { get => ThemeColor; set => ThemeColor = value; }
 	public static Color DefaultColor { get => TextColor; set => TextColor = value; }
-	// SaveResolutionSettings writes azx as the primary then the secondary frame's width and height, the four sizes TryRestoreState splits (AppConfig.Folders.cs:627, PixelMatcher.cs:126-141).
-	public static string ReferenceSizeFile { get => azx; set => azx = value; }
-	// The two reference pictures: of the files InitializeFolders names beside azx, the pair kept in the project folder azq, in the same primary then secondary order (AppConfig.Folders.cs:1064-1065).
-	public static string PrimaryReferenceFile { get => azv; set => azv = value; }
-	public static string SecondaryReferenceFile { get => azw; set => azw = value; }
 
 	// A number answer goes to its step as the step's own next step bbv[8] does (MainWindow.States.cs:485-520, .7.cs:115-136):
 	// the answers and their steps are the question entry's fields 5 and 6, which nothing else reads (the options
@@ -800,6 +766,4 @@ public static partial class AppConfig
 	private static string[] AnswerLines(int field) => bbv[field].Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 	// The second-screen window that MainForm shows (ShowProjector), which the kiosk tells of each page it opens.
 	public static App.Controls.ProjectorWindow Projector;
-	// The layout preview's photo is the sample photo saved at the photo's size fws x fww (SaveResolutionSettings, AppConfig.Folders.cs:622-624), the size DrawLayout fits it to (GetPhotoWidth/GetPhotoHeight).
-	public static string PhotoImagePath { get => bch; set => bch = value; }
 }

@@ -935,10 +935,10 @@ public sealed class SetupWizard: Form
 
     private void BackgroundButton_Click(object sender, EventArgs e)
     {
-      ImagePickerDialog picker = new ImagePickerDialog(AppConfig.BackgroundsFolder, true, AppConfig.bai, true, true, false, true, true, false, false, false, true, 0);
+      ImagePickerDialog picker = new ImagePickerDialog(AppConfig.BackgroundsFolder, true, AppConfig.LastBackgroundFolder, true, true, false, true, true, false, false, false, true, 0);
       if (!picker.IsConfirmed)
         return;
-      AppConfig.bai = picker.currentFolder;
+      AppConfig.LastBackgroundFolder = picker.currentFolder;
       // Only the first selected file is used.
       AppConfig.bjs = picker.SelectedFiles[0];
       this.ApplyBackgroundSettings();

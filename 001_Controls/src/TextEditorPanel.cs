@@ -252,7 +252,7 @@ public class TextEditorPanel : BaseItem
 			}
 			else
 			{
-				path = AppConfig.avc;
+				path = AppConfig.DefaultTermsFile;
 			}
 			textArea.Text = File.Exists(path) ? File.ReadAllText(path) : string.Empty;
 		}

@@ -62,7 +62,7 @@ public class EditorItem : BaseItem
     public void SetText(string text) => SetValue(text);
 
     /// <summary>
-    /// Ties the box to a text file (the message's awz, the answer's axb): it shows what the file
+    /// Ties the box to a text file (the message's QuestionTemplateFile, the answer's AnswerFile): it shows what the file
     /// holds, or writes the empty box to it while there is none (so Skip, which commits no box,
     /// finds the file that the message and question steps open), and CommitText writes the box
     /// back to it.

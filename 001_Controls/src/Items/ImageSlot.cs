@@ -125,7 +125,7 @@ public class ImageSlot : BaseItem
         }
         else if (slot == 12)
         {
-            ShowFile(AppConfig.avu);
+            ShowFile(AppConfig.VideoPath);
         }
     }
 

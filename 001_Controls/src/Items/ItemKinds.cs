@@ -79,7 +79,7 @@ public enum ElementKind
     NameLabel = Game_Button, NameInput = One_Line_Text, NameField = One_Line_Text,
     PhoneLabel = Game_Banner, PhoneInput = One_Line_Timer_Text, IdField = One_Line_Timer_Text,
     EmailLabel = Music_List, EmailInput = Multy_Line_Text, EmailField = Multy_Line_Text,
-    // The message box (answerBox, awz) and the question's answer box (axb), each its screen's one
+    // The message box (answerBox, QuestionTemplateFile) and the question's answer box (AnswerFile), each its screen's one
     // many-line box:
     MessageInput = Choice_Single_Text, CommentInput = Choice_Multi_Text,
     // The chooser's five buttons (icon, text) in the builder's order video, photo, message,
@@ -95,7 +95,7 @@ public enum ElementKind
     StickerPicker = Lasy_Eye_Check_Box, FramePicker = Lasy_Eye_Check_Box_Plus, KeyboardPanel = Lasy_Eye_Grid,
     // The print screen's text, label 82 (or 136 by the photo count):
     PrintText = Guide_Image,
-    // The message review's box (awz), the answer review's box (axb) and its clip, hidden for a
+    // The message review's box (QuestionTemplateFile), the answer review's box (AnswerFile) and its clip, hidden for a
     // video and for a text answer in turn, and the karaoke screen's clip (the song picked):
     Notes = Effect_Image, PreviewInput = Viewer_Text, PhotoDisplay = E_Mail_Address,
     VideoPlayback = Keyboard_Button_1,

@@ -295,7 +295,7 @@ namespace App.Controls
 				{
 					currentFolder = StartFolder;
 				}
-				files = AppConfig.GetFiles(currentFolder, AppConfig.asz, System.IO.SearchOption.TopDirectoryOnly, 0);
+				files = AppConfig.GetFiles(currentFolder, AppConfig.ImageFilePattern, System.IO.SearchOption.TopDirectoryOnly, 0);
 			}
 			else
 			{

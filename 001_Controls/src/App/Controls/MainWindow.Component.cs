@@ -53,12 +53,12 @@ namespace App.Controls
 				{
 					if (AppConfig.bgq || AppConfig.bet || AppConfig.bgl)
 					{
-						AppConfig.avu = AppConfig.GetWorkingFilePath() + this.BuildFileName(LocalizationHelper.GetString(852), 0) + AppConfig.bhr;
-						this.LogEntry(AppConfig.avu);
+						AppConfig.VideoPath = AppConfig.GetWorkingFilePath() + this.BuildFileName(LocalizationHelper.GetString(852), 0) + AppConfig.ImageExtension;
+						this.LogEntry(AppConfig.VideoPath);
 					}
 					else
 					{
-						AppConfig.avu = AppConfig.avv;
+						AppConfig.VideoPath = AppConfig.PrintFilePath;
 					}
 					int dpi = 96;
 					if (AppConfig.ayg == 1)
@@ -72,10 +72,10 @@ namespace App.Controls
 					this.RenderSceneToImage(this.PreviewImage);
 					VisibilityHelper.Show(this.PreviewImage);
 					Canvas.SetLeft(this.PreviewScroller, 20000.0);
-					this.SavePage(StringTable.Get(-2080724720), AppConfig.avu, dpi, false);
+					this.SavePage(StringTable.Get(-2080724720), AppConfig.VideoPath, dpi, false);
 					this.PreviewImage.Source = null;
 					Canvas.SetLeft(this.PreviewScroller, 0.0);
-					AppConfig.RegisterFile(AppConfig.avu, 3);
+					AppConfig.RegisterFile(AppConfig.VideoPath, 3);
 				}
 				if (AppConfig.beo == 1 || AppConfig.beo == 3)
 				{
@@ -122,7 +122,7 @@ namespace App.Controls
 			}
 			else
 			{
-				File.Delete(AppConfig.axb);
+				File.Delete(AppConfig.AnswerFile);
 				AppConfig.VideoFile = string.Empty;
 				AppConfig.aya = string.Empty;
 				AppConfig.axg++;
@@ -587,7 +587,7 @@ namespace App.Controls
 				{
 					AppConfig.DeleteFile(sourceFile);
 				}
-				string logFile = AppConfig.awr + Path.GetFileName(Path.GetTempFileName());
+				string logFile = AppConfig.TempFolder + Path.GetFileName(Path.GetTempFileName());
 				using (StreamWriter writer = File.AppendText(logFile))
 				{
 					writer.WriteLine(System.DateTime.Now.ToString(StringTable.Get(-2080718881)));

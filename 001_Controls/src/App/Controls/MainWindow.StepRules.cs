@@ -199,11 +199,11 @@ namespace App.Controls
 					{
 						answerBox = ((EditorItem)item).Input;
 						backgroundColor = item.GetBackgroundColor();
-						((EditorItem)item).dsv(AppConfig.awz);
+						((EditorItem)item).dsv(AppConfig.QuestionTemplateFile);
 					}
 					else if (itemType == global::ElementKind.Choice_Multi_Text)
 					{
-						((EditorItem)item).dsv(AppConfig.axb);
+						((EditorItem)item).dsv(AppConfig.AnswerFile);
 					}
 				}
 				else if (item is TextEditorPanel)
@@ -265,7 +265,7 @@ namespace App.Controls
 					}
 					else if (item is EditorItem)
 					{
-						((EditorItem)item).dsv(AppConfig.axb);
+						((EditorItem)item).dsv(AppConfig.AnswerFile);
 						((EditorItem)item).Input.IsReadOnly = true;
 					}
 				}
@@ -748,7 +748,7 @@ namespace App.Controls
 						}
 						else if (item is EditorItem)
 						{
-							((EditorItem)item).dsv(AppConfig.awz);
+							((EditorItem)item).dsv(AppConfig.QuestionTemplateFile);
 							((EditorItem)item).Input.IsReadOnly = true;
 						}
 					}
@@ -852,7 +852,7 @@ namespace App.Controls
 						}
 						else if (item is EditorItem)
 						{
-							((EditorItem)item).dsv(AppConfig.awz);
+							((EditorItem)item).dsv(AppConfig.QuestionTemplateFile);
 							((EditorItem)item).Input.IsReadOnly = true;
 						}
 					}
