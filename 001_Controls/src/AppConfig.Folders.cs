@@ -638,33 +638,33 @@ public static partial class AppConfig
     {
         try
         {
-            if (bhm)
+            if (ExposureEnabled)
             {
-                grabber.SetCameraControl(VidGrabNoForm.TCameraControl.cc_Exposure, false, false, bhf);
+                grabber.SetCameraControl(VidGrabNoForm.TCameraControl.cc_Exposure, false, false, ExposureValue);
             }
-            if (bho)
+            if (GainEnabled)
             {
-                grabber.SetVideoQuality(VidGrabNoForm.TVideoQuality.vq_Gain, false, false, bhh);
+                grabber.SetVideoQuality(VidGrabNoForm.TVideoQuality.vq_Gain, false, false, GainValue);
             }
-            if (bhi)
+            if (BrightnessEnabled)
             {
-                grabber.SetVideoQuality(VidGrabNoForm.TVideoQuality.vq_Brightness, false, false, bhb);
+                grabber.SetVideoQuality(VidGrabNoForm.TVideoQuality.vq_Brightness, false, false, BrightnessValue);
             }
-            if (bhj)
+            if (ContrastEnabled)
             {
-                grabber.SetVideoQuality(VidGrabNoForm.TVideoQuality.vq_Contrast, false, false, bhc);
+                grabber.SetVideoQuality(VidGrabNoForm.TVideoQuality.vq_Contrast, false, false, ContrastValue);
             }
-            if (bhk)
+            if (HueEnabled)
             {
-                grabber.SetVideoQuality(VidGrabNoForm.TVideoQuality.vq_Hue, false, false, bhd);
+                grabber.SetVideoQuality(VidGrabNoForm.TVideoQuality.vq_Hue, false, false, HueValue);
             }
-            if (bhl)
+            if (SaturationEnabled)
             {
-                grabber.SetVideoQuality(VidGrabNoForm.TVideoQuality.vq_Saturation, false, false, bhe);
+                grabber.SetVideoQuality(VidGrabNoForm.TVideoQuality.vq_Saturation, false, false, SaturationValue);
             }
-            if (bhn)
+            if (WhiteBalanceEnabled)
             {
-                grabber.SetVideoQuality(VidGrabNoForm.TVideoQuality.vq_WhiteBalance, false, false, bhg);
+                grabber.SetVideoQuality(VidGrabNoForm.TVideoQuality.vq_WhiteBalance, false, false, WhiteBalanceValue);
             }
         }
         catch
@@ -756,7 +756,7 @@ public static partial class AppConfig
             }
         }
         ReadImageSize(sourceFileName);
-        if ((atu > bfi) || (atv > bfj))
+        if ((ImageWidth > bfi) || (ImageHeight > bfj))
         {
             ResizeImage(sourceFileName, fileOut, bfi, bfj, format, true, JpegQuality, false);
         }
@@ -776,7 +776,7 @@ public static partial class AppConfig
     {
         ReadImageSize(fileInput);
         string choose = fileInput;
-        if ((atu > ScreenWidth) || (atv > ScreenHeight))
+        if ((ImageWidth > ScreenWidth) || (ImageHeight > ScreenHeight))
         {
             if (MessageDialog.Show(LocalizationHelper.GetString(878)))
             {
@@ -1128,7 +1128,7 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// Decodes only the first frame to get its pixel size, which is stored in atu and atv. Callers
+    /// Decodes only the first frame to get its pixel size, which is stored in ImageWidth and ImageHeight. Callers
     /// read those two fields right after calling this.
     /// </summary>
     public static void ReadImageSize(string img)
@@ -1136,8 +1136,8 @@ public static partial class AppConfig
         using (FileStream fs = File.OpenRead(img))
         {
             BitmapDecoder newFrame = BitmapDecoder.Create(fs, BitmapCreateOptions.IgnoreColorProfile, BitmapCacheOption.Default);
-            atu = newFrame.Frames[0].PixelWidth;
-            atv = newFrame.Frames[0].PixelHeight;
+            ImageWidth = newFrame.Frames[0].PixelWidth;
+            ImageHeight = newFrame.Frames[0].PixelHeight;
         }
     }
 

@@ -79,15 +79,15 @@ public static partial class AppConfig
 
 	// Start-up, folders, settings file and licence (AppConfig.2-4.cs, Program, ProcessGuard)
 	public static bool art, auto, auto_resize_image_part, auto_store_image_part, avd, awv, ayk, azd, aze,
-		azf, bds, bdt, bea, bee, bfg, bgd, bgf, bgm, bhi, bhj, bhk, bhl, bhm, bhn, bho, bhx, big, bii, bij, bik,
+		azf, bds, bdt, bea, bee, bfg, bgd, bgf, bgm, BrightnessEnabled, ContrastEnabled, HueEnabled, SaturationEnabled, ExposureEnabled, WhiteBalanceEnabled, GainEnabled, bhx, big, bii, bij, bik,
 		bil, bjp, bkk, bkl, bll, bls, blt, Flag1, Flag2, Flag3, Flag4, Flag5, Flag6, Flag7, Flag8, Flag9, Flag10,
 		Flag11, Flag12, Flag13, Flag14, Flag15, Flag16, Flag17, Flag18, Flag19, Flag20, Flag21, Flag22, Flag23,
 		Flag24, Flag25, Flag26, Flag27, Flag28, Flag29, Flag30, Flag31, Flag32, Flag33, Flag34, Flag35, Flag36,
 		Flag37, Flag38, Flag39, Flag40, Flag41, Flag42, Flag43, Flag44, Flag45, Flag46, Flag47, Flag48,
 		Flag51, Flag52, Flag53, Flag54, Flag55, Flag56, Flag57, Flag58, Flag59, Flag60, Flag61, Flag62,
 		Flag63, Flag64, Flag65, Flag66, IsAlternateLicense;
-	public static int atu, atv, auk, axs, ayt, bbr, bbs, bdy, beb, bed, bfi, bfj, bhb, bhc, bhd, bhe, bhf, bhg,
-		bhh, bhq, blo, blp, blq, blr, currentTheme, LicenseBonus, LicenseLevel, ModeIndex, Value1,
+	public static int ImageWidth, ImageHeight, auk, axs, ayt, bbr, bbs, bdy, beb, bed, bfi, bfj, BrightnessValue, ContrastValue, HueValue, SaturationValue, ExposureValue, WhiteBalanceValue,
+		GainValue, bhq, blo, blp, blq, blr, currentTheme, LicenseBonus, LicenseLevel, ModeIndex, Value1,
 		Value2, Value3, Value4, Value5, Value6, Value7, Value8, Value9, Value10, Value11, Value12, Value13,
 		Value14, Value15, Value16, Value17, Value18, Value19, Value20, Value21, Value22, Value23, Value24, Value25,
 		Value26, Value27, Value28, Value29, Value30, Value31, Value32, Value33, Value34, Value35, Value36, Value37,
@@ -177,8 +177,6 @@ public static partial class AppConfig
 	// The text editor panel is dragged by its title (LiveIndexUI.cs:757) and placed back
 	// (MainWindow.xaml.cs:285, 918) under the other name.
 	public static System.Windows.Point PopupPanelPosition { get => EditorPanelPosition; set => EditorPanelPosition = value; }
-	// The colour panel keeps its drag's end in bcb (ColorPickerPanel.cs:137) and is placed from this.
-	public static System.Windows.Point SideLayerPosition { get => bcb; set => bcb = value; }
 	// LoadSettings2 and SaveSettings keep six points, as MoveToScreen places the designer's six
 	// panels in that order (MainWindow.xaml.cs:917-922); the loader sets .X and .Y, so each is the
 	// panel's point itself.
@@ -187,7 +185,7 @@ public static partial class AppConfig
 	public static ref System.Windows.Point Position3 => ref DeckPosition;
 	public static ref System.Windows.Point Position4 => ref FooterPosition;
 	public static ref System.Windows.Point Position5 => ref BottomPosition;
-	public static ref System.Windows.Point Position6 => ref bcb;
+	public static ref System.Windows.Point Position6 => ref SideLayerPosition;
 	public static bool[] ShortcutFlags;
 	public static string[] bbv;
 	public static int[] RepeatCounts = new int[10];
@@ -269,7 +267,7 @@ public static partial class AppConfig
 	// which FileItem.LoadSource takes as no source (s != string.Empty) and LoadSounds as no file.
 	public static string DefaultAudioFile = string.Empty, DefaultSoundPath = string.Empty;
 	public static App.Controls.MainWindow MainWindow;
-	public static System.Windows.Point bcb;
+	public static System.Windows.Point SideLayerPosition;
 	// The print frames whose previews the filter panel (ThumbnailCacheBuilder) draws: nothing fills
 	// the list, so it starts empty and the panel draws without previews.
 	public static string[] PrnFrmName = new string[0];
@@ -705,22 +703,6 @@ public static partial class AppConfig
 	public static bool CroppingEnabled { get => VideoCroppingEnabled; set => VideoCroppingEnabled = value; }
 	public static int VideoWidth { get => VideoSourceWidth; set => VideoSourceWidth = value; }
 	public static int VideoHeight { get => VideoSourceHeight; set => VideoSourceHeight = value; }
-	// PreviewForm sets the same camera controls, in the same order, as ApplyCameraSettings does for
-	// the capture session (AppConfig.Folders.cs:637).
-	public static bool ExposureEnabled { get => bhm; set => bhm = value; }
-	public static int ExposureValue { get => bhf; set => bhf = value; }
-	public static bool GainEnabled { get => bho; set => bho = value; }
-	public static int GainValue { get => bhh; set => bhh = value; }
-	public static bool BrightnessEnabled { get => bhi; set => bhi = value; }
-	public static int BrightnessValue { get => bhb; set => bhb = value; }
-	public static bool ContrastEnabled { get => bhj; set => bhj = value; }
-	public static int ContrastValue { get => bhc; set => bhc = value; }
-	public static bool HueEnabled { get => bhk; set => bhk = value; }
-	public static int HueValue { get => bhd; set => bhd = value; }
-	public static bool SaturationEnabled { get => bhl; set => bhl = value; }
-	public static int SaturationValue { get => bhe; set => bhe = value; }
-	public static bool WhiteBalanceEnabled { get => bhn; set => bhn = value; }
-	public static int WhiteBalanceValue { get => bhg; set => bhg = value; }
 	// CaptureForm flips the calibration preview as the capture session flips the camera picture
 	// (VideoProcessing_FlipHorizontal/Vertical, CaptureSession.cs:275).
 	public static bool CameraFlipHorizontal { get => FlipHorizontal; set => FlipHorizontal = value; }
@@ -730,9 +712,6 @@ public static partial class AppConfig
 	public static bool EditorMode { get => IsEditing; set => IsEditing = value; }
 	// A recording is named in the project folder (GetWorkingFilePath, MainWindow.Gaps.cs:450).
 	public static string RecordingFolder { get => azn; set => azn = value; }
-	// ReadImageSize stores the size in atu/atv for the caller to read next (PrintJob).
-	public static int ImageWidth { get => atu; set => atu = value; }
-	public static int ImageHeight { get => atv; set => atv = value; }
 	// The calibration's screens: of the folders InitializeFolders makes in ExtractFolder (+ a translated
 	// name), the one that nothing else reads and that holds no folder of its own; the picker opens
 	// on it as its own root, as OptionsForm.cs:55 opens ImageLibraryFolder.

@@ -38,8 +38,8 @@ namespace App.Controls
             this.hostCanvas.Children.Add(this);
             // The panel starts hidden and is shown only through ShowAt.
             this.Visibility = Visibility.Hidden;
-            this.SavedLeft = AppConfig.bcb.X;
-            this.SavedTop = AppConfig.bcb.Y;
+            this.SavedLeft = AppConfig.SideLayerPosition.X;
+            this.SavedTop = AppConfig.SideLayerPosition.Y;
             this.ColorPicker.SelectedColorChanged += new RoutedPropertyChangedEventHandler<Color?>(this.ColorPicker_SelectedColorChanged);
         }
 
@@ -134,8 +134,8 @@ namespace App.Controls
         {
             // The final position is stored in AppConfig.bcb only when the drag ends. The
             // constructor reads it from there for later panels.
-            AppConfig.bcb.X = this.SavedLeft;
-            AppConfig.bcb.Y = this.SavedTop;
+            AppConfig.SideLayerPosition.X = this.SavedLeft;
+            AppConfig.SideLayerPosition.Y = this.SavedTop;
             this.isDragging = false;
             Mouse.Capture(null);
             e.Handled = true;
