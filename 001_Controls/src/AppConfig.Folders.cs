@@ -9,15 +9,15 @@ using System.Windows.Media.Imaging;
 public static partial class AppConfig
 {
     /// <summary>
-    /// Joins bbv[0] through bbv[8] with bbu between each pair and stores the result in ayq at index
-    /// axf. bbv must hold at least nine entries, and that index must already exist in ayq.
+    /// Joins bbv[0] through bbv[8] with bbu between each pair and stores the result in Steps at index
+    /// axf. bbv must hold at least nine entries, and that index must already exist in Steps.
     /// </summary>
     public static void BuildArgumentString()
     {
-        ayq[axf] = bbv[0];
+        Steps[axf] = bbv[0];
         for (int i = 1; i < 9; i++)
         {
-            ayq[axf] = ayq[axf] + bbu + bbv[i];
+            Steps[axf] = Steps[axf] + bbu + bbv[i];
         }
     }
 
@@ -103,7 +103,7 @@ public static partial class AppConfig
 
     /// <summary>
     /// The five mode tests are mutually exclusive. Each one needs exactly one flag set among bii,
-    /// big, bij, bik and bil. When none or several of them are set, no mode is active.
+    /// big, ActivityDEnabled, ActivityEEnabled and bil. When none or several of them are set, no mode is active.
     /// </summary>
     public static bool IsAnyModeActive()
     {
@@ -112,27 +112,27 @@ public static partial class AppConfig
 
     public static bool IsModeOne()
     {
-        return (((!bii && big) && (!bij && !bik)) && !bil);
+        return (((!bii && big) && (!ActivityDEnabled && !ActivityEEnabled)) && !bil);
     }
 
     public static bool IsModeTwo()
     {
-        return (((bii && !big) && (!bij && !bik)) && !bil);
+        return (((bii && !big) && (!ActivityDEnabled && !ActivityEEnabled)) && !bil);
     }
 
     public static bool IsModeThree()
     {
-        return (((!bii && !big) && (bij && !bik)) && !bil);
+        return (((!bii && !big) && (ActivityDEnabled && !ActivityEEnabled)) && !bil);
     }
 
     public static bool IsModeFour()
     {
-        return (((!bii && !big) && (!bij && bik)) && !bil);
+        return (((!bii && !big) && (!ActivityDEnabled && ActivityEEnabled)) && !bil);
     }
 
     public static bool IsModeFive()
     {
-        return (((!bii && !big) && (!bij && !bik)) && bil);
+        return (((!bii && !big) && (!ActivityDEnabled && !ActivityEEnabled)) && bil);
     }
 
     /// <summary>
@@ -342,8 +342,8 @@ public static partial class AppConfig
             ShowErrorForCode(2);
             return 0;
         }
-        // When bik is set, at least one entry in ayq is required.
-        if ((bik) && (ayq.Count == 0))
+        // When ActivityEEnabled is set, at least one entry in Steps is required.
+        if ((ActivityEEnabled) && (Steps.Count == 0))
         {
             ShowErrorForCode(3);
             return 0;
@@ -417,11 +417,11 @@ public static partial class AppConfig
         asp = 0.0;
         avd = false;
         PhotoCount = 3;
-        bip = 1;
-        biq = 1;
-        bir = 1;
+        MaxPhotoMails = 1;
+        MaxMessageMails = 1;
+        MaxVideoMails = 1;
         bis = 1;
-        bit = 1;
+        MaxPhotoPrints = 1;
         blz = 10.0;
         bma = 0;
         bmd = string.Empty;
@@ -444,7 +444,7 @@ public static partial class AppConfig
         beq = false;
         ber = false;
         bes = false;
-        bet = false;
+        ActivityBSoundEnabled = false;
         beu = false;
         bgm = false;
         bgn = string.Empty;
@@ -452,20 +452,20 @@ public static partial class AppConfig
         azg = 4;
         aza = false;
         azb = false;
-        azc = false;
-        azd = true;
-        aze = true;
-        azf = true;
+        AskEmail = false;
+        NameRequired = true;
+        IdRequired = true;
+        ValidateEmail = true;
         bgo = true;
         bgp = true;
-        bgq = false;
-        bgl = false;
+        ActivityBTrimEnabled = false;
+        ActivityBSpeedEnabled = false;
         ayk = true;
         big = true;
         bih = true;
         bii = true;
-        bij = false;
-        bik = false;
+        ActivityDEnabled = false;
+        ActivityEEnabled = false;
         bil = false;
         bim = false;
         bin = false;
@@ -479,7 +479,7 @@ public static partial class AppConfig
         bkl = false;
         bkm = true;
         bkn = false;
-        ayq = new List<string>();
+        Steps = new List<string>();
         bdy = 0;
         bdz = 0;
         bea = false;
@@ -489,7 +489,7 @@ public static partial class AppConfig
         bee = false;
         bbm = new List<string> { bao + StringTable.Get(-2080731877) };
         bbn = new List<string> { bap + StringTable.Get(-2080731893) };
-        bky = false;
+        TemplateAfterSticker = false;
         bcu = false;
         bcv = true;
         bcw = true;

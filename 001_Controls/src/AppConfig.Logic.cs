@@ -1726,16 +1726,16 @@ public static partial class AppConfig
     #region Kiosk session
 
     /// <summary>
-    /// Splits step axf of ayq into bbv (the inverse of BuildArgumentString), which always gets at
+    /// Splits step axf of Steps into bbv (the inverse of BuildArgumentString), which always gets at
     /// least the nine fields BuildArgumentString joins; missing ones are empty.
     /// </summary>
     public static void bnj()
     {
-        if (ayq == null || axf < 0 || axf >= ayq.Count)
+        if (Steps == null || axf < 0 || axf >= Steps.Count)
         {
             return;
         }
-        string[] fields = ayq[axf].Split(new[] { bbu }, StringSplitOptions.None);
+        string[] fields = Steps[axf].Split(new[] { bbu }, StringSplitOptions.None);
         bbv = new string[Math.Max(9, fields.Length)];
         for (int i = 0; i < bbv.Length; i++)
         {
@@ -1754,9 +1754,9 @@ public static partial class AppConfig
     /// </summary>
     public static int fxt(string name)
     {
-        for (int i = 0; ayq != null && i < ayq.Count; i++)
+        for (int i = 0; Steps != null && i < Steps.Count; i++)
         {
-            if (ayq[i].Split(new[] { bbu }, StringSplitOptions.None)[0] == name)
+            if (Steps[i].Split(new[] { bbu }, StringSplitOptions.None)[0] == name)
             {
                 return i;
             }
@@ -1772,7 +1772,7 @@ public static partial class AppConfig
     /// </summary>
     public static void ApplyVersion()
     {
-        if (ayq != null && VersionIndex >= 0 && VersionIndex < ayq.Count)
+        if (Steps != null && VersionIndex >= 0 && VersionIndex < Steps.Count)
         {
             axf = VersionIndex;
             bnj();
@@ -1781,11 +1781,11 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// True when the identity screen asks for anything (name, phone or e-mail: aza, azb, azc).
+    /// True when the identity screen asks for anything (name, phone or e-mail: aza, azb, AskEmail).
     /// </summary>
     public static bool AskId()
     {
-        return aza || azb || azc;
+        return aza || azb || AskEmail;
     }
 
     /// <summary>
@@ -1793,7 +1793,7 @@ public static partial class AppConfig
     /// </summary>
     public static bool HasSessionSteps()
     {
-        return big || bii || bij || bik || bil;
+        return big || bii || ActivityDEnabled || ActivityEEnabled || bil;
     }
 
     public static bool IsAutoMode()

@@ -78,8 +78,8 @@ public static partial class AppConfig
 	public static List<string> ItemsD { get => HistoryEntries; set => HistoryEntries = value; }
 
 	// Start-up, folders, settings file and licence (AppConfig.2-4.cs, Program, ProcessGuard)
-	public static bool art, auto, auto_resize_image_part, auto_store_image_part, avd, awv, ayk, azd, aze,
-		azf, bds, bdt, bea, bee, bfg, bgd, bgf, bgm, BrightnessEnabled, ContrastEnabled, HueEnabled, SaturationEnabled, ExposureEnabled, WhiteBalanceEnabled, GainEnabled, bhx, big, bii, bij, bik,
+	public static bool art, auto, auto_resize_image_part, auto_store_image_part, avd, awv, ayk, NameRequired, IdRequired,
+		ValidateEmail, bds, bdt, bea, bee, bfg, bgd, bgf, bgm, BrightnessEnabled, ContrastEnabled, HueEnabled, SaturationEnabled, ExposureEnabled, WhiteBalanceEnabled, GainEnabled, bhx, big, bii, ActivityDEnabled, ActivityEEnabled,
 		bil, bjp, bkk, bkl, bll, bls, blt, Flag1, Flag2, Flag3, Flag4, Flag5, Flag6, Flag7, Flag8, Flag9, Flag10,
 		Flag11, Flag12, Flag13, Flag14, Flag15, Flag16, Flag17, Flag18, Flag19, Flag20, Flag21, Flag22, Flag23,
 		Flag24, Flag25, Flag26, Flag27, Flag28, Flag29, Flag30, Flag31, Flag32, Flag33, Flag34, Flag35, Flag36,
@@ -103,7 +103,7 @@ public static partial class AppConfig
 		Text19, Text20;
 	public static Color ThemeAltColor, ThemeColor;
 	public static List<AppConfig.ChoiceItem> ayr;
-	public static List<string> ayq = new List<string>();
+	public static List<string> Steps = new List<string>();
 	public static System.DateTime ReferenceDate;
 	public static System.Drawing.Bitmap bbq;
 	public static string[] bav;
@@ -125,8 +125,8 @@ public static partial class AppConfig
 		ActivityBFilterEnabled, ActivityBPropsEnabled,
 		ActivityCReviewSkipped,
 		AdvancedToolsEnabled,
-		AskName, AutoStart, aza, azb, azc, bbf, beq, ber, bes, bfn, bgj,
-		bgl, bgo, bgp, bgq, bih, bim, bkm, bkn, bky, BlankBackground, ble, blf, CamerasEnabled, ChargeEnabled,
+		AskName, AutoStart, aza, azb, AskEmail, bbf, beq, ber, bes, bfn, bgj,
+		ActivityBSpeedEnabled, bgo, bgp, ActivityBTrimEnabled, bih, bim, bkm, bkn, TemplateAfterSticker, BlankBackground, ble, blf, CamerasEnabled, ChargeEnabled,
 		ClearOnReset, ConfirmCancel, ConvertEnabled,
 		ExitRequested, ExtraPageEnabled, ExtrasEnabled,
 		IncludeVideo, IsAddingItem, IsBatchMode, IsBusy, IsEditing,
@@ -139,8 +139,8 @@ public static partial class AppConfig
 		ShowStatusBadge, SkipKaraokeCapture, TertiaryFlag, UseFixedSize, UseMediaTimeout1,
 		UseMediaTimeout2, UseMediaTimeout3, UseMediaTimeout4, UseMediaTimeout5, UseMediaTimeout6, UsePreCapture,
 		UseShadow, VideoAnswer;
-	public static int   AnswerCount, avj, avk, avl, avm, axe, axf, axg, ayg, ayz,
-		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, bhw, bip, biq, bir, bit,
+	public static int   AnswerCount, avj, avk, avl, avm, RetakeCount, axf, StepDepth, PrintQuality, ayz,
+		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, IdleSeconds, MaxPhotoMails, MaxMessageMails, MaxVideoMails, MaxPhotoPrints,
 		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount, CurrentPage, DefaultCategory, DefaultStyle, ElapsedMinutes,
 		EmailMode, ExitAction, FaceTriggerCount, FrameMode, ImageFormatIndex,
 		InactivityThreshold, LanguageIndex, LoopCounter,
@@ -149,7 +149,7 @@ public static partial class AppConfig
 		ShutdownMonth, ShutdownYear, TotalPhotos, UniqueFrameMode,
 		VersionIndex, VideoSongMode, VideoVideoMode;
 	public static double ConvertFrameRate, CountdownDelay, DefaultScale;
-	public static string asv, AudioFile, VideoPath, PrintFilePath, aww, awx, awy, QuestionTemplateFile, AnswerFile, aya,
+	public static string asv, AudioFile, VideoPath, PrintFilePath, UserName, UserId, UserEmail, QuestionTemplateFile, AnswerFile, aya,
 		BackgroundsFolder, BackgroundSpec, bfl, ButtonImagePath, ButtonOverlay, CurrentEventFile,
 		CurrentPhoto, DefaultFont, DefaultImagePath,
 		LanguageSuffix,
@@ -201,7 +201,7 @@ public static partial class AppConfig
 	public static SecondScreenDisplay Display3 = new SecondScreenDisplay(3);
 
 	// Options, setup wizard, activation and about
-	public static bool arx, aup, azk, bcu, bcy, bcz, bda, bdb, bdc, bdd, bde, bdf, bdg, bdu, bet, beu, bge, bgg,
+	public static bool arx, aup, azk, bcu, bcy, bcz, bda, bdb, bdc, bdd, bde, bdf, bdg, bdu, ActivityBSoundEnabled, beu, bge, bgg,
 		bin, bjg, bjh, bju, bjv, bjw, bkg, bkh, bki, bkj, bku, blb, blc, bld, bmb, bmc, bmf,
 		CheckForUpdatesOnStart, IsOnTheScene, ShowInstructions;
 	public static int ayu, ayy, bcq, bcr, bcs, bct, bdv, bma, SingleCameraIndex,
@@ -390,28 +390,23 @@ public static partial class AppConfig
 	// The same photo: copied to the display file altFallbackName (MainWindow.cs:579, .6.cs:1091).
 	public static string PhotoFile { get => LastPhotoPath; set => LastPhotoPath = value; }
 	// The step list: MainWindow.States.cs:489-521 and MainWindow.Component.cs:115-136 do the same steps;
-	// LoadStep and BuildArgumentString work on ayq, axf and bbv.
-	public static List<string> Steps { get => ayq; set => ayq = value; }
+	// LoadStep and BuildArgumentString work on Steps, axf and bbv.
 	public static int StepIndex { get => axf; set => axf = value; }
 	// The session's step, as SessionInfo is its fields: ResetState starts each session at step 0
 	// (MainWindow.Session.cs:593), which nothing else does and nothing reads under this name.
 	public static int SessionIndex { get => axf; set => axf = value; }
-	public static int StepDepth { get => axg; set => axg = value; }
 	public static string[] SessionInfo { get => bbv; set => bbv = value; }
 	public static string[] MediaSettings { get => bbv; set => bbv = value; }
 	public static string[] Arguments { get => bbv; set => bbv = value; }
 	// Same tests with the same pages: GetStatusText (MainWindow.Component.cs) and GetInitialState and
 	// GetPhotoNextState (MainWindow.States.cs).
 	public static bool ShowEndCredit { get => bgo; set => bgo = value; }
-	public static bool AskEmail { get => azc; set => azc = value; }
 	public static int PhotoModeOption { get => bdz; set => bdz = value; }
 	public static int PhotoQualityOption { get => bec; set => bec = value; }
 	// The activities (HasSessionSteps, ResolveMediaType) by the capture screens GetInitialState opens for each.
 	public static bool ActivityAEnabled { get => big; set => big = value; }
 	public static bool ActivityBEnabled { get => bii; set => bii = value; }
 	public static bool ActivityCEnabled { get => bil; set => bil = value; }
-	public static bool ActivityDEnabled { get => bij; set => bij = value; }
-	public static bool ActivityEEnabled { get => bik; set => bik = value; }
 	// The capture session picks the preview size by the activities on, video and karaoke before
 	// photo (CaptureSession.cs:364-391), as the design lists do by ActivityA/C and ActivityB.
 	public static bool HasVideoActions { get => big; set => big = value; }
@@ -438,16 +433,12 @@ public static partial class AppConfig
 	// Share screens: ApplyStepRules shows each button by the same flag, limit and count as CheckPendingMail.
 	public static bool ShareAEnabled { get => beq; set => beq = value; }
 	public static bool VideoReprintEnabled { get => beq; set => beq = value; }
-	public static int MaxVideoMails { get => bir; set => bir = value; }
 	public static bool ActivityBStreamEnabled { get => bgj; set => bgj = value; }
 	public static bool PhotoReprintEnabled { get => bgj; set => bgj = value; }
-	public static int MaxPhotoPrints { get => bit; set => bit = value; }
 	public static bool ShareBEnabled { get => ber; set => ber = value; }
 	public static bool PhotoMailEnabled { get => ber; set => ber = value; }
-	public static int MaxPhotoMails { get => bip; set => bip = value; }
 	public static bool ShareCEnabled { get => bes; set => bes = value; }
 	public static bool MessageReprintEnabled { get => bes; set => bes = value; }
-	public static int MaxMessageMails { get => biq; set => biq = value; }
 	public static int VideoMailCount { get => avl; set => avl = value; }
 	public static int PhotoPrintCount { get => avm; set => avm = value; }
 	public static int PhotoMailCount { get => avj; set => avj = value; }
@@ -465,17 +456,9 @@ public static partial class AppConfig
 	// Print mode 1 goes to -2080724703 after the photo (GetStatusText bgi == 1) and after mail.
 	public static int PrintMode { get => bgi; set => bgi = value; }
 	public static int ActivityBCaptureMode { get => bgi; set => bgi = value; }
-	// The print screen -2080724720 is kept for bgi == 1, bgj, bgq, bgl, bet (GetStatusText); the last three only or-ed, in its order.
-	public static bool ActivityBTrimEnabled { get => bgq; set => bgq = value; }
-	public static bool ActivityBSpeedEnabled { get => bgl; set => bgl = value; }
-	public static bool ActivityBSoundEnabled { get => bet; set => bet = value; }
-	// The screen -2080724733 after a print: the options' azk, loaded with its item count azl beside bgj and bit.
+	// The screen -2080724733 after a print: the options' azk, loaded with its item count azl beside bgj and MaxPhotoPrints.
 	public static bool ConfirmPayment { get => azk; set => azk = value; }
 	public static bool ActivityBPreviewEnabled { get => azk; set => azk = value; }
-	// The form screen's name, id, e-mail checks: azd, aze, azf, the options' column beside aza, azb, azc.
-	public static bool NameRequired { get => azd; set => azd = value; }
-	public static bool IdRequired { get => aze; set => aze = value; }
-	public static bool ValidateEmail { get => azf; set => azf = value; }
 	// Mode 1 ends at -2080723072: the options' 3-way axs, loaded and reset with that screen's count azg.
 	public static int IdentityMode { get => axs; set => axs = value; }
 	public static int Edition { get => axs; set => axs = value; }
@@ -486,14 +469,6 @@ public static partial class AppConfig
 	// back (MainWindow.PageView.cs:144, MainWindow.States.cs:366), so the step counts the shots from 1.
 	public static int PhotoIndex { get => CaptureIndex; set => CaptureIndex = value; }
 	public static int CurrentStep { get => CaptureIndex + 1; set => CaptureIndex = value - 1; }
-	// The review screens' retake count (axe, ApplyStepRules) is zeroed by ResetState with the shots.
-	public static int RetakeCount { get => axe; set => axe = value; }
-	// The session record: date, time, name, id, e-mail (MainWindow.States.cs:483, MainWindow.Component.cs:592-597).
-	public static string UserName { get => aww; set => aww = value; }
-	public static string UserId { get => awx; set => awx = value; }
-	public static string UserEmail { get => awy; set => awy = value; }
-	// The print screen's dpi, 1 = 150 and 2 = 300 (ShowSizedPreview, GetStatusText).
-	public static int PrintQuality { get => ayg; set => ayg = value; }
 	// Mode 3 writes a report file: the send screen tests ben, beo, bep with the same three session flags.
 	public static int StatusMailMode { get => ben; set => ben = value; }
 	public static int ListMailMode { get => beo; set => beo = value; }
@@ -501,8 +476,6 @@ public static partial class AppConfig
 	// Choice 2 opens the photo's filter screen -2080723296: bed, the options' third 4-way choice with bdz and bec.
 	public static int TemplateQuestionOption { get => bed; set => bed = value; }
 	public static int ActivityBExtraMode { get => bed; set => bed = value; }
-	// The capture screens' action tile shows at once only for bhw <= 0 (ApplyStepRules), else after bhw seconds.
-	public static int IdleSeconds { get => bhw; set => bhw = value; }
 	// The print copies: the wizard's and the options' bis; ResetState takes the print job's copies from it.
 	public static int InitialCount { get => (int)bis; set => bis = value; }
 	// The picture slots' picker opens as MainWindow2's does, on ImageLibraryFolder and LastImageFolder.
@@ -516,8 +489,6 @@ public static partial class AppConfig
 	public static int RunMode { get => ayy; set => ayy = value; }
 	// The closing screen -2080724585, opened by bgo (ShowEndCredit, GetStatusText).
 	public static bool GalleryEnabled { get => bgo; set => bgo = value; }
-	// After the first photo the photo screen replaces the props screen: CaptureIndex > 0 && bky (GetStatusText).
-	public static bool TemplateAfterSticker { get => bky; set => bky = value; }
 	// Each session starts on the attract screen that BuildScreen always builds (GetSelectedLabel takes the first).
 	public static bool IntroEnabled = true;
 	// Items built at size 0 get DefaultFontSize, and WPF takes no size 0; MeasureText measures them at 12.

@@ -89,15 +89,15 @@ public sealed partial class OptionsForm
         loaded = false;
         enableLogCheck.Checked = AppConfig.big;
         verboseCheck.Checked = AppConfig.bii;
-        backupCheck.Checked = AppConfig.bij;
-        autoSaveCheck.Checked = AppConfig.bik;
+        backupCheck.Checked = AppConfig.ActivityDEnabled;
+        autoSaveCheck.Checked = AppConfig.ActivityEEnabled;
         spellCheck.Checked = AppConfig.bil;
         autoStartCheck.Checked = AppConfig.bih;
         bimCheck.Checked = AppConfig.bim;
         binCheck.Checked = AppConfig.bin;
         intervalTextBox.Text = AppConfig.PhotoCount.ToString();
         timeoutTextBox.Text = AppConfig.bhv.ToString();
-        bhwBox.Text = AppConfig.bhw.ToString();
+        bhwBox.Text = AppConfig.IdleSeconds.ToString();
         arxCheck.Checked = AppConfig.arx;
         rotateCheck.Checked = AppConfig.avd;
         sizeLargeRadio.Checked = AppConfig.axs == 0;
@@ -113,10 +113,10 @@ public sealed partial class OptionsForm
         notifyCheck.Checked = AppConfig.bds;
         startupCheck.Checked = AppConfig.aza;
         secureCheck.Checked = AppConfig.azb;
-        rememberCheck.Checked = AppConfig.azc;
-        mouseAccelCheck.Checked = AppConfig.azd;
-        mouseSmoothCheck.Checked = AppConfig.aze;
-        mouseNotchCheck.Checked = AppConfig.azf;
+        rememberCheck.Checked = AppConfig.AskEmail;
+        mouseAccelCheck.Checked = AppConfig.NameRequired;
+        mouseSmoothCheck.Checked = AppConfig.IdRequired;
+        mouseNotchCheck.Checked = AppConfig.ValidateEmail;
         syncCheck.Checked = AppConfig.bkm;
         forceCheck.Checked = AppConfig.bkn;
         miscCheck.Checked = AppConfig.ayk;
@@ -170,19 +170,19 @@ public sealed partial class OptionsForm
         separatorTextBox.Text = AppConfig.blk.ToString();
 
         beqCheck.Checked = AppConfig.beq;
-        birBox.Text = AppConfig.bir.ToString();
+        birBox.Text = AppConfig.MaxVideoMails.ToString();
         posTopRadio.Checked = AppConfig.ben == 1;
         posBottomRadio.Checked = AppConfig.ben == 2;
         placeStartRadio.Checked = AppConfig.ben == 3;
         berCheck.Checked = AppConfig.ber;
-        bipBox.Text = AppConfig.bip.ToString();
-        alertCheck.Checked = AppConfig.bet;
+        bipBox.Text = AppConfig.MaxPhotoMails.ToString();
+        alertCheck.Checked = AppConfig.ActivityBSoundEnabled;
         animateCheck.Checked = AppConfig.beu;
         posLeftRadio.Checked = AppConfig.beo == 1;
         posRightRadio.Checked = AppConfig.beo == 2;
         placeCenterRadio.Checked = AppConfig.beo == 3;
         besCheck.Checked = AppConfig.bes;
-        biqBox.Text = AppConfig.biq.ToString();
+        biqBox.Text = AppConfig.MaxMessageMails.ToString();
         encUtf8Radio.Checked = AppConfig.bep == 1;
         encAnsiRadio.Checked = AppConfig.bep == 2;
         placeEndRadio.Checked = AppConfig.bep == 3;
@@ -191,12 +191,12 @@ public sealed partial class OptionsForm
         modeManualRadio.Checked = AppConfig.bgi != 1;
         bisBox.Text = AppConfig.bis.ToString();
         bgjCheck.Checked = AppConfig.bgj;
-        bitBox.Text = AppConfig.bit.ToString();
+        bitBox.Text = AppConfig.MaxPhotoPrints.ToString();
         azkCheck.Checked = AppConfig.azk;
         azlBox.Text = AppConfig.azl.ToString();
         tn();
-        indexCheck.Checked = AppConfig.bgq;
-        tooltipCheck.Checked = AppConfig.bgl;
+        indexCheck.Checked = AppConfig.ActivityBTrimEnabled;
+        tooltipCheck.Checked = AppConfig.ActivityBSpeedEnabled;
         previewCheck.Checked = AppConfig.bjg;
         wordWrapCheck.Checked = AppConfig.bgp;
 
@@ -217,7 +217,7 @@ public sealed partial class OptionsForm
         bdeCheck.Checked = AppConfig.bde;
         bdfCheck.Checked = AppConfig.bdf;
         bctBox.Text = AppConfig.bct.ToString();
-        previewOnlyCheck.Checked = AppConfig.bky;
+        previewOnlyCheck.Checked = AppConfig.TemplateAfterSticker;
         bmeCheck.Checked = AppConfig.bme;
         logEnabledCheck.Checked = AppConfig.bea;
 
@@ -279,13 +279,13 @@ public sealed partial class OptionsForm
     }
 
     /// <summary>
-    /// Shows the entries of ayq, one row each: an entry's fields are joined by bbu in column order
+    /// Shows the entries of Steps, one row each: an entry's fields are joined by bbu in column order
     /// (BuildArgumentString), the fields the kiosk reads as bbv[0] to bbv[8].
     /// </summary>
     private void LoadEntries()
     {
         entryGrid.Rows.Clear();
-        foreach (string entry in AppConfig.ayq)
+        foreach (string entry in AppConfig.Steps)
         {
             string[] fields = entry.Split(new string[] { AppConfig.bbu.ToString() }, StringSplitOptions.None);
             int row = entryGrid.Rows.Add();
@@ -301,7 +301,7 @@ public sealed partial class OptionsForm
         }
     }
 
-    /// <summary>Writes the rows back into ayq; bdg is set only when that changes it.</summary>
+    /// <summary>Writes the rows back into Steps; bdg is set only when that changes it.</summary>
     private void StoreEntries()
     {
         entryGrid.EndEdit();
@@ -315,10 +315,10 @@ public sealed partial class OptionsForm
             }
             entries.Add(string.Join(AppConfig.bbu.ToString(), fields));
         }
-        if (string.Join("\n", entries) != string.Join("\n", AppConfig.ayq))
+        if (string.Join("\n", entries) != string.Join("\n", AppConfig.Steps))
         {
-            AppConfig.ayq.Clear();
-            AppConfig.ayq.AddRange(entries);
+            AppConfig.Steps.Clear();
+            AppConfig.Steps.AddRange(entries);
             AppConfig.bdg = true;
         }
     }
@@ -378,12 +378,12 @@ public sealed partial class OptionsForm
 
     private void BackupChanged(object sender, EventArgs e)
     {
-        AppConfig.bij = ti(backupCheck, 1);
+        AppConfig.ActivityDEnabled = ti(backupCheck, 1);
     }
 
     private void AutoSaveChanged(object sender, EventArgs e)
     {
-        AppConfig.bik = autoSaveCheck.Checked;
+        AppConfig.ActivityEEnabled = autoSaveCheck.Checked;
     }
 
     private void SpellCheckChanged(object sender, EventArgs e)
@@ -480,22 +480,22 @@ public sealed partial class OptionsForm
 
     private void RememberChanged(object sender, EventArgs e)
     {
-        AppConfig.azc = rememberCheck.Checked;
+        AppConfig.AskEmail = rememberCheck.Checked;
     }
 
     private void MouseAccelChanged(object sender, EventArgs e)
     {
-        AppConfig.azd = mouseAccelCheck.Checked;
+        AppConfig.NameRequired = mouseAccelCheck.Checked;
     }
 
     private void MouseSmoothChanged(object sender, EventArgs e)
     {
-        AppConfig.aze = mouseSmoothCheck.Checked;
+        AppConfig.IdRequired = mouseSmoothCheck.Checked;
     }
 
     private void MouseNotchChanged(object sender, EventArgs e)
     {
-        AppConfig.azf = mouseNotchCheck.Checked;
+        AppConfig.ValidateEmail = mouseNotchCheck.Checked;
     }
 
     private void SyncChanged(object sender, EventArgs e)
@@ -800,12 +800,12 @@ public sealed partial class OptionsForm
 
     private void IndexChanged(object sender, EventArgs e)
     {
-        AppConfig.bgq = indexCheck.Checked;
+        AppConfig.ActivityBTrimEnabled = indexCheck.Checked;
     }
 
     private void TooltipChanged(object sender, EventArgs e)
     {
-        AppConfig.bgl = tooltipCheck.Checked;
+        AppConfig.ActivityBSpeedEnabled = tooltipCheck.Checked;
     }
 
     private void PreviewChanged(object sender, EventArgs e)
@@ -836,7 +836,7 @@ public sealed partial class OptionsForm
 
     private void PreviewOnlyChanged(object sender, EventArgs e)
     {
-        AppConfig.bky = previewOnlyCheck.Checked;
+        AppConfig.TemplateAfterSticker = previewOnlyCheck.Checked;
     }
 
     private void LogEnabledChanged(object sender, EventArgs e)
@@ -849,7 +849,7 @@ public sealed partial class OptionsForm
         rightPanel.Top = -1 - e.NewValue;
     }
 
-    // The entries of ayq (the questions bik needs).
+    // The entries of Steps (the questions ActivityEEnabled needs).
     private void AddButtonClick(object sender, EventArgs e)
     {
         int row = entryGrid.Rows.Add();

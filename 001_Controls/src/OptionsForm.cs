@@ -82,17 +82,17 @@ public sealed partial class OptionsForm : Form
 
     private void BipChanged(object sender, EventArgs e)
     {
-        AppConfig.bip = AppConfig.bmp(bipBox, 0, 99);
+        AppConfig.MaxPhotoMails = AppConfig.bmp(bipBox, 0, 99);
     }
 
     private void BiqChanged(object sender, EventArgs e)
     {
-        AppConfig.biq = AppConfig.bmp(biqBox, 0, 99);
+        AppConfig.MaxMessageMails = AppConfig.bmp(biqBox, 0, 99);
     }
 
     private void BirChanged(object sender, EventArgs e)
     {
-        AppConfig.bir = AppConfig.bmp(birBox, 0, 99);
+        AppConfig.MaxVideoMails = AppConfig.bmp(birBox, 0, 99);
     }
 
     private void BisChanged(object sender, EventArgs e)
@@ -102,7 +102,7 @@ public sealed partial class OptionsForm : Form
 
     private void BitChanged(object sender, EventArgs e)
     {
-        AppConfig.bit = AppConfig.bmp(bitBox, 0, 99);
+        AppConfig.MaxPhotoPrints = AppConfig.bmp(bitBox, 0, 99);
     }
 
     private void BgjChanged(object sender, EventArgs e)
@@ -276,12 +276,12 @@ public sealed partial class OptionsForm : Form
 
     private void BetChanged(object sender, EventArgs e)
     {
-        AppConfig.bet = ti(alertCheck, 2);
+        AppConfig.ActivityBSoundEnabled = ti(alertCheck, 2);
         // alertCheck and animateCheck are linked both ways. Clearing alert clears animate, and
         // setting animate sets alert (see BeuChanged). WinForms raises CheckedChanged only when
         // the value actually changes, which stops the two handlers from calling each other
         // forever.
-        if (!AppConfig.bet)
+        if (!AppConfig.ActivityBSoundEnabled)
         {
             animateCheck.Checked = false;
         }
@@ -344,7 +344,7 @@ public sealed partial class OptionsForm : Form
 
     private void BhwChanged(object sender, EventArgs e)
     {
-        AppConfig.bhw = AppConfig.bmp(bhwBox, 1, 9999);
+        AppConfig.IdleSeconds = AppConfig.bmp(bhwBox, 1, 9999);
     }
 
     private void ArxChanged(object sender, EventArgs e)

@@ -875,7 +875,7 @@ public sealed class SetupWizard: Form
         AppConfig.big = this.videoCheck.Checked;
         AppConfig.bih = true;
         AppConfig.bii = this.photoCheck.Checked;
-        AppConfig.bij = this.extraOutputCheck.Checked;
+        AppConfig.ActivityDEnabled = this.extraOutputCheck.Checked;
         AppConfig.bkh = this.videoOptionYesRadio.Checked;
         AppConfig.bki = this.photoOptionYesRadio.Checked;
         AppConfig.bkj = this.extraOptionYesRadio.Checked;
@@ -883,7 +883,7 @@ public sealed class SetupWizard: Form
         AppConfig.blc = this.photoSubYesRadio.Checked;
         AppConfig.bld = this.extraSubYesRadio.Checked;
         AppConfig.bgo = this.confirmYesRadio.Checked;
-        AppConfig.bik = false;
+        AppConfig.ActivityEEnabled = false;
         AppConfig.bil = false;
         AppConfig.bim = false;
         AppConfig.EventName = this.eventNameTextBox.Text;

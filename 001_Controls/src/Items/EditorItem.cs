@@ -86,7 +86,7 @@ public class EditorItem : BaseItem
 
     /// <summary>
     /// Takes what was typed as the item's value: a name, id or e-mail box gives it back to the
-    /// value the window filled it from (aww, awx, awy: ApplyStepRules), a box tied to a file
+    /// value the window filled it from (UserName, UserId, UserEmail: ApplyStepRules), a box tied to a file
     /// writes it there for the message and question steps (HandleCommand).
     /// </summary>
     public void CommitText()

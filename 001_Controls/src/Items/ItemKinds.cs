@@ -75,7 +75,7 @@ public enum ElementKind
     // One role under the builder's name (AppConfig.BuildScreen) and the kiosk's (ApplyStepRules,
     // HandleCommand), by the order and count of the builder's calls and the readers' tests.
     // The form's and the message screen's label and box for the name, id and e-mail, hidden in
-    // turn by aza, azb, azc (bkm, bkn), checked as name, id and e-mail and filled from aww, awx, awy:
+    // turn by aza, azb, AskEmail (bkm, bkn), checked as name, id and e-mail and filled from UserName, UserId, UserEmail:
     NameLabel = Game_Button, NameInput = One_Line_Text, NameField = One_Line_Text,
     PhoneLabel = Game_Banner, PhoneInput = One_Line_Timer_Text, IdField = One_Line_Timer_Text,
     EmailLabel = Music_List, EmailInput = Multy_Line_Text, EmailField = Multy_Line_Text,
@@ -83,7 +83,7 @@ public enum ElementKind
     // many-line box:
     MessageInput = Choice_Single_Text, CommentInput = Choice_Multi_Text,
     // The chooser's five buttons (icon, text) in the builder's order video, photo, message,
-    // question, karaoke, hidden in turn by big, bii, bij, bik, bil; the photo text takes label 61
+    // question, karaoke, hidden in turn by big, bii, ActivityDEnabled, ActivityEEnabled, bil; the photo text takes label 61
     // or 62 by the photo count and the question text the step's question (bbv[1]); the chooser's
     // title, label 6, takes the index of the one activity on:
     VideoIcon = Print_Layout, VideoText = Print_Number_Button, PhotoIcon = Balloon, PhotoText = Picture,

@@ -32,7 +32,7 @@ namespace App.Controls
 				}
 				if (this.IsAudioReady())
 				{
-					if (AppConfig.CaptureIndex > 0 && AppConfig.bky)
+					if (AppConfig.CaptureIndex > 0 && AppConfig.TemplateAfterSticker)
 					{
 						return StringTable.Get(-2080723249);
 					}
@@ -49,9 +49,9 @@ namespace App.Controls
 				AppConfig.Display1.Execute();
 				AppConfig.Display2.Execute();
 				AppConfig.Display3.Execute();
-				if (AppConfig.bgi == 1 || AppConfig.bgq || AppConfig.bgl || AppConfig.bet || AppConfig.bgj)
+				if (AppConfig.bgi == 1 || AppConfig.ActivityBTrimEnabled || AppConfig.ActivityBSpeedEnabled || AppConfig.ActivityBSoundEnabled || AppConfig.bgj)
 				{
-					if (AppConfig.bgq || AppConfig.bet || AppConfig.bgl)
+					if (AppConfig.ActivityBTrimEnabled || AppConfig.ActivityBSoundEnabled || AppConfig.ActivityBSpeedEnabled)
 					{
 						AppConfig.VideoPath = AppConfig.GetWorkingFilePath() + this.BuildFileName(LocalizationHelper.GetString(852), 0) + AppConfig.ImageExtension;
 						this.LogEntry(AppConfig.VideoPath);
@@ -61,11 +61,11 @@ namespace App.Controls
 						AppConfig.VideoPath = AppConfig.PrintFilePath;
 					}
 					int dpi = 96;
-					if (AppConfig.ayg == 1)
+					if (AppConfig.PrintQuality == 1)
 					{
 						dpi = 150;
 					}
-					else if (AppConfig.ayg == 2)
+					else if (AppConfig.PrintQuality == 2)
 					{
 						dpi = 300;
 					}
@@ -85,7 +85,7 @@ namespace App.Controls
 					{
 						this.fallbackState = StringTable.Get(-2080724502);
 					}
-					if (!AppConfig.azc && ReportMailer.IncludeDefaultRecipient)
+					if (!AppConfig.AskEmail && ReportMailer.IncludeDefaultRecipient)
 					{
 						return StringTable.Get(-2080724556);
 					}
@@ -112,7 +112,7 @@ namespace App.Controls
 
 		private string AdvanceToNextFile()
 		{
-			if ((AppConfig.bbv[8] == StringTable.Get(-2080720740) && AppConfig.axf + 1 == AppConfig.ayq.Count) || AppConfig.bbv[8] == StringTable.Get(-2080724926))
+			if ((AppConfig.bbv[8] == StringTable.Get(-2080720740) && AppConfig.axf + 1 == AppConfig.Steps.Count) || AppConfig.bbv[8] == StringTable.Get(-2080724926))
 			{
 				if (AppConfig.bgo)
 				{
@@ -125,7 +125,7 @@ namespace App.Controls
 				File.Delete(AppConfig.AnswerFile);
 				AppConfig.VideoFile = string.Empty;
 				AppConfig.aya = string.Empty;
-				AppConfig.axg++;
+				AppConfig.StepDepth++;
 				this.previousIndex = AppConfig.axf;
 				if (AppConfig.bbv[8] == StringTable.Get(-2080720740))
 				{
@@ -592,9 +592,9 @@ namespace App.Controls
 				{
 					writer.WriteLine(System.DateTime.Now.ToString(StringTable.Get(-2080718881)));
 					writer.WriteLine(System.DateTime.Now.ToString(StringTable.Get(-2080718905)));
-					writer.WriteLine(AppConfig.aww);
-					writer.WriteLine(AppConfig.awx);
-					writer.WriteLine(AppConfig.awy);
+					writer.WriteLine(AppConfig.UserName);
+					writer.WriteLine(AppConfig.UserId);
+					writer.WriteLine(AppConfig.UserEmail);
 					writer.WriteLine(Path.GetFileName(sourceFile));
 				}
 				AppConfig.TryCopyFile(logFile, AppConfig.bfl + Path.GetFileName(logFile), true);

@@ -64,15 +64,15 @@ namespace App.Controls
 				VisibilityHelper.Hide(ScaleLabel);
 				VisibilityHelper.Hide(ScaleUpDown);
 				VisibilityHelper.Hide(OptionsCanvas);
-				if (AppConfig.ayq.Count > 0)
+				if (AppConfig.Steps.Count > 0)
 				{
 					if (CurrentMode == StringTable.Get(-2080723445) || CurrentMode == StringTable.Get(-2080723206) || CurrentMode == StringTable.Get(-2080724644))
 					{
-						if (AppConfig.ayq.Count > 1)
+						if (AppConfig.Steps.Count > 1)
 						{
 							// The spinner is 1-based while axf is 0-based, so axf = 0 shows as 1
 							// and Maximum equals the number of entries.
-							ScaleUpDown.Maximum = AppConfig.ayq.Count;
+							ScaleUpDown.Maximum = AppConfig.Steps.Count;
 							ScaleUpDown.Text = (AppConfig.axf + 1).ToString();
 							VisibilityHelper.Show(ScaleLabel);
 							VisibilityHelper.Show(ScaleUpDown);
@@ -185,15 +185,15 @@ namespace App.Controls
 					}
 					else if (itemType == global::ElementKind.One_Line_Text)
 					{
-						item.SetValue(AppConfig.aww);
+						item.SetValue(AppConfig.UserName);
 					}
 					else if (itemType == global::ElementKind.One_Line_Timer_Text)
 					{
-						item.SetValue(AppConfig.awx);
+						item.SetValue(AppConfig.UserId);
 					}
 					else if (itemType == global::ElementKind.Multy_Line_Text)
 					{
-						item.SetValue(AppConfig.awy);
+						item.SetValue(AppConfig.UserEmail);
 					}
 					else if (itemType == global::ElementKind.Choice_Single_Text)
 					{
@@ -351,7 +351,7 @@ namespace App.Controls
 						if (itemType == global::ElementKind.Game_Banner || itemType == global::ElementKind.One_Line_Timer_Text)
 							VisibilityHelper.Hide(item);
 					}
-					if (!AppConfig.azc)
+					if (!AppConfig.AskEmail)
 					{
 						if (itemType == global::ElementKind.Music_List || itemType == global::ElementKind.Multy_Line_Text)
 							VisibilityHelper.Hide(item);
@@ -431,14 +431,14 @@ namespace App.Controls
 							else if (itemType == global::ElementKind.Picture)
 								VisibilityHelper.Hide(item);
 						}
-						if (!AppConfig.bij)
+						if (!AppConfig.ActivityDEnabled)
 						{
 							if (itemType == global::ElementKind.Balloon_Text)
 								VisibilityHelper.Hide(item);
 							else if (itemType == global::ElementKind.Decoration)
 								VisibilityHelper.Hide(item);
 						}
-						if (!AppConfig.bik)
+						if (!AppConfig.ActivityEEnabled)
 						{
 							if (itemType == global::ElementKind.Decoration_Number)
 								VisibilityHelper.Hide(item);
@@ -603,10 +603,10 @@ namespace App.Controls
 					{
 						actionTile = item;
 						deferredRequired = AppConfig.bih;
-						// The tile stays visible only when the step requires it and bhw is zero or
+						// The tile stays visible only when the step requires it and IdleSeconds is zero or
 						// negative. The tile and the required flag are kept so that later handling
 						// can use them.
-						if (!(AppConfig.bih && AppConfig.bhw <= 0))
+						if (!(AppConfig.bih && AppConfig.IdleSeconds <= 0))
 							VisibilityHelper.Hide(item);
 					}
 				}
@@ -621,7 +621,7 @@ namespace App.Controls
 					{
 						actionTile = item;
 						deferredRequired = AppConfig.bim;
-						if (!(AppConfig.bim && AppConfig.bhw <= 0))
+						if (!(AppConfig.bim && AppConfig.IdleSeconds <= 0))
 							VisibilityHelper.Hide(item);
 					}
 				}
@@ -676,11 +676,11 @@ namespace App.Controls
 				}
 				else if (CurrentMode == StringTable.Get(-2080723321))
 				{
-					// When the repeat option is on and axe has not yet reached the configured
+					// When the repeat option is on and RetakeCount has not yet reached the configured
 					// count + 1, the step advances by itself and none of the Redo, Keep or
 					// watermark elements is hidden. The same pattern is used in the mode blocks
 					// below.
-					if (AppConfig.blb && AppConfig.axe != (AppConfig.blg + 1))
+					if (AppConfig.blb && AppConfig.RetakeCount != (AppConfig.blg + 1))
 					{
 						autoAdvance = true;
 					}
@@ -699,7 +699,7 @@ namespace App.Controls
 				}
 				else if (CurrentMode == StringTable.Get(-2080724658))
 				{
-					if (AppConfig.blf && AppConfig.axe != (AppConfig.blk + 1))
+					if (AppConfig.blf && AppConfig.RetakeCount != (AppConfig.blk + 1))
 					{
 						autoAdvance = true;
 					}
@@ -718,7 +718,7 @@ namespace App.Controls
 				}
 				else if (CurrentMode == StringTable.Get(-2080724616))
 				{
-					if (AppConfig.blc && AppConfig.axe != (AppConfig.blh + 1))
+					if (AppConfig.blc && AppConfig.RetakeCount != (AppConfig.blh + 1))
 					{
 						autoAdvance = true;
 					}
@@ -753,7 +753,7 @@ namespace App.Controls
 						}
 					}
 
-					if (AppConfig.bld && AppConfig.axe != (AppConfig.bli + 1))
+					if (AppConfig.bld && AppConfig.RetakeCount != (AppConfig.bli + 1))
 					{
 						autoAdvance = true;
 					}
@@ -786,7 +786,7 @@ namespace App.Controls
 						}
 					}
 
-					if (AppConfig.ble && AppConfig.axe != (AppConfig.blj + 1))
+					if (AppConfig.ble && AppConfig.RetakeCount != (AppConfig.blj + 1))
 					{
 						autoAdvance = true;
 					}
@@ -808,11 +808,11 @@ namespace App.Controls
 					if (itemButton == ActionCode.Mail)
 					{
 						// Mail is hidden when it is switched off, or outside IsEditing mode when the
-						// used count avl has reached a nonzero limit bir. A limit of 0 never hides
+						// used count avl has reached a nonzero limit MaxVideoMails. A limit of 0 never hides
 						// the button.
 						if (!AppConfig.beq)
 							VisibilityHelper.Hide(item);
-						else if (!AppConfig.IsEditing && AppConfig.beq && AppConfig.avl == AppConfig.bir && AppConfig.bir != 0)
+						else if (!AppConfig.IsEditing && AppConfig.beq && AppConfig.avl == AppConfig.MaxVideoMails && AppConfig.MaxVideoMails != 0)
 							VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Facebook)
@@ -825,7 +825,7 @@ namespace App.Controls
 						if (!AppConfig.bgj)
 							VisibilityHelper.Hide(item);
 						else
-							if (!AppConfig.IsEditing && AppConfig.bgj && AppConfig.avm == AppConfig.bit && AppConfig.bit != 0)
+							if (!AppConfig.IsEditing && AppConfig.bgj && AppConfig.avm == AppConfig.MaxPhotoPrints && AppConfig.MaxPhotoPrints != 0)
 								VisibilityHelper.Hide(item);
 					}
 
@@ -833,7 +833,7 @@ namespace App.Controls
 					{
 						if (!AppConfig.ber)
 							VisibilityHelper.Hide(item);
-						else if (!AppConfig.IsEditing && AppConfig.ber && AppConfig.avj == AppConfig.bip && AppConfig.bip != 0)
+						else if (!AppConfig.IsEditing && AppConfig.ber && AppConfig.avj == AppConfig.MaxPhotoMails && AppConfig.MaxPhotoMails != 0)
 							VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Facebook)
@@ -861,7 +861,7 @@ namespace App.Controls
 					{
 						if (!AppConfig.bes)
 							VisibilityHelper.Hide(item);
-						else if (!AppConfig.IsEditing && AppConfig.bes && AppConfig.avk == AppConfig.biq && AppConfig.biq != 0)
+						else if (!AppConfig.IsEditing && AppConfig.bes && AppConfig.avk == AppConfig.MaxMessageMails && AppConfig.MaxMessageMails != 0)
 							VisibilityHelper.Hide(item);
 					}
 					else if (itemButton == ActionCode.Facebook)
