@@ -491,17 +491,17 @@ public static partial class AppConfig
         bbn = new List<string> { bap + StringTable.Get(-2080731893) };
         TemplateAfterSticker = false;
         bcu = false;
-        bcv = true;
-        bcw = true;
-        bcx = true;
+        RightListOptionA = true;
+        RightListOptionB = true;
+        RightListOptionC = true;
         bcy = false;
-        bcz = true;
-        bda = true;
-        bdb = true;
+        QueueListOptionA = true;
+        QueueListOptionB = true;
+        QueueListOptionC = true;
         bdc = false;
-        bdd = true;
-        bde = true;
-        bdf = true;
+        HistoryListOptionA = true;
+        HistoryListOptionB = true;
+        HistoryListOptionC = true;
         blb = false;
         blc = false;
         bld = false;
@@ -878,7 +878,7 @@ public static partial class AppConfig
         LoadSettings3();
         for (int i = 0; i < 10; i++)
         {
-            azh[i] = string.Empty;
+            ShortcutScreens[i] = string.Empty;
             azi[i] = string.Empty;
         }
         // Sizes are based on the shorter side. A landscape layout divides ScreenHeight by 20, and a

@@ -110,10 +110,7 @@ public static partial class AppConfig
 	public static List<ActionCode> ActionCodes = new List<ActionCode>();
 	public static List<string> ActionLabels = new List<string>();
 	public static List<string> avb = new List<string>();
-	public static string[] azh = new string[10];
-	// The ten-entry menu's screens (Menu_Item_1..10, HandleCommand): the first of the two ten-entry
-	// lists that ResetDefaults empties together (AppConfig.Folders.cs:879-883).
-	public static string[] ShortcutScreens { get => azh; set => azh = value; }
+	public static string[] ShortcutScreens = new string[10];
 	public static string[] azi = new string[10];
 	public static List<string> bck = new List<string>();
 	public static int[] MultiChoiceValues = new int[10];
@@ -201,7 +198,7 @@ public static partial class AppConfig
 	public static SecondScreenDisplay Display3 = new SecondScreenDisplay(3);
 
 	// Options, setup wizard, activation and about
-	public static bool arx, aup, azk, bcu, bcy, bcz, bda, bdb, bdc, bdd, bde, bdf, bdg, bdu, ActivityBSoundEnabled, beu, bge, bgg,
+	public static bool arx, aup, azk, bcu, bcy, QueueListOptionA, QueueListOptionB, QueueListOptionC, bdc, HistoryListOptionA, HistoryListOptionB, HistoryListOptionC, bdg, bdu, ActivityBSoundEnabled, beu, bge, bgg,
 		bin, bjg, bjh, bju, bjv, bjw, bkg, bkh, bki, bkj, bku, blb, blc, bld, bmb, bmc, bmf,
 		CheckForUpdatesOnStart, IsOnTheScene, ShowInstructions;
 	public static int ayu, ayy, bcq, bcr, bcs, bct, bdv, bma, SingleCameraIndex,
@@ -253,7 +250,7 @@ public static partial class AppConfig
 	public static System.Drawing.Image OverlayImage, ScreenImage;
 
 	// Items, dialogs and other windows
-	public static bool aym, bbe, bbg, bbi, bbk, bbt, bcv, bcw, bcx, bkq, bme, CanUse_Grabber, HoldPlayback,
+	public static bool aym, bbe, bbg, bbi, bbk, bbt, RightListOptionA, RightListOptionB, RightListOptionC, bkq, bme, CanUse_Grabber, HoldPlayback,
 		IgnoreUpdate, IsConfigInvalid, IsErrorWindowVisible, IsPaused, IsShuttingDown, IsTextInputActive,
 		KeySoundEnabled, ModDoingEvent, NoExternalAudio, PrintFrame, slide_DefaultAudioSameAsSlide, SuspendLoading,
 		UseBackgroundThreads, UseCustomMediaFolder, UseModernLayout;
@@ -495,17 +492,6 @@ public static partial class AppConfig
 	public static double DefaultFontSize = 12;
 	// The text id offset: LiveIndexUI.cs:629 and TextEditorPanel.cs:211 on the same panel.
 	public static int ResourceOffset { get => ayy; set => ayy = value; }
-	// The same screens (ProjectorWindow.HandleKeyState and MainWindow.RebuildMenuItems).
-	public static bool RightListOptionA { get => bcv; set => bcv = value; }
-	public static bool RightListOptionB { get => bcw; set => bcw = value; }
-	public static bool RightListOptionC { get => bcx; set => bcx = value; }
-	public static bool QueueListOptionA { get => bcz; set => bcz = value; }
-	public static bool QueueListOptionB { get => bda; set => bda = value; }
-	public static bool QueueListOptionC { get => bdb; set => bdb = value; }
-	// The history list's three screens: bdd, bde, bdf, the options' third row beside bcz, bda, bdb (level 3).
-	public static bool HistoryListOptionA { get => bdd; set => bdd = value; }
-	public static bool HistoryListOptionB { get => bde; set => bde = value; }
-	public static bool HistoryListOptionC { get => bdf; set => bdf = value; }
 	// The design lists are built from these names and saved back into them (SyncListsToSettings).
 	public static List<string> LeftListNames { get => LeftEntries; set => LeftEntries = value; }
 	public static List<string> RightListNames { get => RightEntries; set => RightEntries = value; }

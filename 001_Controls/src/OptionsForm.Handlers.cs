@@ -204,18 +204,18 @@ public sealed partial class OptionsForm
         bcrBox.Text = AppConfig.bcr.ToString();
         // bcu first: clearing it clears bcy and bdc.
         bcuCheck.Checked = AppConfig.bcu;
-        headerCheck.Checked = AppConfig.bcv;
-        gridLinesCheck.Checked = AppConfig.bcw;
-        zebraCheck.Checked = AppConfig.bcx;
+        headerCheck.Checked = AppConfig.RightListOptionA;
+        gridLinesCheck.Checked = AppConfig.RightListOptionB;
+        zebraCheck.Checked = AppConfig.RightListOptionC;
         bcyCheck.Checked = AppConfig.bcy;
-        bczCheck.Checked = AppConfig.bcz;
-        bdaCheck.Checked = AppConfig.bda;
-        bdbCheck.Checked = AppConfig.bdb;
+        bczCheck.Checked = AppConfig.QueueListOptionA;
+        bdaCheck.Checked = AppConfig.QueueListOptionB;
+        bdbCheck.Checked = AppConfig.QueueListOptionC;
         bcsBox.Text = AppConfig.bcs.ToString();
         bdcCheck.Checked = AppConfig.bdc;
-        autoPaperCheck.Checked = AppConfig.bdd;
-        bdeCheck.Checked = AppConfig.bde;
-        bdfCheck.Checked = AppConfig.bdf;
+        autoPaperCheck.Checked = AppConfig.HistoryListOptionA;
+        bdeCheck.Checked = AppConfig.HistoryListOptionB;
+        bdfCheck.Checked = AppConfig.HistoryListOptionC;
         bctBox.Text = AppConfig.bct.ToString();
         previewOnlyCheck.Checked = AppConfig.TemplateAfterSticker;
         bmeCheck.Checked = AppConfig.bme;
@@ -818,20 +818,20 @@ public sealed partial class OptionsForm
         AppConfig.bgp = wordWrapCheck.Checked;
     }
 
-    // The row beside bcz, bda and bdb on the same page (ProjectorWindow.cs reads them together).
+    // The row beside QueueListOptionA, QueueListOptionB and QueueListOptionC on the same page (ProjectorWindow.cs reads them together).
     private void HeaderChanged(object sender, EventArgs e)
     {
-        AppConfig.bcv = ti(headerCheck, 3);
+        AppConfig.RightListOptionA = ti(headerCheck, 3);
     }
 
     private void GridLinesChanged(object sender, EventArgs e)
     {
-        AppConfig.bcw = ti(gridLinesCheck, 3);
+        AppConfig.RightListOptionB = ti(gridLinesCheck, 3);
     }
 
     private void ZebraChanged(object sender, EventArgs e)
     {
-        AppConfig.bcx = ti(zebraCheck, 3);
+        AppConfig.RightListOptionC = ti(zebraCheck, 3);
     }
 
     private void PreviewOnlyChanged(object sender, EventArgs e)

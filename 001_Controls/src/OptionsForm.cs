@@ -209,17 +209,17 @@ public sealed partial class OptionsForm : Form
 
     private void BczChanged(object sender, EventArgs e)
     {
-        AppConfig.bcz = ti(bczCheck, 3);
+        AppConfig.QueueListOptionA = ti(bczCheck, 3);
     }
 
     private void BdaChanged(object sender, EventArgs e)
     {
-        AppConfig.bda = ti(bdaCheck, 3);
+        AppConfig.QueueListOptionB = ti(bdaCheck, 3);
     }
 
     private void BdbChanged(object sender, EventArgs e)
     {
-        AppConfig.bdb = ti(bdbCheck, 3);
+        AppConfig.QueueListOptionC = ti(bdbCheck, 3);
     }
 
     private void BcyChanged(object sender, EventArgs e)
@@ -241,17 +241,17 @@ public sealed partial class OptionsForm : Form
 
     private void BddChanged(object sender, EventArgs e)
     {
-        AppConfig.bdd = ti(autoPaperCheck, 3);
+        AppConfig.HistoryListOptionA = ti(autoPaperCheck, 3);
     }
 
     private void BdeChanged(object sender, EventArgs e)
     {
-        AppConfig.bde = ti(bdeCheck, 3);
+        AppConfig.HistoryListOptionB = ti(bdeCheck, 3);
     }
 
     private void BdfChanged(object sender, EventArgs e)
     {
-        AppConfig.bdf = ti(bdfCheck, 3);
+        AppConfig.HistoryListOptionC = ti(bdfCheck, 3);
     }
 
     private void BdcChanged(object sender, EventArgs e)

@@ -165,10 +165,10 @@ namespace App.Controls
                 // Only modes 2 and 3 can match a key. In any other mode, events are ignored.
                 switch (this.sceneMode) {
                     case 2: // Overall
-                        matched = (key == StringTable.Get(-2080724929) && AppConfig.bcv) || (key == StringTable.Get(-2080724969) && AppConfig.bcw) || (key == StringTable.Get(-2080724977) && AppConfig.bcx);
+                        matched = (key == StringTable.Get(-2080724929) && AppConfig.RightListOptionA) || (key == StringTable.Get(-2080724969) && AppConfig.RightListOptionB) || (key == StringTable.Get(-2080724977) && AppConfig.RightListOptionC);
                         break;
                     case 3: // Action
-                        matched = (key == StringTable.Get(-2080724779) && AppConfig.bcz) || (key == StringTable.Get(-2080724785) && AppConfig.bda) || (key == StringTable.Get(-2080724823) && AppConfig.bdb);
+                        matched = (key == StringTable.Get(-2080724779) && AppConfig.QueueListOptionA) || (key == StringTable.Get(-2080724785) && AppConfig.QueueListOptionB) || (key == StringTable.Get(-2080724823) && AppConfig.QueueListOptionC);
                         break;
                 }
                 if (matched) {
