@@ -81,24 +81,24 @@ public class ThumbnailGenerator : ContentPanel
         ImageSource frameImage = null;
         bool hasFrame = false;
 
-        // cof is the outer margin. It grows to fit the selection pen width and the frame overhang
-        // (gao) so neither is clipped at the bitmap edge.
-        cof = 0;
-        if (col())
+        // OuterMargin is the outer margin. It grows to fit the selection pen width and the frame overhang
+        // (GetFrameOverhang) so neither is clipped at the bitmap edge.
+        OuterMargin = 0;
+        if (GetShowSelection())
         {
-            cof = con();
+            OuterMargin = GetSelectionWidth();
         }
 
-        if (gan())
+        if (GetShowFrame())
         {
-            if (gao() > cof)
+            if (GetFrameOverhang() > OuterMargin)
             {
-                cof = gao();
+                OuterMargin = GetFrameOverhang();
             }
 
-            if (File.Exists(coi()))
+            if (File.Exists(GetFrameImage()))
             {
-                frameImage = DrawingHelpers.LoadImage(coi());
+                frameImage = DrawingHelpers.LoadImage(GetFrameImage());
                 hasFrame = true;
             }
         }
@@ -108,52 +108,52 @@ public class ThumbnailGenerator : ContentPanel
         {
             if (hasFrame)
             {
-                dc.DrawImage(frameImage, new Rect(cof - gao(), cof - gao(), ItemWidth() + gao() * 2, ItemHeight() + gao() * 2));
+                dc.DrawImage(frameImage, new Rect(OuterMargin - GetFrameOverhang(), OuterMargin - GetFrameOverhang(), ItemWidth() + GetFrameOverhang() * 2, ItemHeight() + GetFrameOverhang() * 2));
             }
 
             ImageSource placeholder = DrawingHelpers.LoadImage(AppConfig.azy);
-            if (coj())
+            if (GetFillCells())
             {
-                dc.DrawImage(placeholder, new Rect(cof, cof, ItemWidth(), ItemHeight()));
+                dc.DrawImage(placeholder, new Rect(OuterMargin, OuterMargin, ItemWidth(), ItemHeight()));
             }
             else
             {
                 double fitWidth, fitHeight;
                 AppConfig.FitSize((double)AppConfig.awg, (double)AppConfig.awh, ItemWidth(), ItemHeight(), out fitWidth, out fitHeight);
-                dc.DrawImage(placeholder, new Rect(cof + (ItemWidth() - fitWidth) / 2, cof + (ItemHeight() - fitHeight) / 2, fitWidth, fitHeight));
+                dc.DrawImage(placeholder, new Rect(OuterMargin + (ItemWidth() - fitWidth) / 2, OuterMargin + (ItemHeight() - fitHeight) / 2, fitWidth, fitHeight));
             }
         }
         else
         {
-            for (int index = 0; index < gat() * gau(); index++)
+            for (int index = 0; index < GetRows() * GetColumns(); index++)
             {
                 double row, column;
-                if (cok())
+                if (GetColumnMajor())
                 {
-                    // Column-major order fills each column top to bottom. With gat() = 3, index 4
+                    // Column-major order fills each column top to bottom. With GetRows() = 3, index 4
                     // gives row 1, column 1.
-                    row = index % gat();
-                    column = index / gat();
+                    row = index % GetRows();
+                    column = index / GetRows();
                 }
                 else
                 {
-                    column = index % gau();
-                    row = index / gau();
+                    column = index % GetColumns();
+                    row = index / GetColumns();
                 }
 
-                // cnr offsets into the list, like a page start. Cells past the end of the list
+                // FirstVisibleIndex offsets into the list, like a page start. Cells past the end of the list
                 // stay empty.
-                if (index + cnr < ThumbnailPaths.Count)
+                if (index + FirstVisibleIndex < ThumbnailPaths.Count)
                 {
-                    double cellLeft = cof + column * (ItemWidth() + com());
-                    double cellTop = cof + row * (ItemHeight() + com());
+                    double cellLeft = OuterMargin + column * (ItemWidth() + GetSpacing());
+                    double cellTop = OuterMargin + row * (ItemHeight() + GetSpacing());
 
                     if (hasFrame)
                     {
-                        dc.DrawImage(frameImage, new Rect(cellLeft - gao(), cellTop - gao(), ItemWidth() + gao() * 2, ItemHeight() + gao() * 2));
+                        dc.DrawImage(frameImage, new Rect(cellLeft - GetFrameOverhang(), cellTop - GetFrameOverhang(), ItemWidth() + GetFrameOverhang() * 2, ItemHeight() + GetFrameOverhang() * 2));
                     }
 
-                    string path = ThumbnailPaths[index + cnr];
+                    string path = ThumbnailPaths[index + FirstVisibleIndex];
                     if (File.Exists(path))
                     {
                         Rect cellRect = new Rect(cellLeft, cellTop, ItemWidth(), ItemHeight());
@@ -175,7 +175,7 @@ public class ThumbnailGenerator : ContentPanel
                             thumbnail = DrawingHelpers.LoadImage(path + ".jpg");
                         }
 
-                        if (coj())
+                        if (GetFillCells())
                         {
                             dc.PushOpacity(0.05);
                             dc.DrawRectangle(new SolidColorBrush(Colors.White), null, cellRect);
@@ -199,31 +199,31 @@ public class ThumbnailGenerator : ContentPanel
             }
         }
 
-        if (col() && gas() > -1)
+        if (GetShowSelection() && GetSelectedIndex() > -1)
         {
             double selectedRow, selectedColumn;
             // The same ordering as the cells, so the outline lands on the matching item.
-            if (cok())
+            if (GetColumnMajor())
             {
-                selectedRow = gas() % gat();
-                selectedColumn = gas() / gat();
+                selectedRow = GetSelectedIndex() % GetRows();
+                selectedColumn = GetSelectedIndex() / GetRows();
             }
             else
             {
-                selectedRow = gas() / gau();
-                selectedColumn = gas() % gau();
+                selectedRow = GetSelectedIndex() / GetColumns();
+                selectedColumn = GetSelectedIndex() % GetColumns();
             }
 
-            dc.DrawRoundedRectangle(Brushes.Transparent, new Pen(new SolidColorBrush(gaq()), con()), new Rect(cof + selectedColumn * (ItemWidth() + com()) - con() / 2, cof + selectedRow * (ItemHeight() + com()) - con() / 2, ItemWidth(), ItemHeight()), CornerRadius(), CornerRadius());
+            dc.DrawRoundedRectangle(Brushes.Transparent, new Pen(new SolidColorBrush(GetSelectionColor()), GetSelectionWidth()), new Rect(OuterMargin + selectedColumn * (ItemWidth() + GetSpacing()) - GetSelectionWidth() / 2, OuterMargin + selectedRow * (ItemHeight() + GetSpacing()) - GetSelectionWidth() / 2, ItemWidth(), ItemHeight()), CornerRadius(), CornerRadius());
         }
 
         dc.Close();
 
-        // Bitmap size is both margins plus n cells and n-1 gaps. For example, cof 5, three columns
+        // Bitmap size is both margins plus n cells and n-1 gaps. For example, OuterMargin 5, three columns
         // 100 wide, gap 10: 10 + 3*110 - 10 = 330.
-        RenderTargetBitmap bitmap = new RenderTargetBitmap(cof * 2 + gau() * ((int)ItemWidth() + com()) - com(), cof * 2 + gat() * ((int)ItemHeight() + com()) - com(), 96, 96, PixelFormats.Pbgra32);
+        RenderTargetBitmap bitmap = new RenderTargetBitmap(OuterMargin * 2 + GetColumns() * ((int)ItemWidth() + GetSpacing()) - GetSpacing(), OuterMargin * 2 + GetRows() * ((int)ItemHeight() + GetSpacing()) - GetSpacing(), 96, 96, PixelFormats.Pbgra32);
         bitmap.Render(visual);
-        drb.Source = bitmap;
-        drb.CacheBitmapSize();
+        GridImage.Source = bitmap;
+        GridImage.CacheBitmapSize();
     }
 }

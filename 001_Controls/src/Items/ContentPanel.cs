@@ -40,17 +40,17 @@ public class ContentPanel : BaseItem
     /// <summary>
     /// The drawn grid.
     /// </summary>
-    public readonly HitTestImage drb = new HitTestImage();
+    public readonly HitTestImage GridImage = new HitTestImage();
 
     /// <summary>
     /// Index of the first entry on the page shown.
     /// </summary>
-    public int cnr;
+    public int FirstVisibleIndex;
 
     /// <summary>
     /// The outer margin of the bitmap, worked out on each draw.
     /// </summary>
-    protected int cof;
+    protected int OuterMargin;
 
     /// <summary>
     /// What the window does with a picked entry (MainWindow.HandleCommand).
@@ -60,8 +60,8 @@ public class ContentPanel : BaseItem
 
     public ContentPanel()
     {
-        drb.Stretch = Stretch.Fill;
-        SetContent(drb);
+        GridImage.Stretch = Stretch.Fill;
+        SetContent(GridImage);
     }
 
     public List<string> Entries => ThumbnailPaths;
@@ -70,7 +70,7 @@ public class ContentPanel : BaseItem
     public void SetEntries(List<string> entries, bool draw)
     {
         ThumbnailPaths = new List<string>(entries);
-        cnr = 0;
+        FirstVisibleIndex = 0;
         selected = -1;
         if (draw)
         {
@@ -78,18 +78,18 @@ public class ContentPanel : BaseItem
         }
     }
 
-    public int gat() => rows;
-    public int gau() => columns;
-    public int com() => spacing;
-    public int gas() => selected;
-    public bool col() => showSelection;
-    public int con() => selectionWidth;
-    public Color gaq() => selectionColor;
-    public bool gan() => showFrame;
-    public string coi() => frameImage;
-    public int gao() => frameOverhang;
-    public bool coj() => fillCells;
-    public bool cok() => columnMajor;
+    public int GetRows() => rows;
+    public int GetColumns() => columns;
+    public int GetSpacing() => spacing;
+    public int GetSelectedIndex() => selected;
+    public bool GetShowSelection() => showSelection;
+    public int GetSelectionWidth() => selectionWidth;
+    public Color GetSelectionColor() => selectionColor;
+    public bool GetShowFrame() => showFrame;
+    public string GetFrameImage() => frameImage;
+    public int GetFrameOverhang() => frameOverhang;
+    public bool GetFillCells() => fillCells;
+    public bool GetColumnMajor() => columnMajor;
     public new double CornerRadius() => cellRadius;
 
     public void SetRows(int value)
@@ -113,8 +113,8 @@ public class ContentPanel : BaseItem
     /// <summary>
     /// A cell's size: the drawn area less the margins and the gaps, shared by the columns (rows).
     /// </summary>
-    public double ItemWidth() => Math.Max(1.0, (InUsedWidth - cof * 2 + spacing) / columns - spacing);
-    public double ItemHeight() => Math.Max(1.0, (InUsedHeight - cof * 2 + spacing) / rows - spacing);
+    public double ItemWidth() => Math.Max(1.0, (InUsedWidth - OuterMargin * 2 + spacing) / columns - spacing);
+    public double ItemHeight() => Math.Max(1.0, (InUsedHeight - OuterMargin * 2 + spacing) / rows - spacing);
 
     /// <summary>
     /// Draws the grid; the panels that show pictures override it. The base draws each entry as
@@ -126,29 +126,29 @@ public class ContentPanel : BaseItem
         {
             return;
         }
-        cof = showSelection ? selectionWidth : 0;
+        OuterMargin = showSelection ? selectionWidth : 0;
         DrawingVisual visual = new DrawingVisual();
         using (DrawingContext dc = visual.RenderOpen())
         {
-            for (int index = 0; index < rows * columns && index + cnr < ThumbnailPaths.Count; index++)
+            for (int index = 0; index < rows * columns && index + FirstVisibleIndex < ThumbnailPaths.Count; index++)
             {
                 Rect cell = CellRect(index);
-                FormattedText text = new FormattedText(ThumbnailPaths[index + cnr], CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface(GetFontFamily()), GetFontSize(), GetForegroundBrush());
+                FormattedText text = new FormattedText(ThumbnailPaths[index + FirstVisibleIndex], CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface(GetFontFamily()), GetFontSize(), GetForegroundBrush());
                 text.MaxTextWidth = cell.Width;
                 text.MaxTextHeight = cell.Height;
                 text.TextAlignment = TextAlignment.Center;
                 dc.DrawText(text, new Point(cell.Left, cell.Top + Math.Max(0.0, (cell.Height - text.Height) / 2)));
             }
-            if (showSelection && selected >= cnr && selected < cnr + rows * columns)
+            if (showSelection && selected >= FirstVisibleIndex && selected < FirstVisibleIndex + rows * columns)
             {
-                Rect cell = CellRect(selected - cnr);
+                Rect cell = CellRect(selected - FirstVisibleIndex);
                 dc.DrawRoundedRectangle(Brushes.Transparent, new Pen(new SolidColorBrush(selectionColor), selectionWidth), cell, cellRadius, cellRadius);
             }
         }
         System.Windows.Media.Imaging.RenderTargetBitmap bitmap = new System.Windows.Media.Imaging.RenderTargetBitmap(Math.Max(1, (int)InUsedWidth), Math.Max(1, (int)InUsedHeight), 96, 96, PixelFormats.Pbgra32);
         bitmap.Render(visual);
-        drb.Source = bitmap;
-        drb.CacheBitmapSize();
+        GridImage.Source = bitmap;
+        GridImage.CacheBitmapSize();
     }
 
     /// <summary>
@@ -158,7 +158,7 @@ public class ContentPanel : BaseItem
     {
         int row = columnMajor ? index % rows : index / columns;
         int column = columnMajor ? index / rows : index % columns;
-        return new Rect(cof + column * (ItemWidth() + spacing), cof + row * (ItemHeight() + spacing), ItemWidth(), ItemHeight());
+        return new Rect(OuterMargin + column * (ItemWidth() + spacing), OuterMargin + row * (ItemHeight() + spacing), ItemWidth(), ItemHeight());
     }
 
     /// <summary>
@@ -167,16 +167,16 @@ public class ContentPanel : BaseItem
     /// </summary>
     public void HandleMouseDown(MouseButtonEventArgs e)
     {
-        Point point = e.GetPosition(drb);
-        if (drb.ActualWidth > 0 && drb.ActualHeight > 0)
+        Point point = e.GetPosition(GridImage);
+        if (GridImage.ActualWidth > 0 && GridImage.ActualHeight > 0)
         {
-            point = new Point(point.X * InUsedWidth / drb.ActualWidth, point.Y * InUsedHeight / drb.ActualHeight);
+            point = new Point(point.X * InUsedWidth / GridImage.ActualWidth, point.Y * InUsedHeight / GridImage.ActualHeight);
         }
-        for (int index = 0; index < rows * columns && index + cnr < ThumbnailPaths.Count; index++)
+        for (int index = 0; index < rows * columns && index + FirstVisibleIndex < ThumbnailPaths.Count; index++)
         {
             if (CellRect(index).Contains(point))
             {
-                Pick(index + cnr);
+                Pick(index + FirstVisibleIndex);
                 return;
             }
         }
@@ -193,7 +193,7 @@ public class ContentPanel : BaseItem
         selected = index < ThumbnailPaths.Count ? index : -1;
         if (selected > -1)
         {
-            cnr = selected - selected % (rows * columns);
+            FirstVisibleIndex = selected - selected % (rows * columns);
         }
         RenderThumbnail();
     }
@@ -227,13 +227,13 @@ public class ContentPanel : BaseItem
     public void ShowMore(bool keep, bool wrap)
     {
         int page = rows * columns;
-        if (cnr + page < ThumbnailPaths.Count)
+        if (FirstVisibleIndex + page < ThumbnailPaths.Count)
         {
-            cnr += page;
+            FirstVisibleIndex += page;
         }
         else if (wrap)
         {
-            cnr = 0;
+            FirstVisibleIndex = 0;
         }
         if (!keep)
         {
@@ -245,13 +245,13 @@ public class ContentPanel : BaseItem
     public void ShowPrevious(bool keep, bool wrap)
     {
         int page = rows * columns;
-        if (cnr - page >= 0)
+        if (FirstVisibleIndex - page >= 0)
         {
-            cnr -= page;
+            FirstVisibleIndex -= page;
         }
         else if (wrap && ThumbnailPaths.Count > 0)
         {
-            cnr = (ThumbnailPaths.Count - 1) / page * page;
+            FirstVisibleIndex = (ThumbnailPaths.Count - 1) / page * page;
         }
         if (!keep)
         {

@@ -478,7 +478,7 @@ namespace App.Controls
 						// Previous. currentPage must already have been set by an earlier element
 						// in the list, or this line dereferences the page left from a previous
 						// call.
-						if (currentPage.gat() * currentPage.gau() >= currentPage.ThumbnailPaths.Count)
+						if (currentPage.GetRows() * currentPage.GetColumns() >= currentPage.ThumbnailPaths.Count)
 							VisibilityHelper.Hide(item);
 					}
 				}
@@ -498,7 +498,7 @@ namespace App.Controls
 
 					if (itemButton == ActionCode.More || itemButton == ActionCode.Previous)
 					{
-						if (currentPage.gat() * currentPage.gau() >= currentPage.ThumbnailPaths.Count)
+						if (currentPage.GetRows() * currentPage.GetColumns() >= currentPage.ThumbnailPaths.Count)
 							VisibilityHelper.Hide(item);
 					}
 				}
@@ -517,7 +517,7 @@ namespace App.Controls
 
 					if (itemButton == ActionCode.More || itemButton == ActionCode.Previous)
 					{
-						if (currentPage.gat() * currentPage.gau() >= currentPage.ThumbnailPaths.Count)
+						if (currentPage.GetRows() * currentPage.GetColumns() >= currentPage.ThumbnailPaths.Count)
 							VisibilityHelper.Hide(item);
 					}
 				}
