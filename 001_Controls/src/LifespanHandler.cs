@@ -74,7 +74,7 @@ public sealed class LifeSpanHandler : ILifeSpanHandler
         // Returning true cancels CEF's own popup, so no new browser is created and newBrowser must
         // stay null.
         newBrowser = null;
-        this.cefBrowser.amb(targetUrl);
+        this.cefBrowser.OpenInPage(targetUrl);
         return true;
     }
 }

@@ -66,7 +66,7 @@ public partial class BaseItem
     public void ResetScale() => SetScale(1.0);
 
     // Attributes, source, media.
-    public void __nbb90f9c3010e172d07af3abd(string name, string text) => SetAttribute(WrittenKey(name), text);
+    public void SetAttributeByName(string name, string text) => SetAttribute(WrittenKey(name), text);
     public string GetSourcePath() => GetSource();
     public string GetSoundName() => GetSoundPath();
     public void SetSoundName(string value) => SetSoundPath(value);

@@ -65,7 +65,7 @@ public class ButtonItem : BaseItem
     /// <summary>
     /// A popup's address, opened in this page; the browser reports it off the window's thread.
     /// </summary>
-    public void amb(string url) => Dispatcher.BeginInvoke(new Action(() => SetText(url)));
+    public void OpenInPage(string url) => Dispatcher.BeginInvoke(new Action(() => SetText(url)));
 
     public override string DescribeState()
     {

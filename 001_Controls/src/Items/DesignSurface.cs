@@ -47,9 +47,9 @@ public class DesignSurface : BaseItem
     public readonly List<EventHandler> AdvanceRequested = new List<EventHandler>();
     public readonly List<EventHandler> RefreshRequested = new List<EventHandler>();
 
-    // Whether the page shows its Cancel (brh), Back (bri), Next (brj) and OK (brk) buttons, and
-    // whether its list shows more entries (brg).
-    public bool brg, brh = true, bri = true, brj = true, brk = true;
+    // Whether the page shows its Cancel (ShowCancel), Back (ShowBack), Next (ShowNext) and OK (ShowOK) buttons, and
+    // whether its list shows more entries (ShowMore).
+    public bool ShowMore, ShowCancel = true, ShowBack = true, ShowNext = true, ShowOK = true;
 
     public bool CanClose = true, FillsScreen = true, HasOkButton, HasPage, IsActive = true, IsBusy, IsConfigured,
         IsLastPage, IsReadOnly, IsSuspended, SelectFirstItem;
@@ -140,7 +140,7 @@ public class DesignSurface : BaseItem
     public void SetBorderWidth(double width) => SetBorderThickness(width);
     public void UseBackgroundImage(bool value) => SetBackgroundMode(value ? 0 : 1);
 
-    public Alignment fzp() => backgroundAlignment;
+    public Alignment GetBackgroundAlignment() => backgroundAlignment;
     public double GetX() => Left;
     public double GetY() => Top;
     public double GetContentWidth() => Width;
@@ -307,11 +307,11 @@ public class DesignSurface : BaseItem
         Line(text, "CurrentFactor", SceneOffsetY);
         Line(text, "ResetMode", (int)resetMode);
         Line(text, "CaptureFormat", (int)captureFormat);
-        Line(text, "ShowMore", brg);
-        Line(text, "ShowCancel", brh);
-        Line(text, "ShowBack", bri);
-        Line(text, "ShowNext", brj);
-        Line(text, "ShowOK", brk);
+        Line(text, "ShowMore", ShowMore);
+        Line(text, "ShowCancel", ShowCancel);
+        Line(text, "ShowBack", ShowBack);
+        Line(text, "ShowNext", ShowNext);
+        Line(text, "ShowOK", ShowOK);
         Line(text, "ReadOnly", IsReadOnly);
         Line(text, "LastPage", IsLastPage);
         Line(text, "SelectFirstItem", SelectFirstItem);
@@ -341,11 +341,11 @@ public class DesignSurface : BaseItem
             case "CurrentFactor": SceneOffsetY = AppConfig.ParseDouble(text); break;
             case "ResetMode": resetMode = (Alignment)Convert.ToInt32(text); break;
             case "CaptureFormat": captureFormat = (Alignment)Convert.ToInt32(text); break;
-            case "ShowMore": brg = Convert.ToBoolean(text); break;
-            case "ShowCancel": brh = Convert.ToBoolean(text); break;
-            case "ShowBack": bri = Convert.ToBoolean(text); break;
-            case "ShowNext": brj = Convert.ToBoolean(text); break;
-            case "ShowOK": brk = Convert.ToBoolean(text); break;
+            case "ShowMore": ShowMore = Convert.ToBoolean(text); break;
+            case "ShowCancel": ShowCancel = Convert.ToBoolean(text); break;
+            case "ShowBack": ShowBack = Convert.ToBoolean(text); break;
+            case "ShowNext": ShowNext = Convert.ToBoolean(text); break;
+            case "ShowOK": ShowOK = Convert.ToBoolean(text); break;
             case "ReadOnly": IsReadOnly = Convert.ToBoolean(text); break;
             case "LastPage": IsLastPage = Convert.ToBoolean(text); break;
             case "SelectFirstItem": SelectFirstItem = Convert.ToBoolean(text); break;

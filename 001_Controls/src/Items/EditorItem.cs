@@ -67,7 +67,7 @@ public class EditorItem : BaseItem
     /// finds the file that the message and question steps open), and CommitText writes the box
     /// back to it.
     /// </summary>
-    public void dsv(string path)
+    public void BindToFile(string path)
     {
         file = path ?? string.Empty;
         SetValue(string.Empty);

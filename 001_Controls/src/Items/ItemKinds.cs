@@ -118,7 +118,7 @@ public enum ItemKind
 /// Small page settings that the files all name Alignment: what the page shows (Image,
 /// Video_Media), and the page's mode, which also places its background picture, under three
 /// names: the builder's (AddMenuEntry: None to Tile; a new page gets (Alignment)1), the
-/// designer's (SetAlignment: Reset, Deep_Reset, Deep_Return) and the media end tests' (fzp: DSC, GIF; MOV,
+/// designer's (SetAlignment: Reset, Deep_Reset, Deep_Return) and the media end tests' (GetBackgroundAlignment: DSC, GIF; MOV,
 /// the picture end test, is a mode no page is given, so a looping picture moves no page on).
 /// The builder gives Stretch to the pages whose clip end runs the GIF test (the two clip reviews
 /// and the karaoke recording), Tile to the recording pages, as SetAlignment gives a video answer's

@@ -552,7 +552,7 @@ namespace App.Controls
 
 		private void AdvanceWhenStateTwo()
 		{
-			if (this.PageProcessor.fzp() == Alignment.DSC && !this.autoAdvance)
+			if (this.PageProcessor.GetBackgroundAlignment() == Alignment.DSC && !this.autoAdvance)
 			{
 				this.CurrentKind = ActionCode.Next;
 				this.HandleCommand(false);
@@ -561,7 +561,7 @@ namespace App.Controls
 
 		private void AdvanceWhenStateSix()
 		{
-			if (this.PageProcessor.fzp() == Alignment.MOV && !this.autoAdvance)
+			if (this.PageProcessor.GetBackgroundAlignment() == Alignment.MOV && !this.autoAdvance)
 			{
 				this.CurrentKind = ActionCode.Next;
 				this.HandleCommand(false);
@@ -570,7 +570,7 @@ namespace App.Controls
 
 		private void AdvanceWhenStateFour()
 		{
-			if (this.PageProcessor.fzp() == Alignment.GIF && !this.autoAdvance)
+			if (this.PageProcessor.GetBackgroundAlignment() == Alignment.GIF && !this.autoAdvance)
 			{
 				this.CurrentKind = ActionCode.Next;
 				this.HandleCommand(false);

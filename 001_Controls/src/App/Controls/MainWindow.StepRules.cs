@@ -199,11 +199,11 @@ namespace App.Controls
 					{
 						answerBox = ((EditorItem)item).Input;
 						backgroundColor = item.GetBackgroundColor();
-						((EditorItem)item).dsv(AppConfig.QuestionTemplateFile);
+						((EditorItem)item).BindToFile(AppConfig.QuestionTemplateFile);
 					}
 					else if (itemType == global::ElementKind.Choice_Multi_Text)
 					{
-						((EditorItem)item).dsv(AppConfig.AnswerFile);
+						((EditorItem)item).BindToFile(AppConfig.AnswerFile);
 					}
 				}
 				else if (item is TextEditorPanel)
@@ -265,7 +265,7 @@ namespace App.Controls
 					}
 					else if (item is EditorItem)
 					{
-						((EditorItem)item).dsv(AppConfig.AnswerFile);
+						((EditorItem)item).BindToFile(AppConfig.AnswerFile);
 						((EditorItem)item).Input.IsReadOnly = true;
 					}
 				}
@@ -287,22 +287,22 @@ namespace App.Controls
 				// kind was turned into Clip_Image by CloneItemToCanvas are left alone here.
 				if (itemButton == ActionCode.Cancel)
 				{
-					if (!PageProcessor.brh && item.Kind != global::ElementKind.Clip_Image)
+					if (!PageProcessor.ShowCancel && item.Kind != global::ElementKind.Clip_Image)
 						VisibilityHelper.Hide(item);
 				}
 				else if (itemButton == ActionCode.Back)
 				{
-					if (!PageProcessor.bri && item.Kind != global::ElementKind.Clip_Image)
+					if (!PageProcessor.ShowBack && item.Kind != global::ElementKind.Clip_Image)
 						VisibilityHelper.Hide(item);
 				}
 				else if (itemButton == ActionCode.Next)
 				{
-					if (!PageProcessor.brj && item.Kind != global::ElementKind.Clip_Image)
+					if (!PageProcessor.ShowNext && item.Kind != global::ElementKind.Clip_Image)
 						VisibilityHelper.Hide(item);
 				}
 				else if (itemButton == ActionCode.OK)
 				{
-					if (!PageProcessor.brk && item.Kind != global::ElementKind.Clip_Image)
+					if (!PageProcessor.ShowOK && item.Kind != global::ElementKind.Clip_Image)
 						VisibilityHelper.Hide(item);
 				}
 
@@ -748,7 +748,7 @@ namespace App.Controls
 						}
 						else if (item is EditorItem)
 						{
-							((EditorItem)item).dsv(AppConfig.QuestionTemplateFile);
+							((EditorItem)item).BindToFile(AppConfig.QuestionTemplateFile);
 							((EditorItem)item).Input.IsReadOnly = true;
 						}
 					}
@@ -852,7 +852,7 @@ namespace App.Controls
 						}
 						else if (item is EditorItem)
 						{
-							((EditorItem)item).dsv(AppConfig.QuestionTemplateFile);
+							((EditorItem)item).BindToFile(AppConfig.QuestionTemplateFile);
 							((EditorItem)item).Input.IsReadOnly = true;
 						}
 					}
@@ -1032,7 +1032,7 @@ namespace App.Controls
 						{
 							if (item2 != null)
 							{
-								item2.__nbb90f9c3010e172d07af3abd(item[0], item[1]);
+								item2.SetAttributeByName(item[0], item[1]);
 							}
 						}
 					}
@@ -1076,7 +1076,7 @@ namespace App.Controls
 
 				if (CurrentMode == StringTable.Get(-2080723352) || CurrentMode == StringTable.Get(-2080723402) || CurrentMode == StringTable.Get(-2080723391))
 				{
-					PageProcessor.brg = true;
+					PageProcessor.ShowMore = true;
 					for (int item3 = 0; item3 < elementCount; item3++)
 					{
 						// If a More button is found, the method returns early and skips the index
@@ -1093,8 +1093,8 @@ namespace App.Controls
 
 				if (CurrentMode == StringTable.Get(-2080723027) || CurrentMode == StringTable.Get(-2080723308) || CurrentMode == StringTable.Get(-2080723206) || CurrentMode == StringTable.Get(-2080724556) || CurrentMode == StringTable.Get(-2080724490) || CurrentMode == StringTable.Get(-2080724502) || CurrentMode == StringTable.Get(-2080724514))
 				{
-					PageProcessor.brg = true;
-					PageProcessor.brk = true;
+					PageProcessor.ShowMore = true;
+					PageProcessor.ShowOK = true;
 				}
 			}
 		}

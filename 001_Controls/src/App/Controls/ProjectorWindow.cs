@@ -520,7 +520,7 @@ namespace App.Controls
                                 current = AddElement(kind);
                             }
                         } else if (current != null) {
-                            current.__nbb90f9c3010e172d07af3abd(parts[0], parts[1]); // Give Property Value
+                            current.SetAttributeByName(parts[0], parts[1]); // Give Property Value
                         }
                     }
                 }
