@@ -137,7 +137,7 @@ public static partial class AppConfig
 
     /// <summary>
     /// Builds the path from azn. When bhx is set, it adds either the current language or the file
-    /// name of bib, without its extension, as a subfolder. The folder is created if File.Exists
+    /// name of DefaultEventFile, without its extension, as a subfolder. The folder is created if File.Exists
     /// reports nothing there. File.Exists is false for a directory, so bmt is called every time.
     /// </summary>
     public static string GetWorkingFilePath()
@@ -151,7 +151,7 @@ public static partial class AppConfig
             }
             else
             {
-                file = file + Path.GetFileNameWithoutExtension(bib) + StringTable.Get(-2080723137);
+                file = file + Path.GetFileNameWithoutExtension(DefaultEventFile) + StringTable.Get(-2080723137);
             }
         }
         if (!File.Exists(file))
@@ -235,24 +235,24 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// bjp is set to true when azn is the same as bba, or when both are on the same drive root. It
+    /// bjp is set to true when azn is the same as DefaultRecordingFolder, or when both are on the same drive root. It
     /// is never set back to false here, so a true value stays until some other code clears it.
     /// </summary>
     public static void UpdateRootMatch()
     {
-        if (bba == azn)
+        if (DefaultRecordingFolder == azn)
         {
             bjp = true;
         }
         else
         {
-            // An empty or null azn falls back to bba. Without this, DirectoryInfo would throw on
+            // An empty or null azn falls back to DefaultRecordingFolder. Without this, DirectoryInfo would throw on
             // the empty path.
             if ((azn == null) || (azn == string.Empty))
             {
-                azn = bba;
+                azn = DefaultRecordingFolder;
             }
-            DirectoryInfo rightDirectory = new DirectoryInfo(bba);
+            DirectoryInfo rightDirectory = new DirectoryInfo(DefaultRecordingFolder);
             DirectoryInfo cropDirectory = new DirectoryInfo(azn);
             if (rightDirectory.Root.ToString() == cropDirectory.Root.ToString())
             {
@@ -811,8 +811,8 @@ public static partial class AppConfig
     {
         System.Reflection.Assembly _assembly = System.Reflection.Assembly.GetExecutingAssembly();
         aws = Path.GetDirectoryName(_assembly.GetModules()[0].FullyQualifiedName) + StringTable.Get(-2080723137);
-        azq = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723137);
-        azp = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723137);
+        azq = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + StringTable.Get(-2080723137) + ProgramName + StringTable.Get(-2080723137);
+        azp = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + StringTable.Get(-2080723137) + ProgramName + StringTable.Get(-2080723137);
         bool checkLocationProject = true;
         string configProjectPathFileName = StringTable.Get(-2080732045);
         if (File.Exists(azp + configProjectPathFileName))
@@ -827,8 +827,8 @@ public static partial class AppConfig
         }
         if (checkLocationProject)
         {
-            azq = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723137);
-            azp = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723137);
+            azq = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + StringTable.Get(-2080723137) + ProgramName + StringTable.Get(-2080723137);
+            azp = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + StringTable.Get(-2080723137) + ProgramName + StringTable.Get(-2080723137);
             bmt(azq);
         }
         // A folder that cannot be written to only produces a message. Startup carries on.
@@ -840,8 +840,8 @@ public static partial class AppConfig
 
     public static void InitializeFolders()
     {
-        bad = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080731931);
-        ExtractFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723596) + LocalizationHelper.GetString(19999) + StringTable.Get(-2080723137);
+        bad = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + StringTable.Get(-2080723137) + ProgramName + StringTable.Get(-2080731931);
+        ExtractFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + StringTable.Get(-2080723137) + ProgramName + StringTable.Get(-2080723596) + LocalizationHelper.GetString(19999) + StringTable.Get(-2080723137);
         bmt(ExtractFolder);
         LocalizationHelper.StartBackgroundWorker();
         ass = LocalizationHelper.GetString(10000);
@@ -973,19 +973,19 @@ public static partial class AppConfig
         // true only when the font name comes back unchanged.
         System.Drawing.Font f = new System.Drawing.Font(StringTable.Get(-2080733819), 12f);
         bll = (f.Name == StringTable.Get(-2080733819));
-        awt = aws + awq + StringTable.Get(-2080734091);
+        awt = aws + ProgramName + StringTable.Get(-2080734091);
         // The alternative file is used only for language code 1, and only when that file exists.
-        if ((LocalizationHelper.LanguageCode == 1) && File.Exists(aws + awq + StringTable.Get(-2080734112)))
+        if ((LocalizationHelper.LanguageCode == 1) && File.Exists(aws + ProgramName + StringTable.Get(-2080734112)))
         {
-            awt = aws + awq + StringTable.Get(-2080734112);
+            awt = aws + ProgramName + StringTable.Get(-2080734112);
         }
-        TempFolder = Path.GetTempPath() + awq + StringTable.Get(-2080723137);
+        TempFolder = Path.GetTempPath() + ProgramName + StringTable.Get(-2080723137);
         QuestionTemplateFile = TempFolder + StringTable.Get(-2080734100);
         AnswerFile = TempFolder + StringTable.Get(-2080734118);
         // The camera's snapshot is taken into the temp folder under the capture files' name; the
         // session record is kept beside the settings, under the program's name.
         SnapshotPath = TempFolder + LocalizationHelper.GetString(850);
-        SessionFile = azq + awq + StringTable.Get(-2080724179);
+        SessionFile = azq + ProgramName + StringTable.Get(-2080724179);
         bab = TempFolder + StringTable.Get(-2080734135);
         StatusManager.SetWorkingFolder(TempFolder + StringTable.Get(-2080734153));
         // Mail mode 3 leaves its report files for the helper in the folder it shares with it.
@@ -997,11 +997,11 @@ public static partial class AppConfig
         DefaultImagePath = bac + StringTable.Get(-2080724720) + StringTable.Get(-2080720398);
         bbb = azq + StringTable.Get(-2080734161);
         awp = azq + awu + StringTable.Get(-2080724179);
-        bba = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723137) + LocalizationHelper.GetString(38) + StringTable.Get(-2080723137);
-        bmt(bba);
+        DefaultRecordingFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + StringTable.Get(-2080723137) + ProgramName + StringTable.Get(-2080723137) + LocalizationHelper.GetString(38) + StringTable.Get(-2080723137);
+        bmt(DefaultRecordingFolder);
         // The project folder starts out as the default folder in the personal documents location.
         // That folder is created just above.
-        azn = bba;
+        azn = DefaultRecordingFolder;
         baf = ExtractFolder + LocalizationHelper.GetString(20045) + StringTable.Get(-2080723137);
         bmt(baf);
         ImageLibraryFolder = ExtractFolder + LocalizationHelper.GetString(20031) + StringTable.Get(-2080723137);
@@ -1024,19 +1024,19 @@ public static partial class AppConfig
         bmt(bar);
         bat = ImageLibraryFolder + LocalizationHelper.GetString(20033) + StringTable.Get(-2080723137);
         bmt(bat);
-        bas = ExtractFolder + LocalizationHelper.GetString(20023) + StringTable.Get(-2080723137);
-        bmt(bas);
+        ContentFolder = ExtractFolder + LocalizationHelper.GetString(20023) + StringTable.Get(-2080723137);
+        bmt(ContentFolder);
         // Holds the file names in this folder in lower case, without their paths. FindMatchingFile
         // uses them for prefix lookups. Files added later are not picked up.
-        bav = Directory.GetFiles(bas);
-        for (int i = 0; i < Enumerable.Count(bav); i++)
+        ContentFileNames = Directory.GetFiles(ContentFolder);
+        for (int i = 0; i < Enumerable.Count(ContentFileNames); i++)
         {
-            bav[i] = Path.GetFileName(bav[i]).ToLower();
+            ContentFileNames[i] = Path.GetFileName(ContentFileNames[i]).ToLower();
         }
-        bau = bas + LocalizationHelper.GetString(20025) + StringTable.Get(-2080723137);
-        bmt(bau);
-        // The event's languages are the folders of bau, named as the setup wizard lists them.
-        foreach (string directory in Directory.GetDirectories(bau))
+        OverlaysFolder = ContentFolder + LocalizationHelper.GetString(20025) + StringTable.Get(-2080723137);
+        bmt(OverlaysFolder);
+        // The event's languages are the folders of OverlaysFolder, named as the setup wizard lists them.
+        foreach (string directory in Directory.GetDirectories(OverlaysFolder))
         {
             Languages.Add(new Language { Code = Path.GetFileNameWithoutExtension(directory).ToLower() });
         }
@@ -1050,9 +1050,9 @@ public static partial class AppConfig
         bmt(bay);
         baz = bay + LocalizationHelper.GetString(20048) + StringTable.Get(-2080723137);
         bmt(baz);
-        bia = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + StringTable.Get(-2080723137) + awq + StringTable.Get(-2080723137);
+        bia = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + StringTable.Get(-2080723137) + ProgramName + StringTable.Get(-2080723137);
         bmt(bia);
-        bib = bia + StringTable.Get(-2080734205);
+        DefaultEventFile = bia + StringTable.Get(-2080734205);
         bkx = azq + StringTable.Get(-2080733964);
         // The licence file sits in the settings folder; bkx is the one file there that nothing
         // else reads.
@@ -1077,7 +1077,7 @@ public static partial class AppConfig
         // looked up beside the program's other files.
         atp = aws;
         DefaultTermsFile = aws + StringTable.Get(-2080733216) + LocalizationHelper.LanguageCode + StringTable.Get(-2080724179);
-        bmg = bas + StringTable.Get(-2080733241);
+        bmg = ContentFolder + StringTable.Get(-2080733241);
         CefSetup.Initialize();
     }
 
@@ -1149,11 +1149,11 @@ public static partial class AppConfig
     public static string FindMatchingFile(string file)
     {
         file = file.ToLower();
-        for (int i = 0; i < Enumerable.Count(bav); i++)
+        for (int i = 0; i < Enumerable.Count(ContentFileNames); i++)
         {
-            if (bav[i].IndexOf(file) == 0)
+            if (ContentFileNames[i].IndexOf(file) == 0)
             {
-                return bav[i];
+                return ContentFileNames[i];
             }
         }
         return string.Empty;

@@ -75,7 +75,7 @@ public static partial class AppConfig
         ayt = -1;
         aup = true;
         VideoDeviceName = AudioDeviceName = string.Empty;
-        using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(PreferencesKey + awq))
+        using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(PreferencesKey + ProgramName))
         {
             if (key != null)
             {
@@ -93,7 +93,7 @@ public static partial class AppConfig
     /// </summary>
     public static void bod()
     {
-        using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(PreferencesKey + awq))
+        using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(PreferencesKey + ProgramName))
         {
             key.SetValue(nameof(ayt), ayt);
             key.SetValue(nameof(aup), aup.ToString());
@@ -135,12 +135,12 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// A new event file beside the default one (bib), named after the current time so every
+    /// A new event file beside the default one (DefaultEventFile), named after the current time so every
     /// finished setup gets its own working subfolder.
     /// </summary>
     public static string fwl()
     {
-        return bia + DateTime.Now.ToString("yyyyMMdd_HHmmss", CultureInfo.InvariantCulture) + Path.GetExtension(bib);
+        return bia + DateTime.Now.ToString("yyyyMMdd_HHmmss", CultureInfo.InvariantCulture) + Path.GetExtension(DefaultEventFile);
     }
 
     /// <summary>
@@ -806,9 +806,9 @@ public static partial class AppConfig
     {
         if (withEdition && EditionNames != null && EditionIndex > -1 && EditionIndex < EditionNames.Length)
         {
-            return awq + " " + EditionNames[EditionIndex];
+            return ProgramName + " " + EditionNames[EditionIndex];
         }
-        return awq;
+        return ProgramName;
     }
 
     public static string GetTitlePrefix(bool withEdition) => GetProductName(withEdition);
@@ -1251,7 +1251,7 @@ public static partial class AppConfig
     {
         try
         {
-            File.AppendAllText(azq + awq + ".log", DateTime.Now.ToString("s", CultureInfo.InvariantCulture) + "\t" + category + "\t" + severity + "\t" + text + Environment.NewLine);
+            File.AppendAllText(azq + ProgramName + ".log", DateTime.Now.ToString("s", CultureInfo.InvariantCulture) + "\t" + category + "\t" + severity + "\t" + text + Environment.NewLine);
         }
         catch
         {
@@ -1270,7 +1270,7 @@ public static partial class AppConfig
     /// </summary>
     public static void ShowHelp(int topic)
     {
-        Help.ShowHelp(null, aws + awq + ".chm", HelpNavigator.TopicId, topic.ToString());
+        Help.ShowHelp(null, aws + ProgramName + ".chm", HelpNavigator.TopicId, topic.ToString());
     }
 
     public static void ShowHelpTopic(int topic) => ShowHelp(topic);
@@ -1822,7 +1822,7 @@ public static partial class AppConfig
 
     public static bool HasOverlays()
     {
-        return Directory.Exists(bau) && Directory.GetDirectories(bau).Length > 0;
+        return Directory.Exists(OverlaysFolder) && Directory.GetDirectories(OverlaysFolder).Length > 0;
     }
 
     public static bool HasTemplates()

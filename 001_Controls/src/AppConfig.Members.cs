@@ -95,9 +95,9 @@ public static partial class AppConfig
 		Value50;
 	public static float bgu;
 	public static double arm, arn, ImageResolution, Number1, Number2, Number3, Number4;
-	public static string ass, ast, asu, asw, asx, ata, atb, avw, awp, awq, TempFolder, aws, awt, awu, azn, azp, azq, StoredImageFile1,
-		StoredImageFile2, azu, PrimaryReferenceFile, SecondaryReferenceFile, ReferenceSizeFile, azy, azz, bab, bac, bad, ExtractFolder, baf, LastImageFolder, bal, bam, ban, bao, bap, baq, bar, bas,
-		bat, ScreensFolder, bax, bay, baz, bba, bbb, PhotoImagePath, bci, bcj, bia, bib, bie, bkx, bmg, ConfigDirectory,
+	public static string ass, ast, asu, asw, asx, ata, atb, avw, awp, ProgramName, TempFolder, aws, awt, awu, azn, azp, azq, StoredImageFile1,
+		StoredImageFile2, azu, PrimaryReferenceFile, SecondaryReferenceFile, ReferenceSizeFile, azy, azz, bab, bac, bad, ExtractFolder, baf, LastImageFolder, bal, bam, ban, bao, bap, baq, bar, ContentFolder,
+		bat, ScreensFolder, bax, bay, baz, DefaultRecordingFolder, bbb, PhotoImagePath, bci, bcj, bia, DefaultEventFile, bie, bkx, bmg, ConfigDirectory,
 		LicenseFilePath, ModeLabel, Text1, Text2, Text3, Text4, Text5,
 		Text6, Text7, Text8, Text9, Text10, Text11, Text12, Text13, Text14, Text15, Text16, Text17, Text18,
 		Text19, Text20;
@@ -106,7 +106,7 @@ public static partial class AppConfig
 	public static List<string> Steps = new List<string>();
 	public static System.DateTime ReferenceDate;
 	public static System.Drawing.Bitmap bbq;
-	public static string[] bav;
+	public static string[] ContentFileNames;
 	public static List<ActionCode> ActionCodes = new List<ActionCode>();
 	public static List<string> ActionLabels = new List<string>();
 	public static List<string> avb = new List<string>();
@@ -205,7 +205,7 @@ public static partial class AppConfig
 		ViewIndex, ZoomIndex;
 	public static long bis;
 	public static double asp, bbo, bbp, blz;
-	public static string azt, LastBackgroundFolder, bau, bid, bjs, bjy, bkc, bmd;
+	public static string azt, LastBackgroundFolder, OverlaysFolder, bid, bjs, bjy, bkc, bmd;
 	public static Color bjq, bjr;
 	// The program's own version, as the about box shows it.
 	public static System.Version Version = typeof(AppConfig).Assembly.GetName().Version;

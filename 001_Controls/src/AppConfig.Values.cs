@@ -580,9 +580,9 @@ public sealed class ImagePreview : BaseItem
 
     public void LoadPreview()
     {
-        if (ImagePath.ToLower().Contains(AppConfig.bas.ToLower()))
+        if (ImagePath.ToLower().Contains(AppConfig.ContentFolder.ToLower()))
         {
-            var path = AppConfig.bas + "\\" + Path.GetFileName(ImagePath);
+            var path = AppConfig.ContentFolder + "\\" + Path.GetFileName(ImagePath);
             if (File.Exists(path))
             {
                 mainImage.LoadImage(path, ImageSize);
@@ -611,10 +611,10 @@ public sealed class ImagePreview : BaseItem
 		{
 			if (!File.Exists(value))
 			{
-				value = AppConfig.bas + value;
+				value = AppConfig.ContentFolder + value;
 				if (!File.Exists(value))
 				{
-					value = AppConfig.bas + AppConfig.bid;
+					value = AppConfig.ContentFolder + AppConfig.bid;
 				}
 			}
 			base.ImagePath = value;
@@ -642,7 +642,7 @@ public sealed class ImagePreview : BaseItem
 		{
 			string text = AppConfig.GetStatusText(GetAction());
 
-			this.overlayImage.Source = DrawingHelpers.LoadImage(AppConfig.bau + this.overlayName + "\\" + text + ".png");
+			this.overlayImage.Source = DrawingHelpers.LoadImage(AppConfig.OverlaysFolder + this.overlayName + "\\" + text + ".png");
 
 			this.overlayWidth = AppConfig.awg;
 			this.overlayHeight = AppConfig.awh;

@@ -51,7 +51,7 @@ public sealed class MainForm : Form
         // An event file given on the command line becomes the settings file, and its event starts.
         else if (AppConfig.awv)
         {
-            AppConfig.SettingsFilePath = AppConfig.bib;
+            AppConfig.SettingsFilePath = AppConfig.DefaultEventFile;
             AppConfig.LoadSettings();
             StartKiosk(false);
         }
@@ -251,7 +251,7 @@ public sealed class MainForm : Form
         FormBorderStyle = FormBorderStyle.FixedSingle;
         MaximizeBox = false;
         StartPosition = FormStartPosition.CenterScreen;
-        Text = AppConfig.awq;
+        Text = AppConfig.ProgramName;
         Load += MainForm_Load;
         FormClosed += MainForm_FormClosed;
     }

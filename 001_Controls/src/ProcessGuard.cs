@@ -29,7 +29,7 @@ public static class ProcessGuard
 		}
 		// The second argument is a command-line string, so SilentMode reaches the helper as the
 		// text "True" or "False".
-		Process.Start(AppConfig.aws + StringTable.Get(-2080645066), AppConfig.awq + StringTable.Get(-2080723596) + SilentMode.ToString());
+		Process.Start(AppConfig.aws + StringTable.Get(-2080645066), AppConfig.ProgramName + StringTable.Get(-2080723596) + SilentMode.ToString());
 		return true;
 	}
 

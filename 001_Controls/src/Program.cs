@@ -10,10 +10,10 @@ internal static class Program
     [STAThread]
     private static void Main(string[] args)
     {
-        AppConfig.awq = Assembly.GetExecutingAssembly().GetName().Name;
+        AppConfig.ProgramName = Assembly.GetExecutingAssembly().GetName().Name;
         // The count includes this process, so more than one means another copy is already running.
         if ((from x in Process.GetProcesses()
-             where x.ProcessName == AppConfig.awq
+             where x.ProcessName == AppConfig.ProgramName
              select x).Count() > 1)
         {
             return;
@@ -32,7 +32,7 @@ internal static class Program
         if (args.Count() > 0 && File.Exists(args[0]))
         {
             AppConfig.awv = true;
-            AppConfig.bib = args[0];
+            AppConfig.DefaultEventFile = args[0];
         }
         // MainForm runs only when auto-start is off or StartProcessIfAbsent returns false.
         if (!ProcessGuard.AutoStartEnabled || !ProcessGuard.StartProcessIfAbsent())

@@ -193,7 +193,7 @@ public sealed class SetupWizard: Form
     {
       this.InitializeComponent();
       LocalizationHelper.TranslateControlTree((Control) this);
-      foreach (string directory in Directory.GetDirectories(AppConfig.bau))
+      foreach (string directory in Directory.GetDirectories(AppConfig.OverlaysFolder))
         this.languageCombo.Items.Add((object) Path.GetFileNameWithoutExtension(directory).ToLower());
       // Default language. ApplyBackgroundSettings may replace it with the language held in the
       // background file name.
@@ -751,13 +751,13 @@ public sealed class SetupWizard: Form
     /// </summary>
     private void DrawButton(string id, int x, int y)
     {
-      System.Drawing.Image image = System.Drawing.Image.FromFile(AppConfig.bas + this.buttonFrameFile);
+      System.Drawing.Image image = System.Drawing.Image.FromFile(AppConfig.ContentFolder + this.buttonFrameFile);
       // The frame file name carries layout values separated by '#'. Field 1 is the icon centre as
       // a percentage of the height, and field 2 is the icon size as a percentage of the width.
       string[] strArray = this.buttonFrameFile.Split('#');
       int width = image.Width;
       int height = image.Height;
-      System.Drawing.Image drawImage = System.Drawing.Image.FromFile(AppConfig.bau + this.languageFolder + StringTable.Get(-2080723137) + id + StringTable.Get(-2080720751));
+      System.Drawing.Image drawImage = System.Drawing.Image.FromFile(AppConfig.OverlaysFolder + this.languageFolder + StringTable.Get(-2080723137) + id + StringTable.Get(-2080720751));
       // Frame 400 x 400 with field 2 = 50 and field 1 = 40 gives a 200 px icon with its top at 160
       // - 100 = 60, centred across at x = 100.
       int num = width * Convert.ToInt32(strArray[2]) / 100;
@@ -820,7 +820,7 @@ public sealed class SetupWizard: Form
     /// </summary>
     private void FinishButton_Click(object sender, EventArgs e)
     {
-      AppConfig.bib = AppConfig.fwl();
+      AppConfig.DefaultEventFile = AppConfig.fwl();
       AppConfig.bjh = false;
       AppConfig.UpdateRootMatch();
       AppConfig.bmt(AppConfig.GetWorkingFilePath());
@@ -1166,7 +1166,7 @@ public sealed class SetupWizard: Form
 
     private void ButtonFrameButton_Click(object sender, EventArgs e)
     {
-      ImagePickerDialog picker = new ImagePickerDialog(AppConfig.ImageLibraryFolder, true, AppConfig.bas, true, false, false, true, true, true, false, true, false, 0);
+      ImagePickerDialog picker = new ImagePickerDialog(AppConfig.ImageLibraryFolder, true, AppConfig.ContentFolder, true, false, false, true, true, true, false, true, false, 0);
       if (!picker.IsConfirmed)
         return;
       this.buttonFrameFile = System.IO.Path.GetFileName(picker.SelectedFiles[0]);

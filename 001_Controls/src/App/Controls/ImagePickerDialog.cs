@@ -602,7 +602,7 @@ namespace App.Controls
 
 		private void HomeButton_Click(object sender, RoutedEventArgs e)
 		{
-			currentFolder = AppConfig.bas;
+			currentFolder = AppConfig.ContentFolder;
 			LoadFiles();
 		}
 
