@@ -110,7 +110,7 @@ public sealed class AboutDialog : Form
     private void OnOptionCheckedChanged(object sender, EventArgs e)
     {
         AppConfig.CheckForUpdatesOnStart = optionCheckBox.Checked;
-        AppConfig.bod();
+        AppConfig.SavePreferences();
     }
 
     private void OnLicenseClick(object sender, EventArgs e)

@@ -1083,7 +1083,7 @@ public static partial class AppConfig
 
     /// <summary>
     /// When asa is set and the update temp folder holds files, the user can choose to keep them,
-    /// which sets blt and bdg. Declining, or asa being false, calls fys on the folder.
+    /// which sets blt and OptionsEdited. Declining, or asa being false, calls fys on the folder.
     /// </summary>
     public static void CheckTempFolder()
     {
@@ -1095,7 +1095,7 @@ public static partial class AppConfig
                 if (MessageDialog.Show(LocalizationHelper.GetString(39)))
                 {
                     blt = true;
-                    bdg = true;
+                    OptionsEdited = true;
                 }
                 else
                 {

@@ -50,7 +50,7 @@ public static partial class AppConfig
     {
         defaultSettingsFile = SettingsFilePath;
         boothFiles.Clear();
-        ayr = new List<ChoiceItem>();
+        Booths = new List<ChoiceItem>();
         if (string.IsNullOrEmpty(SettingsFilePath) || string.IsNullOrEmpty(SettingsFolder) || !Directory.Exists(SettingsFolder))
         {
             return;
@@ -59,7 +59,7 @@ public static partial class AppConfig
         {
             if (!string.Equals(file, SettingsFilePath, StringComparison.OrdinalIgnoreCase))
             {
-                ayr.Add(new ChoiceItem { Index = boothFiles.Count, Label = Path.GetFileNameWithoutExtension(file) });
+                Booths.Add(new ChoiceItem { Index = boothFiles.Count, Label = Path.GetFileNameWithoutExtension(file) });
                 boothFiles.Add(file);
             }
         }
@@ -91,7 +91,7 @@ public static partial class AppConfig
     /// <summary>
     /// Writes back what bnv reads, so the start booth, the notice choice and the devices survive a restart.
     /// </summary>
-    public static void bod()
+    public static void SavePreferences()
     {
         using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(PreferencesKey + ProgramName))
         {
@@ -125,11 +125,11 @@ public static partial class AppConfig
     /// <summary>
     /// The name of booth index; below zero, the name of the main settings file.
     /// </summary>
-    public static string bmu(int index)
+    public static string GetBoothName(int index)
     {
         if (index >= 0 && index < boothFiles.Count)
         {
-            return ayr[index].Label;
+            return Booths[index].Label;
         }
         return Path.GetFileNameWithoutExtension(defaultSettingsFile ?? SettingsFilePath ?? string.Empty);
     }

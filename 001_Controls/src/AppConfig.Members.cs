@@ -102,7 +102,7 @@ public static partial class AppConfig
 		Text6, Text7, Text8, Text9, Text10, Text11, Text12, Text13, Text14, Text15, Text16, Text17, Text18,
 		Text19, Text20;
 	public static Color ThemeAltColor, ThemeColor;
-	public static List<AppConfig.ChoiceItem> ayr;
+	public static List<AppConfig.ChoiceItem> Booths;
 	public static List<string> Steps = new List<string>();
 	public static System.DateTime ReferenceDate;
 	public static System.Drawing.Bitmap bbq;
@@ -198,10 +198,10 @@ public static partial class AppConfig
 	public static SecondScreenDisplay Display3 = new SecondScreenDisplay(3);
 
 	// Options, setup wizard, activation and about
-	public static bool arx, aup, azk, bcu, bcy, QueueListOptionA, QueueListOptionB, QueueListOptionC, bdc, HistoryListOptionA, HistoryListOptionB, HistoryListOptionC, bdg, bdu, ActivityBSoundEnabled, beu, bge, bgg,
+	public static bool arx, aup, azk, bcu, bcy, QueueListOptionA, QueueListOptionB, QueueListOptionC, bdc, HistoryListOptionA, HistoryListOptionB, HistoryListOptionC, OptionsEdited, bdu, ActivityBSoundEnabled, beu, bge, bgg,
 		bin, bjg, bjh, bju, bjv, bjw, bkg, bkh, bki, bkj, bku, blb, blc, bld, bmb, bmc, bmf,
 		CheckForUpdatesOnStart, IsOnTheScene, ShowInstructions;
-	public static int ayu, ayy, bcq, bcr, bcs, bct, bdv, bma, SingleCameraIndex,
+	public static int BoothIndex, ayy, bcq, bcr, bcs, bct, bdv, bma, SingleCameraIndex,
 		ViewIndex, ZoomIndex;
 	public static long bis;
 	public static double asp, bbo, bbp, blz;

@@ -243,10 +243,10 @@ public sealed class SelectionForm : System.Windows.Forms.Form
 
 	private void FormLoad(object sender, EventArgs e)
 	{
-		this.listBooth.Items.Add(LocalizationHelper.GetString(30100) + " (" + AppConfig.bmu(AppConfig.ayt));
-		for (int i = 0; i < AppConfig.ayr.Count; i++)
+		this.listBooth.Items.Add(LocalizationHelper.GetString(30100) + " (" + AppConfig.GetBoothName(AppConfig.ayt));
+		for (int i = 0; i < AppConfig.Booths.Count; i++)
 		{
-			this.listBooth.Items.Add(AppConfig.ayr[i]);
+			this.listBooth.Items.Add(AppConfig.Booths[i]);
 		}
 		this.listBooth.SelectedIndex = 0;
 	}
@@ -254,13 +254,13 @@ public sealed class SelectionForm : System.Windows.Forms.Form
 	{
 		if (this.listBooth.SelectedIndex == 0)
 		{
-			AppConfig.ayu = -1;
+			AppConfig.BoothIndex = -1;
 		}
 		else
 		{
-			AppConfig.ayu = ((AppConfig.ChoiceItem)this.listBooth.SelectedItem).Index;
+			AppConfig.BoothIndex = ((AppConfig.ChoiceItem)this.listBooth.SelectedItem).Index;
 		}
-		AppConfig.fzi(AppConfig.ayu);
+		AppConfig.fzi(AppConfig.BoothIndex);
 		this.Chosen = true;
 		base.Close();
 	}

@@ -42,8 +42,8 @@ public sealed class NoticeForm : Form
 
 	private void closeButton_Click(object sender, EventArgs e)
 	{
-		// AppConfig.bod runs before Close so it still happens when the form is closing.
-		AppConfig.bod();
+		// AppConfig.SavePreferences runs before Close so it still happens when the form is closing.
+		AppConfig.SavePreferences();
 		Close();
 	}
 

@@ -223,13 +223,13 @@ public sealed partial class OptionsForm
 
         // Entry 0 is the default event, as in SelectionForm; the others are ChoiceItems.
         choiceCombo.Items.Clear();
-        choiceCombo.Items.Add(LocalizationHelper.GetString(30100) + " (" + AppConfig.bmu(AppConfig.ayt));
+        choiceCombo.Items.Add(LocalizationHelper.GetString(30100) + " (" + AppConfig.GetBoothName(AppConfig.ayt));
         choiceCombo.SelectedIndex = 0;
-        for (int i = 0; i < AppConfig.ayr.Count; i++)
+        for (int i = 0; i < AppConfig.Booths.Count; i++)
         {
-            object item = AppConfig.ayr[i];
+            object item = AppConfig.Booths[i];
             choiceCombo.Items.Add(item);
-            if (((AppConfig.ChoiceItem)item).Index == AppConfig.ayu)
+            if (((AppConfig.ChoiceItem)item).Index == AppConfig.BoothIndex)
             {
                 choiceCombo.SelectedIndex = i + 1;
             }
@@ -301,7 +301,7 @@ public sealed partial class OptionsForm
         }
     }
 
-    /// <summary>Writes the rows back into Steps; bdg is set only when that changes it.</summary>
+    /// <summary>Writes the rows back into Steps; OptionsEdited is set only when that changes it.</summary>
     private void StoreEntries()
     {
         entryGrid.EndEdit();
@@ -319,20 +319,20 @@ public sealed partial class OptionsForm
         {
             AppConfig.Steps.Clear();
             AppConfig.Steps.AddRange(entries);
-            AppConfig.bdg = true;
+            AppConfig.OptionsEdited = true;
         }
     }
 
     private void ControlClicked(object sender, EventArgs e)
     {
-        AppConfig.bdg = true;
+        AppConfig.OptionsEdited = true;
     }
 
     private void OkButtonClick(object sender, EventArgs e)
     {
         StoreEntries();
         AppConfig.SaveSettings();
-        AppConfig.bdg = false;
+        AppConfig.OptionsEdited = false;
         DialogResult = DialogResult.OK;
         Close();
     }
@@ -349,10 +349,10 @@ public sealed partial class OptionsForm
     /// </summary>
     private void OptionsFormClosing(object sender, FormClosingEventArgs e)
     {
-        if (DialogResult != DialogResult.OK && AppConfig.bdg)
+        if (DialogResult != DialogResult.OK && AppConfig.OptionsEdited)
         {
             AppConfig.LoadSettings();
-            AppConfig.bdg = false;
+            AppConfig.OptionsEdited = false;
         }
     }
 
@@ -464,7 +464,7 @@ public sealed partial class OptionsForm
     {
         AppConfig.ResetDefaults();
         ti();
-        AppConfig.bdg = true;
+        AppConfig.OptionsEdited = true;
     }
 
     // Element switches per screen: three rows, two columns, and two more below (MainWindow.StepRules.cs).
@@ -554,7 +554,7 @@ public sealed partial class OptionsForm
     {
         StoreEntries();
         AppConfig.SaveSettings();
-        AppConfig.bdg = false;
+        AppConfig.OptionsEdited = false;
         using (SaveFileDialog dialog = new SaveFileDialog())
         {
             dialog.FileName = Path.GetFileName(AppConfig.SettingsFilePath);
@@ -574,7 +574,7 @@ public sealed partial class OptionsForm
         }
         AppConfig.LoadSettings();
         ti();
-        AppConfig.bdg = true;
+        AppConfig.OptionsEdited = true;
     }
 
     private void ZoomSmallChanged(object sender, EventArgs e)
@@ -1019,7 +1019,7 @@ public sealed partial class OptionsForm
             AppConfig.bbm = files;
             FillList(pluginList, files);
             formatNameLabel.Text = string.Join(", ", files.ConvertAll(Path.GetFileName));
-            AppConfig.bdg = true;
+            AppConfig.OptionsEdited = true;
         }
     }
 
@@ -1055,7 +1055,7 @@ public sealed partial class OptionsForm
             AppConfig.bbn = files;
             FillList(rowList, files);
             levelNameLabel.Text = string.Join(", ", files.ConvertAll(Path.GetFileName));
-            AppConfig.bdg = true;
+            AppConfig.OptionsEdited = true;
         }
     }
 
@@ -1091,7 +1091,7 @@ public sealed partial class OptionsForm
         {
             AppConfig.bkc = files[0];
             pluginNameLabel.Text = Path.GetFileName(files[0]);
-            AppConfig.bdg = true;
+            AppConfig.OptionsEdited = true;
         }
     }
 }

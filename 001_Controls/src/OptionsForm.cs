@@ -59,9 +59,9 @@ public sealed partial class OptionsForm : Form
             // stored path is that method's result.
             AppConfig.bmd = AppConfig.ResizeImageIfNeeded(dialog.SelectedFiles[0]);
             RefreshPreview();
-            // bdg is set only when the dialog is confirmed. Cancelling leaves both bmd and bdg
+            // OptionsEdited is set only when the dialog is confirmed. Cancelling leaves both bmd and OptionsEdited
             // unchanged.
-            AppConfig.bdg = true;
+            AppConfig.OptionsEdited = true;
         }
     }
 
@@ -294,7 +294,7 @@ public sealed partial class OptionsForm : Form
     private void ApplySelectedChoice(object sender, EventArgs e)
     {
         // The combo raises selection events while it is being filled. This guard keeps those
-        // events from changing AppConfig.ayu before the form is fully set up.
+        // events from changing AppConfig.BoothIndex before the form is fully set up.
         if (loaded)
         {
             AppConfig.SaveSettings();
@@ -302,17 +302,17 @@ public sealed partial class OptionsForm : Form
             // Index, which can differ from its position in the list.
             if (choiceCombo.SelectedIndex == 0)
             {
-                AppConfig.ayu = -1;
+                AppConfig.BoothIndex = -1;
             }
             else
             {
-                AppConfig.ayu = ((AppConfig.ChoiceItem)choiceCombo.SelectedItem).Index;
+                AppConfig.BoothIndex = ((AppConfig.ChoiceItem)choiceCombo.SelectedItem).Index;
             }
 
-            // AppConfig.SaveSettings() runs before ayu changes. fzi then receives the new value.
-            AppConfig.fzi(AppConfig.ayu);
+            // AppConfig.SaveSettings() runs before BoothIndex changes. fzi then receives the new value.
+            AppConfig.fzi(AppConfig.BoothIndex);
             ti();
-            AppConfig.bdg = true;
+            AppConfig.OptionsEdited = true;
         }
     }
 
@@ -372,7 +372,7 @@ public sealed partial class OptionsForm : Form
 
     private void MarkDirty(object sender, MouseEventArgs e)
     {
-        AppConfig.bdg = true;
+        AppConfig.OptionsEdited = true;
     }
 
     private void ValidateOnClick(object sender, EventArgs e)

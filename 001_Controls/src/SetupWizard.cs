@@ -900,8 +900,8 @@ public sealed class SetupWizard: Form
         // The screens are built before saving, so saved settings match what was built.
         AppConfig.BuildScreen(true);
         AppConfig.SaveSettings();
-        AppConfig.bdg = true;
-        AppConfig.bod();
+        AppConfig.OptionsEdited = true;
+        AppConfig.SavePreferences();
         AppConfig.fxf();
         string str2 = LocalizationHelper.GetString(383) + StringTable.Get(-2080723618);
         string str3 = !AppConfig.bku ? str2 + LocalizationHelper.GetString(385) : str2 + LocalizationHelper.GetString(384);
@@ -951,7 +951,7 @@ public sealed class SetupWizard: Form
     {
       // Releases the capture component on every close, whether by finish or by cancel.
       this.videoGrabber.Dispose();
-      AppConfig.bod();
+      AppConfig.SavePreferences();
     }
 
     private void ShadowCheck_CheckedChanged(object sender, EventArgs e)
@@ -1258,13 +1258,13 @@ public sealed class SetupWizard: Form
       this.eventChosen = true;
       this.chosenEventLabel.Text = LocalizationHelper.GetString(386) + StringTable.Get(-2080723596);
       // -1 means no specific item, so the label shows the general value with a separator instead.
-      if (AppConfig.ayu == -1)
+      if (AppConfig.BoothIndex == -1)
       {
         System.Windows.Forms.Label chosenLabel = this.chosenEventLabel;
-        chosenLabel.Text = chosenLabel.Text + LocalizationHelper.GetString(387) + StringTable.Get(-2080740316) + AppConfig.bmu(AppConfig.ayt);
+        chosenLabel.Text = chosenLabel.Text + LocalizationHelper.GetString(387) + StringTable.Get(-2080740316) + AppConfig.GetBoothName(AppConfig.ayt);
       }
       else
-        this.chosenEventLabel.Text += AppConfig.bmu(AppConfig.ayu);
+        this.chosenEventLabel.Text += AppConfig.GetBoothName(AppConfig.BoothIndex);
       this.eventNameLabel.Visible = true;
       this.layoutLabel1.Visible = true;
       this.eventNameTextBox.Visible = true;
