@@ -424,7 +424,7 @@ public static partial class AppConfig
         MaxPhotoPrints = 1;
         blz = 10.0;
         bma = 0;
-        bmd = string.Empty;
+        LogoFile = string.Empty;
         bmb = false;
         bmc = false;
         auk = 0;
@@ -1059,7 +1059,7 @@ public static partial class AppConfig
         LicenseFilePath = bkx;
         StoredImageFile1 = TempFolder + StringTable.Get(-2080733974);
         StoredImageFile2 = TempFolder + StringTable.Get(-2080733991);
-        azt = TempFolder + StringTable.Get(-2080734008);
+        WizardPreviewFile = TempFolder + StringTable.Get(-2080734008);
         azu = TempFolder + StringTable.Get(-2080734025);
         PrimaryReferenceFile = azq + StringTable.Get(-2080734035);
         SecondaryReferenceFile = azq + StringTable.Get(-2080734049);

@@ -1494,13 +1494,13 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// The logo (bmd) in the top right corner of the screen being built, when it exists.
+    /// The logo (LogoFile) in the top right corner of the screen being built, when it exists.
     /// </summary>
     private static void AddCommonElements()
     {
-        if (File.Exists(bmd))
+        if (File.Exists(LogoFile))
         {
-            Screens.AddPicture(ElementKind.Decoration, bmd, ScreenWidth - ButtonSize - 10 * ScaleFactor, 10 * ScaleFactor, ButtonSize, ButtonSize, false, 0);
+            Screens.AddPicture(ElementKind.Decoration, LogoFile, ScreenWidth - ButtonSize - 10 * ScaleFactor, 10 * ScaleFactor, ButtonSize, ButtonSize, false, 0);
         }
     }
 

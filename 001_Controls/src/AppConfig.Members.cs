@@ -205,7 +205,7 @@ public static partial class AppConfig
 		ViewIndex, ZoomIndex;
 	public static long bis;
 	public static double asp, bbo, bbp, blz;
-	public static string azt, LastBackgroundFolder, OverlaysFolder, bid, bjs, bjy, bkc, bmd;
+	public static string WizardPreviewFile, LastBackgroundFolder, OverlaysFolder, bid, WizardBackgroundFile, WizardPrintLayoutFile, bkc, LogoFile;
 	public static Color bjq, bjr;
 	// The program's own version, as the about box shows it.
 	public static System.Version Version = typeof(AppConfig).Assembly.GetName().Version;
@@ -304,10 +304,10 @@ public static partial class AppConfig
 	// The fonts the setup wizard offers: those installed.
 	public static List<string> ayn = new List<string>(System.Array.ConvertAll(System.Drawing.FontFamily.Families, f => f.Name));
 	// The wizard's font starts as the one its previews draw in for an unknown name (new Font's fallback).
-	public static string bjt = System.Drawing.FontFamily.GenericSansSerif.Name;
-	// The wizard's font choice writes bkd and bjt together (SetupWizard.cs:1009-1010); the picture
+	public static string WizardFontName = System.Drawing.FontFamily.GenericSansSerif.Name;
+	// The wizard's font choice writes bkd and WizardFontName together (SetupWizard.cs:1009-1010); the picture
 	// picker's badges read bkd (ImagePickerDialog.cs:170).
-	public static string bkd { get => bjt; set => bjt = value; }
+	public static string bkd { get => WizardFontName; set => WizardFontName = value; }
 	public static List<string> HistoryEntries = new List<string>();
 	public static List<string> LeftEntries = new List<string>();
 	public static List<string> QueueEntries = new List<string>();
@@ -585,9 +585,9 @@ public static partial class AppConfig
 	// With no terms file the kiosk's terms item shows the file DefaultTermsFile (TextEditorPanel.cs:249-256) and the
 	// settings form the terms text (CaptureSettingsForm.cs:425-428), which it writes back (Code.cs:262).
 	public static string TermsText { get => System.IO.File.Exists(DefaultTermsFile) ? System.IO.File.ReadAllText(DefaultTermsFile) : string.Empty; set { if (value != TermsText) System.IO.File.WriteAllText(DefaultTermsFile, value); } }
-	// The layout previews keep the picture azt when LoadBackground made it from the chosen background
-	// bjs (SetupWizard.cs:810-813), as the text and buttons previews show it; else the colour bjr.
-	public static bool bjx => System.IO.File.Exists(bjs);
+	// The layout previews keep the picture WizardPreviewFile when LoadBackground made it from the chosen background
+	// WizardBackgroundFile (SetupWizard.cs:810-813), as the text and buttons previews show it; else the colour bjr.
+	public static bool bjx => System.IO.File.Exists(WizardBackgroundFile);
 
 	// No settings key keeps the video length, so each start takes the wizard's default (SetupWizard.cs:211).
 	public static int bhv = 20;

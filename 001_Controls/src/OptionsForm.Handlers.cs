@@ -1083,7 +1083,7 @@ public sealed partial class OptionsForm
             AppConfig.bed = 3;
     }
 
-    /// <summary>Picks the background image kept in bkc, as the setup wizard picks bjs.</summary>
+    /// <summary>Picks the background image kept in bkc, as the setup wizard picks WizardBackgroundFile.</summary>
     private void PluginConfigButtonClick(object sender, EventArgs e)
     {
         List<string> files = PickImages(AppConfig.BackgroundsFolder, true);

@@ -38,9 +38,9 @@ public sealed partial class OptionsForm : Form
     {
         // If the logo file is missing, the preview is cleared and a single border is shown, so the
         // empty box is still visible on the form.
-        if (System.IO.File.Exists(AppConfig.bmd))
+        if (System.IO.File.Exists(AppConfig.LogoFile))
         {
-            logoBox.Image = AppConfig.LoadImage(AppConfig.bmd, true);
+            logoBox.Image = AppConfig.LoadImage(AppConfig.LogoFile, true);
             logoBox.BorderStyle = BorderStyle.None;
         }
         else
@@ -57,9 +57,9 @@ public sealed partial class OptionsForm : Form
         {
             // Only the first selected file is used, after it goes through ResizeImageIfNeeded. The
             // stored path is that method's result.
-            AppConfig.bmd = AppConfig.ResizeImageIfNeeded(dialog.SelectedFiles[0]);
+            AppConfig.LogoFile = AppConfig.ResizeImageIfNeeded(dialog.SelectedFiles[0]);
             RefreshPreview();
-            // OptionsEdited is set only when the dialog is confirmed. Cancelling leaves both bmd and OptionsEdited
+            // OptionsEdited is set only when the dialog is confirmed. Cancelling leaves both LogoFile and OptionsEdited
             // unchanged.
             AppConfig.OptionsEdited = true;
         }

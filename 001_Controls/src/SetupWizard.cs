@@ -201,9 +201,9 @@ public sealed class SetupWizard: Form
       this.LoadDevices();
       // If the remembered background file is missing, a default path is built from the localized
       // folder name.
-      if (!File.Exists(AppConfig.bjs))
-        AppConfig.bjs = AppConfig.BackgroundsFolder + LocalizationHelper.GetString(20019) + StringTable.Get(-2080645079);
-      AppConfig.bjy = string.Empty;
+      if (!File.Exists(AppConfig.WizardBackgroundFile))
+        AppConfig.WizardBackgroundFile = AppConfig.BackgroundsFolder + LocalizationHelper.GetString(20019) + StringTable.Get(-2080645079);
+      AppConfig.WizardPrintLayoutFile = string.Empty;
       // Default photo count, set both in AppConfig and in the text box so they start out matching.
       AppConfig.PhotoCount = 3;
       this.photoCountTextBox.Text = StringTable.Get(-2080718879);
@@ -219,7 +219,7 @@ public sealed class SetupWizard: Form
         {
           this.fontCombo.Items.Add((object) AppConfig.ayn[index]);
           // The saved font name is matched case-insensitively, so "Arial" selects "arial".
-          if (AppConfig.ayn[index].ToString().ToLower() == AppConfig.bjt.ToLower())
+          if (AppConfig.ayn[index].ToString().ToLower() == AppConfig.WizardFontName.ToLower())
             this.fontCombo.SelectedIndex = index;
         }
       }
@@ -531,7 +531,7 @@ public sealed class SetupWizard: Form
               this.ShowWarning(LocalizationHelper.GetString(321));
               return;
             }
-            if (AppConfig.bjy == string.Empty)
+            if (AppConfig.WizardPrintLayoutFile == string.Empty)
             {
               this.ShowWarning(LocalizationHelper.GetString(322));
               return;
@@ -656,10 +656,10 @@ public sealed class SetupWizard: Form
       int num = (int) (80f / AppConfig.bgu);
       string str1 = LocalizationHelper.GetString(380);
       string str2 = LocalizationHelper.GetString(381);
-      Font font = new Font(AppConfig.bjt, (float) num, FontStyle.Bold);
+      Font font = new Font(AppConfig.WizardFontName, (float) num, FontStyle.Bold);
       Size size1 = TextRenderer.MeasureText(str1, font);
       Size size2 = TextRenderer.MeasureText(str2, font);
-      this.layoutPicture1.Image = AppConfig.LoadImage(AppConfig.azt, true);
+      this.layoutPicture1.Image = AppConfig.LoadImage(AppConfig.WizardPreviewFile, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture1.Image))
       {
         // With the flag off, the loaded background is replaced by the plain background colour.
@@ -675,7 +675,7 @@ public sealed class SetupWizard: Form
           graphics.DrawString(str1 + str2, font, (Brush) new SolidBrush(Color.FromArgb(200, 0, 0, 0)), (float) (x2 + 20), 460f);
         graphics.DrawString(str1 + str2, font, (Brush) new SolidBrush(this.textColor), (float) x2, 450f);
       }
-      this.layoutPicture4.Image = AppConfig.LoadImage(AppConfig.azt, true);
+      this.layoutPicture4.Image = AppConfig.LoadImage(AppConfig.WizardPreviewFile, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture4.Image))
       {
         if (!AppConfig.bjx)
@@ -686,7 +686,7 @@ public sealed class SetupWizard: Form
           graphics.DrawString(str1 + str2, font, (Brush) new SolidBrush(Color.FromArgb(200, 0, 0, 0)), (float) (x3 + 20), 460f);
         graphics.DrawString(str1 + str2, font, (Brush) new SolidBrush(this.textColor), (float) x3, 450f);
       }
-      this.layoutPicture2.Image = AppConfig.LoadImage(AppConfig.azt, true);
+      this.layoutPicture2.Image = AppConfig.LoadImage(AppConfig.WizardPreviewFile, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture2.Image))
       {
         if (!AppConfig.bjx)
@@ -702,7 +702,7 @@ public sealed class SetupWizard: Form
         graphics.DrawString(str1, font, (Brush) new SolidBrush(this.textColor), 520f, 200f);
         graphics.DrawString(str2, font, (Brush) new SolidBrush(this.textColor), 520f, 300f);
       }
-      this.layoutPicture3.Image = AppConfig.LoadImage(AppConfig.azt, true);
+      this.layoutPicture3.Image = AppConfig.LoadImage(AppConfig.WizardPreviewFile, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture3.Image))
       {
         if (!AppConfig.bjx)
@@ -777,7 +777,7 @@ public sealed class SetupWizard: Form
       this.LoadBackground(this.textPreviewPicture);
       int num = (int) (80f / AppConfig.bgu);
       string text = LocalizationHelper.GetString(382);
-      Font font = new Font(AppConfig.bjt, (float) num, FontStyle.Bold);
+      Font font = new Font(AppConfig.WizardFontName, (float) num, FontStyle.Bold);
       using (Graphics graphics = Graphics.FromImage(this.textPreviewPicture.Image))
       {
         if (this.shadowCheck.Checked)
@@ -807,10 +807,10 @@ public sealed class SetupWizard: Form
     /// </summary>
     private void LoadBackground(PictureBox pb)
     {
-      if (!System.IO.File.Exists(AppConfig.bjs))
+      if (!System.IO.File.Exists(AppConfig.WizardBackgroundFile))
         return;
-      AppConfig.ResizeImage(AppConfig.bjs, AppConfig.azt, 1000, 666, ImageFormat.Jpeg, true, 100L, false);
-      pb.Image = AppConfig.LoadImage(AppConfig.azt, true);
+      AppConfig.ResizeImage(AppConfig.WizardBackgroundFile, AppConfig.WizardPreviewFile, 1000, 666, ImageFormat.Jpeg, true, 100L, false);
+      pb.Image = AppConfig.LoadImage(AppConfig.WizardPreviewFile, true);
       this.backgroundButton.Text = LocalizationHelper.GetString(333);
     }
 
@@ -887,7 +887,7 @@ public sealed class SetupWizard: Form
         AppConfig.bil = false;
         AppConfig.bim = false;
         AppConfig.EventName = this.eventNameTextBox.Text;
-        AppConfig.bkc = AppConfig.bjs;
+        AppConfig.bkc = AppConfig.WizardBackgroundFile;
         AppConfig.ThemeColor = AppConfig.bmp(this.textColor);
         AppConfig.bid = this.buttonFrameFile;
         AppConfig.CurrentLanguage = this.languageFolder;
@@ -921,7 +921,7 @@ public sealed class SetupWizard: Form
     /// </summary>
     private void ApplyBackgroundSettings()
     {
-      string[] strArray = AppConfig.bjs.Split('#');
+      string[] strArray = AppConfig.WizardBackgroundFile.Split('#');
       if (System.Linq.Enumerable.Count<string>((IEnumerable<string>) strArray) != 5)
         return;
       this.buttonFrameFile = AppConfig.FindMatchingFile(strArray[2]);
@@ -940,9 +940,9 @@ public sealed class SetupWizard: Form
         return;
       AppConfig.LastBackgroundFolder = picker.currentFolder;
       // Only the first selected file is used.
-      AppConfig.bjs = picker.SelectedFiles[0];
+      AppConfig.WizardBackgroundFile = picker.SelectedFiles[0];
       this.ApplyBackgroundSettings();
-      AppConfig.bkc = AppConfig.bjs;
+      AppConfig.bkc = AppConfig.WizardBackgroundFile;
       this.LoadBackground(this.backgroundPicture);
       this.backgroundChosenLabel.Show();
     }
@@ -1007,7 +1007,7 @@ public sealed class SetupWizard: Form
     private void FontCombo_SelectedIndexChanged(object sender, EventArgs e)
     {
       AppConfig.bkd = this.fontCombo.SelectedItem.ToString();
-      AppConfig.bjt = AppConfig.bkd;
+      AppConfig.WizardFontName = AppConfig.bkd;
       this.DrawTextPreview();
     }
 
@@ -1080,9 +1080,9 @@ public sealed class SetupWizard: Form
         ImagePickerDialog picker = new ImagePickerDialog(folder, false, folder, true, false, false, true, true, true, false, false, false, 1);
         if (!picker.IsConfirmed)
           return;
-        AppConfig.bjy = picker.SelectedFiles[0];
-        this.printLayoutPicture.Image = AppConfig.LoadImage(AppConfig.bjy, false);
-        string[] strArray = AppConfig.fxp(System.IO.File.ReadAllText(AppConfig.Left(AppConfig.bjy, AppConfig.bjy.Length - 4) + StringTable.Get(-2080720688)));
+        AppConfig.WizardPrintLayoutFile = picker.SelectedFiles[0];
+        this.printLayoutPicture.Image = AppConfig.LoadImage(AppConfig.WizardPrintLayoutFile, false);
+        string[] strArray = AppConfig.fxp(System.IO.File.ReadAllText(AppConfig.Left(AppConfig.WizardPrintLayoutFile, AppConfig.WizardPrintLayoutFile.Length - 4) + StringTable.Get(-2080720688)));
         // Field 0 divided by field 1 gives the aspect. When field 3 parses as true the layout is
         // rotated and the ratio is inverted. A field that fails to parse keeps the first ratio.
         double aspect = AppConfig.ParseDouble(strArray[0]) / AppConfig.ParseDouble(strArray[1]);
