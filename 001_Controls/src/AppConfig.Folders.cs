@@ -9,7 +9,7 @@ using System.Windows.Media.Imaging;
 public static partial class AppConfig
 {
     /// <summary>
-    /// Joins bbv[0] through bbv[8] with bbu between each pair and stores the result in Steps at index
+    /// Joins bbv[0] through bbv[8] with StepFieldSeparator between each pair and stores the result in Steps at index
     /// axf. bbv must hold at least nine entries, and that index must already exist in Steps.
     /// </summary>
     public static void BuildArgumentString()
@@ -17,7 +17,7 @@ public static partial class AppConfig
         Steps[axf] = bbv[0];
         for (int i = 1; i < 9; i++)
         {
-            Steps[axf] = Steps[axf] + bbu + bbv[i];
+            Steps[axf] = Steps[axf] + StepFieldSeparator + bbv[i];
         }
     }
 
@@ -394,17 +394,17 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// The result is truncated toward zero, not rounded. With bgu at 1.25, 7 becomes 8 (from 8.75),
+    /// The result is truncated toward zero, not rounded. With DpiScale at 1.25, 7 becomes 8 (from 8.75),
     /// and -7 becomes -8.
     /// </summary>
     public static int ScaleInt(int n)
     {
-        return (int)(n * bgu);
+        return (int)(n * DpiScale);
     }
 
     public static int ScaleDouble(double n)
     {
-        return (int)(n * bgu);
+        return (int)(n * DpiScale);
     }
 
     /// <summary>
@@ -502,16 +502,16 @@ public static partial class AppConfig
         HistoryListOptionA = true;
         HistoryListOptionB = true;
         HistoryListOptionC = true;
-        blb = false;
-        blc = false;
-        bld = false;
-        ble = false;
-        blf = false;
-        blg = 1;
-        blh = 1;
-        bli = 1;
-        blj = 1;
-        blk = 1;
+        ReviewAutoRepeatA = false;
+        ReviewAutoRepeatB = false;
+        ReviewAutoRepeatC = false;
+        ReviewAutoRepeatD = false;
+        ReviewAutoRepeatE = false;
+        ReviewRepeatCountA = 1;
+        ReviewRepeatCountB = 1;
+        ReviewRepeatCountC = 1;
+        ReviewRepeatCountD = 1;
+        ReviewRepeatCountE = 1;
         azk = false;
         azl = 4;
         // RepeatCounts ends up holding 1 to 10. RepeatCounts must already have at least ten slots.
@@ -859,9 +859,9 @@ public static partial class AppConfig
             avb.Add(LocalizationHelper.GetString(i));
         }
         bbq = new System.Drawing.Bitmap(1, 1);
-        // bgu is the screen DPI divided by 96, so at 120 DPI it is 1.25. ScaleInt and ScaleDouble
+        // DpiScale is the screen DPI divided by 96, so at 120 DPI it is 1.25. ScaleInt and ScaleDouble
         // depend on this value being set here.
-        bgu = System.Drawing.Graphics.FromImage(bbq).DpiX / 96f;
+        DpiScale = System.Drawing.Graphics.FromImage(bbq).DpiX / 96f;
         // The default paper size is set only when no margin was set yet. The US, Canada and Mexico
         // locale ids get 8.5 by 11 inches. Every other locale gets 8.3 by 11.7 inches.
         if (PrintJob.DefaultMarginX == 0.0)

@@ -1735,7 +1735,7 @@ public static partial class AppConfig
         {
             return;
         }
-        string[] fields = Steps[axf].Split(new[] { bbu }, StringSplitOptions.None);
+        string[] fields = Steps[axf].Split(new[] { StepFieldSeparator }, StringSplitOptions.None);
         bbv = new string[Math.Max(9, fields.Length)];
         for (int i = 0; i < bbv.Length; i++)
         {
@@ -1756,7 +1756,7 @@ public static partial class AppConfig
     {
         for (int i = 0; Steps != null && i < Steps.Count; i++)
         {
-            if (Steps[i].Split(new[] { bbu }, StringSplitOptions.None)[0] == name)
+            if (Steps[i].Split(new[] { StepFieldSeparator }, StringSplitOptions.None)[0] == name)
             {
                 return i;
             }

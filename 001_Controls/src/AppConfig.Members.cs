@@ -93,7 +93,7 @@ public static partial class AppConfig
 		Value26, Value27, Value28, Value29, Value30, Value31, Value32, Value33, Value34, Value35, Value36, Value37,
 		Value38, Value39, Value40, Value41, Value42, Value43, Value44, Value48, Value49,
 		Value50;
-	public static float bgu;
+	public static float DpiScale;
 	public static double arm, arn, ImageResolution, Number1, Number2, Number3, Number4;
 	public static string ass, ast, asu, asw, asx, ata, atb, avw, awp, ProgramName, TempFolder, aws, awt, awu, azn, azp, azq, StoredImageFile1,
 		StoredImageFile2, azu, PrimaryReferenceFile, SecondaryReferenceFile, ReferenceSizeFile, azy, azz, bab, bac, bad, ExtractFolder, baf, LastImageFolder, bal, bam, ban, bao, bap, baq, bar, ContentFolder,
@@ -123,7 +123,7 @@ public static partial class AppConfig
 		ActivityCReviewSkipped,
 		AdvancedToolsEnabled,
 		AskName, AutoStart, aza, azb, AskEmail, bbf, beq, ber, bes, bfn, bgj,
-		ActivityBSpeedEnabled, bgo, bgp, ActivityBTrimEnabled, bih, bim, bkm, bkn, TemplateAfterSticker, BlankBackground, ble, blf, CamerasEnabled, ChargeEnabled,
+		ActivityBSpeedEnabled, bgo, bgp, ActivityBTrimEnabled, bih, bim, bkm, bkn, TemplateAfterSticker, BlankBackground, ReviewAutoRepeatD, ReviewAutoRepeatE, CamerasEnabled, ChargeEnabled,
 		ClearOnReset, ConfirmCancel, ConvertEnabled,
 		ExitRequested, ExtraPageEnabled, ExtrasEnabled,
 		IncludeVideo, IsAddingItem, IsBatchMode, IsBusy, IsEditing,
@@ -138,7 +138,7 @@ public static partial class AppConfig
 		UseShadow, VideoAnswer;
 	public static int   AnswerCount, avj, avk, avl, avm, RetakeCount, axf, StepDepth, PrintQuality, ayz,
 		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, IdleSeconds, MaxPhotoMails, MaxMessageMails, MaxVideoMails, MaxPhotoPrints,
-		blg, blh, bli, blj, blk, CaptureIndex, CaptureSource, ChargeAmount, CurrentPage, DefaultCategory, DefaultStyle, ElapsedMinutes,
+		ReviewRepeatCountA, ReviewRepeatCountB, ReviewRepeatCountC, ReviewRepeatCountD, ReviewRepeatCountE, CaptureIndex, CaptureSource, ChargeAmount, CurrentPage, DefaultCategory, DefaultStyle, ElapsedMinutes,
 		EmailMode, ExitAction, FaceTriggerCount, FrameMode, ImageFormatIndex,
 		InactivityThreshold, LanguageIndex, LoopCounter,
 		PhotoSongMode, PhotoVideoMode, PlayCounter,
@@ -199,7 +199,7 @@ public static partial class AppConfig
 
 	// Options, setup wizard, activation and about
 	public static bool arx, aup, azk, bcu, bcy, QueueListOptionA, QueueListOptionB, QueueListOptionC, bdc, HistoryListOptionA, HistoryListOptionB, HistoryListOptionC, OptionsEdited, bdu, ActivityBSoundEnabled, beu, bge, bgg,
-		bin, bjg, bjh, bju, bjv, bjw, bkg, bkh, bki, bkj, bku, blb, blc, bld, bmb, bmc, bmf,
+		bin, bjg, bjh, bju, bjv, bjw, bkg, bkh, bki, bkj, bku, ReviewAutoRepeatA, ReviewAutoRepeatB, ReviewAutoRepeatC, bmb, bmc, bmf,
 		CheckForUpdatesOnStart, IsOnTheScene, ShowInstructions;
 	public static int BoothIndex, ayy, bcq, bcr, bcs, bct, bdv, bma, SingleCameraIndex,
 		ViewIndex, ZoomIndex;
@@ -216,7 +216,7 @@ public static partial class AppConfig
 
 	// Capture settings, camera, recording and photo effects
 	public static bool AltAudioLevelEnabled, AlwaysOnTop, atl, AudioLevelEnabled, AudioMonitor,
-		AudioRecord, AudioVolumeEnabled, bmj, CalibrationHidden,
+		AudioRecord, AudioVolumeEnabled, RelayHasFourChannels, CalibrationHidden,
 		ConfigAutoLoad, ConfigAutoSave, ConfirmStart, CountdownFlash,
 		CountdownSound, CriteriaEnabled, DebugMode, DisplayOption1, DisplayOption2,
 		DisplayOption3, EffectsOnPreview, EffectsOnPrint, EffectsOnVideo,
@@ -297,8 +297,8 @@ public static partial class AppConfig
 	public static int JpegQuality = 100;
 	// The program's field separator: the records that RegisterFile writes with Separator are split
 	// at '\u00FF' (CaptureSettingsForm.cs:598), as the stored choices are (AppConfig.LoadSettings.cs:947); the
-	// steps (bbu), tags and price lines (FieldSeparator) are written and split by the program too.
-	public static string bbu = "\u00FF";
+	// steps (StepFieldSeparator), tags and price lines (FieldSeparator) are written and split by the program too.
+	public static string StepFieldSeparator = "\u00FF";
 	public static string FieldSeparator = "\u00FF";
 	public static string Separator = "\u00FF";
 	// The fonts the setup wizard offers: those installed.
@@ -409,7 +409,7 @@ public static partial class AppConfig
 	public static bool HasVideoActions { get => big; set => big = value; }
 	public static bool HasPhotoActions { get => bii; set => bii = value; }
 	public static bool HasKaraokeActions { get => bil; set => bil = value; }
-	// Review screens: the wizard's option per activity (bkh..bkl as big..bil); its sub-answers blb..blf are read there.
+	// Review screens: the wizard's option per activity (bkh..bkl as big..bil); its sub-answers ReviewAutoRepeatA..ReviewAutoRepeatE are read there.
 	public static bool ActivityAReviewEnabled { get => bkh; set => bkh = value; }
 	public static bool VideoEffectEnabled { get => bkh; set => bkh = value; }
 	public static bool ActivityBReviewEnabled { get => bki; set => bki = value; }

@@ -45,7 +45,7 @@ public static class FtdiRelay
   {
     if (value)
     {
-      if (AppConfig.bmj)
+      if (AppConfig.RelayHasFourChannels)
       {
         // Sets or clears only this channel's bit and keeps the others, because the whole byte is
         // written at once.
@@ -54,7 +54,7 @@ public static class FtdiRelay
       }
       FtdiRelay.outputBuffer[0] |= (byte) FtdiRelay.eightChannelMasks[channel];
     }
-    else if (AppConfig.bmj)
+    else if (AppConfig.RelayHasFourChannels)
     {
       // 255 minus the mask is the bitwise inverse, e.g. 255 - 8 = 247 clears bit 3 only.
       FtdiRelay.outputBuffer[0] &= (byte) ((uint) byte.MaxValue - (uint) FtdiRelay.fourChannelMasks[channel]);
@@ -76,7 +76,7 @@ public static class FtdiRelay
     // byte goes to the unopened device, which refuses it.
     if (FtdiRelay.status != FTDI.FT_STATUS.FT_OK)
       return;
-    int num = !AppConfig.bmj ? 8 : 4;
+    int num = !AppConfig.RelayHasFourChannels ? 8 : 4;
     // A shorter string updates only its leading channels.
     if (value.Length < num)
       num = value.Length;
@@ -92,7 +92,7 @@ public static class FtdiRelay
       }
       else if (value[index] == 'T')
       {
-        if (AppConfig.bmj)
+        if (AppConfig.RelayHasFourChannels)
           FtdiRelay.SetChannel(index, ((int) FtdiRelay.outputBuffer[0] & FtdiRelay.fourChannelMasks[index]) == 0);
         else
           FtdiRelay.SetChannel(index, ((int) FtdiRelay.outputBuffer[0] & FtdiRelay.eightChannelMasks[index]) == 0);

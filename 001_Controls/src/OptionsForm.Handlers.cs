@@ -158,16 +158,16 @@ public sealed partial class OptionsForm
         minimizeCheck.Checked = AppConfig.bkj;
         autoRefreshCheck.Checked = AppConfig.bkk;
         compressCheck.Checked = AppConfig.bkl;
-        wrapCheck.Checked = AppConfig.blb;
-        sortCheck.Checked = AppConfig.blc;
-        trayCheck.Checked = AppConfig.bld;
-        purgeCheck.Checked = AppConfig.ble;
-        autoCompleteCheck.Checked = AppConfig.blf;
-        lifeBox.Text = AppConfig.blg.ToString();
-        ageBox.Text = AppConfig.blh.ToString();
-        sizeBox.Text = AppConfig.bli.ToString();
-        fileCountBox.Text = AppConfig.blj.ToString();
-        separatorTextBox.Text = AppConfig.blk.ToString();
+        wrapCheck.Checked = AppConfig.ReviewAutoRepeatA;
+        sortCheck.Checked = AppConfig.ReviewAutoRepeatB;
+        trayCheck.Checked = AppConfig.ReviewAutoRepeatC;
+        purgeCheck.Checked = AppConfig.ReviewAutoRepeatD;
+        autoCompleteCheck.Checked = AppConfig.ReviewAutoRepeatE;
+        lifeBox.Text = AppConfig.ReviewRepeatCountA.ToString();
+        ageBox.Text = AppConfig.ReviewRepeatCountB.ToString();
+        sizeBox.Text = AppConfig.ReviewRepeatCountC.ToString();
+        fileCountBox.Text = AppConfig.ReviewRepeatCountD.ToString();
+        separatorTextBox.Text = AppConfig.ReviewRepeatCountE.ToString();
 
         beqCheck.Checked = AppConfig.beq;
         birBox.Text = AppConfig.MaxVideoMails.ToString();
@@ -279,7 +279,7 @@ public sealed partial class OptionsForm
     }
 
     /// <summary>
-    /// Shows the entries of Steps, one row each: an entry's fields are joined by bbu in column order
+    /// Shows the entries of Steps, one row each: an entry's fields are joined by StepFieldSeparator in column order
     /// (BuildArgumentString), the fields the kiosk reads as bbv[0] to bbv[8].
     /// </summary>
     private void LoadEntries()
@@ -287,7 +287,7 @@ public sealed partial class OptionsForm
         entryGrid.Rows.Clear();
         foreach (string entry in AppConfig.Steps)
         {
-            string[] fields = entry.Split(new string[] { AppConfig.bbu.ToString() }, StringSplitOptions.None);
+            string[] fields = entry.Split(new string[] { AppConfig.StepFieldSeparator.ToString() }, StringSplitOptions.None);
             int row = entryGrid.Rows.Add();
             for (int i = 0; i < fields.Length && i < entryGrid.ColumnCount; i++)
             {
@@ -313,7 +313,7 @@ public sealed partial class OptionsForm
             {
                 fields[i] = Convert.ToString(row.Cells[i].Value);
             }
-            entries.Add(string.Join(AppConfig.bbu.ToString(), fields));
+            entries.Add(string.Join(AppConfig.StepFieldSeparator.ToString(), fields));
         }
         if (string.Join("\n", entries) != string.Join("\n", AppConfig.Steps))
         {
@@ -679,52 +679,52 @@ public sealed partial class OptionsForm
 
     private void WrapChanged(object sender, EventArgs e)
     {
-        AppConfig.blb = ti(wrapCheck, 1);
+        AppConfig.ReviewAutoRepeatA = ti(wrapCheck, 1);
     }
 
     private void SortChanged(object sender, EventArgs e)
     {
-        AppConfig.blc = ti(sortCheck, 1);
+        AppConfig.ReviewAutoRepeatB = ti(sortCheck, 1);
     }
 
     private void TrayChanged(object sender, EventArgs e)
     {
-        AppConfig.bld = ti(trayCheck, 1);
+        AppConfig.ReviewAutoRepeatC = ti(trayCheck, 1);
     }
 
     private void PurgeChanged(object sender, EventArgs e)
     {
-        AppConfig.ble = ti(purgeCheck, 1);
+        AppConfig.ReviewAutoRepeatD = ti(purgeCheck, 1);
     }
 
     private void AutoCompleteChanged(object sender, EventArgs e)
     {
-        AppConfig.blf = ti(autoCompleteCheck, 1);
+        AppConfig.ReviewAutoRepeatE = ti(autoCompleteCheck, 1);
     }
 
     private void LifeBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.blg = AppConfig.bmp(lifeBox, 1, 99);
+        AppConfig.ReviewRepeatCountA = AppConfig.bmp(lifeBox, 1, 99);
     }
 
     private void AgeBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.blh = AppConfig.bmp(ageBox, 1, 99);
+        AppConfig.ReviewRepeatCountB = AppConfig.bmp(ageBox, 1, 99);
     }
 
     private void SizeBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.bli = AppConfig.bmp(sizeBox, 1, 99);
+        AppConfig.ReviewRepeatCountC = AppConfig.bmp(sizeBox, 1, 99);
     }
 
     private void FileCountBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.blj = AppConfig.bmp(fileCountBox, 1, 99);
+        AppConfig.ReviewRepeatCountD = AppConfig.bmp(fileCountBox, 1, 99);
     }
 
     private void SeparatorTextBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.blk = AppConfig.bmp(separatorTextBox, 1, 99);
+        AppConfig.ReviewRepeatCountE = AppConfig.bmp(separatorTextBox, 1, 99);
     }
 
     // Each group's three radios choose 1 to 3 of ben, beo and bep (MainWindow.StepRules.cs, .7.cs).

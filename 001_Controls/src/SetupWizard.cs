@@ -653,7 +653,7 @@ public sealed class SetupWizard: Form
     {
       // The font size is divided by the AppConfig scale so text keeps its size relative to the
       // canvas.
-      int num = (int) (80f / AppConfig.bgu);
+      int num = (int) (80f / AppConfig.DpiScale);
       string str1 = LocalizationHelper.GetString(380);
       string str2 = LocalizationHelper.GetString(381);
       Font font = new Font(AppConfig.WizardFontName, (float) num, FontStyle.Bold);
@@ -775,7 +775,7 @@ public sealed class SetupWizard: Form
     private void DrawTextPreview()
     {
       this.LoadBackground(this.textPreviewPicture);
-      int num = (int) (80f / AppConfig.bgu);
+      int num = (int) (80f / AppConfig.DpiScale);
       string text = LocalizationHelper.GetString(382);
       Font font = new Font(AppConfig.WizardFontName, (float) num, FontStyle.Bold);
       using (Graphics graphics = Graphics.FromImage(this.textPreviewPicture.Image))
@@ -879,9 +879,9 @@ public sealed class SetupWizard: Form
         AppConfig.bkh = this.videoOptionYesRadio.Checked;
         AppConfig.bki = this.photoOptionYesRadio.Checked;
         AppConfig.bkj = this.extraOptionYesRadio.Checked;
-        AppConfig.blb = this.videoSubYesRadio.Checked;
-        AppConfig.blc = this.photoSubYesRadio.Checked;
-        AppConfig.bld = this.extraSubYesRadio.Checked;
+        AppConfig.ReviewAutoRepeatA = this.videoSubYesRadio.Checked;
+        AppConfig.ReviewAutoRepeatB = this.photoSubYesRadio.Checked;
+        AppConfig.ReviewAutoRepeatC = this.extraSubYesRadio.Checked;
         AppConfig.bgo = this.confirmYesRadio.Checked;
         AppConfig.ActivityEEnabled = false;
         AppConfig.bil = false;

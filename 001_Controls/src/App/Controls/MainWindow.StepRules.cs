@@ -680,7 +680,7 @@ namespace App.Controls
 					// count + 1, the step advances by itself and none of the Redo, Keep or
 					// watermark elements is hidden. The same pattern is used in the mode blocks
 					// below.
-					if (AppConfig.blb && AppConfig.RetakeCount != (AppConfig.blg + 1))
+					if (AppConfig.ReviewAutoRepeatA && AppConfig.RetakeCount != (AppConfig.ReviewRepeatCountA + 1))
 					{
 						autoAdvance = true;
 					}
@@ -699,7 +699,7 @@ namespace App.Controls
 				}
 				else if (CurrentMode == StringTable.Get(-2080724658))
 				{
-					if (AppConfig.blf && AppConfig.RetakeCount != (AppConfig.blk + 1))
+					if (AppConfig.ReviewAutoRepeatE && AppConfig.RetakeCount != (AppConfig.ReviewRepeatCountE + 1))
 					{
 						autoAdvance = true;
 					}
@@ -718,7 +718,7 @@ namespace App.Controls
 				}
 				else if (CurrentMode == StringTable.Get(-2080724616))
 				{
-					if (AppConfig.blc && AppConfig.RetakeCount != (AppConfig.blh + 1))
+					if (AppConfig.ReviewAutoRepeatB && AppConfig.RetakeCount != (AppConfig.ReviewRepeatCountB + 1))
 					{
 						autoAdvance = true;
 					}
@@ -753,7 +753,7 @@ namespace App.Controls
 						}
 					}
 
-					if (AppConfig.bld && AppConfig.RetakeCount != (AppConfig.bli + 1))
+					if (AppConfig.ReviewAutoRepeatC && AppConfig.RetakeCount != (AppConfig.ReviewRepeatCountC + 1))
 					{
 						autoAdvance = true;
 					}
@@ -786,7 +786,7 @@ namespace App.Controls
 						}
 					}
 
-					if (AppConfig.ble && AppConfig.RetakeCount != (AppConfig.blj + 1))
+					if (AppConfig.ReviewAutoRepeatD && AppConfig.RetakeCount != (AppConfig.ReviewRepeatCountD + 1))
 					{
 						autoAdvance = true;
 					}
