@@ -731,7 +731,7 @@ public static partial class AppConfig
     /// </summary>
     public static string SaveImageCopy(string sourceFileName)
     {
-        string fileOut = fxe();
+        string fileOut = NewTempPath();
         System.Drawing.Imaging.ImageFormat format = System.Drawing.Imaging.ImageFormat.Jpeg;
         if (bfg)
         {
@@ -762,7 +762,7 @@ public static partial class AppConfig
         }
         else
         {
-            bmp(System.Drawing.Image.FromFile(sourceFileName), fileOut, format, JpegQuality);
+            SaveImageAs(System.Drawing.Image.FromFile(sourceFileName), fileOut, format, JpegQuality);
         }
         return fileOut;
     }

@@ -1001,7 +1001,7 @@ public static partial class AppConfig
                         else if (int.TryParse(str_split[0], out int textId) && textId > 0)
                         {
                             // A caption typed over built-in text textId (SaveSettings).
-                            TextOverrides[FindTextOverrideIndex(textId)].Text = fye(str_split[1]);
+                            TextOverrides[FindTextOverrideIndex(textId)].Text = UnescapeLineBreaks(str_split[1]);
                         }
                         else
                         {

@@ -330,7 +330,7 @@ public static partial class AppConfig
             W(-2080753926, ReportMailer.SenderAddress);
             W(-2080753938, ReportMailer.SenderPassword);
             W(-2080753982, ReportMailer.AlternateRecipient);
-            W(-2080753998, fya(ReportMailer.BulkRecipients));
+            W(-2080753998, EscapeLineBreaks(ReportMailer.BulkRecipients));
             W(-2080754010, ReportMailer.RetryCount);
             W(-2080754047, ReportMailer.IntervalMinutes);
             W(-2080755334, ReportMailer.AttachLogFile);
@@ -417,7 +417,7 @@ public static partial class AppConfig
             foreach (string pay in paySettings) W(-2080756262, pay);
             for (int i = 0; i < ActionCodes.Count; i++) W(-2080763975, (int)ActionCodes[i] + "\u00ff" + ActionLabels[i]);
             // The texts typed over built-in ones (TextOverrides), each on a line under its text id.
-            foreach (TextOverride text in TextOverrides.Where(t => t.Text != string.Empty)) writer.WriteLine(text.Id + separator + fya(text.Text));
+            foreach (TextOverride text in TextOverrides.Where(t => t.Text != string.Empty)) writer.WriteLine(text.Id + separator + EscapeLineBreaks(text.Text));
             W(-2080763991, StatusManager.RetryCount);
             W(-2080764032, StatusManager.PollIntervalMs);
             W(-2080764300, StatusManager.PipeTimeoutSeconds);
@@ -493,12 +493,12 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// Normalises a recipient list saved with fya: its line breaks turned back (fye), entries split
+    /// Normalises a recipient list saved with EscapeLineBreaks: its line breaks turned back (UnescapeLineBreaks), entries split
     /// at ';' or ',', trimmed, empty ones dropped, joined again with ';'.
     /// </summary>
     private static string ParseRecipients(string text)
     {
-        return string.Join(";", fye(text).Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(r => r.Trim()).Where(r => r != string.Empty));
+        return string.Join(";", UnescapeLineBreaks(text).Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(r => r.Trim()).Where(r => r != string.Empty));
     }
 
     /// <summary>
@@ -724,14 +724,14 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// Line breaks as the literal \n used on one-line attributes; fye turns them back.
+    /// Line breaks as the literal \n used on one-line attributes; UnescapeLineBreaks turns them back.
     /// </summary>
-    public static string fya(string text)
+    public static string EscapeLineBreaks(string text)
     {
         return (text ?? string.Empty).Replace("\r\n", "\n").Replace("\n", @"\n");
     }
 
-    public static string fye(string text)
+    public static string UnescapeLineBreaks(string text)
     {
         return (text ?? string.Empty).Replace(@"\n", Environment.NewLine);
     }
@@ -747,7 +747,7 @@ public static partial class AppConfig
         {
             text = ActionLabels[index];
         }
-        return fye(text);
+        return UnescapeLineBreaks(text);
     }
 
     public static bool IsValidEmail(string text)
@@ -943,13 +943,13 @@ public static partial class AppConfig
     /// <summary>
     /// A new unique path in the temporary folder (TempFolder), without extension.
     /// </summary>
-    public static string fxe()
+    public static string NewTempPath()
     {
         Directory.CreateDirectory(TempFolder);
         return TempFolder + Guid.NewGuid().ToString("N");
     }
 
-    public static string CreateTempFile() => fxe() + ".tmp";
+    public static string CreateTempFile() => NewTempPath() + ".tmp";
 
     /// <summary>
     /// Free space on the folder's drive in decimal gigabytes; 0 when the drive cannot be read.
@@ -1056,7 +1056,7 @@ public static partial class AppConfig
     /// <summary>
     /// Saves an image in format; JPEG files get the given quality (0 to 100).
     /// </summary>
-    public static void bmp(System.Drawing.Image image, string target, ImageFormat format, long quality)
+    public static void SaveImageAs(System.Drawing.Image image, string target, ImageFormat format, long quality)
     {
         ImageCodecInfo codec = ImageCodecInfo.GetImageEncoders().FirstOrDefault(c => c.FormatID == format.Guid);
         if (format.Guid == ImageFormat.Jpeg.Guid && codec != null)
@@ -1101,7 +1101,7 @@ public static partial class AppConfig
                     graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
                     graphics.DrawImage(image, 0, 0, bitmap.Width, bitmap.Height);
                 }
-                bmp(bitmap, target, format ?? image.RawFormat, quality);
+                SaveImageAs(bitmap, target, format ?? image.RawFormat, quality);
             }
         }
     }
@@ -1119,7 +1119,7 @@ public static partial class AppConfig
         {
             ImageFormat format = jpeg ? ImageFormat.Jpeg : image.RawFormat;
             image.RotateFlip(angle == 90 ? System.Drawing.RotateFlipType.Rotate90FlipNone : angle == 180 ? System.Drawing.RotateFlipType.Rotate180FlipNone : angle == 270 ? System.Drawing.RotateFlipType.Rotate270FlipNone : System.Drawing.RotateFlipType.RotateNoneFlipNone);
-            bmp(image, target, format, quality);
+            SaveImageAs(image, target, format, quality);
         }
     }
 
@@ -1158,7 +1158,7 @@ public static partial class AppConfig
                 }
                 InkOverlay.Paint(graphics, image.Width, image.Height);
             }
-            bmp(image, target, ImageFormat.Jpeg, 100L);
+            SaveImageAs(image, target, ImageFormat.Jpeg, 100L);
         }
     }
 
@@ -1193,12 +1193,12 @@ public static partial class AppConfig
         return System.Drawing.Icon.ExtractAssociatedIcon(Application.ExecutablePath).ToBitmap();
     }
 
-    public static System.Drawing.Color bmp(System.Windows.Media.Color color)
+    public static System.Drawing.Color ToDrawingColor(System.Windows.Media.Color color)
     {
         return System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B);
     }
 
-    public static System.Windows.Media.Color bmp(System.Drawing.Color color)
+    public static System.Windows.Media.Color ToMediaColor(System.Drawing.Color color)
     {
         return System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
     }
@@ -1319,7 +1319,7 @@ public static partial class AppConfig
     /// The whole number typed in box, kept between minimum and maximum; text that is no number
     /// gives minimum.
     /// </summary>
-    public static int bmp(TextBox box, int minimum, int maximum)
+    public static int ReadClampedInt(TextBox box, int minimum, int maximum)
     {
         int value;
         if (!int.TryParse(box.Text.Trim(), out value))
@@ -1870,7 +1870,7 @@ public static partial class AppConfig
             {
                 string key = Left(line, index).ToLower();
                 Values[key] = Right(line, index + 1);
-                Translations.Add(new Translation { Key = key, Value = fye(Values[key]), DefaultValue = Values[key] });
+                Translations.Add(new Translation { Key = key, Value = UnescapeLineBreaks(Values[key]), DefaultValue = Values[key] });
             }
         }
     }
@@ -1884,7 +1884,7 @@ public static partial class AppConfig
         if (Translations.Count > 0 && ConfigDirectory != string.Empty)
         {
             Directory.CreateDirectory(ConfigDirectory);
-            File.WriteAllLines(ConfigDirectory + "\\Language.txt", Translations.Select(t => t.Key + "=" + fya(t.Value)));
+            File.WriteAllLines(ConfigDirectory + "\\Language.txt", Translations.Select(t => t.Key + "=" + EscapeLineBreaks(t.Value)));
         }
     }
 

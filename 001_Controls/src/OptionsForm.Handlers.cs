@@ -393,12 +393,12 @@ public sealed partial class OptionsForm
 
     private void IntervalTextBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.PhotoCount = AppConfig.bmp(intervalTextBox, 1, 10);
+        AppConfig.PhotoCount = AppConfig.ReadClampedInt(intervalTextBox, 1, 10);
     }
 
     private void TimeoutTextBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.bhv = AppConfig.bmp(timeoutTextBox, 5, 9999);
+        AppConfig.bhv = AppConfig.ReadClampedInt(timeoutTextBox, 5, 9999);
     }
 
     private void RotateChanged(object sender, EventArgs e)
@@ -426,7 +426,7 @@ public sealed partial class OptionsForm
 
     private void PortTextBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.azg = AppConfig.bmp(portTextBox, 1, 10);
+        AppConfig.azg = AppConfig.ReadClampedInt(portTextBox, 1, 10);
     }
 
     private void PortTextBoxKeyUp(object sender, KeyEventArgs e)
@@ -704,27 +704,27 @@ public sealed partial class OptionsForm
 
     private void LifeBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.ReviewRepeatCountA = AppConfig.bmp(lifeBox, 1, 99);
+        AppConfig.ReviewRepeatCountA = AppConfig.ReadClampedInt(lifeBox, 1, 99);
     }
 
     private void AgeBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.ReviewRepeatCountB = AppConfig.bmp(ageBox, 1, 99);
+        AppConfig.ReviewRepeatCountB = AppConfig.ReadClampedInt(ageBox, 1, 99);
     }
 
     private void SizeBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.ReviewRepeatCountC = AppConfig.bmp(sizeBox, 1, 99);
+        AppConfig.ReviewRepeatCountC = AppConfig.ReadClampedInt(sizeBox, 1, 99);
     }
 
     private void FileCountBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.ReviewRepeatCountD = AppConfig.bmp(fileCountBox, 1, 99);
+        AppConfig.ReviewRepeatCountD = AppConfig.ReadClampedInt(fileCountBox, 1, 99);
     }
 
     private void SeparatorTextBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.ReviewRepeatCountE = AppConfig.bmp(separatorTextBox, 1, 99);
+        AppConfig.ReviewRepeatCountE = AppConfig.ReadClampedInt(separatorTextBox, 1, 99);
     }
 
     // Each group's three radios choose 1 to 3 of ben, beo and bep (MainWindow.StepRules.cs, .7.cs).
@@ -904,10 +904,10 @@ public sealed partial class OptionsForm
         if (e.RowIndex >= 0 && (e.ColumnIndex == valueColumn.Index || e.ColumnIndex == nameColumn.Index))
         {
             DataGridViewCell cell = entryGrid.Rows[e.RowIndex].Cells[e.ColumnIndex];
-            string text = AppConfig.fya(Convert.ToString(cell.Value));
+            string text = AppConfig.EscapeLineBreaks(Convert.ToString(cell.Value));
             if (AppConfig.ShowInputDialog(cell.OwningColumn.HeaderText, cell.OwningColumn.HeaderText, 32767, ref text) == DialogResult.OK)
             {
-                cell.Value = AppConfig.fye(text);
+                cell.Value = AppConfig.UnescapeLineBreaks(text);
                 StoreEntries();
             }
             return;

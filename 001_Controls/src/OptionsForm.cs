@@ -21,7 +21,7 @@ public sealed partial class OptionsForm : Form
 
     private void BdvChanged(object sender, EventArgs e)
     {
-        AppConfig.bdv = AppConfig.bmp(bdvBox, 1, 4);
+        AppConfig.bdv = AppConfig.ReadClampedInt(bdvBox, 1, 4);
     }
 
     private void FirstLabelClicked(object sender, EventArgs e)
@@ -67,7 +67,7 @@ public sealed partial class OptionsForm : Form
 
     private void BlzChanged(object sender, EventArgs e)
     {
-        AppConfig.blz = AppConfig.bmp(blzBox, 1, 100);
+        AppConfig.blz = AppConfig.ReadClampedInt(blzBox, 1, 100);
     }
 
     private void BmbChanged(object sender, EventArgs e)
@@ -82,27 +82,27 @@ public sealed partial class OptionsForm : Form
 
     private void BipChanged(object sender, EventArgs e)
     {
-        AppConfig.MaxPhotoMails = AppConfig.bmp(bipBox, 0, 99);
+        AppConfig.MaxPhotoMails = AppConfig.ReadClampedInt(bipBox, 0, 99);
     }
 
     private void BiqChanged(object sender, EventArgs e)
     {
-        AppConfig.MaxMessageMails = AppConfig.bmp(biqBox, 0, 99);
+        AppConfig.MaxMessageMails = AppConfig.ReadClampedInt(biqBox, 0, 99);
     }
 
     private void BirChanged(object sender, EventArgs e)
     {
-        AppConfig.MaxVideoMails = AppConfig.bmp(birBox, 0, 99);
+        AppConfig.MaxVideoMails = AppConfig.ReadClampedInt(birBox, 0, 99);
     }
 
     private void BisChanged(object sender, EventArgs e)
     {
-        AppConfig.bis = AppConfig.bmp(bisBox, 1, 99);
+        AppConfig.bis = AppConfig.ReadClampedInt(bisBox, 1, 99);
     }
 
     private void BitChanged(object sender, EventArgs e)
     {
-        AppConfig.MaxPhotoPrints = AppConfig.bmp(bitBox, 0, 99);
+        AppConfig.MaxPhotoPrints = AppConfig.ReadClampedInt(bitBox, 0, 99);
     }
 
     private void BgjChanged(object sender, EventArgs e)
@@ -127,7 +127,7 @@ public sealed partial class OptionsForm : Form
 
     private void AzlChanged(object sender, EventArgs e)
     {
-        AppConfig.azl = AppConfig.bmp(azlBox, 1, 10);
+        AppConfig.azl = AppConfig.ReadClampedInt(azlBox, 1, 10);
         tn();
     }
 
@@ -194,17 +194,17 @@ public sealed partial class OptionsForm : Form
 
     private void BcqChanged(object sender, EventArgs e)
     {
-        AppConfig.bcq = AppConfig.bmp(bcqBox, 1, 4);
+        AppConfig.bcq = AppConfig.ReadClampedInt(bcqBox, 1, 4);
     }
 
     private void BcrChanged(object sender, EventArgs e)
     {
-        AppConfig.bcr = AppConfig.bmp((bcrBox), 1, 4);
+        AppConfig.bcr = AppConfig.ReadClampedInt((bcrBox), 1, 4);
     }
 
     private void BcsChanged(object sender, EventArgs e)
     {
-        AppConfig.bcs = AppConfig.bmp((bcsBox), 1, 4);
+        AppConfig.bcs = AppConfig.ReadClampedInt((bcsBox), 1, 4);
     }
 
     private void BczChanged(object sender, EventArgs e)
@@ -271,7 +271,7 @@ public sealed partial class OptionsForm : Form
 
     private void BctChanged(object sender, EventArgs e)
     {
-        AppConfig.bct = AppConfig.bmp(bctBox, 1, 4);
+        AppConfig.bct = AppConfig.ReadClampedInt(bctBox, 1, 4);
     }
 
     private void BetChanged(object sender, EventArgs e)
@@ -344,7 +344,7 @@ public sealed partial class OptionsForm : Form
 
     private void BhwChanged(object sender, EventArgs e)
     {
-        AppConfig.IdleSeconds = AppConfig.bmp(bhwBox, 1, 9999);
+        AppConfig.IdleSeconds = AppConfig.ReadClampedInt(bhwBox, 1, 9999);
     }
 
     private void ArxChanged(object sender, EventArgs e)

@@ -210,7 +210,7 @@ public sealed class SetupWizard: Form
       // Default video length, also mirrored into the text box.
       AppConfig.bhv = 20;
       this.videoLengthTextBox.Text = StringTable.Get(-2080654122);
-      this.textColorPanel.BackColor = AppConfig.bmp(AppConfig.bjq);
+      this.textColorPanel.BackColor = AppConfig.ToDrawingColor(AppConfig.bjq);
       // Any failure while listing fonts is swallowed, leaving the combo partly filled with no font
       // selected.
       try
@@ -664,7 +664,7 @@ public sealed class SetupWizard: Form
       {
         // With the flag off, the loaded background is replaced by the plain background colour.
         if (!AppConfig.bjx)
-          graphics.Clear(AppConfig.bmp(AppConfig.bjr));
+          graphics.Clear(AppConfig.ToDrawingColor(AppConfig.bjr));
         this.DrawSampleImage(graphics, 300, 50, 400, 300);
         // Centres both strings on one line. With a combined width of 400 px, x = (1000 - 400) / 2
         // = 300.
@@ -679,7 +679,7 @@ public sealed class SetupWizard: Form
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture4.Image))
       {
         if (!AppConfig.bjx)
-          graphics.Clear(AppConfig.bmp(AppConfig.bjr));
+          graphics.Clear(AppConfig.ToDrawingColor(AppConfig.bjr));
         this.DrawSampleImage(graphics, 0, 0, 1000, 666);
         int x3 = (1000 - size1.Width - size2.Width) / 2;
         if (this.shadowCheck.Checked)
@@ -690,7 +690,7 @@ public sealed class SetupWizard: Form
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture2.Image))
       {
         if (!AppConfig.bjx)
-          graphics.Clear(AppConfig.bmp(AppConfig.bjr));
+          graphics.Clear(AppConfig.ToDrawingColor(AppConfig.bjr));
         // Picture on the left, two text lines on the right. The shadow offset here is 20 px right
         // and 10 px down.
         this.DrawSampleImage(graphics, 50, 180, 400, 300);
@@ -706,7 +706,7 @@ public sealed class SetupWizard: Form
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture3.Image))
       {
         if (!AppConfig.bjx)
-          graphics.Clear(AppConfig.bmp(AppConfig.bjr));
+          graphics.Clear(AppConfig.ToDrawingColor(AppConfig.bjr));
         this.DrawSampleImage(graphics, 520, 180, 400, 300);
         if (this.shadowCheck.Checked)
         {
@@ -782,7 +782,7 @@ public sealed class SetupWizard: Form
       {
         if (this.shadowCheck.Checked)
           graphics.DrawString(text, font, (Brush) new SolidBrush(Color.FromArgb(200, 0, 0, 0)), 20f, 210f);
-        graphics.DrawString(text, font, (Brush) new SolidBrush(AppConfig.bmp(AppConfig.bjq)), 10f, 200f);
+        graphics.DrawString(text, font, (Brush) new SolidBrush(AppConfig.ToDrawingColor(AppConfig.bjq)), 10f, 200f);
       }
     }
 
@@ -888,7 +888,7 @@ public sealed class SetupWizard: Form
         AppConfig.bim = false;
         AppConfig.EventName = this.eventNameTextBox.Text;
         AppConfig.bkc = AppConfig.WizardBackgroundFile;
-        AppConfig.ThemeColor = AppConfig.bmp(this.textColor);
+        AppConfig.ThemeColor = AppConfig.ToMediaColor(this.textColor);
         AppConfig.bid = this.buttonFrameFile;
         AppConfig.CurrentLanguage = this.languageFolder;
         // Convert.ToInt32 throws on text that is not a number, such as an empty box.
@@ -927,7 +927,7 @@ public sealed class SetupWizard: Form
       this.buttonFrameFile = AppConfig.FindMatchingFile(strArray[2]);
       // Color.FromName returns a zero-ARGB colour for an unknown name rather than throwing.
       this.textColor = System.Drawing.Color.FromName(strArray[1]);
-      AppConfig.bjq = AppConfig.bmp(this.textColor);
+      AppConfig.bjq = AppConfig.ToMediaColor(this.textColor);
       this.textColorPanel.BackColor = this.textColor;
       this.languageFolder = LocalizationHelper.ResolveLanguageId(strArray[3]);
       this.languageCombo.Text = this.languageFolder;
@@ -990,14 +990,14 @@ public sealed class SetupWizard: Form
       if (c == 0)
       {
         this.textColor = colorDialog.Color;
-        AppConfig.ThemeColor = AppConfig.bmp(this.textColor);
+        AppConfig.ThemeColor = AppConfig.ToMediaColor(this.textColor);
         AppConfig.bjq = AppConfig.ThemeColor;
         this.textColorPanel.BackColor = this.textColor;
         this.DrawTextPreview();
       }
       else
       {
-        AppConfig.bjr = AppConfig.bmp(colorDialog.Color);
+        AppConfig.bjr = AppConfig.ToMediaColor(colorDialog.Color);
         this.LoadBackground(this.backgroundPicture);
       }
     }
@@ -1116,7 +1116,7 @@ public sealed class SetupWizard: Form
     /// <summary>
     /// Copies use the bounds 1 and 10 and are kept in the form until finish.
     /// </summary>
-    private void CopiesTextBox_Leave(object sender, EventArgs e) => this.printCopies = AppConfig.bmp(this.copiesTextBox, 1, 10);
+    private void CopiesTextBox_Leave(object sender, EventArgs e) => this.printCopies = AppConfig.ReadClampedInt(this.copiesTextBox, 1, 10);
 
     private void PrinterCombo_SelectedIndexChanged(object sender, EventArgs e)
     {
@@ -1130,9 +1130,9 @@ public sealed class SetupWizard: Form
     /// <summary>
     /// Video length uses the bounds 5 and 9999, which fit the four-character limit of the box.
     /// </summary>
-    private void VideoLengthTextBox_Leave(object sender, EventArgs e) => AppConfig.bhv = AppConfig.bmp(this.videoLengthTextBox, 5, 9999);
+    private void VideoLengthTextBox_Leave(object sender, EventArgs e) => AppConfig.bhv = AppConfig.ReadClampedInt(this.videoLengthTextBox, 5, 9999);
 
-    private void PhotoCountTextBox_Leave(object sender, EventArgs e) => AppConfig.PhotoCount = AppConfig.bmp(this.photoCountTextBox, 1, 10);
+    private void PhotoCountTextBox_Leave(object sender, EventArgs e) => AppConfig.PhotoCount = AppConfig.ReadClampedInt(this.photoCountTextBox, 1, 10);
 
     private void ShowPrintOptions(bool v)
     {

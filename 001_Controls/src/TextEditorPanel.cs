@@ -277,7 +277,7 @@ public class TextEditorPanel : BaseItem
 		stringBuilder.AppendLine(base.DescribeState());
 		stringBuilder.AppendLine(StringTable.Get(-2080738417) + ResourceIndex);
 		stringBuilder.AppendLine(StringTable.Get(-2080738689) + UseOffset.ToString());
-		stringBuilder.AppendLine(StringTable.Get(-2080738822) + AppConfig.fya(GetValue()));
+		stringBuilder.AppendLine(StringTable.Get(-2080738822) + AppConfig.EscapeLineBreaks(GetValue()));
 		stringBuilder.AppendLine(DescribeText());
 		return stringBuilder.ToString();
 	}
@@ -299,7 +299,7 @@ public class TextEditorPanel : BaseItem
 		{
 			// The text attribute is applied at once, so the index and offset attributes must come
 			// first to take effect.
-			SetValue(AppConfig.fye(value));
+			SetValue(AppConfig.UnescapeLineBreaks(value));
 			return;
 		}
 		// TryTextAttribute gets the name before the base class and stops the chain when it returns true.

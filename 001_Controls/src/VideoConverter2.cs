@@ -128,7 +128,7 @@ public sealed class VideoConverter2
  /// </summary>
  private static void RemuxFile(object sender, DoWorkEventArgs e)
  {
-  string path = AppConfig.fxe() + Path.GetExtension(mediaFilePath);
+  string path = AppConfig.NewTempPath() + Path.GetExtension(mediaFilePath);
   FFMpegConverter fFMpegConverter = new FFMpegConverter();
   fFMpegConverter.FFMpegToolPath = AppConfig.azq;
   fFMpegConverter.ConvertMedia(new[]

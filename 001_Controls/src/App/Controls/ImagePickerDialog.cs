@@ -126,7 +126,7 @@ namespace App.Controls
 			}
 			SelectedFiles.Clear();
 			singleSelection = singleSelect;
-			tempThumbnailPath = AppConfig.fxe();
+			tempThumbnailPath = AppConfig.NewTempPath();
 			StartFolder = startFolder;
 			// currentFolder is lowercased because FolderPaths holds lowercased paths and the
 			// selection match below uses an exact comparison.
