@@ -449,15 +449,15 @@ public static partial class AppConfig
         bgm = false;
         bgn = string.Empty;
         axs = 0;
-        azg = 4;
-        aza = false;
-        azb = false;
+        MenuScreenItemCount = 4;
+        AskUserName = false;
+        AskUserId = false;
         AskEmail = false;
         NameRequired = true;
         IdRequired = true;
         ValidateEmail = true;
         bgo = true;
-        bgp = true;
+        BackgroundChangeAllowed = true;
         ActivityBTrimEnabled = false;
         ActivityBSpeedEnabled = false;
         ayk = true;
@@ -513,7 +513,7 @@ public static partial class AppConfig
         ReviewRepeatCountD = 1;
         ReviewRepeatCountE = 1;
         azk = false;
-        azl = 4;
+        AfterPrintItemCount = 4;
         // RepeatCounts ends up holding 1 to 10. RepeatCounts must already have at least ten slots.
         for (int i = 0; i < 10; i++)
         {

@@ -740,7 +740,7 @@ public static partial class AppConfig
     /// The text an element bound to code shows: its own text with literal \n as line breaks, or,
     /// when that is empty, the label stored for the code among the action choices.
     /// </summary>
-    public static string bmp(string text, ActionCode code)
+    public static string GetActionText(string text, ActionCode code)
     {
         int index = ActionCodes.IndexOf(code);
         if (string.IsNullOrEmpty(text) && index > -1 && index < ActionLabels.Count)
@@ -1432,7 +1432,7 @@ public static partial class AppConfig
     /// </summary>
     public static System.Windows.Size MeasureLabel(int id, bool useOffset, ActionCode code, double size, bool bold)
     {
-        return MeasureText(bmp(bmt(useOffset ? id + ayy : id), code), size, bold);
+        return MeasureText(GetActionText(bmt(useOffset ? id + ayy : id), code), size, bold);
     }
 
     /// <summary>
@@ -1781,11 +1781,11 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// True when the identity screen asks for anything (name, phone or e-mail: aza, azb, AskEmail).
+    /// True when the identity screen asks for anything (name, phone or e-mail: AskUserName, AskUserId, AskEmail).
     /// </summary>
     public static bool AskId()
     {
-        return aza || azb || AskEmail;
+        return AskUserName || AskUserId || AskEmail;
     }
 
     /// <summary>
@@ -1877,7 +1877,7 @@ public static partial class AppConfig
 
     /// <summary>
     /// Writes the edited Translations back to ConfigDirectory\Language.txt as key=value lines,
-    /// their line breaks as the literal \n that bmp turns back.
+    /// their line breaks as the literal \n that GetActionText turns back.
     /// </summary>
     public static void SaveLanguage()
     {

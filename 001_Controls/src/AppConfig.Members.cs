@@ -122,8 +122,8 @@ public static partial class AppConfig
 		ActivityBFilterEnabled, ActivityBPropsEnabled,
 		ActivityCReviewSkipped,
 		AdvancedToolsEnabled,
-		AskName, AutoStart, aza, azb, AskEmail, bbf, beq, ber, bes, bfn, bgj,
-		ActivityBSpeedEnabled, bgo, bgp, ActivityBTrimEnabled, bih, bim, bkm, bkn, TemplateAfterSticker, BlankBackground, ReviewAutoRepeatD, ReviewAutoRepeatE, CamerasEnabled, ChargeEnabled,
+		AskName, AutoStart, AskUserName, AskUserId, AskEmail, bbf, beq, ber, bes, bfn, bgj,
+		ActivityBSpeedEnabled, bgo, BackgroundChangeAllowed, ActivityBTrimEnabled, bih, bim, bkm, bkn, TemplateAfterSticker, BlankBackground, ReviewAutoRepeatD, ReviewAutoRepeatE, CamerasEnabled, ChargeEnabled,
 		ClearOnReset, ConfirmCancel, ConvertEnabled,
 		ExitRequested, ExtraPageEnabled, ExtrasEnabled,
 		IncludeVideo, IsAddingItem, IsBatchMode, IsBusy, IsEditing,
@@ -137,7 +137,7 @@ public static partial class AppConfig
 		UseMediaTimeout2, UseMediaTimeout3, UseMediaTimeout4, UseMediaTimeout5, UseMediaTimeout6, UsePreCapture,
 		UseShadow, VideoAnswer;
 	public static int   AnswerCount, avj, avk, avl, avm, RetakeCount, axf, StepDepth, PrintQuality, ayz,
-		azg, azl, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, bha, IdleSeconds, MaxPhotoMails, MaxMessageMails, MaxVideoMails, MaxPhotoPrints,
+		MenuScreenItemCount, AfterPrintItemCount, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, VideoConversionMode, IdleSeconds, MaxPhotoMails, MaxMessageMails, MaxVideoMails, MaxPhotoPrints,
 		ReviewRepeatCountA, ReviewRepeatCountB, ReviewRepeatCountC, ReviewRepeatCountD, ReviewRepeatCountE, CaptureIndex, CaptureSource, ChargeAmount, CurrentPage, DefaultCategory, DefaultStyle, ElapsedMinutes,
 		EmailMode, ExitAction, FaceTriggerCount, FrameMode, ImageFormatIndex,
 		InactivityThreshold, LanguageIndex, LoopCounter,
@@ -250,7 +250,7 @@ public static partial class AppConfig
 	public static System.Drawing.Image OverlayImage, ScreenImage;
 
 	// Items, dialogs and other windows
-	public static bool aym, bbe, bbg, bbi, bbk, bbt, RightListOptionA, RightListOptionB, RightListOptionC, bkq, bme, CanUse_Grabber, HoldPlayback,
+	public static bool aym, bbe, bbg, bbi, bbk, bbt, RightListOptionA, RightListOptionB, RightListOptionC, bkq, InvisibleButtons, CanUse_Grabber, HoldPlayback,
 		IgnoreUpdate, IsConfigInvalid, IsErrorWindowVisible, IsPaused, IsShuttingDown, IsTextInputActive,
 		KeySoundEnabled, ModDoingEvent, NoExternalAudio, PrintFrame, slide_DefaultAudioSameAsSlide, SuspendLoading,
 		UseBackgroundThreads, UseCustomMediaFolder, UseModernLayout;
@@ -453,10 +453,10 @@ public static partial class AppConfig
 	// Print mode 1 goes to -2080724703 after the photo (GetStatusText bgi == 1) and after mail.
 	public static int PrintMode { get => bgi; set => bgi = value; }
 	public static int ActivityBCaptureMode { get => bgi; set => bgi = value; }
-	// The screen -2080724733 after a print: the options' azk, loaded with its item count azl beside bgj and MaxPhotoPrints.
+	// The screen -2080724733 after a print: the options' azk, loaded with its item count AfterPrintItemCount beside bgj and MaxPhotoPrints.
 	public static bool ConfirmPayment { get => azk; set => azk = value; }
 	public static bool ActivityBPreviewEnabled { get => azk; set => azk = value; }
-	// Mode 1 ends at -2080723072: the options' 3-way axs, loaded and reset with that screen's count azg.
+	// Mode 1 ends at -2080723072: the options' 3-way axs, loaded and reset with that screen's count MenuScreenItemCount.
 	public static int IdentityMode { get => axs; set => axs = value; }
 	public static int Edition { get => axs; set => axs = value; }
 	// Photos taken: GetStatusText takes more while CaptureIndex < PhotoCount; SaveOutput counts them in CaptureIndex.
@@ -678,7 +678,7 @@ public static partial class AppConfig
 	// uses the capture library's player for the booth's recordings.
 	public static string bmi = string.Empty;
 	public static bool bkr = true;
-	public static bool bcl = true;
+	public static bool UseGrabberPlayer = true;
 
 	// The theme texts BuildScreen keeps on the wizard's build (reloading) are what Finish sets just
 	// before it (SetupWizard.cs:889-892): the event name, prefilled with text 134 (SetupWizard.cs:1271)

@@ -49,9 +49,9 @@ public sealed class ImageTile
 		Frame.RadiusY = 5.0;
 		Surface.Children.Add(Frame);
 		Surface.Children.Add(HitButton);
-		if (AppConfig.bme)
+		if (AppConfig.InvisibleButtons)
 		{
-			// With AppConfig.bme set the button is invisible but still takes clicks, so the Frame
+			// With AppConfig.InvisibleButtons set the button is invisible but still takes clicks, so the Frame
 			// fill shows as the tile face.
 			HitButton.Opacity = 0.0;
 		}
@@ -142,11 +142,11 @@ public sealed class ImageTile
 
 	public void SetFontSize(double size)
 	{
-		if (AppConfig.bme)
+		if (AppConfig.InvisibleButtons)
 		{
 			if (DisplayMode == 1)
 			{
-				// Under AppConfig.bme, mode 1 adds 12 and mode 3 adds 4, so 18 gives 30 or 22;
+				// Under AppConfig.InvisibleButtons, mode 1 adds 12 and mode 3 adds 4, so 18 gives 30 or 22;
 				// other modes use the size as given.
 				Caption.FontSize = size + 12.0;
 			}
@@ -189,7 +189,7 @@ public sealed class ImageTile
 
 	public void SetFillBrush(Brush brush)
 	{
-		if (AppConfig.bme)
+		if (AppConfig.InvisibleButtons)
 		{
 			Frame.Fill = brush;
 		}

@@ -73,11 +73,11 @@ public sealed partial class OptionsForm
         return box.Checked;
     }
 
-    /// <summary>Lists the first azl values of RepeatCounts.</summary>
+    /// <summary>Lists the first AfterPrintItemCount values of RepeatCounts.</summary>
     private void tn()
     {
         itemList.Items.Clear();
-        for (int i = 0; i < AppConfig.azl; i++)
+        for (int i = 0; i < AppConfig.AfterPrintItemCount; i++)
         {
             itemList.Items.Add(AppConfig.RepeatCounts[i]);
         }
@@ -103,7 +103,7 @@ public sealed partial class OptionsForm
         sizeLargeRadio.Checked = AppConfig.axs == 0;
         sizeMediumRadio.Checked = AppConfig.axs == 1;
         sizeSmallRadio.Checked = AppConfig.axs == 2;
-        portTextBox.Text = AppConfig.azg.ToString();
+        portTextBox.Text = AppConfig.MenuScreenItemCount.ToString();
         FillList(pluginList, AppConfig.bbm);
         FillList(rowList, AppConfig.bbn);
 
@@ -111,8 +111,8 @@ public sealed partial class OptionsForm
         bduCheck.Checked = AppConfig.bdu;
         bdvBox.Text = AppConfig.bdv.ToString();
         notifyCheck.Checked = AppConfig.bds;
-        startupCheck.Checked = AppConfig.aza;
-        secureCheck.Checked = AppConfig.azb;
+        startupCheck.Checked = AppConfig.AskUserName;
+        secureCheck.Checked = AppConfig.AskUserId;
         rememberCheck.Checked = AppConfig.AskEmail;
         mouseAccelCheck.Checked = AppConfig.NameRequired;
         mouseSmoothCheck.Checked = AppConfig.IdRequired;
@@ -193,12 +193,12 @@ public sealed partial class OptionsForm
         bgjCheck.Checked = AppConfig.bgj;
         bitBox.Text = AppConfig.MaxPhotoPrints.ToString();
         azkCheck.Checked = AppConfig.azk;
-        azlBox.Text = AppConfig.azl.ToString();
+        azlBox.Text = AppConfig.AfterPrintItemCount.ToString();
         tn();
         indexCheck.Checked = AppConfig.ActivityBTrimEnabled;
         tooltipCheck.Checked = AppConfig.ActivityBSpeedEnabled;
         previewCheck.Checked = AppConfig.bjg;
-        wordWrapCheck.Checked = AppConfig.bgp;
+        wordWrapCheck.Checked = AppConfig.BackgroundChangeAllowed;
 
         bcqBox.Text = AppConfig.bcq.ToString();
         bcrBox.Text = AppConfig.bcr.ToString();
@@ -218,7 +218,7 @@ public sealed partial class OptionsForm
         bdfCheck.Checked = AppConfig.HistoryListOptionC;
         bctBox.Text = AppConfig.bct.ToString();
         previewOnlyCheck.Checked = AppConfig.TemplateAfterSticker;
-        bmeCheck.Checked = AppConfig.bme;
+        bmeCheck.Checked = AppConfig.InvisibleButtons;
         logEnabledCheck.Checked = AppConfig.bea;
 
         // Entry 0 is the default event, as in SelectionForm; the others are ChoiceItems.
@@ -426,7 +426,7 @@ public sealed partial class OptionsForm
 
     private void PortTextBoxLeave(object sender, EventArgs e)
     {
-        AppConfig.azg = AppConfig.ReadClampedInt(portTextBox, 1, 10);
+        AppConfig.MenuScreenItemCount = AppConfig.ReadClampedInt(portTextBox, 1, 10);
     }
 
     private void PortTextBoxKeyUp(object sender, KeyEventArgs e)
@@ -470,12 +470,12 @@ public sealed partial class OptionsForm
     // Element switches per screen: three rows, two columns, and two more below (MainWindow.StepRules.cs).
     private void StartupChanged(object sender, EventArgs e)
     {
-        AppConfig.aza = startupCheck.Checked;
+        AppConfig.AskUserName = startupCheck.Checked;
     }
 
     private void SecureChanged(object sender, EventArgs e)
     {
-        AppConfig.azb = secureCheck.Checked;
+        AppConfig.AskUserId = secureCheck.Checked;
     }
 
     private void RememberChanged(object sender, EventArgs e)
@@ -815,7 +815,7 @@ public sealed partial class OptionsForm
 
     private void WordWrapChanged(object sender, EventArgs e)
     {
-        AppConfig.bgp = wordWrapCheck.Checked;
+        AppConfig.BackgroundChangeAllowed = wordWrapCheck.Checked;
     }
 
     // The row beside QueueListOptionA, QueueListOptionB and QueueListOptionC on the same page (ProjectorWindow.cs reads them together).

@@ -127,7 +127,7 @@ public sealed partial class OptionsForm : Form
 
     private void AzlChanged(object sender, EventArgs e)
     {
-        AppConfig.azl = AppConfig.ReadClampedInt(azlBox, 1, 10);
+        AppConfig.AfterPrintItemCount = AppConfig.ReadClampedInt(azlBox, 1, 10);
         tn();
     }
 
@@ -182,7 +182,7 @@ public sealed partial class OptionsForm : Form
     {
         if (e.KeyCode == Keys.Return)
         {
-            // Pressing Enter applies azl straight away, using the same path as the change event.
+            // Pressing Enter applies AfterPrintItemCount straight away, using the same path as the change event.
             AzlChanged(null, null);
         }
     }
@@ -329,7 +329,7 @@ public sealed partial class OptionsForm : Form
 
     private void BmeChanged(object sender, EventArgs e)
     {
-        AppConfig.bme = ti(bmeCheck, 3);
+        AppConfig.InvisibleButtons = ti(bmeCheck, 3);
     }
 
     private void BmfChanged(object sender, EventArgs e)

@@ -229,11 +229,11 @@ public class TextEditorPanel : BaseItem
 		{
 			if (UseOffset)
 			{
-				textArea.Text = AppConfig.bmp(AppConfig.bmt(ResourceIndex + AppConfig.ayy), GetAction());
+				textArea.Text = AppConfig.GetActionText(AppConfig.bmt(ResourceIndex + AppConfig.ayy), GetAction());
 			}
 			else
 			{
-				textArea.Text = AppConfig.bmp(AppConfig.bmt(ResourceIndex), GetAction());
+				textArea.Text = AppConfig.GetActionText(AppConfig.bmt(ResourceIndex), GetAction());
 			}
 		}
 		else if (ResourceIndex == -5)
@@ -265,7 +265,7 @@ public class TextEditorPanel : BaseItem
 			{
 				text = value;
 			}
-			textArea.Text = AppConfig.bmp(text, GetAction());
+			textArea.Text = AppConfig.GetActionText(text, GetAction());
 			storedText = text;
 		}
 		RefreshTextLayout();

@@ -38,7 +38,7 @@ public sealed class VideoPlayerForm : Form
 		FileInfo fileInfo = new FileInfo(MediaFilePath);
 		// Size is in decimal megabytes: 2,500,000 bytes gives 2.5 before formatting.
 		base.Text = LocalizationHelper.GetString(7021) + StringTable.Get(-2080723596) + MediaFilePath + StringTable.Get(-2080766605) + LocalizationHelper.GetString(7022) + StringTable.Get(-2080723596) + (Convert.ToDouble(fileInfo.Length) / 1000000.0).ToString(StringTable.Get(-2080641473)) + StringTable.Get(-2080641494);
-		if (AppConfig.bcl)
+		if (AppConfig.UseGrabberPlayer)
 		{
 			grabber.PlayerFileName = MediaFilePath;
 			grabber.AutoStartPlayer = true;
@@ -55,7 +55,7 @@ public sealed class VideoPlayerForm : Form
 		// Stop the timer first so that it no longer records the window position while the window
 		// closes.
 		positionTimer.Stop();
-		if (AppConfig.bcl)
+		if (AppConfig.UseGrabberPlayer)
 		{
 			grabber.ClosePlayer();
 			return;
@@ -66,7 +66,7 @@ public sealed class VideoPlayerForm : Form
 
 	private void VideoPlayerForm_Load(object sender, EventArgs e)
 	{
-		if (AppConfig.bcl)
+		if (AppConfig.UseGrabberPlayer)
 		{
 			grabber.SetDisplayAspectRatio(0, TAspectRatio.ar_Box);
 			grabber.Visible = true;
@@ -95,7 +95,7 @@ public sealed class VideoPlayerForm : Form
 		CloseMedia();
 		// The grabber is disposed only in grabber mode, and only after CloseMedia has closed its
 		// player.
-		if (AppConfig.bcl)
+		if (AppConfig.UseGrabberPlayer)
 		{
 			grabber.Dispose();
 		}
@@ -103,7 +103,7 @@ public sealed class VideoPlayerForm : Form
 
 	private void VideoPlayerForm_Resize(object sender, EventArgs e)
 	{
-		if (AppConfig.bcl)
+		if (AppConfig.UseGrabberPlayer)
 		{
 			grabber.Left = 0;
 			grabber.Top = 0;

@@ -75,7 +75,7 @@ public enum ElementKind
     // One role under the builder's name (AppConfig.BuildScreen) and the kiosk's (ApplyStepRules,
     // HandleCommand), by the order and count of the builder's calls and the readers' tests.
     // The form's and the message screen's label and box for the name, id and e-mail, hidden in
-    // turn by aza, azb, AskEmail (bkm, bkn), checked as name, id and e-mail and filled from UserName, UserId, UserEmail:
+    // turn by AskUserName, AskUserId, AskEmail (bkm, bkn), checked as name, id and e-mail and filled from UserName, UserId, UserEmail:
     NameLabel = Game_Button, NameInput = One_Line_Text, NameField = One_Line_Text,
     PhoneLabel = Game_Banner, PhoneInput = One_Line_Timer_Text, IdField = One_Line_Timer_Text,
     EmailLabel = Music_List, EmailInput = Multy_Line_Text, EmailField = Multy_Line_Text,
@@ -89,7 +89,7 @@ public enum ElementKind
     VideoIcon = Print_Layout, VideoText = Print_Number_Button, PhotoIcon = Balloon, PhotoText = Picture,
     MessageIcon = Balloon_Text, MessageText = Decoration, QuestionIcon = Decoration_Number,
     QuestionText = Frame, KaraokeIcon = Default, KaraokeText = Select_All, Caption = Frame_Button,
-    // The ten-entry menu's icon and text, counted against azg:
+    // The ten-entry menu's icon and text, counted against MenuScreenItemCount:
     MenuIcon = Photoworks_Size_Adjustment, MenuText = Canvas,
     // The sticker, frame and song grids, each its picker screen's page (currentPage):
     StickerPicker = Lasy_Eye_Check_Box, FramePicker = Lasy_Eye_Check_Box_Plus, KeyboardPanel = Lasy_Eye_Grid,

@@ -605,13 +605,13 @@ namespace App.Controls
 		private void ProcessFileConversion()
 		{
 			string outputFile = AppConfig.VideoFile;
-			if (AppConfig.bha == 1 || AppConfig.bha == 2)
+			if (AppConfig.VideoConversionMode == 1 || AppConfig.VideoConversionMode == 2)
 			{
 				if (VideoConverter2.EnsureFfmpegAvailable(0, true))
 				{
 					VideoConverter2 converter = new VideoConverter2();
 					string extension = StringTable.Get(-2080720075);
-					if (AppConfig.bha == 2)
+					if (AppConfig.VideoConversionMode == 2)
 					{
 						extension = StringTable.Get(-2080720065);
 					}
@@ -624,7 +624,7 @@ namespace App.Controls
 					}
 				}
 			}
-			else if (AppConfig.bha == 3 && VideoConverter2.EnsureFfmpegAvailable(1, true))
+			else if (AppConfig.VideoConversionMode == 3 && VideoConverter2.EnsureFfmpegAvailable(1, true))
 			{
 				string resizedFile = Path.GetDirectoryName(outputFile) + StringTable.Get(-2080723137) + Path.GetFileNameWithoutExtension(outputFile) + StringTable.Get(-2080725317);
 				int width = AppConfig.bfu;

@@ -307,20 +307,20 @@ namespace App.Controls
 				}
 
 				// Items past the configured count are hidden. sizeCount and placedCount count in
-				// element order, so the first azl (or azg) matching items stay visible. A count of
+				// element order, so the first AfterPrintItemCount (or MenuScreenItemCount) matching items stay visible. A count of
 				// 0 hides all of them.
 				if (CurrentMode == StringTable.Get(-2080724733))
 				{
 					if (itemType == global::ElementKind.Picture_Size_Adjustment)
 					{
 						sizeCount++;
-						if (sizeCount > AppConfig.azl)
+						if (sizeCount > AppConfig.AfterPrintItemCount)
 							VisibilityHelper.Hide(item);
 					}
 					else if (itemType == global::ElementKind.Placed_Picture)
 					{
 						placedCount++;
-						if (placedCount > AppConfig.azl)
+						if (placedCount > AppConfig.AfterPrintItemCount)
 							VisibilityHelper.Hide(item);
 					}
 				}
@@ -329,24 +329,24 @@ namespace App.Controls
 					if (itemType == global::ElementKind.Photoworks_Size_Adjustment)
 					{
 						sizeCount++;
-						if (sizeCount > AppConfig.azg)
+						if (sizeCount > AppConfig.MenuScreenItemCount)
 							VisibilityHelper.Hide(item);
 					}
 					else if (itemType == global::ElementKind.Canvas)
 					{
 						placedCount++;
-						if (placedCount > AppConfig.azg)
+						if (placedCount > AppConfig.MenuScreenItemCount)
 							VisibilityHelper.Hide(item);
 					}
 				}
 				else if (CurrentMode == StringTable.Get(-2080723027))
 				{
-					if (!AppConfig.aza)
+					if (!AppConfig.AskUserName)
 					{
 						if (itemType == global::ElementKind.Game_Button || itemType == global::ElementKind.One_Line_Text)
 							VisibilityHelper.Hide(item);
 					}
-					if (!AppConfig.azb)
+					if (!AppConfig.AskUserId)
 					{
 						if (itemType == global::ElementKind.Game_Banner || itemType == global::ElementKind.One_Line_Timer_Text)
 							VisibilityHelper.Hide(item);
@@ -879,7 +879,7 @@ namespace App.Controls
 				}
 				else if (CurrentMode == StringTable.Get(-2080724585))
 				{
-					if (!(AppConfig.fxl() && AppConfig.bgp))
+					if (!(AppConfig.fxl() && AppConfig.BackgroundChangeAllowed))
 					{
 						if (itemType == global::ElementKind.Go_Change_Background)
 							VisibilityHelper.Hide(item);
