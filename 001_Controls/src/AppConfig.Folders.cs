@@ -235,14 +235,14 @@ public static partial class AppConfig
     }
 
     /// <summary>
-    /// bjp is set to true when azn is the same as DefaultRecordingFolder, or when both are on the same drive root. It
+    /// RecordingFolderOnDefaultRoot is set to true when azn is the same as DefaultRecordingFolder, or when both are on the same drive root. It
     /// is never set back to false here, so a true value stays until some other code clears it.
     /// </summary>
     public static void UpdateRootMatch()
     {
         if (DefaultRecordingFolder == azn)
         {
-            bjp = true;
+            RecordingFolderOnDefaultRoot = true;
         }
         else
         {
@@ -256,7 +256,7 @@ public static partial class AppConfig
             DirectoryInfo cropDirectory = new DirectoryInfo(azn);
             if (rightDirectory.Root.ToString() == cropDirectory.Root.ToString())
             {
-                bjp = true;
+                RecordingFolderOnDefaultRoot = true;
             }
         }
     }
@@ -305,14 +305,14 @@ public static partial class AppConfig
 
     /// <summary>
     /// Returns 0 when a blocking check fails and an error has been shown, 1 when it is fine to go
-    /// on, and 2 when a device warning was raised and the user answered the prompt positively. bjh
-    /// is cleared first and set again only when the working folder can be written to but bjp is
+    /// on, and 2 when a device warning was raised and the user answered the prompt positively. RecordingFolderWarning
+    /// is cleared first and set again only when the working folder can be written to but RecordingFolderOnDefaultRoot is
     /// false.
     /// </summary>
     public static int PrepareRecording(bool checkAudio)
     {
-        bjh = false;
-        // bjp must be up to date before the folder check below reads it.
+        RecordingFolderWarning = false;
+        // RecordingFolderOnDefaultRoot must be up to date before the folder check below reads it.
         UpdateRootMatch();
         // The folder checks run only when axs is 0.
         if (axs == 0)
@@ -324,9 +324,9 @@ public static partial class AppConfig
             }
             if (CanWriteToFolder(GetWorkingFilePath()))
             {
-                if (!bjp)
+                if (!RecordingFolderOnDefaultRoot)
                 {
-                    bjh = true;
+                    RecordingFolderWarning = true;
                 }
             }
             else
@@ -1050,9 +1050,9 @@ public static partial class AppConfig
         bmt(bay);
         baz = bay + LocalizationHelper.GetString(20048) + StringTable.Get(-2080723137);
         bmt(baz);
-        bia = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + StringTable.Get(-2080723137) + ProgramName + StringTable.Get(-2080723137);
-        bmt(bia);
-        DefaultEventFile = bia + StringTable.Get(-2080734205);
+        UserDocumentsFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + StringTable.Get(-2080723137) + ProgramName + StringTable.Get(-2080723137);
+        bmt(UserDocumentsFolder);
+        DefaultEventFile = UserDocumentsFolder + StringTable.Get(-2080734205);
         bkx = azq + StringTable.Get(-2080733964);
         // The licence file sits in the settings folder; bkx is the one file there that nothing
         // else reads.

@@ -140,7 +140,7 @@ public static partial class AppConfig
     /// </summary>
     public static string fwl()
     {
-        return bia + DateTime.Now.ToString("yyyyMMdd_HHmmss", CultureInfo.InvariantCulture) + Path.GetExtension(DefaultEventFile);
+        return UserDocumentsFolder + DateTime.Now.ToString("yyyyMMdd_HHmmss", CultureInfo.InvariantCulture) + Path.GetExtension(DefaultEventFile);
     }
 
     /// <summary>

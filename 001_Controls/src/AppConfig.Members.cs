@@ -78,9 +78,9 @@ public static partial class AppConfig
 	public static List<string> ItemsD { get => HistoryEntries; set => HistoryEntries = value; }
 
 	// Start-up, folders, settings file and licence (AppConfig.2-4.cs, Program, ProcessGuard)
-	public static bool art, auto, auto_resize_image_part, auto_store_image_part, avd, awv, ayk, NameRequired, IdRequired,
+	public static bool LoadingFormShown, auto, auto_resize_image_part, auto_store_image_part, avd, awv, ayk, NameRequired, IdRequired,
 		ValidateEmail, bds, bdt, bea, bee, bfg, bgd, bgf, bgm, BrightnessEnabled, ContrastEnabled, HueEnabled, SaturationEnabled, ExposureEnabled, WhiteBalanceEnabled, GainEnabled, bhx, big, bii, ActivityDEnabled, ActivityEEnabled,
-		bil, bjp, bkk, bkl, bll, bls, blt, Flag1, Flag2, Flag3, Flag4, Flag5, Flag6, Flag7, Flag8, Flag9, Flag10,
+		bil, RecordingFolderOnDefaultRoot, bkk, bkl, bll, bls, blt, Flag1, Flag2, Flag3, Flag4, Flag5, Flag6, Flag7, Flag8, Flag9, Flag10,
 		Flag11, Flag12, Flag13, Flag14, Flag15, Flag16, Flag17, Flag18, Flag19, Flag20, Flag21, Flag22, Flag23,
 		Flag24, Flag25, Flag26, Flag27, Flag28, Flag29, Flag30, Flag31, Flag32, Flag33, Flag34, Flag35, Flag36,
 		Flag37, Flag38, Flag39, Flag40, Flag41, Flag42, Flag43, Flag44, Flag45, Flag46, Flag47, Flag48,
@@ -97,7 +97,7 @@ public static partial class AppConfig
 	public static double arm, arn, ImageResolution, Number1, Number2, Number3, Number4;
 	public static string ass, ast, asu, asw, asx, ata, atb, avw, awp, ProgramName, TempFolder, aws, awt, awu, azn, azp, azq, StoredImageFile1,
 		StoredImageFile2, azu, PrimaryReferenceFile, SecondaryReferenceFile, ReferenceSizeFile, azy, azz, bab, bac, bad, ExtractFolder, baf, LastImageFolder, bal, bam, ban, bao, bap, baq, bar, ContentFolder,
-		bat, ScreensFolder, bax, bay, baz, DefaultRecordingFolder, bbb, PhotoImagePath, bci, bcj, bia, DefaultEventFile, bie, bkx, bmg, ConfigDirectory,
+		bat, ScreensFolder, bax, bay, baz, DefaultRecordingFolder, bbb, PhotoImagePath, bci, bcj, UserDocumentsFolder, DefaultEventFile, bie, bkx, bmg, ConfigDirectory,
 		LicenseFilePath, ModeLabel, Text1, Text2, Text3, Text4, Text5,
 		Text6, Text7, Text8, Text9, Text10, Text11, Text12, Text13, Text14, Text15, Text16, Text17, Text18,
 		Text19, Text20;
@@ -199,14 +199,14 @@ public static partial class AppConfig
 
 	// Options, setup wizard, activation and about
 	public static bool arx, aup, azk, bcu, bcy, QueueListOptionA, QueueListOptionB, QueueListOptionC, bdc, HistoryListOptionA, HistoryListOptionB, HistoryListOptionC, OptionsEdited, bdu, ActivityBSoundEnabled, beu, bge, bgg,
-		bin, bjg, bjh, bju, bjv, bjw, bkg, bkh, bki, bkj, bku, ReviewAutoRepeatA, ReviewAutoRepeatB, ReviewAutoRepeatC, bmb, bmc, bmf,
+		bin, bjg, RecordingFolderWarning, bju, bjv, bjw, bkg, bkh, bki, bkj, bku, ReviewAutoRepeatA, ReviewAutoRepeatB, ReviewAutoRepeatC, bmb, bmc, bmf,
 		CheckForUpdatesOnStart, IsOnTheScene, ShowInstructions;
 	public static int BoothIndex, ayy, bcq, bcr, bcs, bct, bdv, bma, SingleCameraIndex,
 		ViewIndex, ZoomIndex;
 	public static long bis;
 	public static double asp, bbo, bbp, blz;
 	public static string WizardPreviewFile, LastBackgroundFolder, OverlaysFolder, bid, WizardBackgroundFile, WizardPrintLayoutFile, bkc, LogoFile;
-	public static Color bjq, bjr;
+	public static Color WizardTextColor, WizardBackgroundColor;
 	// The program's own version, as the about box shows it.
 	public static System.Version Version = typeof(AppConfig).Assembly.GetName().Version;
 	public static string[] EditionNames;
@@ -586,8 +586,8 @@ public static partial class AppConfig
 	// settings form the terms text (CaptureSettingsForm.cs:425-428), which it writes back (Code.cs:262).
 	public static string TermsText { get => System.IO.File.Exists(DefaultTermsFile) ? System.IO.File.ReadAllText(DefaultTermsFile) : string.Empty; set { if (value != TermsText) System.IO.File.WriteAllText(DefaultTermsFile, value); } }
 	// The layout previews keep the picture WizardPreviewFile when LoadBackground made it from the chosen background
-	// WizardBackgroundFile (SetupWizard.cs:810-813), as the text and buttons previews show it; else the colour bjr.
-	public static bool bjx => System.IO.File.Exists(WizardBackgroundFile);
+	// WizardBackgroundFile (SetupWizard.cs:810-813), as the text and buttons previews show it; else the colour WizardBackgroundColor.
+	public static bool WizardBackgroundExists => System.IO.File.Exists(WizardBackgroundFile);
 
 	// No settings key keeps the video length, so each start takes the wizard's default (SetupWizard.cs:211).
 	public static int bhv = 20;

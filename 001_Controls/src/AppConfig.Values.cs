@@ -124,12 +124,12 @@ public sealed class LoadingForm : System.Windows.Forms.Form
         }
         this.labelDisplay.Text = message + LocalizationHelper.GetString(19998);
         this.pictureLogo.Image = ImageResources.GetLogo();
-        AppConfig.art = true;
+        AppConfig.LoadingFormShown = true;
         ShowDialog();
     }
 	private void TimerTick(object sender, EventArgs e)
 	{
-		if (!AppConfig.art)
+		if (!AppConfig.LoadingFormShown)
 		{
 			timerClose.Stop();
 			Close();

@@ -15,7 +15,7 @@ public static partial class LocalizationHelper
 
     /// <summary>
     /// Unpacks the chosen language's archive (Language_N.zip in MultiLang) into ExtractFolder,
-    /// replacing older copies, then clears AppConfig.art so the loading form closes. It first waits
+    /// replacing older copies, then clears AppConfig.LoadingFormShown so the loading form closes. It first waits
     /// (at most ten seconds) for that form to raise the flag, so the form is never left open.
     /// </summary>
     public static void ExtractZipToTemp()
@@ -35,7 +35,7 @@ public static partial class LocalizationHelper
         {
             AppConfig.WriteLog(0, 1, archive + ": " + ex.Message);
         }
-        SpinWait.SpinUntil(() => AppConfig.art, 10000);
-        AppConfig.art = false;
+        SpinWait.SpinUntil(() => AppConfig.LoadingFormShown, 10000);
+        AppConfig.LoadingFormShown = false;
     }
 }

@@ -210,7 +210,7 @@ public sealed class SetupWizard: Form
       // Default video length, also mirrored into the text box.
       AppConfig.bhv = 20;
       this.videoLengthTextBox.Text = StringTable.Get(-2080654122);
-      this.textColorPanel.BackColor = AppConfig.ToDrawingColor(AppConfig.bjq);
+      this.textColorPanel.BackColor = AppConfig.ToDrawingColor(AppConfig.WizardTextColor);
       // Any failure while listing fonts is swallowed, leaving the combo partly filled with no font
       // selected.
       try
@@ -663,8 +663,8 @@ public sealed class SetupWizard: Form
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture1.Image))
       {
         // With the flag off, the loaded background is replaced by the plain background colour.
-        if (!AppConfig.bjx)
-          graphics.Clear(AppConfig.ToDrawingColor(AppConfig.bjr));
+        if (!AppConfig.WizardBackgroundExists)
+          graphics.Clear(AppConfig.ToDrawingColor(AppConfig.WizardBackgroundColor));
         this.DrawSampleImage(graphics, 300, 50, 400, 300);
         // Centres both strings on one line. With a combined width of 400 px, x = (1000 - 400) / 2
         // = 300.
@@ -678,8 +678,8 @@ public sealed class SetupWizard: Form
       this.layoutPicture4.Image = AppConfig.LoadImage(AppConfig.WizardPreviewFile, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture4.Image))
       {
-        if (!AppConfig.bjx)
-          graphics.Clear(AppConfig.ToDrawingColor(AppConfig.bjr));
+        if (!AppConfig.WizardBackgroundExists)
+          graphics.Clear(AppConfig.ToDrawingColor(AppConfig.WizardBackgroundColor));
         this.DrawSampleImage(graphics, 0, 0, 1000, 666);
         int x3 = (1000 - size1.Width - size2.Width) / 2;
         if (this.shadowCheck.Checked)
@@ -689,8 +689,8 @@ public sealed class SetupWizard: Form
       this.layoutPicture2.Image = AppConfig.LoadImage(AppConfig.WizardPreviewFile, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture2.Image))
       {
-        if (!AppConfig.bjx)
-          graphics.Clear(AppConfig.ToDrawingColor(AppConfig.bjr));
+        if (!AppConfig.WizardBackgroundExists)
+          graphics.Clear(AppConfig.ToDrawingColor(AppConfig.WizardBackgroundColor));
         // Picture on the left, two text lines on the right. The shadow offset here is 20 px right
         // and 10 px down.
         this.DrawSampleImage(graphics, 50, 180, 400, 300);
@@ -705,8 +705,8 @@ public sealed class SetupWizard: Form
       this.layoutPicture3.Image = AppConfig.LoadImage(AppConfig.WizardPreviewFile, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture3.Image))
       {
-        if (!AppConfig.bjx)
-          graphics.Clear(AppConfig.ToDrawingColor(AppConfig.bjr));
+        if (!AppConfig.WizardBackgroundExists)
+          graphics.Clear(AppConfig.ToDrawingColor(AppConfig.WizardBackgroundColor));
         this.DrawSampleImage(graphics, 520, 180, 400, 300);
         if (this.shadowCheck.Checked)
         {
@@ -782,7 +782,7 @@ public sealed class SetupWizard: Form
       {
         if (this.shadowCheck.Checked)
           graphics.DrawString(text, font, (Brush) new SolidBrush(Color.FromArgb(200, 0, 0, 0)), 20f, 210f);
-        graphics.DrawString(text, font, (Brush) new SolidBrush(AppConfig.ToDrawingColor(AppConfig.bjq)), 10f, 200f);
+        graphics.DrawString(text, font, (Brush) new SolidBrush(AppConfig.ToDrawingColor(AppConfig.WizardTextColor)), 10f, 200f);
       }
     }
 
@@ -821,13 +821,13 @@ public sealed class SetupWizard: Form
     private void FinishButton_Click(object sender, EventArgs e)
     {
       AppConfig.DefaultEventFile = AppConfig.fwl();
-      AppConfig.bjh = false;
+      AppConfig.RecordingFolderWarning = false;
       AppConfig.UpdateRootMatch();
       AppConfig.bmt(AppConfig.GetWorkingFilePath());
       if (AppConfig.CanWriteToFolder(AppConfig.GetWorkingFilePath()))
       {
-        if (!AppConfig.bjp)
-          AppConfig.bjh = true;
+        if (!AppConfig.RecordingFolderOnDefaultRoot)
+          AppConfig.RecordingFolderWarning = true;
       }
       else
       {
@@ -927,7 +927,7 @@ public sealed class SetupWizard: Form
       this.buttonFrameFile = AppConfig.FindMatchingFile(strArray[2]);
       // Color.FromName returns a zero-ARGB colour for an unknown name rather than throwing.
       this.textColor = System.Drawing.Color.FromName(strArray[1]);
-      AppConfig.bjq = AppConfig.ToMediaColor(this.textColor);
+      AppConfig.WizardTextColor = AppConfig.ToMediaColor(this.textColor);
       this.textColorPanel.BackColor = this.textColor;
       this.languageFolder = LocalizationHelper.ResolveLanguageId(strArray[3]);
       this.languageCombo.Text = this.languageFolder;
@@ -991,13 +991,13 @@ public sealed class SetupWizard: Form
       {
         this.textColor = colorDialog.Color;
         AppConfig.ThemeColor = AppConfig.ToMediaColor(this.textColor);
-        AppConfig.bjq = AppConfig.ThemeColor;
+        AppConfig.WizardTextColor = AppConfig.ThemeColor;
         this.textColorPanel.BackColor = this.textColor;
         this.DrawTextPreview();
       }
       else
       {
-        AppConfig.bjr = AppConfig.ToMediaColor(colorDialog.Color);
+        AppConfig.WizardBackgroundColor = AppConfig.ToMediaColor(colorDialog.Color);
         this.LoadBackground(this.backgroundPicture);
       }
     }

@@ -645,7 +645,7 @@ namespace App.Controls
 				}
 			}
 			AppConfig.RegisterFile(outputFile, 4);
-			if (AppConfig.bjh)
+			if (AppConfig.RecordingFolderWarning)
 			{
 				AppConfig.TryCopyFile(outputFile, AppConfig.GetWorkingFilePath() + Path.GetFileName(outputFile), true);
 			}
