@@ -244,7 +244,7 @@ public class TextEditorPanel : BaseItem
 		else if (ResourceIndex == -99)
 		{
 			string path = string.Empty;
-			// Index -99 reads AppConfig.bgn when that file exists, else AppConfig.avc; with neither,
+			// Index -99 reads AppConfig.bgn when that file exists, else AppConfig.DefaultTermsFile; with neither,
 			// the text is empty.
 			if (File.Exists(AppConfig.bgn))
 			{

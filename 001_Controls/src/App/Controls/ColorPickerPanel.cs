@@ -132,7 +132,7 @@ namespace App.Controls
 
         private void DragHandle_MouseUp(object sender, MouseButtonEventArgs e)
         {
-            // The final position is stored in AppConfig.bcb only when the drag ends. The
+            // The final position is stored in AppConfig.SideLayerPosition only when the drag ends. The
             // constructor reads it from there for later panels.
             AppConfig.SideLayerPosition.X = this.SavedLeft;
             AppConfig.SideLayerPosition.Y = this.SavedTop;
