@@ -77,7 +77,8 @@ public static partial class AppConfig
 	public static List<string> ItemsC { get => QueueEntries; set => QueueEntries = value; }
 	public static List<string> ItemsD { get => HistoryEntries; set => HistoryEntries = value; }
 
-	// Start-up, folders, settings file and licence (AppConfig.2-4.cs, Program, ProcessGuard)
+	// Start-up, folders, settings file and licence (AppConfig.Folders.cs, AppConfig.LoadSettings.cs, AppConfig.Values.cs, Program, ProcessGuard)
+	// NameRequired, IdRequired, ValidateEmail: the form screen's name, id and e-mail checks.
 	public static bool LoadingFormShown, auto, auto_resize_image_part, auto_store_image_part, avd, awv, ayk, NameRequired, IdRequired,
 		ValidateEmail, bds, bdt, bea, bee, bfg, bgd, bgf, bgm, BrightnessEnabled, ContrastEnabled, HueEnabled, SaturationEnabled, ExposureEnabled, WhiteBalanceEnabled, GainEnabled, bhx, big, bii, ActivityDEnabled, ActivityEEnabled,
 		bil, RecordingFolderOnDefaultRoot, bkk, bkl, bll, bls, blt, Flag1, Flag2, Flag3, Flag4, Flag5, Flag6, Flag7, Flag8, Flag9, Flag10,
@@ -95,6 +96,8 @@ public static partial class AppConfig
 		Value50;
 	public static float DpiScale;
 	public static double arm, arn, ImageResolution, Number1, Number2, Number3, Number4;
+	// TempFolder: where capture files are built and then moved away. ExtractFolder: the chosen
+	// language's content folder, made just before its archive is unpacked into it.
 	public static string ass, ast, asu, asw, asx, ata, atb, avw, awp, ProgramName, TempFolder, aws, awt, awu, azn, azp, azq, StoredImageFile1,
 		StoredImageFile2, azu, PrimaryReferenceFile, SecondaryReferenceFile, ReferenceSizeFile, azy, azz, bab, bac, bad, ExtractFolder, baf, LastImageFolder, bal, bam, ban, bao, bap, baq, bar, ContentFolder,
 		bat, ScreensFolder, bax, bay, baz, DefaultRecordingFolder, bbb, PhotoImagePath, bci, bcj, UserDocumentsFolder, DefaultEventFile, bie, bkx, bmg, ConfigDirectory,
@@ -136,6 +139,8 @@ public static partial class AppConfig
 		ShowStatusBadge, SkipKaraokeCapture, TertiaryFlag, UseFixedSize, UseMediaTimeout1,
 		UseMediaTimeout2, UseMediaTimeout3, UseMediaTimeout4, UseMediaTimeout5, UseMediaTimeout6, UsePreCapture,
 		UseShadow, VideoAnswer;
+	// RetakeCount: the review screens' retakes, zeroed with the shots by ResetState. PrintQuality: the
+	// print screen's dpi, 1 = 150 and 2 = 300.
 	public static int   AnswerCount, avj, avk, avl, avm, RetakeCount, axf, StepDepth, PrintQuality, ayz,
 		MenuScreenItemCount, AfterPrintItemCount, BaseKindCount, bdz, bec, ben, beo, bep, bfu, bfv, bfw, bgi, VideoConversionMode, IdleSeconds, MaxPhotoMails, MaxMessageMails, MaxVideoMails, MaxPhotoPrints,
 		ReviewRepeatCountA, ReviewRepeatCountB, ReviewRepeatCountC, ReviewRepeatCountD, ReviewRepeatCountE, CaptureIndex, CaptureSource, ChargeAmount, CurrentPage, DefaultCategory, DefaultStyle, ElapsedMinutes,
@@ -171,7 +176,7 @@ public static partial class AppConfig
 	public static System.Windows.Controls.TextBlock StatusText;
 	public static System.Windows.Point BottomPosition, DeckPosition, EditorPanelPosition, FooterPosition,
 		LeftCanvasPosition;
-	// The text editor panel is dragged by its title (LiveIndexUI.cs:757) and placed back
+	// The text editor panel is dragged by its title (LiveIndexUI.cs:747) and placed back
 	// (MainWindow.xaml.cs:285, 918) under the other name.
 	public static System.Windows.Point PopupPanelPosition { get => EditorPanelPosition; set => EditorPanelPosition = value; }
 	// LoadSettings2 and SaveSettings keep six points, as MoveToScreen places the designer's six
@@ -384,7 +389,7 @@ public static partial class AppConfig
 	public static string ProgramDataFolder { get => aws; set => aws = value; }
 	// Files named Get(-2080719184) + n are copied there and DeleteTempFiles clears them from bab.
 	public static string WorkFolder { get => bab; set => bab = value; }
-	// The same photo: copied to the display file altFallbackName (MainWindow.cs:579, .6.cs:1091).
+	// The same photo: copied to the display file altFallbackName (MainWindow.cs:579, MainWindow.States.cs:1091).
 	public static string PhotoFile { get => LastPhotoPath; set => LastPhotoPath = value; }
 	// The step list: MainWindow.States.cs:489-521 and MainWindow.Component.cs:115-136 do the same steps;
 	// LoadStep and BuildArgumentString work on Steps, axf and bbv.
@@ -490,7 +495,7 @@ public static partial class AppConfig
 	public static bool IntroEnabled = true;
 	// Items built at size 0 get DefaultFontSize, and WPF takes no size 0; MeasureText measures them at 12.
 	public static double DefaultFontSize = 12;
-	// The text id offset: LiveIndexUI.cs:629 and TextEditorPanel.cs:211 on the same panel.
+	// The text id offset: LiveIndexUI.cs:619 and TextEditorPanel.cs:211 on the same panel.
 	public static int ResourceOffset { get => ayy; set => ayy = value; }
 	// The design lists are built from these names and saved back into them (SyncListsToSettings).
 	public static List<string> LeftListNames { get => LeftEntries; set => LeftEntries = value; }
@@ -529,7 +534,7 @@ public static partial class AppConfig
 	// the capture saves the fallback picture in place of a snapshot (MainWindow.cs:466-470).
 	public static string FallbackImagePath { get => NoCameraImagePath; set => NoCameraImagePath = value; }
 	// The face overlay saves the photo it drew on as ayd (FaceOverlay.ProcessImageFile), the file
-	// that the kiosk copies to the output right after that call (MainWindow.cs:517, .4.cs:416).
+	// that the kiosk copies to the output right after that call (MainWindow.cs:517, MainWindow.Session.cs:416).
 	public static string ProcessedImagePath { get => ayd; set => ayd = value; }
 	public static string SourceFile { get => ayd; set => ayd = value; }
 	// The kiosk window, as the drawing palette reaches it (LiveIndexUI.cs:178).
@@ -693,7 +698,7 @@ public static partial class AppConfig
 	public static Color TextColor { get => ThemeColor; set => ThemeColor = value; }
 	public static Color DefaultColor { get => TextColor; set => TextColor = value; }
 
-	// A number answer goes to its step as the step's own next step bbv[8] does (MainWindow.States.cs:485-520, .7.cs:115-136):
+	// A number answer goes to its step as the step's own next step bbv[8] does (MainWindow.States.cs:485-520, MainWindow.Component.cs:115-136):
 	// the answers and their steps are the question entry's fields 5 and 6, which nothing else reads (the options
 	// grid's two read-only columns between the answer kind and Skip), one answer a line; an answer with no step of
 	// its own goes on in order (the key -2080720740 that both places read as the next step).

@@ -41,7 +41,7 @@ public sealed partial class OptionsForm
             labels.Add(label);
             generalTab.Controls.Add(label);
         }
-        // The grid's check and type cells hold the texts the kiosk compares (MainWindow.StepRules.cs, .7.cs).
+        // The grid's check and type cells hold the texts the kiosk compares (MainWindow.StepRules.cs, MainWindow.Component.cs).
         visibleColumn.TrueValue = StringTable.Get(-2080720497);
         visibleColumn.FalseValue = string.Empty;
         typeColumn.Items.Add(StringTable.Get(-2080720740));
@@ -727,7 +727,7 @@ public sealed partial class OptionsForm
         AppConfig.ReviewRepeatCountE = AppConfig.ReadClampedInt(separatorTextBox, 1, 99);
     }
 
-    // Each group's three radios choose 1 to 3 of ben, beo and bep (MainWindow.StepRules.cs, .7.cs).
+    // Each group's three radios choose 1 to 3 of ben, beo and bep (MainWindow.StepRules.cs, MainWindow.Component.cs).
     private void PosTopChanged(object sender, EventArgs e)
     {
         if (posTopRadio.Checked)

@@ -5,7 +5,7 @@ using System.Windows.Media;
 
 /// <summary>
 /// The other names the files give BaseItem's members: the shortened names the item files and
-/// MainWindow.5 keep from the compiled program, and the readable names each file chose. Each one
+/// MainWindow.StepRules.cs keep from the compiled program, and the readable names each file chose. Each one
 /// forwards to the member it stands for, judged from its call sites.
 /// </summary>
 public partial class BaseItem
