@@ -81,7 +81,7 @@ public class ThumbnailGenerator : ContentPanel
         ImageSource frameImage = null;
         bool hasFrame = false;
 
-        // OuterMargin is the outer margin. It grows to fit the selection pen width and the frame overhang
+        // OuterMargin starts at 0 and grows to fit the selection pen width and the frame overhang
         // (GetFrameOverhang) so neither is clipped at the bitmap edge.
         OuterMargin = 0;
         if (GetShowSelection())
