@@ -132,15 +132,8 @@ public static partial class AppConfig {
 
 			AddNavigationButtons(true, true, true, false);
 
-			string AD1_Code_input_hint_tip = string.Empty;
-			if (!File.Exists(CustomTermsFile)) {
-				AD1_Code_input_hint_tip = DefaultTermsFile;
-			} else {
-				AD1_Code_input_hint_tip = CustomTermsFile;
-			}
-			// The whole terms file is read at build time. As item -99 does, a custom terms file that
-			// is not named or not there selects DefaultTermsFile; with neither, the text is empty.
-			AD1_Code_input_hint_tip = File.Exists(AD1_Code_input_hint_tip) ? File.ReadAllText(AD1_Code_input_hint_tip) : string.Empty;
+			// The whole terms file is read at build time, as item -99 reads it.
+			string AD1_Code_input_hint_tip = ReadTermsText();
 
 			ProgressForm.ProgressValue = 5;
 			Screens.AddScreen(StringTable.Get(-2080723009), ItemKind.Interactive, Alignment.Center, BackgroundName, 300, 0, true, true, true);
@@ -1749,5 +1742,14 @@ public static partial class AppConfig {
 			}
 
 			SaveSettings();
+		}
+
+		/// <summary>
+		/// The terms text: the custom terms file's when that file is there, else DefaultTermsFile's;
+		/// empty with neither.
+		/// </summary>
+		public static string ReadTermsText() {
+			string path = File.Exists(CustomTermsFile) ? CustomTermsFile : DefaultTermsFile;
+			return File.Exists(path) ? File.ReadAllText(path) : string.Empty;
 		}
 }

@@ -243,18 +243,7 @@ public class TextEditorPanel : BaseItem
 		}
 		else if (ResourceIndex == -99)
 		{
-			string path = string.Empty;
-			// Index -99 reads AppConfig.bgn when that file exists, else AppConfig.DefaultTermsFile; with neither,
-			// the text is empty.
-			if (File.Exists(AppConfig.bgn))
-			{
-				path = AppConfig.bgn;
-			}
-			else
-			{
-				path = AppConfig.DefaultTermsFile;
-			}
-			textArea.Text = File.Exists(path) ? File.ReadAllText(path) : string.Empty;
+			textArea.Text = AppConfig.ReadTermsText();
 		}
 		else
 		{
