@@ -631,8 +631,11 @@ public sealed class SetupWizard: Form
           this.currentStep -= 2;
           break;
         // Printing jumped over step 9, so with photos go back to 8: 10 - 1 - 1. Without photos, go
-        // to the video options: 10 - 1 - 3 - 1 = 5.
+        // to the extra output when it was chosen: 10 - 1 = 9, else to the video options: 10 - 1 -
+        // 3 - 1 = 5.
         case 10:
+          if (!this.photoCheck.Checked && this.extraOutputCheck.Checked)
+            break;
           --this.currentStep;
           if (this.photoCheck.Checked)
             break;
