@@ -211,7 +211,8 @@ public static partial class AppConfig
 	public static long bis;
 	public static double asp, bbo, bbp, blz;
 	public static string WizardPreviewFile, LastBackgroundFolder, OverlaysFolder, bid, WizardBackgroundFile, WizardPrintLayoutFile, bkc, LogoFile;
-	public static Color WizardTextColor, WizardBackgroundColor;
+	// The setup wizard's text colour starts white, its field textColor's start value.
+	public static Color WizardTextColor = Colors.White, WizardBackgroundColor;
 	// The program's own version, as the about box shows it.
 	public static System.Version Version = typeof(AppConfig).Assembly.GetName().Version;
 	public static string[] EditionNames;

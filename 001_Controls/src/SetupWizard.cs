@@ -210,7 +210,7 @@ public sealed class SetupWizard: Form
       // Default video length, also mirrored into the text box.
       AppConfig.bhv = 20;
       this.videoLengthTextBox.Text = StringTable.Get(-2080654122);
-      this.textColorPanel.BackColor = AppConfig.ToDrawingColor(AppConfig.WizardTextColor);
+      this.textColorPanel.BackColor = this.textColor = AppConfig.ToDrawingColor(AppConfig.WizardTextColor);
       // Any failure while listing fonts is swallowed, leaving the combo partly filled with no font
       // selected.
       try
