@@ -662,6 +662,7 @@ public sealed class SetupWizard: Form
       Font font = new Font(AppConfig.WizardFontName, (float) num, FontStyle.Bold);
       Size size1 = TextRenderer.MeasureText(str1, font);
       Size size2 = TextRenderer.MeasureText(str2, font);
+      this.layoutPicture1.Image?.Dispose();
       this.layoutPicture1.Image = AppConfig.LoadImage(AppConfig.WizardPreviewFile, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture1.Image))
       {
@@ -678,6 +679,7 @@ public sealed class SetupWizard: Form
           graphics.DrawString(str1 + str2, font, (Brush) new SolidBrush(Color.FromArgb(200, 0, 0, 0)), (float) (x2 + 20), 460f);
         graphics.DrawString(str1 + str2, font, (Brush) new SolidBrush(this.textColor), (float) x2, 450f);
       }
+      this.layoutPicture4.Image?.Dispose();
       this.layoutPicture4.Image = AppConfig.LoadImage(AppConfig.WizardPreviewFile, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture4.Image))
       {
@@ -689,6 +691,7 @@ public sealed class SetupWizard: Form
           graphics.DrawString(str1 + str2, font, (Brush) new SolidBrush(Color.FromArgb(200, 0, 0, 0)), (float) (x3 + 20), 460f);
         graphics.DrawString(str1 + str2, font, (Brush) new SolidBrush(this.textColor), (float) x3, 450f);
       }
+      this.layoutPicture2.Image?.Dispose();
       this.layoutPicture2.Image = AppConfig.LoadImage(AppConfig.WizardPreviewFile, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture2.Image))
       {
@@ -705,6 +708,7 @@ public sealed class SetupWizard: Form
         graphics.DrawString(str1, font, (Brush) new SolidBrush(this.textColor), 520f, 200f);
         graphics.DrawString(str2, font, (Brush) new SolidBrush(this.textColor), 520f, 300f);
       }
+      this.layoutPicture3.Image?.Dispose();
       this.layoutPicture3.Image = AppConfig.LoadImage(AppConfig.WizardPreviewFile, true);
       using (Graphics graphics = Graphics.FromImage(this.layoutPicture3.Image))
       {
@@ -728,7 +732,8 @@ public sealed class SetupWizard: Form
     private void DrawSampleImage(Graphics graph, int x, int y, int w, int h)
     {
       // The file name is built from sampleIndex, which the timer cycles through 0, 1 and 2.
-      graph.DrawImage((System.Drawing.Image) System.Drawing.Image.FromFile(AppConfig.aws + StringTable.Get(-2080644896) + (object) this.sampleIndex + StringTable.Get(-2080725328)), new System.Drawing.Rectangle(x, y, w, h));
+      using (System.Drawing.Image sample = System.Drawing.Image.FromFile(AppConfig.aws + StringTable.Get(-2080644896) + (object) this.sampleIndex + StringTable.Get(-2080725328)))
+        graph.DrawImage(sample, new System.Drawing.Rectangle(x, y, w, h));
       if (!this.borderCheck.Checked)
         return;
       GraphicsPath path = new GraphicsPath();
