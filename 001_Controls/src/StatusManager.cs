@@ -82,7 +82,7 @@ public static class StatusManager
     public static void CopyHelperToLocal()
     {
         string PEva10ConfigFileName = @"OutputConfigDevice.xml";
-        string f1 = AppConfig.ExecutablePath + @"\Newsoft\PictureEva1.0.9.12" + PEva10ConfigFileName;
+        string f1 = AppConfig.ExecutablePath + @"\Newsoft\PictureEva1.0.9.12\" + PEva10ConfigFileName;
         if (!System.IO.File.Exists(f1))
         {
             System.IO.File.Copy(InstallPath + PEva10ConfigFileName, f1);
@@ -110,7 +110,7 @@ public static class StatusManager
         {
             if (IsInstalledInProgramFiles())
             {
-                InstallPath = GetPEva100912Path();
+                InstallPath = GetPEva100912Path() + @"\";
             }
             else
             {
