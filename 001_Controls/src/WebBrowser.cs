@@ -49,7 +49,8 @@ public sealed class RequestHandler : CefSharp.IRequestHandler
             return true;
 
         // Allowed and redirect entries are compared by exact equality against the lower-cased
-        // address, so list entries must be stored in lower case and match in full.
+        // address, so list entries must be stored in lower case and match in full. An allowed
+        // address opens without the redirect checks.
         string URL = iRequest.Url.ToLower();
         if (buttonItem.AllowedUrls != null)
         {
@@ -57,7 +58,7 @@ public sealed class RequestHandler : CefSharp.IRequestHandler
             {
                 if (URL == buttonItem.AllowedUrls[i])
                 {
-                    return true;
+                    return false;
                 }
             }
         }

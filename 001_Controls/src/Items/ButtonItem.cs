@@ -14,7 +14,7 @@ public class ButtonItem : BaseItem
     private int codeToTriggerControlPanel;
 
     /// <summary>
-    /// Addresses the page may not open (lower case, whole address).
+    /// Addresses the page opens without the redirect checks (lower case, whole address).
     /// </summary>
     public string[] AllowedUrls;
 
