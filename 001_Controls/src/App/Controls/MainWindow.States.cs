@@ -1765,8 +1765,8 @@ namespace App.Controls
                 {
                     this.fallbackState = StringTable.Get(-2080724514);
                 }
-                // The address entry is skipped only when e-mail is not asked and the default
-                // recipient is included.
+                // The address entry is shown only when the guest's own address is included and
+                // the identity screen did not ask for it; else the mail goes at once.
                 if (!AppConfig.AskEmail && ReportMailer.IncludeDefaultRecipient)
                 {
                     return StringTable.Get(-2080724556);
