@@ -85,7 +85,7 @@ namespace App.Controls
 					{
 						this.fallbackState = StringTable.Get(-2080724502);
 					}
-					if (!AppConfig.AskEmail && ReportMailer.IncludeDefaultRecipient)
+					if (!AppConfig.AskEmail && (ReportMailer.IncludeDefaultRecipient || ReportMailer.RecipientList == string.Empty))
 					{
 						return StringTable.Get(-2080724556);
 					}

@@ -1765,9 +1765,10 @@ namespace App.Controls
                 {
                     this.fallbackState = StringTable.Get(-2080724514);
                 }
-                // The address entry is shown only when the guest's own address is included and
-                // the identity screen did not ask for it; else the mail goes at once.
-                if (!AppConfig.AskEmail && ReportMailer.IncludeDefaultRecipient)
+                // The address entry is shown only when the guest's own address gets the mail (it is
+                // included, or there is no recipient list) and the identity screen did not ask for
+                // it; else the mail goes at once.
+                if (!AppConfig.AskEmail && (ReportMailer.IncludeDefaultRecipient || ReportMailer.RecipientList == string.Empty))
                 {
                     return StringTable.Get(-2080724556);
                 }
