@@ -135,7 +135,7 @@ public static class StatusManager
 
     public static void StartProcessIfNeeded()
     {
-        OutputPath = WorkingFolder + @"PEva10Print.txt";
+        OutputPath = WorkingFolder + @"\PEva10Print.txt";
         if (AutoLaunch && AppConfig.IsProgramOn(3, false))
         {
             if (FindRunningProcess() == null) System.Diagnostics.Process.Start(InstallPath + @"Eva.exe");
